@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class MenuUpdateRequired : MenuInterfaccia
+{
+	internal void Open()
+	{
+		transform.GetChild(0).gameObject.SetActive(true);
+	}
+
+	public void StorePressed()
+	{
+		Application.Quit();
+	}
+}

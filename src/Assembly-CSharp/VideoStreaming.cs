@@ -1,0 +1,41 @@
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+using UnityEngine.Video;
+
+public class VideoStreaming : MonoBehaviour
+{
+	public bool onStart;
+
+	public bool usaAudio;
+
+	public Texture thumbnail;
+
+	public int timeOutRichiestaConnessione;
+
+	public float delay;
+
+	public AudioSource audioSource;
+
+	public UnityEvent eventoOnPlay;
+
+	public RawImage rawImage;
+
+	public RawImage thumbnailRawImage;
+
+	public VideoPlayer videoPlayer;
+
+	[SerializeField]
+	private bool inspector_bottone_29;
+
+	[ReadOnly]
+	public bool inizializzato;
+
+	private Coroutine coroutinePlay;
+
+	private NetworkManager networkManager;
+
+	[ReadOnly]
+	[SerializeField]
+	private bool isInizializzando;
+}

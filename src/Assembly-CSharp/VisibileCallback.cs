@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.Events;
+
+public class VisibileCallback : MonoBehaviour
+{
+	public UnityEvent eventoOnVisible;
+
+	public UnityEvent eventoOnInvisible;
+}

@@ -1,0 +1,201 @@
+using UnityEngine;
+
+public class Rotazione : MonoBehaviour
+{
+    [Tooltip("Indica se l'animazione è in esecuzione")]
+    public bool isPlaying = true;
+
+    [Tooltip("Indica se il timer di play ignora o meno la variabile TimeScale")]
+    [Space]
+    public bool timeIndipendent;
+
+    [Tooltip("Il tipo di rotazione")]
+    [Space]
+    public TipoRotazione tipoRotazione;
+    public enum TipoRotazione { Lineare, Curva }
+
+    [Tooltip("La velocità in rotazione al secondo")]
+    [Space]
+    [EnableIf(nameof(IsRotazioneCurva))]
+    public float velocita;
+
+    [Tooltip("L'asse di rotazione")]
+    [SerializeField][EnableIf(nameof(IsRotazioneCurva))][OnValueChanged(nameof(SetAsseRotazione))] private Asse asseRotazione;
+    [Tooltip("Una curva per muovere lerp-are in avanti e indietro la l'oggetto tra lo 0 e il 360.")]
+    [EnableIf(nameof(IsRotazioneCurva))]
+    public AnimationCurve curva;
+    [Tooltip("Una pausa tra le animazioni eseguite in successione")]
+    [EnableIf(nameof(IsRotazioneCurva))]
+    public float pausaTraAnimazioni;
+    [Tooltip("L'offset per l'animazione (0->1)")]
+    [RangeStackable(0, 1)]
+    [EnableIf(nameof(IsRotazioneCurva))]
+    public float offsetAnimazione;
+    [Tooltip("La rotazione locale che l'oggetto deve reggiungere alla fine dell'animazione")]
+    [EnableIf(nameof(IsRotazioneCurva))]
+    public Vector3 rotazione;
+    [Tooltip("I valori che compone il vettore rotazione rispettano le coordinate globali o gli angoli")]
+    [EnableIf(nameof(IsRotazioneCurva))]
+    public Space coordinateLocali;
+    [RangeStackable(0, 1)][ReadOnly]public float percentualeProgresso;
+
+    [Space, SerializeField][EnableIf(nameof(IsRotazioneCurva))][ButtonInspector] private bool inspector_bottone_PlayOneShot;
+
+    [SerializeField][HeaderStackable("ANIMAZIONE EVENTI"), EnableIf(nameof(IsRotazioneCurva))][Space(20)] private bool inspector_header_67;
+    [SerializeField][HeaderStackable("EVENTI"), EnableIf(nameof(IsRotazioneCurva))] private bool inspector_header_6s;
+    [Reordable]
+    public EventoAnimazione[] eventiAnimazione;
+
+    [SerializeField][ButtonInspector][EnableIf(nameof(IsRotazioneCurva))] private bool inspector_bottone_54;
+
+    private Transform trans;
+    private float currentKeyframe = -1;
+    private float oldKeyframe = 0;
+    private Vector3 asse;
+    private float tempo;
+    private float deltaTime;
+    private float valoreParametro;
+    private float oldPercentualeProgresso = -1;
+    private bool animazioneOneShotConclusa;
+    private float timerPausaTraAnimazioni;
+
+    private bool IsRotazioneCurva()
+    {
+        return tipoRotazione == TipoRotazione.Curva;
+    }
+
+    private void AggiungiEvento()
+    {
+        MyEditorTools.AddElementInArray<EventoAnimazione>(ref eventiAnimazione);
+    }
+
+    private void Start()
+    {
+        trans = transform;
+    }
+
+    private void Update()
+    {
+        if (!isPlaying) //Controllo anti-sputo esterno
+        {
+            enabled = false;
+            return;
+        }
+        if (timerPausaTraAnimazioni > 0) //Controlla il delay tra un loop e l'altro
+        {
+            timerPausaTraAnimazioni -= time_ta.DeltaTime();
+            return;
+        }
+
+        switch (tipoRotazione)
+        {
+            case TipoRotazione.Lineare:
+                tempo = tempo + time_ta.DeltaTime();
+                deltaTime = deltaTime + time_ta.DeltaTime();
+                trans.Rotate(asse, velocita * time_ta.DeltaTime(), coordinateLocali);
+                valoreParametro = velocita;
+                break;
+            case TipoRotazione.Curva:
+                tempo = tempo + time_ta.DeltaTime();
+                deltaTime = deltaTime + time_ta.DeltaTime();
+                trans.Rotate(trans.up, curva.Evaluate(tempo));
+                percentualeProgresso = (tempo - (curva.length + pausaTraAnimazioni) * (int)(tempo / (curva.length + pausaTraAnimazioni))) / curva.length;
+                break;
+        }
+
+        if (eventiAnimazione.Length == 0) //Controllo inutile per il codice, ma che serve all'optimizzazione per la tipologia di update
+        {
+            return;
+        }
+
+        valoreParametro = Mathf.Abs(valoreParametro);
+        switch (tipoRotazione)
+        {
+            case TipoRotazione.Lineare:
+                percentualeProgresso += ((valoreParametro * deltaTime) / 360) * offsetAnimazione;
+                break;
+            case TipoRotazione.Curva:
+                percentualeProgresso = percentualeProgresso % 1;
+                break;
+        }
+
+        for (int i = 0; i < eventiAnimazione.Length; i++)
+        {
+            if (eventiAnimazione[i].keyFrame <= 1 && eventiAnimazione[i].keyFrame >= 0)
+            {
+                if (tipoRotazione == TipoRotazione.Lineare ? eventiAnimazione[i].keyFrame < percentualeProgresso : percentualeProgresso > oldPercentualeProgresso)
+                {
+                    if (eventiAnimazione[i].keyFrame > oldKeyframe || (currentKeyframe < oldKeyframe && percentualeProgresso < oldPercentualeProgresso))
+                    {
+                        currentKeyframe = (tipoRotazione == TipoRotazione.Lineare) ? eventiAnimazione[i].keyFrame : percentualeProgresso;
+
+                        eventiAnimazione[i].call.Invoke();
+
+                        oldKeyframe = currentKeyframe;
+                    }
+                }
+                oldPercentualeProgresso = percentualeProgresso;
+            }
+        }
+    }
+
+    private void BottonePlayOneShot()
+    {
+        if (!animazioneOneShotConclusa)
+        {
+            PlayOneShot();
+        }
+    }
+
+    public void PlayOneShot()
+    {
+        if (isActiveAndEnabled)
+        {
+            StartCoroutine(PlayOneShotCoroutine());
+            return;
+        }
+        Debug.Log("Non puoi invocare un coroutine su un oggetto disabilitato");
+    }
+    private System.Collections.IEnumerator PlayOneShotCoroutine()
+    {
+        isPlaying = true;
+
+        while (isPlaying)
+        {
+            yield return null;
+        }
+
+        isPlaying = false;
+    }
+
+    /// <summary>
+    /// Setta la variabile privata "asse" con il parametro passato
+    /// </summary>
+    private void SetAsseRotazione(Asse asse)
+    {
+        this.asse = asseRotazione.vettore;
+    }
+    /// <summary>
+    /// Fa iniziare l'animazione indotta dal componente
+    /// </summary>
+    public void SetIsPlaying(bool val)
+    {
+        isPlaying = val;
+    }
+
+    public void Aggiorna()
+    {
+        SetAsseRotazione(asseRotazione);
+    }
+
+    private void Reset()
+    {
+        asseRotazione = Asse.y;
+        trans = transform;
+    }
+
+    private void OnValidate()
+    {
+        Aggiorna();
+    }
+}

@@ -1,0 +1,51 @@
+using UnityEngine;
+using CalveNor.Shared.Sounds;
+using CalveNor.Shared.Views;
+using TMPro;
+using CalveNor.Shared.Views.Translations;
+using CalveNor.Shared.Views.TMPTools;
+
+namespace CalveNor.TalviDex.Menus
+{
+    public class MenuWebView : MenuInterfaccia
+    {
+        private protected TMP_Text titleText;
+        private Traduzione_UI titleL10nUI;
+        private RectTransform contentRectTransform;
+        public StringaTradotta privacyPolicyL10n;
+        public StringaTradotta termsL10n;
+
+        private string url;
+        private WebViewHelper webViewHelper;
+
+        internal void Awake()
+        {
+            titleText.text = titleL10nUI.PrimaLettera(titleText.text);
+        }
+
+        internal void ShowWebView()
+        {
+            webViewHelper.Show(contentRectTransform);
+        }
+
+        public override void Chiudi()
+        {
+            base.Chiudi();
+            webViewHelper.Hide();
+        }
+
+        internal void InitializePrivacyPolicy()
+        {
+            url = "https://www.studio.example/privacy/";
+            titleText.text = titleL10nUI.PrimaLettera(privacyPolicyL10n.traduzione);
+            webViewHelper = new WebViewHelper(url);
+        }
+
+        internal void InitializeTerms()
+        {
+            url = "https://www.studio.example/terms/";
+            titleText.text = titleL10nUI.PrimaLettera(termsL10n.traduzione);
+            webViewHelper = new WebViewHelper(url);
+        }
+    }
+}

@@ -1,0 +1,33 @@
+namespace CalveNor.Shared.Notifications
+{
+    using UnityEngine;
+
+    public class AndroidLocalNotificationsService : ILocalNotificationsService
+    {
+        private static readonly string CHANNEL_ID;
+        private bool _permissionGranted;
+
+        public bool permissionGranted => _permissionGranted;
+
+        public void AskForPermission()
+        {
+        }
+
+        public void CreateNotification(NotificationDescriptor notificationDescriptor, string title, string text, int delaySeconds)
+        {
+        }
+
+        public void ClearAllNotifications()
+        {
+        }
+
+        public void CancelAllNotifications()
+        {
+        }
+
+        public NotificationDescriptor GetNotificationDescriptorOnEnterGame()
+        {
+            return null;
+        }
+    }
+}

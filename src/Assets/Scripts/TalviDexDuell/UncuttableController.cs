@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace CalveNor.TalviDex.Duell
+{
+    public class UncuttableController : MonoBehaviour, IUncuttableItem
+    {
+        public void HitByBlade()
+        {
+        }
+    }
+}

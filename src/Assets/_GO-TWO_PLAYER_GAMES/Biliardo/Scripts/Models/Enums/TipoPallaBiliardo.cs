@@ -1,0 +1,7 @@
+namespace CalveNor.TalviDex.Pool
+{
+    public enum TipoPallaBiliardo
+    {
+        ROSSA, BLU, BIANCA, NERA, NESSUNA
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace CalveNor.TalviDex.Pool
+{
+    public class TagPallaBiliardo : MonoBehaviour
+    {
+        public TipoPallaBiliardo tipoPalla;
+
+    }
+}

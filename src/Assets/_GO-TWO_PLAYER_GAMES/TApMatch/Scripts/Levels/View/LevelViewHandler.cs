@@ -1,0 +1,15 @@
+using System.Collections;
+using CalveNor.TalviDex.TapMatch.Levels.Model;
+using CalveNor.TalviDex.TapMatch.Levels.View.Powers;
+
+namespace CalveNor.TalviDex.TapMatch.Levels.View
+{
+    interface LevelViewHandler
+    {
+        void HapticFeedback();
+
+        void OnLevelFinished(Level level);
+        void TilesSolved();
+        IEnumerator UsePowerCo(PowerView powerView);
+    }
+}

@@ -1,0 +1,6 @@
+namespace CalveNor.TalviDex.Solitaire
+{
+    public enum Suit {
+        HEARTS, DIAMONDS, CLUBS, SPADES
+    }
+}

@@ -1,0 +1,182 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace CalveNor.TalviDex.Sushi
+{
+    public class BacchetteSushi : MonoBehaviour
+    {
+        public ControllerSushi controller;
+
+        public float velocitaRaccolta;
+
+        public float velocitaRitorno;
+
+        public float tempoPortareAllaBocca;
+
+        public Giocatore giocatore;
+
+        public AnimationCurve curvaAnimazioneDanno;
+
+        public Color coloreSfondo;
+
+        public Color coloreVisualizzazioneDanno;
+
+        public LayerMask layerMaskSushi;
+
+        public SpriteRenderer visualizzazioneDanno;
+
+        public Transform bocca;
+
+        public SpriteRenderer etichettaColorataSX;
+
+        public SpriteRenderer etichettaColorataDX;
+
+        public Touchable triggerTouchable;
+
+        public Transform bacchettaDestra;
+
+        public Transform bacchettaSinistra;
+
+        public Transform posizioneDestraDaRaggiungere;
+
+        public Transform posizioneSinistraDaRaggiungere;
+
+        public Transform posizioneSushi;
+
+        public float raggioCerchioSushi;
+
+        private bool CPU;
+
+        private Vector3 posizioneInizialeBacchettaDestra;
+
+        private Vector3 posizioneInizialeBacchettaSinistra;
+
+        private Collider2D[] sushiPreso;
+
+        private bool isPizzicando;
+
+        private Tween tweenDanno;
+
+        public void Start()
+        {
+            this.posizioneInizialeBacchettaDestra = this.bacchettaDestra.localPosition;
+            this.posizioneInizialeBacchettaSinistra = this.bacchettaSinistra.localPosition;
+        }
+
+        public void PizzicoCPU()
+        {
+            if (this.isPizzicando)
+            {
+                return;
+            }
+            this.isPizzicando = true;
+            Invoke("SetIsPizzicando", 2f);
+            int num = UnityEngine.Random.Range(UnityEngine.Random.Range(0, 2), 2);
+            if (this.giocatore == Giocatore.PLAYER1)
+            {
+                if (num == 0)
+                {
+                    this.bacchettaDestra.LeanMove(this.posizioneDestraDaRaggiungere.localPosition + Vector3.left * 0.25f, 1f).setOnComplete(delegate ()
+                    {
+                        this.bacchettaDestra.LeanMove(this.posizioneDestraDaRaggiungere.localPosition, 0.2f);
+                        this.visualizzazioneDanno.enabled = true;
+                    });
+                    return;
+                }
+                this.bacchettaSinistra.LeanMove(this.posizioneSinistraDaRaggiungere.localPosition + Vector3.left * 0.25f, 1f).setOnComplete(delegate ()
+                {
+                    this.bacchettaSinistra.LeanMove(this.posizioneSinistraDaRaggiungere.localPosition, 0.2f);
+                    this.visualizzazioneDanno.enabled = false;
+                });
+                return;
+            }
+            else
+            {
+                if (num == 0)
+                {
+                    this.bacchettaDestra.LeanMove(this.posizioneDestraDaRaggiungere.localPosition + Vector3.left * 0.25f, 1f).setOnComplete(delegate ()
+                    {
+                        this.bacchettaDestra.LeanMove(this.posizioneDestraDaRaggiungere.localPosition, 0.2f);
+                        this.visualizzazioneDanno.enabled = false;
+                    });
+                    return;
+                }
+                this.bacchettaSinistra.LeanMove(this.posizioneSinistraDaRaggiungere.localPosition + Vector3.left * 0.25f, 1f).setOnComplete(delegate ()
+                {
+                    this.bacchettaSinistra.LeanMove(this.posizioneSinistraDaRaggiungere.localPosition, 0.2f);
+                    this.visualizzazioneDanno.enabled = true;
+                });
+                return;
+            }
+        }
+
+        public void OnPress()
+        {
+            if (this.isPizzicando)
+            {
+                return;
+            }
+            this.CPU = false;
+            this.isPizzicando = true;
+            base.Invoke("SetIsPizzicando", this.tempoPortareAllaBocca + this.velocitaRaccolta + this.velocitaRitorno + 0.5f);
+            base.StartCoroutine(this.PizzicaCoroutine());
+        }
+
+        public void Pizzica()
+        {
+            if (this.isPizzicando)
+            {
+                return;
+            }
+            this.CPU = true;
+            this.isPizzicando = true;
+            base.Invoke("SetIsPizzicando", 2f);
+            base.StartCoroutine(this.PizzicaCoroutine());
+        }
+
+        private IEnumerator PizzicaCoroutine()
+        {
+            this.bocca.LeanLocalMoveX(this.posizioneInizialeBacchettaSinistra.x + 0.1f, 0.1f);
+            this.bacchettaSinistra.LeanMove(this.posizioneSinistraDaRaggiungere.localPosition, this.velocitaRaccolta * 2.5f);
+            yield return new WaitForSeconds(this.velocitaRaccolta * 2.5f);
+            this.bacchettaSinistra.LeanMove(this.posizioneSinistraDaRaggiungere.localPosition, this.velocitaRaccolta).setOnComplete(delegate ()
+            {
+                this.bocca.LeanLocalMoveX(0f, 0.1f);
+                this.bacchettaSinistra.LeanMove(this.posizioneInizialeBacchettaSinistra, this.velocitaRitorno);
+                this.bocca.LeanLocalMove(Vector3.zero, this.velocitaRitorno).setOnComplete(delegate ()
+                {
+                    if (this.CPU)
+                    {
+                        this.velocitaRitorno = 0.1f;
+                    }
+                    this.triggerTouchable.Press();
+                });
+            });
+        }
+
+        public void PezzoPreso(bool isOnigiri)
+        {
+            this.visualizzazioneDanno.material.color = this.coloreSfondo;
+            if (isOnigiri && this.giocatore == Giocatore.PLAYER1)
+            {
+                this.controller.AggiungiTempo(!this.CPU ? 4f : 4f);
+                return;
+            }
+            if (isOnigiri && this.giocatore == Giocatore.PLAYER2)
+            {
+                this.controller.AggiungiTempo(!this.CPU ? 4f : 4f);
+            }
+        }
+
+        public void OnDrawGizmos()
+        {
+            if (this.posizioneSushi != null)
+            {
+                Gizmos.color = Color.white;
+                Gizmos.DrawWireSphere(this.posizioneSushi.transform.position, this.raggioCerchioSushi);
+            }
+        }
+    }
+}

@@ -1,0 +1,135 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace CalveNor.TalviDex.Diamante
+{
+    public class ManoDiamante : MonoBehaviour
+    {
+        public Giocatore giocatore;
+
+        [Header("Prendi")]
+        public float velocitaPrendi;
+        public AnimationCurve curvaAnimazionePrendi;
+
+        public float velocitaRitorna;
+        public AnimationCurve curvaAnimazioneRitorna;
+        public float velocitaRitornaPiano;
+        public AnimationCurve curvaAnimazioneRitornaPiano;
+
+        [Header("Riferimenti")]
+        public ControllerDiamante controllerDiamante;
+        public Transform mano;
+        public Transform posizioneDiamante;
+        public Transform posizioneImpatto;
+        public Transform posizioneRiportoDiamante;
+
+        [Header("Audio")]
+        public AudioClip[] suonoTeca;
+        public AudioClip suonoVuoto;
+        public AudioClip suonoPreso;
+
+        private Coroutine coroutinePrendi;
+        private Coroutine coroutineRitorno;
+        public bool isPrendendo = false;
+        public bool isRitornando = false;
+        private bool diamantePreso = false;
+
+        private Vector3 posizioneManoIniziale;
+
+        // Start is called before the first frame update
+        void Start()
+        {
+            posizioneManoIniziale = mano.localPosition;
+        }
+
+        public void OnPress(Tocco tocco)
+        {
+            Prendi();
+        }
+
+        public void Prendi()
+        {
+            if (coroutinePrendi != null || isPrendendo)
+                return;
+
+            isPrendendo = true;
+            coroutinePrendi = StartCoroutine(CoroutinePrendi());
+        }
+
+        private IEnumerator CoroutinePrendi()
+        {
+            controllerDiamante.PrendiLeTeche();
+            GameManagerDiamante.instance.PrendeTecheDaiGiocatori();
+
+            float tempo = 0;
+            float durataAnimazione = curvaAnimazionePrendi[curvaAnimazionePrendi.length - 1].time;
+            float progresso;
+
+            while (tempo < durataAnimazione)
+            {
+                tempo += Time.deltaTime * velocitaPrendi;
+
+                progresso = tempo;
+                mano.localPosition = Vector3.Lerp(posizioneManoIniziale, posizioneImpatto.localPosition, curvaAnimazionePrendi.Evaluate(progresso));
+
+                yield return null;
+            }
+
+            yield return new WaitForSecondsRealtime(0.1f);
+
+            if (!controllerDiamante.isVuoto)
+            {
+                AudioHandler.instance.PlaySfx(suonoPreso);
+                AudioHandler.instance.PlaySfx(suonoTeca[Random.Range(0, suonoTeca.Length)]);
+            }
+
+            GameManagerDiamante.instance.PrendiTeca(giocatore, !controllerDiamante.isVuoto);
+        }
+
+        public void Ritorna(bool piano = false)
+        {
+            FermaAzione();
+            coroutineRitorno = StartCoroutine(CoroutineRitorno(piano));
+        }
+
+        private IEnumerator CoroutineRitorno(bool piano = false)
+        {
+            isRitornando = true;
+            controllerDiamante.AttivaMigliaiaDiDiamanti();
+
+            float tempo = 0;
+            float durataAnimazione = piano ? curvaAnimazioneRitornaPiano[curvaAnimazioneRitornaPiano.length - 1].time : curvaAnimazioneRitorna[curvaAnimazioneRitorna.length - 1].time;
+            float progresso;
+
+            while (tempo < durataAnimazione)
+            {
+                tempo += Time.deltaTime * (piano ? velocitaRitornaPiano : velocitaRitorna);
+
+                progresso = tempo;
+                mano.localPosition = Vector3.Lerp(posizioneImpatto.localPosition, posizioneManoIniziale, piano ? curvaAnimazioneRitornaPiano.Evaluate(progresso) : curvaAnimazioneRitorna.Evaluate(progresso));
+
+                yield return null;
+            }
+
+            yield return new WaitForSecondsRealtime(0.1f);
+
+            controllerDiamante.SpegniMigliaiaDiDiamanti();
+            isPrendendo = false;
+            isRitornando = false;
+        }
+
+        public void FermaAzione()
+        {
+            if (coroutinePrendi != null)
+                StopCoroutine(coroutinePrendi);
+            if (coroutineRitorno != null)
+                StopCoroutine(coroutineRitorno);
+
+            coroutinePrendi = null;
+            coroutineRitorno = null;
+
+            mano.localPosition = posizioneManoIniziale;
+        }
+    }
+}

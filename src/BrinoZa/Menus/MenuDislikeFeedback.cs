@@ -1,0 +1,31 @@
+using TMPro;
+using UnityEngine;
+using CalveNor.Shared.Utils;
+
+namespace CalveNor.TalviDex.Menus
+{
+    public class MenuDislikeFeedback : MenuInterfaccia
+    {
+        public StringaTradotta stringa_ThanksForYourFeedback;
+
+        public void Open()
+        {
+            ShowMenu();
+        }
+
+        public void ClosePressed()
+        {
+            Close();
+        }
+
+        public void SendPressed()
+        {
+            Close();
+        }
+
+        private void Close()
+        {
+            HideMenu();
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace CalveNor.TalviDex.Menus
+{
+    public class MenuRateApp : MenuRateAppBase
+    {
+    }
+}

@@ -1,0 +1,40 @@
+using CalveNor.Shared.Models;
+using CalveNor.Shared.Utils;
+using CalveNor.TalviDex.Models;
+
+namespace CalveNor.TalviDex.Menus
+{
+    public abstract class MenuRateAppBase : MenuInterfaccia
+    {
+        public virtual void Open()
+        {
+            ShowMenu();
+        }
+
+        public void LaterPressed()
+        {
+            Close();
+        }
+
+        public void YesPressed()
+        {
+            StoreUtils.RateApp();
+            User.instance.ratedApp = true;
+            User.instance.numberOfGamesPlayed = 0;
+            Close();
+        }
+
+        public void DislikePressed()
+        {
+            FindObjectOfType<MenuDislikeFeedback>().Open();
+            User.instance.dislikedApp = true;
+            User.instance.numberOfGamesPlayed = 0;
+            Close();
+        }
+
+        private protected void Close()
+        {
+            HideMenu();
+        }
+    }
+}

@@ -1,0 +1,115 @@
+using System;
+using CalveNor.Shared.Helpers;
+using UnityEngine;
+
+namespace CalveNor.Shared.Models
+{
+    internal class User : ModelBase
+    {
+        private static readonly string FIRST_APP_VERSION_PREF = RemoteConfigs.prefsStoragePrefix + "FirstInstalledAppVersion";
+        private static readonly string LAST_ANR_AT_PREF = RemoteConfigs.prefsStoragePrefix + "userLastANRAt";
+        private static readonly string REMOVE_ADS_LAST_OPENED_AT_PREF = RemoteConfigs.prefsStoragePrefix + "lastOpenedRemoveAdsAt";
+        private static readonly string START_CONSENT_GIVEN_AT_PREF = RemoteConfigs.prefsStoragePrefix + "startConsentGivenAt";
+        private static readonly string TARGETED_ADS_PREF = RemoteConfigs.prefsStoragePrefix + "TargetedAds";
+
+        private string _firstAppVersion;
+        internal Version firstAppVersionAsVersion { get; private set; }
+
+        internal DateTime lastANRAt;
+        internal string removeAdsLastOpenedAt;
+        internal DateTime startConsentGivenAt;
+        internal bool targetedAds;
+
+        public static User instance
+        {
+            get
+            {
+                return SKUT.Instance.skutUser;
+            }
+        }
+
+        internal string firstAppVersion
+        {
+            get
+            {
+                if (string.IsNullOrWhiteSpace(_firstAppVersion))
+                {
+                    firstAppVersion = PlayerPrefsUtils.GetFirstAppVersion_From(FIRST_APP_VERSION_PREF);
+
+                    if (string.IsNullOrWhiteSpace(_firstAppVersion)) firstAppVersion = Application.version;
+                }
+
+                return _firstAppVersion;
+            }
+            private set
+            {
+                _firstAppVersion = value;
+                firstAppVersionAsVersion = new Version(_firstAppVersion);
+            }
+        }
+
+        internal bool removeAdsOpenedToday
+        {
+            get
+            {
+                return removeAdsLastOpenedAt == today;
+            }
+        }
+
+        internal bool startConsentGiven
+        {
+            get
+            {
+                return startConsentGivenAt != default(DateTime);
+            }
+        }
+
+        private string today
+        {
+            get
+            {
+                return DateTime.Now.ToString("yyyy-MM-dd");
+            }
+        }
+
+        private protected override string storageName
+        {
+            get
+            {
+                return nameof(User);
+            }
+        }
+
+        internal void AppInstalled()
+        {
+            if (string.IsNullOrWhiteSpace(firstAppVersion)) firstAppVersion = Application.version;
+
+            Save();
+        }
+
+        internal void RemoveAdsOpenedNow()
+        {
+            removeAdsLastOpenedAt = today;
+
+            Save();
+        }
+
+        internal override void Load()
+        {
+            firstAppVersion = PlayerPrefsUtils.GetFirstAppVersion_From(FIRST_APP_VERSION_PREF);
+            lastANRAt = PlayerPrefsUtils.GetDateTimeFromString_From(LAST_ANR_AT_PREF);
+            removeAdsLastOpenedAt = PlayerPrefs.GetString(REMOVE_ADS_LAST_OPENED_AT_PREF);
+            startConsentGivenAt = PlayerPrefsUtils.GetDateTimeFromString_From(START_CONSENT_GIVEN_AT_PREF);
+            targetedAds = PlayerPrefs.GetInt(TARGETED_ADS_PREF) == 1 ? true : false;
+        }
+
+        internal override void Save()
+        {
+            PlayerPrefsUtils.SetFirstAppVersion(FIRST_APP_VERSION_PREF, firstAppVersion);
+            PlayerPrefsUtils.SetDateTimeToString(LAST_ANR_AT_PREF, lastANRAt);
+            PlayerPrefs.SetString(REMOVE_ADS_LAST_OPENED_AT_PREF, removeAdsLastOpenedAt);
+            PlayerPrefsUtils.SetDateTimeToString(START_CONSENT_GIVEN_AT_PREF, startConsentGivenAt);
+            PlayerPrefs.SetInt(TARGETED_ADS_PREF, targetedAds ? 1 : 0);
+        }
+    }
+}

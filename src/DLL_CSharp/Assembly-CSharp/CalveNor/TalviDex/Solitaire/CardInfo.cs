@@ -1,0 +1,21 @@
+using System;
+
+namespace CalveNor.TalviDex.Solitaire
+{
+    [Serializable]
+    public class CardInfo : IEquatable<CardInfo>
+    {
+        public int number;
+        public Suit suit;
+
+        public bool Equals(CardInfo other)
+        {
+            return number == other.number && suit == other.suit;
+        }
+
+        public override string ToString()
+        {
+            return suit + ", " + number;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DebugCallback : MonoBehaviour
+{
+    public void ZZZ_DebugTest(string stringa)
+    {
+        Debug.Log("callback: " + stringa);
+    }
+}

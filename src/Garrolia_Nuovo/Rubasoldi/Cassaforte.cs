@@ -1,0 +1,37 @@
+namespace CalveNor.TalviDex.Rubasoldi
+{
+    using UnityEngine;
+
+    public class Cassaforte : MonoBehaviour
+    {
+        public Giocatore giocatore;
+
+        public GameObject meshCassaforte;
+        public ControllerRubasoldi controllerLivello;
+        public AudioClip suonoSoldi;
+
+        public void PrendiSoldo(Trascinabile soldo)
+        {
+            if (soldo.GetComponent<Moneta>())
+            {
+                Debug.Log("monrr");
+                controllerLivello.poolMonete.Release(soldo.gameObject);
+
+
+
+                controllerLivello.Punto(this.giocatore, 1);
+                AudioPlayer.GetInstance().PlayOneShotAmbient(suonoSoldi);
+            }
+            else if (soldo.GetComponent<Banconota>())
+            {
+                Debug.Log("soldr");
+                controllerLivello.poolBanconote.Release(soldo.gameObject);
+
+
+
+                controllerLivello.Punto(this.giocatore, 5);
+                AudioPlayer.GetInstance().PlayOneShotAmbient(suonoSoldi);
+            }
+        }
+    }
+}

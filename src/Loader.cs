@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Loader : MonoBehaviour {
+    public void SetActive(bool valore) {
+    }
+}

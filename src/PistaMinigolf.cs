@@ -1,0 +1,33 @@
+using UnityEngine;
+
+namespace CalveNor.TalviDex.Minigolf{
+	public class PistaMinigolf : MonoBehaviour
+	{
+		public Transform posizioneLancioCpuPerfetto;
+		public Transizione[] listaOstacoli;
+		[ButtonInspector(nameof(DisattivaOstacoliEditor), true, "DISATTIVA OSTACOLI")] [SerializeField] private bool inspector_bottone_10;
+		[ButtonInspector(nameof(AttivaOstacoliEditor), true, "ATTIVA OSTACOLI")] [SerializeField] private bool inspector_bottone_11;
+		
+		public void Entra(){
+			foreach(Transizione t in listaOstacoli)
+				t._DaFueraAlCentro();
+		}
+		
+		public void Esci(){
+			foreach(Transizione t in listaOstacoli)
+				t._DalCentroAlGentro();
+		}
+		
+		private void DisattivaOstacoliEditor(){
+			foreach(Transizione t in listaOstacoli)
+				t.transform.position += new Vector3(0f, 100f, 0f);
+		}
+		
+		private void AttivaOstacoliEditor(){
+			foreach(Transizione t in listaOstacoli){
+				t.transform.position = Vector3.zero;
+				t._DaFueraAlCentro();
+			}
+		}
+	}
+}

@@ -1,0 +1,585 @@
+using UnityEngine;
+using TMPro;
+using CalveNor.TalviDex.IntroTutorial;
+using CalveNor.Social;
+
+namespace CalveNor.TalviDex.Pool
+{
+    public class ControllerPool : ControllerLivello
+    {
+        public Giocatore turno;     //turno attuale giocatore
+
+        public Transform pallaBianca;   //transform della palla bianca
+
+        public Rigidbody2D[] listaPalle;    //array di tutte le palle rosse
+        public Rigidbody2D[] listaPalleBlu; //array di tutte le palle blu
+        public Rigidbody2D pallaBiancaRigidbody;    //rigidbody della palla bianca 
+
+        public Camera telecamera;   //riferimento alla tele
+        public AudioClip suonoPallaInBuca;  //suono della palla in buca
+
+        public float sogliaFermo;   //dopo quanto la palla si dice ferma
+        public Transform indicatorePallaFerma;  //riferimento palla bianca
+        public Transform posizioneBiancaIniziale;   //posizione in cui respawna la palla bianca
+        public Transform triggerPallaBianca;    //trigger in buca normale
+
+        public int numeroTiri;  //numero di tiri fatti in partita
+        public PallaBiliardoBianca pallaBiancaScript;   //riferimento agli script che verificano se la palla bianca è in buca
+        public AudioSource fischio; //suono Fischio in buca
+        public LayerMask layerMaskTraiettoria;  //filtra quali oggetti intersecare per la traiettoria
+        public Transform pallaNera; //transform della palla nera
+        public Transform containerPalline;   //container di tutte le palline colate
+
+        public int palleInBucaROSSEnelTurno; //conta le palle colate per verificare se il giocatore continua il turno
+        public int palleInBucaBLUnelTurno;
+
+        public bool isFallo;    //dice se è fallo il tiro attuale
+        public bool isAzioneFinita; //dice se l'azione è ancora in corso
+
+        //forza di tiro
+        public float potenzaLancio;
+        public float potenzaMassima;
+
+        public float velocitaMassimaPerEntrareInBuca;   //oltre questa velocità le palle non entrano in buca
+
+        public LineRenderer freccia;    //line renderer di colpo
+        public LineRenderer traiettoria;    //line renderer di traiettoria
+
+        public bool isCaricando;    //true mentre si esegue il tap per caricare la potenza di tiro
+        public bool isFermo;    //true quando tutte le  palle sono ferme
+        bool wasFermo;
+
+        public bool biancaHaColpito;    //viene settato da pallabiliardo bianca quando colpisce una palla per la prima volta
+
+        [ButtonInspector] [SerializeField] private bool inspector_bottone_10;
+        float timerFermo;   //timer per verificare se è trascorso il tempo necessario per cambiare turno
+
+        public override void Start()
+        {
+            base.Start();
+            
+                NomeBottoneHomeTutorial = "CoreButtonHome";
+
+            partitaTerminata = false;
+            resultPanel.SetActive(false);
+            gamePad.Inizializza(); //Inizializzo i listeners per il dodgePad
+            powerBar.Inizializza(); //Inizializzo i listeners per la barra di colpo
+
+            GestoreScene.ScriptLivelloCaricato();
+            this.gameObject.name = "Pool" + UIManagerPool.modalitaPool.ToString();
+            InitCaricaCampo();
+
+            StartCoroutine(FixedUpdateInputs());
+
+            GestoreTutorial tut = GestoreTutorial.Instance;
+            if (null != tut)
+            {
+                tut.ScriptLevelLoaded();
+            }
+        }
+
+        public override void Inizializza()
+        {
+            //inizializza le regole
+            GestorePoolMode.ModalitaTecnico = (GestorePoolMode.MODALITA_BILIARDO)UIManagerPool.modalitaPool;
+            GestorePoolMode gestore = FindObjectOfType<GestorePoolMode>();
+            inizializzazioneRegole = gestore.Init(this);
+
+            isEndTutorial = GestoreTutorial.Instance == null || GestoreTutorial.Instance != null && GestoreTutorial.Instance.varGenerali.isTutorialEnd;
+        }
+
+        public void PallaInBuca(TipoPallaBiliardo tipoPalla, GameObject pallaInBuca, Transform buca)
+        {
+            //nel caso di fallo o punto, apri le reazioni
+            if (isFallo || isPunto)
+            {
+                if (isGameOver)
+                {
+                    InputManager.Instance.RemoveAllListeners(); return;
+                }
+                InputManager.Instance.RemoveAllListeners();
+                if (isFallo)
+                {
+                    StartCoroutine(OpenReazioneFalloCoroutine());
+                }
+                if (isPunto)
+                {
+                    StartCoroutine(OpenReazionePuntoCoroutine());
+                }
+                return;
+            }
+
+            switch(tipoPalla)
+            {
+                case TipoPallaBiliardo.Bianca:
+                    BiancaInBuca();
+                    break;
+                case TipoPallaBiliardo.Nera:
+                    NeraInBuca();
+                    break;
+                case TipoPallaBiliardo.PallaBlu:
+                    break;
+                case TipoPallaBiliardo.PallaRossa:
+                    break;
+                default:
+                    break;
+            }
+
+            if (giocatoreEsegueMossa)
+            {
+                ControllaPalle(pallaInBuca,buca);
+                this.inizializzazioneRegole.CheckRegole(pallaInBuca);
+            }
+
+            GameObject pallaInBucaSoundFake = new GameObject("pallaInBucaSound");
+            AudioSource as_pallaInBucaSoundFake = pallaInBucaSoundFake.AddComponent<AudioSource>();
+            as_pallaInBucaSoundFake.volume = AudioSettingsData.EFFECT_VOLUME;
+            as_pallaInBucaSoundFake.PlayOneShot(suonoPallaInBuca);
+            Destroy(pallaInBucaSoundFake, 1);
+
+        }
+
+        void CambiaTurno()
+        {
+            //analizza i dati della partita
+            ControllaAssegnazioni();
+            if (!CheckVittoria())
+            {
+
+                ControllaFallo();
+                ControllaPresaPalla();
+                AzioneFinita();
+            }
+        }
+
+        void BiancaInBuca()
+        {
+            isFallo = true;
+        }
+
+        void BloccaPalle()
+        {
+            if(timerFermo>= sogliaFermo)
+            {
+                foreach (Rigidbody2D p in listaPalle)
+                {
+                    p.velocity = Vector3.zero;
+                    p.angularVelocity = 0; //anche la rotazione viene stoppata
+                }
+                foreach(Rigidbody2D p in listaPalleBlu)
+                {
+                    p.velocity = Vector3.zero;
+                    p.angularVelocity = 0; //anche la rotazione viene stoppata
+                }
+                pallaBiancaRigidbody.velocity = Vector3.zero;
+                pallaBiancaRigidbody.angularVelocity = 0; //anche la rotazione viene stoppata
+                
+            }
+        }
+
+        void NeraInBuca()
+        {
+        }
+
+        public void Fallo(Giocatore giocatore)
+        {
+        }
+
+        public void Punto(Giocatore giocatore)
+        {
+        }
+
+        bool PalleInTween()
+        {
+            foreach(Rigidbody2D p in listaPalle)
+            {
+                if (p.gameObject.transform.GetComponent<PallaBiliardoBianca>() != null) continue;
+
+                if (LeanTween.isTweening(p.gameObject))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        Transform TrovaPallaCPU()
+        {
+            foreach(Rigidbody2D p in listaPalle)
+            {
+                if(p.GetComponent<PallaBiliardoBianca>()) continue;
+             
+                PallaOtto po = p.GetComponent<PallaOtto>();
+                if (po != null) continue;
+
+                //raycast sx
+                RaycastHit2D hitSx = Physics2D.Raycast(p.position, Vector2.left, Mathf.Infinity, layerMaskTraiettoria);
+                if (hitSx.collider != null && (hitSx.collider.gameObject.name.Equals("TriggerTop") || hitSx.collider.gameObject.name.Equals("TriggerCenter") || hitSx.collider.gameObject.name.Equals("TriggerBot")))
+                {
+                  
+                        return p.transform;
+                   
+
+                }
+
+                //raycast dx
+                RaycastHit2D hitDx = Physics2D.Raycast(p.position, Vector2.right, Mathf.Infinity, layerMaskTraiettoria);
+                if (hitDx.collider != null && (hitDx.collider.gameObject.name.Equals("TriggerTop") || hitDx.collider.gameObject.name.Equals("TriggerCenter") || hitDx.collider.gameObject.name.Equals("TriggerBot")))
+                {
+                 
+                        return p.transform;
+                  
+                }
+
+                //raycast centrale alto
+                RaycastHit2D hitUp = Physics2D.Raycast(p.position, Vector2.up, Mathf.Infinity, layerMaskTraiettoria);
+                if (hitUp.collider != null)
+                {
+                    if (hitUp.collider.gameObject.name.Equals("TriggerCenter"))
+                    {
+
+                     
+                        
+                            return p.transform;
+
+                        
+                    }
+                }
+
+                //raycast centrale basso
+                RaycastHit2D hitDown = Physics2D.Raycast(p.position, Vector2.down, Mathf.Infinity, layerMaskTraiettoria);
+                if (hitDown.collider != null)
+                {
+                    if (hitDown.collider.gameObject.name.Equals("TriggerCenter"))
+                    {
+                        
+                            return p.transform;
+
+                         
+                    }
+                }
+            }
+            return null;   
+        }
+
+        public void TiroCPU()
+        {
+            if (InputManager.Instance != null) { InputManager.Instance.RemoveAllListeners(); }
+            Transform pallaDaCPU = TrovaPallaCPU();
+            if (pallaDaCPU != null)
+            {
+                float tempo = UnityEngine.Random.Range(0.1f, 2.0f);
+                Invoke(nameof(TiroCPUdelayed), tempo);
+
+                UIManagerPool.cpuTimer = tempo;
+                UIManagerPool.cpuMossa = true;
+            }
+        }
+
+        public void TiroCPUdelayed()
+        {
+            Transform pallaDaCPU = TrovaPallaCPU();
+            if (pallaDaCPU == null) return;
+
+            Vector3 toDirezione = ((Vector2)pallaDaCPU.position - pallaBiancaRigidbody.position).normalized;
+            toDirezione.x = UnityEngine.Random.Range(toDirezione.x - 0.03f, toDirezione.x + 0.03f);
+
+            Tocco klik = new Tocco(telecamera.WorldToScreenPoint(-toDirezione), VariableManager.potenzaPress);
+            OnKeep(klik);
+
+            Tocco unklik = new Tocco(telecamera.WorldToScreenPoint(-toDirezione), VariableManager.forzaPress);
+            OnRelease(unklik);
+        }
+
+        //se palla in buca non era dell'avversario oppure era fallo, passa il turno
+        void AzioneFinita()
+        {
+            if (giocatoreEsegueMossa && turno == Giocatore.S1)
+            {
+                FindObjectOfType<ControllerEnvironmentCameraMovements>().MoveToPosition(Giocatore.S2);
+            }
+            else if (!giocatoreEsegueMossa || turno == Giocatore.S2)
+            {
+                FindObjectOfType<ControllerEnvironmentCameraMovements>().MoveToPosition(Giocatore.S1);
+            }
+            turno = turno == Giocatore.S1 ? Giocatore.S2 : Giocatore.S1;
+            return;
+            
+        }
+
+        bool ControllaSeFermo()
+        {
+            int tot = 0;  //num palline possibili
+            tot += listaPalle.Length;
+            tot += 1; //palla bianca
+
+            int stop = 0;
+            foreach (Rigidbody2D r in listaPalle)
+            {
+                if (r.velocity == Vector2.zero)
+                    stop++;
+            }
+            if(pallaBiancaRigidbody.velocity==Vector2.zero)
+            {
+                stop++;
+            }
+
+            if (stop >= tot)
+                return true;
+            else
+                return false;
+        }
+
+        void FixedUpdate()
+        {
+	        isFermo = ControllaSeFermo();
+
+            //se è stato fermo fino ad'ora controllo se lo sono ancora
+            if (wasFermo)
+            {
+                for (int i = 0; i < listaPalle.Length; i++)
+                {
+                    if (listaPalle[i] == null) { continue; }
+                    if (listaPalle[i].gameObject.activeInHierarchy)
+                    {
+                        if (listaPalle[i].velocity.sqrMagnitude > .01f)
+                        {
+                            wasFermo = false;
+                        }
+                    }
+                }
+                if (pallaBiancaRigidbody.velocity.sqrMagnitude > .01f)
+                {
+                    wasFermo = false;
+                }
+            }
+
+            if(isFermo && !wasFermo)
+            {
+                wasFermo = true;
+                timerFermo = 0;
+
+                if (AreAllPlayerLinesRemoved() && !isEndingPartita)
+                {
+                    StartCoroutine(SetGameOver(false));
+                }
+                else
+                {
+                    StartCoroutine(CambioTiro());
+                }
+                return;
+            }
+            else if (!isFermo && wasFermo)
+            {
+                wasFermo = false;
+            }
+
+
+	        //se le palle sono ferme e l'azione non è ancora stata dichiarata finita, 
+	        //azzero il timer e dichiaro finita l'azione
+	        if(isFermo && isAzioneFinita == false)
+	        {
+	            timerFermo = 0;
+	
+	            isAzioneFinita = true;
+	        }
+
+            //Ogni frame le palle vengono bloccate se non sono effettivamente ferme
+            BloccaPalle();
+
+        }
+        
+        public void LanciaPalla(Vector2 direzione)
+        {
+            isFallo = false;
+            isPunto = false;
+            isAzioneFinita = false;
+            isCaricando = false;
+            palleInBucaROSSEnelTurno = 0;
+            palleInBucaBLUnelTurno =0;
+            numeroTiri++;
+            DataHandler.TotalShots++;
+            
+            pallaBiancaRigidbody.velocity = Vector2.zero;
+            pallaBiancaRigidbody.velocity = direzione;
+
+            pallaBiancaScript.primaPallaColpita = TipoPallaBiliardo.Bianca;
+        }
+
+        public void OnDrag(Tocco tocco)
+        {
+            if (indicatorePallaFerma.gameObject.activeInHierarchy)
+            {
+                freccia.gameObject.SetActive(true);
+                indicatorePallaFerma.gameObject.SetActive(false);
+            }
+
+            Vector3 forzaTocco;
+
+            if (tocco.posizioneTocco.x > telecamera.pixelWidth / 2)
+            { //dx min=0 max=n
+                forzaTocco = new Vector2(tocco.posizioneTocco.x, tocco.posizioneTocco.y);
+            }
+            else
+            {
+                forzaTocco = new Vector2(tocco.posizioneTocco.x, tocco.posizioneTocco.y);
+            }
+
+            Vector3 posizionePallaCamera = telecamera.WorldToScreenPoint(pallaBianca.position);
+
+            posizionePallaCamera.z = 1;
+            Vector3 differenzaPosizione = forzaTocco - posizionePallaCamera;
+            differenzaPosizione = differenzaPosizione.normalized;
+
+            float angle = Mathf.Atan2(differenzaPosizione.y, differenzaPosizione.x) * Mathf.Rad2Deg;
+            Quaternion rotation = Quaternion.Euler(0, 0, angle - 90);
+
+            float scaleFreccia = Vector3.Distance(telecamera.WorldToScreenPoint(pallaBianca.position), forzaTocco) * 100;
+            float distanza = Vector3.Distance(telecamera.WorldToScreenPoint(pallaBianca.position), forzaTocco);
+
+            Vector3 newFreccia = new Vector3(pallaBianca.transform.position.x, 1.7f, pallaBianca.transform.position.z - (scaleFreccia) / 500);
+
+            freccia.SetPosition(0, newFreccia);
+
+            Gradient gradient = new Gradient();
+            if (GestorePoolMode.ModalitaTecnico == GestorePoolMode.MODALITA_BILIARDO.Tecnico)
+            {
+                gradient.SetKeys(
+                new GradientColorKey[] {
+                new GradientColorKey(Color.HSVToRGB(Mathf.Lerp(.3f, 0.15f, _potenzaTiri[2] / 100), 1, _potenzaTiri[2] / 100), 0),
+                new GradientColorKey(Color.HSVToRGB(Mathf.Lerp(0.15f, 0.0f, _potenzaTiri[1] / 100), 1, _potenzaTiri[1] / 100), _potenzaTiri[1] / 100),
+                new GradientColorKey(Color.HSVToRGB(Mathf.Lerp(0.0f, 0.0f, _potenzaTiri[0] / 100), 1, _potenzaTiri[0] / 100), _potenzaTiri[0] / 100)
+                },
+                new GradientAlphaKey[] {
+                new GradientAlphaKey(1, 0f),
+                new GradientAlphaKey(1, 1)
+                    }
+                );
+            }
+            else
+            {
+                gradient.SetKeys(
+                new GradientColorKey[] {
+                new GradientColorKey(UIManagerPool.diventaGialloMassimo, 0),
+                    new GradientColorKey(UIManagerPool.diventaBlumassimo, 1.0f)
+                },
+                new GradientAlphaKey[] {
+                new GradientAlphaKey(1, 0),
+                    new GradientAlphaKey(1, 1)
+                    }
+                );
+            }
+
+            traiettoria.colorGradient = gradient;
+            freccia.colorGradient = gradient;
+
+            freccia.gameObject.transform.rotation = rotation;
+            freccia.startWidth = 0.15f;
+            freccia.endWidth = 0.07f;
+
+            freccia.SetPosition(1, newFreccia - new Vector3(differenzaPosizione.x * (distanza < 0.95f ? distanza : 0.95f), 0, differenzaPosizione.y * (distanza < 0.95f ? distanza : 0.95f)));
+        }
+
+        public void OnKeep(Tocco tocco)
+        {
+            //Fade out del marker
+            GestorePoolMode GestorePoolMode = FindObjectOfType<GestorePoolMode>();
+            if (GestorePoolMode != null)
+            {
+                if (GestorePoolMode.MarkerCorrente != null)
+                    GestorePoolMode.MarkerCorrente.StartColorFading();
+            }
+
+            //Maggiorazione potenza di tiro
+            if (potenzaLancio < potenzaMassima)
+            {
+                potenzaLancio += .1f;
+            }
+            else
+                if (potenzaLancio > potenzaMassima)
+                    potenzaLancio = potenzaMassima;
+
+            if (freccia.gameObject.activeInHierarchy == false) freccia.gameObject.SetActive(true);
+
+            Vector3 forzaTocco;
+            forzaTocco = new Vector2(tocco.posizioneTocco.x, tocco.posizioneTocco.y);
+
+            Vector3 posizionePallaCamera = telecamera.WorldToScreenPoint(pallaBianca.position);
+            posizionePallaCamera.z = 1;
+            Vector3 differenzaPosizione = forzaTocco - posizionePallaCamera;
+            differenzaPosizione = differenzaPosizione.normalized * -1;
+
+            float angle = Mathf.Atan2(differenzaPosizione.y, differenzaPosizione.x) * Mathf.Rad2Deg;
+            Quaternion rotation = Quaternion.Euler(0, 0, angle + 270);
+
+            float scaleFreccia = 3f + Vector3.Distance(telecamera.WorldToScreenPoint(pallaBianca.position), forzaTocco) * 100;
+
+            Vector3 newFreccia = new Vector3(pallaBianca.transform.position.x, 1, pallaBianca.transform.position.z - (scaleFreccia) / 500);
+
+            LineRenderer traiettoria = freccia.gameObject.transform.GetChild(2).GetChild(0).gameObject.GetComponent<LineRenderer>();
+
+            freccia.gameObject.transform.GetChild(2).position = pallaBianca.position;
+            freccia.gameObject.transform.GetChild(2).rotation = Quaternion.Euler(new Vector3(90 + angle, -90, 90));
+
+
+            traiettoria.SetPosition(0, Vector3.zero);
+            traiettoria.SetPosition(1, new Vector3(0, 0, -potenzaLancio * 1.35f));
+
+            freccia.startWidth = 0.05f;
+            freccia.endWidth = 0.005f;
+
+            if (!FindObjectOfType<ControllerEnvironmentCameraMovements>().isRotating)
+            {
+                Vector3 lerpPos = new Vector3(differenzaPosizione.x * 3 * (0.45f - 4.0f * (potenzaLancio - 2.5f) / 3.0f), 0.45f * Mathf.Lerp(.69f, .65f, freccia.transform.rotation.y * -1), differenzaPosizione.y * 3 * (0.45f - 4.0f * (potenzaLancio - 2.5f) / 3.0f));
+                pallaBianca.transform.localPosition = lerpPos;
+            }
+            
+
+            if (!isCaricando)
+                isCaricando = true;
+            
+               
+           
+                if (GestorePoolMode.ModalitaTecnico != GestorePoolMode.MODALITA_BILIARDO.Tecnico)
+                {
+                    traiettoria.startColor = UIManagerPool.diventaGialloMassimo;   //potenza piena
+                traiettoria.endColor = UIManagerPool.diventaBlumassimo;
+
+                    freccia.startColor = UIManagerPool.diventaGialloMassimo;   //potenza piena
+                freccia.endColor = UIManagerPool.diventaBlumassimo;
+
+                }
+            
+        }
+
+        public void OnRelease(Tocco tocco)
+        {
+            if (InputManager.Instance != null)
+            {
+                InputManager.Instance.RemoveAllListeners();
+            }
+
+            Vector3 forzaTocco;
+
+            forzaTocco = new Vector2(tocco.posizioneTocco.x, tocco.posizioneTocco.y);
+
+ 
+
+            Vector3 posizionePallaCamera = telecamera.WorldToScreenPoint(pallaBianca.position);
+            posizionePallaCamera.z = 1;
+            Vector3 differenzaPosizione = forzaTocco - posizionePallaCamera;
+            differenzaPosizione = differenzaPosizione.normalized * -1;
+
+            freccia.gameObject.SetActive(false);
+            isCaricando = false;
+
+            if (tocco.tempoPressStart > .3f)
+            {
+                LanciaPalla(new Vector2(differenzaPosizione.x, differenzaPosizione.y) * potenzaLancio);
+            }
+
+           
+            potenzaLancio = 1f;
+        }
+    }
+}

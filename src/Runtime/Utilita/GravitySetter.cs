@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class GravitySetter : MonoBehaviour
+{
+    public Dimensioni dimensioni;
+    public Vector3 vettoreGravita;
+
+    void Start()
+    {
+        ImpostaGravita();
+        this.enabled = false;
+    }
+
+    public void ImpostaGravita()
+    {
+        Physics.gravity = vettoreGravita;
+    }
+}

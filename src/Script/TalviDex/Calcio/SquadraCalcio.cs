@@ -1,0 +1,38 @@
+using UnityEngine;
+
+namespace CalveNor.TalviDex.Calcio{
+    public class SquadraCalcio : MonoBehaviour{
+
+        public ControllerCalcio controller;
+        public Giocatore giocatore;
+        public GiocatoreCalcio[] giocatoriSquadra; //All'interno di un array ci sono i giocatori della squadra
+        private float[] modificatoriGiocatori;
+
+        // Use this for initialization
+        public void Start(){
+            this.modificatoriGiocatori = new float[5];
+        }
+
+        public void JoystickOnKeep(Vector2 direzione){//Durante il movimento, tutti i giocatori eseguono una Corsa
+            for(int i = 0; i<giocatoriSquadra.Length; i++){
+                giocatoriSquadra[i].Corri(direzione);
+            }
+        }
+
+        public void JoystickOnRelease(){
+            for(int i = 0; i<giocatoriSquadra.Length; i++){
+                giocatoriSquadra[i].Fermati();
+            }
+        }
+
+        void Update(){
+            
+        }
+
+        public void ResettaGiocatori(){
+            for(int i = 0; i<giocatoriSquadra.Length; i++){
+                giocatoriSquadra[i].Resetta(); //Funzione per resettare i giocatori nella posizione iniziale, utile quando si fa goal
+            }
+        }
+    }
+}

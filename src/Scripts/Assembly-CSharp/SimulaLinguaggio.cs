@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class SimulaLinguaggio : Singleton<SimulaLinguaggio>
+{
+	private void Reset()
+	{
+	}
+
+	public SystemLanguage lingua = SystemLanguage.French;
+}

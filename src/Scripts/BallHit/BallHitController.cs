@@ -1,0 +1,130 @@
+using System.Collections;
+using UnityEngine;
+using Random = UnityEngine.Random;
+
+namespace CalveNor.TalviDex.BallHit
+{
+    public class BallHitController : ControllerLivello
+    {
+        public static BallHitController Instance;
+        
+        public CannonSettings cpuPlayer;
+        [Header("BeachBall interval")]
+        public Vector2 interval;
+        [SerializeField] private float timeToRestartMatch = 3f;
+        public float timeToReArmCannon = 5f;
+        public GameObject redCannon;
+        public GameObject blueCannon;
+        public GameObject beachBall;
+
+        [SerializeField] private BeachBallHandler beachBallHandler;
+        [SerializeField] private CannonMovementHandler cannonMovementHandler;
+        private bool canRoll = true;
+        
+        [SerializeField, Header("Particles")] private ParticleSystem bulletParticle;
+        [SerializeField] private ParticleSystem redBulletFX;
+        [SerializeField] private ParticleSystem blueBulletFX;
+        [SerializeField] private ParticleSystem bluePlayerScored;
+        [SerializeField] private ParticleSystem redPlayerScored;
+        
+        [SerializeField] private AudioClip[] bulletHitWall;
+        [SerializeField] private AudioClip[] bulletHitBeachBall;
+        [SerializeField] private AudioClip[] beachBallShrinkAudio;
+        
+        [Header("DEBUG"), Tooltip("Delay value is to the CPU to wait before take a shot")]
+        [SerializeField] private Vector2 delayValue;
+        public float winScreenCallbackTime;
+        
+        private void Awake()
+        {
+            if (Instance == null)
+                Instance = this;
+            else
+                Destroy(gameObject);
+        }
+        private void Update()
+        {
+        }
+
+        private void OnDestroy()
+        {
+            StopAllCoroutines();
+            Instance = null;
+        }
+        
+        #region REFRESH MATCH IMPLEMENTATION
+        
+        public IEnumerator RestartMatchCoroutine()
+        {
+            yield return new WaitForSecondsRealtime(timeToRestartMatch);
+            RestartMatch();
+            beachBallHandler.RestartMatch();
+        }
+
+        public void RestartMatch()
+        {
+            LeanTween.delayedCall(0.25f, () =>
+            {
+                redCannon.GetComponent<RedCannon>().RefreshMatch();
+                blueCannon.GetComponent<BlueCannon>().RefreshMatch();
+            });
+        }
+
+        #endregion
+
+        #region BULLET & BEACH BALL
+
+        public void PlayBulletEffects(bool isWall)
+        {
+            // Play hit effect
+            var randIndex = Random.Range(0, bulletHitWall.Length);
+            var hitRandAudio = (isWall) ? bulletHitWall [randIndex] : bulletHitBeachBall [randIndex];
+            AudioController.Instance?.Play (hitRandAudio);
+            Instantiate(bulletParticle, beachBall.transform.position, bulletParticle.gameObject.transform.rotation);
+        }
+
+        public void PlayGoalEffect(bool isRedGoal)
+        {
+            if (isRedGoal)
+                bluePlayerScored.Play();
+            else
+                redPlayerScored.Play();
+        }
+
+        public void PlayBallEffect()
+        {
+            var shrinkRandAudio = beachBallShrinkAudio [Random.Range(0, beachBallShrinkAudio.Length)];
+            AudioController.Instance?.PlayAsSFX(shrinkRandAudio, Random.Range(0.3f, 0.6f));
+            Instantiate(redBulletFX, beachBall.transform.position, redBulletFX.gameObject.transform.rotation);
+        }
+
+        #endregion
+        
+        #region USED BY CPU ONLY
+
+        public void cpuConfig(bool offAngle, bool missing, float _delay)
+        {
+            if (offAngle)
+                cpuPlayer.ShootBulletReceiver();
+            else if (!missing)
+                cpuPlayer.ShootBullet();
+            else {
+                StartCoroutine(MissingShotDelay(_delay));
+            }
+        }
+        
+        private IEnumerator MissingShotDelay(float delayTime)
+        {
+            yield return new WaitForSeconds(delayTime);
+            redCannon.GetComponent<RedCannon>().ShootInvalidBullet();
+        }
+        
+        #endregion
+
+        private IEnumerator ResetRollTimer()
+        {
+            yield return new WaitForSecondsRealtime(timeToReArmCannon);
+            canRoll = true;
+        }
+    }
+}

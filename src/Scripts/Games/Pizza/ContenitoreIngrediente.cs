@@ -1,0 +1,42 @@
+using CalveNor.Api;
+using CalveNor.TalviDex.Generic;
+using UnityEngine;
+
+namespace CalveNor.TalviDex.Pizza
+{
+	public class ContenitoreIngrediente : MonoBehaviour
+	{
+		public IngredientePizza CreaIngrediente(Tocco tocco, ControllerPizza controller)
+		{
+			GameObject gameObject = this.poolIngredienti.GetObject(base.transform.position, Quaternion.identity);
+			IngredientePizza component = gameObject.GetComponent<IngredientePizza>();
+			bool flag = controller.tipoPizza == 2;
+			if (flag)
+			{
+				MeshRenderer componentInChildren = component.sprite.GetComponentInChildren<MeshRenderer>();
+				bool flag2 = componentInChildren != null;
+				if (flag2)
+				{
+					bool flag3 = !componentInChildren.material.HasTexture("_ColoriPizzaTex");
+					if (flag3)
+					{
+						Debug.LogWarning("Nel material dell'ingrediente non è presente la texture _ColoriPizzaTex");
+					}
+					else
+					{
+						componentInChildren.material.SetTexture("_ColoriPizzaTex", (Texture)MonoBehaviourSingleton<DataManager>.Instance.GameData.CurrentPlayMode.GetPropertyValue(PropertyType.Skin));
+					}
+				}
+			}
+			component.AssegnaTocco(tocco, controller);
+			bool flag4 = base.GetComponent<MeshRenderer>() != null;
+			if (flag4)
+			{
+				base.GetComponent<MeshRenderer>().enabled = false;
+			}
+			return component;
+		}
+
+		public PoolSystem poolIngredienti;
+	}
+}

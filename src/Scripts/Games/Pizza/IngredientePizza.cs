@@ -1,0 +1,96 @@
+using MetadataSO.Party;
+using UnityEngine;
+
+namespace CalveNor.TalviDex.Pizza
+{
+	public class IngredientePizza : MonoBehaviour
+	{
+		internal Tocco ToccoCollegato
+		{
+			get
+			{
+				return this.toccoCollegato;
+			}
+		}
+
+		public void AssegnaTocco(Tocco toccoCollegato, ControllerPizza controller)
+		{
+			this.toccoCollegato = toccoCollegato;
+			this.controller = controller;
+		}
+
+		public void VaiInPosizione(Vector3 posizione)
+		{
+			LeanTween.moveLocal(base.gameObject, posizione, this.controller.tempoAttrazioneIngrediente).setEase(LeanTweenType.easeInOutCubic);
+		}
+
+		private void Update()
+		{
+			bool interagibile = this.toccoCollegato.controlloInterno.Interagibile;
+			if (interagibile)
+			{
+				this.sprite.position = new Vector3(this.toccoCollegato.transform.position.x, this.toccoCollegato.transform.position.y, -0.01f);
+			}
+			this.transform.position = new Vector3(this.transform.position.x, this.transform.position.y, -0.01f);
+			this.ombra.position = this.sprite.position + this.offsetOmbra;
+		}
+
+		public void Distruggi(bool usaSuono = true)
+		{
+			bool flag = this.controller.particelleDistruzione != null;
+			if (flag)
+			{
+				this.controller.particelleDistruzione.transform.position = this.transform.position;
+				this.controller.particelleDistruzione.Play();
+			}
+			bool flag2 = this.controller.suonoIngredienteButtato != null && usaSuono;
+			if (flag2)
+			{
+				MonoBehaviourSingleton<AudioController>.Instance.PlaySFX(this.controller.suonoIngredienteButtato);
+			}
+			base.gameObject.SetActive(false);
+		}
+
+		public void MettiSullaPizza()
+		{
+			IngredientePizza.TipoIngredientePizza tipoIngrediente = this.tipoIngrediente;
+			IngredientePizza.TipoIngredientePizza tipoIngredientePizza = tipoIngrediente;
+			if (tipoIngredientePizza != IngredientePizza.TipoIngredientePizza.Basilico)
+			{
+				this.Distruggi(true);
+			}
+			else
+			{
+				this.sprite.localRotation = Quaternion.Euler(0f, 0f, 90f);
+			}
+			bool flag = this.controller.suonoIngredientePosizionato != null;
+			if (flag)
+			{
+				MonoBehaviourSingleton<AudioController>.Instance.PlaySFX(this.controller.suonoIngredientePosizionato);
+			}
+		}
+
+		public IngredientePizza.TipoIngredientePizza tipoIngrediente;
+
+		public Transform sprite;
+
+		public Transform ombra;
+
+		public Vector3 offsetOmbra;
+
+		private Tocco toccoCollegato;
+
+		private ControllerPizza controller;
+
+		public enum TipoIngredientePizza
+		{
+			Pomodoro,
+			Mozzarella,
+			Fungo,
+			Acciuga,
+			Basilico,
+			Salame,
+			Nessuno
+		}
+	}
+}

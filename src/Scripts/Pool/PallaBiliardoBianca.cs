@@ -1,0 +1,27 @@
+using UnityEngine;
+
+namespace CalveNor.TalviDex.Pool
+{
+
+    public class PallaBiliardoBianca : MonoBehaviour
+    {
+        public Rigidbody2D myRigidbody;
+        public float sogliaVelocita;    //velocità minima per respawnare palla bianca (nel caso di fallo)
+        public ControllerPool controllerLivello;
+
+        public TipoPallaBiliardo primaPallaColpita;
+        //al primo contatto della bianca registro il tipo di palla colpita
+        void OnCollisionEnter2D(Collision2D collisione)
+        {
+            if(controllerLivello.biancaHaColpito == false)
+            {
+                DataHandler.RedShotsMade += 1;
+                controllerLivello.biancaHaColpito = true; 
+                primaPallaColpita = collisione.gameObject.GetComponent<PallaBiliardoBianca>() != null? TipoPallaBiliardo.Bianca: collisione.gameObject.GetComponent<PallaOtto>() != null? TipoPallaBiliardo.Nera: collisione.gameObject.GetComponent<SpriteRenderer>().color.r> .8f? TipoPallaBiliardo.PallaRossa: TipoPallaBiliardo.PallaBlu;
+            }
+
+        }
+
+
+    }
+}

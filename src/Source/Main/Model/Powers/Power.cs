@@ -1,0 +1,121 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using CalveNor.Shared.Models.MapReducing;
+using CalveNor.TalviDex.TapMatch.Levels.Model;
+using CalveNor.TalviDex.TapMatch.Utils;
+using CalveNor.TalviDex.TapMatch.Services;
+
+namespace CalveNor.TalviDex.TapMatch.Shared.Model.Powers
+{
+    abstract internal class Power : CalveNor.Shared.Models.ModelBase
+    {
+        static private readonly int INITIAL_AMOUNT = 20;
+        internal static readonly string INCREASED_COUNT_PREF = "pu_icp_";
+        internal static readonly string USED_COUNT_PREF = "pu_ucp_";
+        internal readonly int coinsPrice;
+        internal readonly int purchaseAmount;
+        internal readonly int videoAmount;
+        internal int increasedCount;
+        internal int usedCount;
+        internal event Action<Power> OnSaved;
+        internal static event Action<Power> OnSavedAny;
+
+        internal int amount { get { return defaultAmount + increasedCount - usedCount; } }
+        internal string shortType { get { return GetType().Name; } }
+        internal int unlockLevelNumber { get { return int.MaxValue; } }
+        internal bool locked { get { return Main.levelNumber < unlockLevelNumber; } }
+        private protected override string storageName { get { return USED_COUNT_PREF + shortType; } }
+
+        private static Dictionary<Type, Power> powersByType;
+        private static Dictionary<string, Power> powersByShortType;
+
+        internal static Power FindByType(Type type)
+        {
+            InitializeStatics();
+            return powersByType.TryGetValue(type, out Power value) ? value : null;
+        }
+
+        internal static Power FindByShortType(string shortType)
+        {
+            InitializeStatics();
+            return powersByShortType.TryGetValue(shortType, out Power value) ? value : null;
+        }
+
+        public static IEnumerable<Power> FindAll()
+        {
+            InitializeStatics();
+            return new List<Power>(powersByType.Values);
+        }
+
+        internal override void Load()
+        {
+            usedCount = LoadInt(USED_COUNT_PREF);
+        }
+
+        internal override void Save()
+        {
+            base.Save();
+            OnSaved?.Invoke(this);
+            OnSavedAny?.Invoke(this);
+        }
+
+        internal bool Purchase()
+        {
+            if (EconomyService.SpendCoins(coinsPrice))
+            {
+                Level.current.powers.Change(defaultAmount + purchaseAmount);
+                Program.adpieService.TrackSpend("Power", AnalyticsService.ItemType.Boost, GetType().Name, coinsPrice, "Coins");
+                return true;
+            }
+
+            return false;
+        }
+
+        internal void VideoWatched()
+        {
+            Level.current.powers.Change(defaultAmount + videoAmount);
+        }
+
+        internal void Use(bool free)
+        {
+            usedCount++;
+
+            if (free)
+            {
+                Program.adpieService.TrackSpend("Power", AnalyticsService.ItemType.Boost, GetType().Name, 0, "Free");
+            }
+        }
+
+        internal void Increase(int amount)
+        {
+            increasedCount += amount;
+        }
+
+        internal void ResetToZero()
+        {
+            usedCount = 0;
+        }
+
+        private static void AddPower(Power power)
+        {
+            powersByType.Add(power.GetType(), power);
+            powersByShortType.Add(power.shortType, power);
+        }
+
+        private static void InitializeStatics()
+        {
+            if (powersByType == null)
+            {
+                powersByType = new Dictionary<Type, Power>();
+                powersByShortType = new Dictionary<string, Power>();
+
+                AddPower(new HandPower());
+                AddPower(new HammerPower());
+                AddPower(new ClearPower());
+                AddPower(new MultiClearPower());
+                AddPower(new AutoPower());
+            }
+        }
+    }
+}

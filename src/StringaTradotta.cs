@@ -1,0 +1,34 @@
+using UnityEngine;
+
+[CreateAssetMenu(fileName = "StringaTradotta", menuName = "Localize/Assets/New Transletad String")]
+public class StringaTradotta : ScriptableObject
+{
+	[Header("- Per il Debug:")]
+	public bool debug;
+
+	[Tooltip("Serve per cercare la stringa sostitutiva nell'ArrayTraduzioni che si trova nel Localizzatore, quano viene cambiata la lingua di gioco")]
+	[EnableIf("debug")]
+	public SystemLanguage lingua;
+	[Header("- Traduzioni:"), Reordable]
+	public Traduzione[] listaTraduzioni;
+
+    public string GetStringaTradotta()
+	{
+		int lunghezza = listaTraduzioni.Length;
+
+		if (lunghezza == 0)
+		{
+			return "Va aggiunto qualcosa alla LISTA TRADUZIONI";
+		}
+		else
+		{
+			return listaTraduzioni[0].stringa;
+		}
+	}
+
+	public int GetResize()
+	{
+		int newArrayLength = listaTraduzioni.Length;
+		return newArrayLength;
+	}
+}

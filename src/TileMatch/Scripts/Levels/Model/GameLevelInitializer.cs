@@ -1,0 +1,25 @@
+using UnityEngine;
+using CalveNor.TalviDex.TapMatch.Levels.Model;
+using CalveNor.TalviDex.TapMatch.Stacks.Model;
+using CalveNor.TalviDex.TapMatch.Tiles.Model;
+using CalveNor.Shared;
+using CalveNor.Shared.InAppPurchasing;
+using CalveNor.Shared.ObserverPattern;
+
+namespace CalveNor.TileMatch
+{
+    internal class GameLevelInitializer : LevelInitializer
+    {
+        private protected override int GetAdjustedMaxStackSize(int maxStackSize)
+        {
+            foreach (string itemId in ((GameSettings)Settings.instance).itemsThatIncreaseStackSize)
+            {
+                if (ShopController.IsItemPurchased(itemId))
+                {
+                    maxStackSize++;
+                }
+            }
+            return maxStackSize;
+        }
+    }
+}

@@ -1,0 +1,941 @@
+using System;
+using System.Collections.Generic;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+[DefaultExecutionOrder(-1000)]
+public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
+{
+    [ReadOnly]
+    public int tweenGenerati;
+    [ReadOnly]
+    public int tweenAttivi;
+
+    [SerializeField]
+    [ButtonInspector("StampaTweenAttivi", true)]
+    [EnableInPlayMode]
+    private bool inspector_bottone_95;
+
+    public List<Tween> listaTween;
+    [HideInInspector]
+    public float deltaTime;
+    [HideInInspector]
+    public float unscaledDeltaTime;
+
+    [HideInInspector] public AnimationCurve curvaAnimazioneLineare;
+    [HideInInspector] public AnimationCurve curvaAnimazioneLineareInversa;
+
+    [HideInInspector] public AnimationCurve curvaAnimazioneSmooth;
+
+    [HideInInspector] public AnimationCurve curvaAnimazioneEsponenziale;
+    [HideInInspector] public AnimationCurve curvaAnimazioneLogaritmica;
+
+    [HideInInspector] public AnimationCurve curvaAnimazioneBackOut;
+    [HideInInspector] public AnimationCurve curvaAnimazioneBackIn;
+
+    [HideInInspector] public AnimationCurve curvaAnimazionePulse;
+
+    // Debugging: Aggiungi un metodo per stampare i tween attivi
+    public void StampaTweenAttivi()
+    {
+        Debug.Log($"· Tween attivi: {listaTween.Count}");
+    }
+
+    private void CreaCurveAnimazioneCache()
+    {
+        // Curva lineare
+        curvaAnimazioneLineare = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+
+        // Inversa di quella per entrare e uscire
+        curvaAnimazioneLineareInversa = AnimationCurve.Linear(0f, 1f, 1f, 0f);
+
+        // Curva smooth
+        // Definisci la curva lineare per l'inizio
+        Keyframe[] keysSmooth = new Keyframe[]{
+            new Keyframe(0, 0, 0, 3f),
+            new Keyframe(1f, 1, 0, 0)
+        };
+        curvaAnimazioneSmooth = new AnimationCurve(keysSmooth);
+
+        // Curva Esponenziale
+        Keyframe[] keysEsponenziale = new Keyframe[] {
+            new Keyframe(0, 0),
+            new Keyframe(0.5f, 0.9f, -2f, 2f),
+            new Keyframe(1f, 1,2f,0.2f)
+        };
+        curvaAnimazioneEsponenziale = new AnimationCurve(keysEsponenziale);
+
+        // Curva Logaritmica
+        Keyframe[] keysLogaritmica = new Keyframe[] {
+            new Keyframe(0, 0, 0, 2f),
+            new Keyframe(0.5f, 0.9f, 2f, 2f),
+            new Keyframe(1f, 1)
+        };
+        curvaAnimazioneLogaritmica = new AnimationCurve(keysLogaritmica);
+
+        // Curva back (effetto che sporge l'animazione)
+        Keyframe[] keysBackOut = new Keyframe[] {
+            new Keyframe(0, 0),
+            new Keyframe(0.5f, 1.1f,4,4),
+            new Keyframe(0.75f, 0.9f,1,1),
+            new Keyframe(1f, 1)
+        };
+        curvaAnimazioneBackOut = new AnimationCurve(keysBackOut);
+        curvaAnimazioneBackIn = curvaAnimazioneBackOut.Invertita();
+
+        // Animation curve Pulse
+        Keyframe[] keysPulse = new Keyframe[] {
+            new Keyframe(0, 0),
+            new Keyframe(0.3333333f, 1, 8, 8),
+            new Keyframe(0.6666666f, -0.2f, -1, -1),
+            new Keyframe(0.8333333f, 0.05f,1,1),
+            new Keyframe(1, 0)
+        };
+        curvaAnimazionePulse = new AnimationCurve(keysPulse);
+    }
+
+    public void Crea()
+    {
+        if (listaTween == null) listaTween = new List<Tween>();
+        CreaCurveAnimazioneCache();
+    }
+
+    public override void Awake()
+    {
+        Crea();
+    }
+
+    void Update()
+    {
+        // TimeScale reali
+        deltaTime = Time.deltaTime;
+        unscaledDeltaTime = Time.unscaledDeltaTime;
+
+        // Attenzione: Non posso fare l'iterazione con un foreach perchè otterrei un errore
+        tweenAttivi = 0;
+        for (int i = 0; i < listaTween.Count; i++)
+        {
+            Tween _tween = listaTween[i];
+            if (!_tween.inPausa)
+            {
+                tweenAttivi++;
+                _tween.Esegui();
+            }
+        }
+    }
+
+    void FixedUpdate()
+    {
+        // Deprecato, lo faccio dentro l'Update
+    }
+
+    public void AggiungiTween(Tween tween)
+    {
+        if (!listaTween.Contains(tween))
+        {
+            listaTween.Add(tween);
+            tweenGenerati += 1;
+        }
+        else Debug.LogError("Passato tween che era già all'interno da listaTween");
+    }
+
+    public void RimuoviTween(Tween tween)
+    {
+        if (listaTween.Contains(tween))
+        {
+            listaTween.Remove(tween);
+            tween.Distruggi();
+        }
+        else Debug.LogError("Passato tween che non era all'interno di listaTween");
+    }
+
+    public List<Tween> TweenSuGameObject(GameObject gameObject)
+    {
+        List<Tween> riturno = new List<Tween>();
+
+        foreach(Tween tween in listaTween)
+        {
+            if (tween.gameObject == gameObject) riturno.Add(tween);
+        }
+
+        return riturno;
+    }
+
+    public static Tween DelayedCall(GameObject gameObject, Action metodoDaInvocare, float delay)
+    {
+        Tween tween = new Tween
+        {
+            gameObject = gameObject
+        };
+        tween.AndarePer(Tween.TipoTween.DELAYED, delay, metodoDaInvocare);
+
+        return tween;
+    }
+
+    public static Tween Valore(GameObject gameObject, float valoreIniziale, float valoreDaRaggiungere, float tempo)
+    {
+        Tween tween = new Tween
+        {
+            valoreIniziale = valoreIniziale,
+            valoreDaRaggiungere = valoreDaRaggiungere,
+            gameObject = gameObject
+        };
+        tween.AndarePer(Tween.TipoTween.VALORE, tempo);
+        return tween;
+    }
+
+    public static Tween Valore(GameObject gameObject, Vector3 valoreIniziale, Vector3 valoreDaRaggiungere, float tempo)
+    {
+        Tween tween = new Tween
+        {
+            gameObject = gameObject,
+            valoreIniziale = valoreIniziale,
+            valoreDaRaggiungere = valoreDaRaggiungere
+        };
+        tween.AndarePer(Tween.TipoTween.VALORE, tempo);
+        return tween;
+    }
+
+    public static Tween Valore(GameObject gameObject, Vector2 valoreIniziale, Vector2 valoreDaRaggiungere, float tempo)
+    {
+        Tween tween = new Tween
+        {
+            gameObject = gameObject,
+            valoreIniziale = valoreIniziale,
+            valoreDaRaggiungere = valoreDaRaggiungere
+        };
+        tween.AndarePer(Tween.TipoTween.VALORE, tempo);
+        return tween;
+    }
+
+    public static Tween Colore(GameObject gameObject, Color coloreIniziale, Color coloreDaRaggiungere, float tempo)
+    {
+        Tween tween = new Tween
+        {
+            gameObject = gameObject,
+            valoreIniziale = coloreIniziale,
+            valoreDaRaggiungere = coloreDaRaggiungere
+        };
+        tween.AndarePer(Tween.TipoTween.COLORE, tempo);
+        return tween;
+    }
+
+    public static Tween Colore(Graphic graphic, Color coloreDaRaggiungere, float tempo)
+    {
+        Color coloreAttuale = graphic.color;
+        Tween tween = new Tween
+        {
+            gameObject = graphic.gameObject,
+            valoreIniziale = coloreAttuale,
+            valoreDaRaggiungere = coloreDaRaggiungere,
+            graphic = graphic,
+            nomeProprieta = "graphic"
+        };
+        tween.AndarePer(Tween.TipoTween.COLORE, tempo);
+        return tween;
+    }
+
+    public static Tween Colore(SpriteRenderer spriteRenderer, Color coloreDaRaggiungere, float tempo)
+    {
+        Color coloreAttuale = spriteRenderer.color;
+        Tween tween = new Tween
+        {
+            gameObject = spriteRenderer.gameObject,
+            valoreIniziale = coloreAttuale,
+            valoreDaRaggiungere = coloreDaRaggiungere,
+            spriteRenderer = spriteRenderer,
+            nomeProprieta = "spriteRenderer"
+        };
+        tween.AndarePer(Tween.TipoTween.COLORE, tempo);
+        return tween;
+    }
+
+    public static Tween Colore(TextMesh textMesh, Color coloreDaRaggiungere, float tempo)
+    {
+        Color coloreAttuale = textMesh.color;
+        Tween tween = new Tween
+        {
+            gameObject = textMesh.gameObject,
+            valoreIniziale = coloreAttuale,
+            valoreDaRaggiungere = coloreDaRaggiungere,
+            textMesh = textMesh,
+            nomeProprieta = "textMesh"
+        };
+        tween.AndarePer(Tween.TipoTween.COLORE, tempo);
+        return tween;
+    }
+
+    public static Tween Colore(Renderer renderer, Color coloreDaRaggiungere, float tempo)
+    {
+        Color coloreAttuale = renderer.material.color;
+        Tween tween = new Tween
+        {
+            gameObject = renderer.gameObject,
+            valoreIniziale = coloreAttuale,
+            valoreDaRaggiungere = coloreDaRaggiungere,
+            renderer = renderer,
+            nomeProprieta = "renderer"
+        };
+        tween.AndarePer(Tween.TipoTween.COLORE, tempo);
+        return tween;
+    }
+
+    public static Tween Colore(GameObject gameObject, Material material, Color coloreDaRaggiungere, float tempo)
+    {
+        Color coloreAttuale = material.color;
+        Tween tween = new Tween
+        {
+            gameObject = gameObject,
+            valoreIniziale = coloreAttuale,
+            valoreDaRaggiungere = coloreDaRaggiungere,
+            material = material,
+            nomeProprieta = material.name
+        };
+        tween.AndarePer(Tween.TipoTween.COLORE, tempo);
+        return tween;
+    }
+
+    public static Tween Colore(GameObject gameObject, Color coloreDaRaggiungere, float tempo)
+    {
+        Image image = gameObject.GetComponent<Image>();
+
+        if (image != null)
+        {
+            Color coloreAttuale = image.color;
+            Tween tween = new Tween
+            {
+                gameObject = image.gameObject,
+                valoreIniziale = coloreAttuale,
+                valoreDaRaggiungere = coloreDaRaggiungere,
+                image = image,
+                nomeProprieta = "image"
+            };
+            tween.AndarePer(Tween.TipoTween.COLORE, tempo);
+            return tween;
+        }
+        else
+        {
+            TextMeshProUGUI textMeshProUGUI = gameObject.GetComponent<TextMeshProUGUI>();
+            if (textMeshProUGUI == null)
+            {
+                textMeshProUGUI = gameObject.GetComponentInChildren<TextMeshProUGUI>();
+            }
+
+            if (textMeshProUGUI != null)
+            {
+                Color coloreAttuale = textMeshProUGUI.color;
+                Tween tween = new Tween
+                {
+                    gameObject = textMeshProUGUI.gameObject,
+                    valoreIniziale = coloreAttuale,
+                    valoreDaRaggiungere = coloreDaRaggiungere,
+                    textMeshProUGUI = textMeshProUGUI,
+                    nomeProprieta = "textMeshProUGUI"
+                };
+                tween.AndarePer(Tween.TipoTween.COLORE, tempo);
+                return tween;
+            }
+        }
+
+        // Se non trovi né Image né TextMeshProUGUI, prova a cercare un SpriteRenderer
+        SpriteRenderer spriteRenderer = gameObject.GetComponent<SpriteRenderer>();
+        
+        if (spriteRenderer != null)
+        {
+            Color coloreAttuale = spriteRenderer.color;
+            Tween tween = new Tween
+            {
+                gameObject = spriteRenderer.gameObject,
+                valoreIniziale = coloreAttuale,
+                valoreDaRaggiungere = coloreDaRaggiungere,
+                spriteRenderer = spriteRenderer,
+                nomeProprieta = "spriteRenderer"
+            };
+            tween.AndarePer(Tween.TipoTween.COLORE, tempo);
+            return tween;
+        }
+
+        return null;
+    }
+
+
+    public static Tween Audio(AudioSource audioSource, float valoreDaRaggiungere, float tempo)
+    {
+        float coloreAttuale = audioSource.volume;
+        Tween tween = new Tween
+        {
+            gameObject = audioSource.gameObject,
+            valoreIniziale = coloreAttuale,
+            valoreDaRaggiungere = valoreDaRaggiungere,
+            audioSource = audioSource,
+            nomeProprieta = "audioSource"
+        };
+        tween.AndarePer(Tween.TipoTween.COLORE, tempo);
+        return tween;
+    }
+
+    /// <summary>
+    /// Cambia la proprietà alpha del CanvasGroup
+    /// </summary>
+    /// <param name="canvasGroup"></param>
+    /// <param name="valoreDaRaggiungere"></param>
+    /// <param name="tempo"></param>
+    /// <returns></returns>
+    public static Tween Alpha(CanvasGroup canvasGroup, float valoreDaRaggiungere, float tempo)
+    {
+        Tween tween = new Tween
+        {
+            gameObject = canvasGroup.gameObject,
+            valoreIniziale = canvasGroup.alpha,
+            valoreDaRaggiungere = valoreDaRaggiungere,
+            canvasGroup = canvasGroup,
+            nomeProprieta = "canvasGroup"
+        };
+        tween.AndarePer(Tween.TipoTween.ALPHA, tempo);
+        return tween;
+    }
+
+    public static Tween Alpha(Graphic graphic, float valoreDaRaggiungere, float tempo)
+    {
+        Tween tween = new Tween
+        {
+            gameObject = graphic.gameObject,
+            valoreIniziale = graphic.color.a,
+            valoreDaRaggiungere = valoreDaRaggiungere,
+            graphic = graphic
+        };
+        tween.nomeProprieta = "graphic";
+        tween.AndarePer(Tween.TipoTween.ALPHA, tempo);
+        return tween;
+    }
+
+    public static Tween Alpha(SpriteRenderer spriteRenderer, float valoreDaRaggiungere, float tempo)
+    {
+        Tween tween = new Tween
+        {
+            gameObject = spriteRenderer.gameObject,
+            valoreIniziale = spriteRenderer.color.a,
+            valoreDaRaggiungere = valoreDaRaggiungere,
+            spriteRenderer = spriteRenderer
+        };
+        tween.nomeProprieta = "spriteRenderer";
+        tween.AndarePer(Tween.TipoTween.ALPHA, tempo);
+        return tween;
+    }
+
+    public static Tween Alpha(TextMesh textMesh, float valoreDaRaggiungere, float tempo)
+    {
+        Tween tween = new Tween
+        {
+            gameObject = textMesh.gameObject,
+            valoreIniziale = textMesh.color.a,
+            valoreDaRaggiungere = valoreDaRaggiungere,
+            textMesh = textMesh
+        };
+        tween.nomeProprieta = "textMesh";
+        tween.AndarePer(Tween.TipoTween.ALPHA, tempo);
+        return tween;
+    }
+
+    public static Tween Alpha(Renderer renderer, float valoreDaRaggiungere, float tempo, string nomeProprietaColore = "_Color")
+    {
+        string propertyName = renderer.material.HasProperty(nomeProprietaColore) ? nomeProprietaColore : "_BaseColor";
+        Tween tween = new Tween
+        {
+            gameObject = renderer.gameObject,
+            valoreIniziale = renderer.material.GetColor(propertyName).a,
+            valoreDaRaggiungere = valoreDaRaggiungere,
+            renderer = renderer,
+            nomeProprieta = renderer.material.name
+        };
+        tween.AndarePer(Tween.TipoTween.ALPHA, tempo);
+        return tween;
+    }
+
+    public static Tween Alpha(GameObject gameObject, Material material, float valoreDaRaggiungere, float tempo)
+    {
+        Tween tween = new Tween
+        {
+            gameObject = gameObject,
+            valoreIniziale = material.color.a,
+            valoreDaRaggiungere = valoreDaRaggiungere,
+            material = material,
+            nomeProprieta = material.name
+        };
+        tween.AndarePer(Tween.TipoTween.ALPHA, tempo);
+        return tween;
+    }
+
+    public static Tween Alpha(GameObject gameObject, float valoreDaRaggiungere, float tempo)
+    {
+        Graphic graphic = gameObject.GetComponent<Graphic>();
+
+        if (graphic != null)
+        {
+            float coloreAttuale = graphic.color.a;
+            Tween tween = new Tween
+            {
+                gameObject = graphic.gameObject,
+                valoreIniziale = coloreAttuale,
+                valoreDaRaggiungere = valoreDaRaggiungere,
+                graphic = graphic,
+                nomeProprieta = "graphic"
+            };
+            tween.AndarePer(Tween.TipoTween.ALPHA, tempo);
+            return tween;
+        }
+
+        Renderer renderer = gameObject.GetComponent<Renderer>();
+        
+        if (renderer != null)
+        {
+            float coloreAttuale = renderer.material.color.a;
+            Tween tween = new Tween
+            {
+                gameObject = renderer.gameObject,
+                valoreIniziale = coloreAttuale,
+                valoreDaRaggiungere = valoreDaRaggiungere,
+                renderer = renderer,
+                nomeProprieta = "renderer"
+            };
+            tween.AndarePer(Tween.TipoTween.ALPHA, tempo);
+            return tween;
+        }
+
+        SpriteRenderer spriteRenderer = gameObject.GetComponent<SpriteRenderer>();
+        
+        if (spriteRenderer != null)
+        {
+            float coloreAttuale = spriteRenderer.color.a;
+            Tween tween = new Tween
+            {
+                gameObject = spriteRenderer.gameObject,
+                valoreIniziale = coloreAttuale,
+                valoreDaRaggiungere = valoreDaRaggiungere,
+                spriteRenderer = spriteRenderer,
+                nomeProprieta = "spriteRenderer"
+            };
+            tween.AndarePer(Tween.TipoTween.ALPHA, tempo);
+            return tween;
+        }
+
+        return null;
+    }
+
+    public static Tween Scala(GameObject gameObject, float scalaDaRaggiungere, float tempo)
+    {
+        Tween tween = new Tween
+        {
+            gameObject = gameObject,
+            valoreIniziale = gameObject.transform.localScale.x,
+            valoreDaRaggiungere = scalaDaRaggiungere,
+        };
+        tween.AndarePer(Tween.TipoTween.SCALA_UNIFORME, tempo);
+        return tween;
+    }
+
+    public static Tween Scala(GameObject gameObject, Vector3 scalaDaRaggiungere, float tempo)
+    {
+        Tween tween = new Tween
+        {
+            gameObject = gameObject,
+            valoreIniziale = gameObject.transform.localScale,
+            valoreDaRaggiungere = scalaDaRaggiungere,
+        };
+        tween.AndarePer(Tween.TipoTween.SCALA_NON_UNIFORME, tempo);
+        return tween;
+    }
+
+    public static Tween ScalaX(GameObject gameObject, float scalaDaRaggiungere, float tempo)
+    {
+        Tween tween = new Tween
+        {
+            gameObject = gameObject,
+            valoreIniziale = gameObject.transform.localScale.x,
+            valoreDaRaggiungere = scalaDaRaggiungere,
+        };
+        tween.AndarePer(Tween.TipoTween.SCALA_X, tempo);
+        return tween;
+    }
+
+    public static Tween ScalaY(GameObject gameObject, float scalaDaRaggiungere, float tempo)
+    {
+        Tween tween = new Tween
+        {
+            gameObject = gameObject,
+            valoreIniziale = gameObject.transform.localScale.y,
+            valoreDaRaggiungere = scalaDaRaggiungere,
+        };
+        tween.AndarePer(Tween.TipoTween.SCALA_Y, tempo);
+        return tween;
+    }
+
+    public static Tween ScalaZ(GameObject gameObject, float scalaDaRaggiungere, float tempo)
+    {
+        Tween tween = new Tween
+        {
+            gameObject = gameObject,
+            valoreIniziale = gameObject.transform.localScale.z,
+            valoreDaRaggiungere = scalaDaRaggiungere,
+        };
+        tween.AndarePer(Tween.TipoTween.SCALA_Z, tempo);
+        return tween;
+    }
+
+    public static Tween Muovi(GameObject gameObject, Vector3 posizioneDaRaggiungere, float tempo)
+    {
+        Tween tween = new Tween
+        {
+            gameObject = gameObject,
+            valoreIniziale = gameObject.PosizioneWorld(),
+            valoreDaRaggiungere = posizioneDaRaggiungere
+        };
+        tween.AndarePer(Tween.TipoTween.MUOVI, tempo);
+        return tween;
+    }
+
+    public static Tween Muovi(GameObject gameObject, CurvaBezier curvaBezierDaSeguire, float tempo)
+    {
+        Tween tween = new Tween
+        {
+            gameObject = gameObject,
+            curvaBezier = curvaBezierDaSeguire
+        };
+        tween.AndarePer(Tween.TipoTween.MUOVI_BEZIER, tempo);
+        return tween;
+    }
+
+    public static Tween MuoviX(GameObject gameObject, float coordinataDaRaggiungere, float tempo)
+    {
+        Tween tween = new Tween
+        {
+            gameObject = gameObject,
+            valoreIniziale = gameObject.PosizioneWorld().x,
+            valoreDaRaggiungere = coordinataDaRaggiungere,
+        };
+        tween.AndarePer(Tween.TipoTween.MUOVI_X, tempo);
+        return tween;
+    }
+
+    public static Tween MuoviY(GameObject gameObject, float coordinataDaRaggiungere, float tempo)
+    {
+        Tween tween = new Tween
+        {
+            gameObject = gameObject,
+            valoreIniziale = gameObject.PosizioneWorld().y,
+            valoreDaRaggiungere = coordinataDaRaggiungere,
+        };
+        tween.AndarePer(Tween.TipoTween.MUOVI_Y, tempo);
+        return tween;
+    }
+
+    public static Tween MuoviZ(GameObject gameObject, float coordinataDaRaggiungere, float tempo)
+    {
+        Tween tween = new Tween
+        {
+            gameObject = gameObject,
+            valoreIniziale = gameObject.PosizioneWorld().z,
+            valoreDaRaggiungere = coordinataDaRaggiungere,
+        };
+        tween.AndarePer(Tween.TipoTween.MUOVI_Z, tempo);
+        return tween;
+    }
+
+    public static Tween Ruota(GameObject gameObject, Vector3 angoliDaRaggiungere, float tempo)
+    {
+        Tween tween = new Tween
+        {
+            gameObject = gameObject,
+            valoreIniziale = gameObject.RotazioneWorldEuler(),
+            valoreDaRaggiungere = angoliDaRaggiungere
+        };
+        tween.AndarePer(Tween.TipoTween.RUOTA_EULER, tempo);
+        return tween;
+    }
+
+    public static Tween RuotaX(GameObject gameObject, float angolo, float tempo)
+    {
+        Tween tween = new Tween
+        {
+            gameObject = gameObject,
+            valoreIniziale = gameObject.transform.rotation.eulerAngles.x,
+            valoreDaRaggiungere = angolo,
+        };
+        tween.AndarePer(Tween.TipoTween.RUOTA_X, tempo);
+        return tween;
+    }
+
+    public static Tween RuotaY(GameObject gameObject, float angolo, float tempo)
+    {
+        Tween tween = new Tween
+        {
+            gameObject = gameObject,
+            valoreIniziale = gameObject.transform.rotation.eulerAngles.y,
+            valoreDaRaggiungere = angolo,
+        };
+        tween.AndarePer(Tween.TipoTween.RUOTA_Y, tempo);
+        return tween;
+    }
+
+    public static Tween RuotaZ(GameObject gameObject, float angolo, float tempo)
+    {
+        Tween tween = new Tween
+        {
+            gameObject = gameObject,
+            valoreIniziale = gameObject.transform.rotation.eulerAngles.z,
+            valoreDaRaggiungere = angolo,
+        };
+        tween.AndarePer(Tween.TipoTween.RUOTA_Z, tempo);
+        return tween;
+    }
+
+    public static Tween Ruota(GameObject gameObject, Quaternion rotazioneDaRaggiungere, float tempo)
+    {
+        Tween tween = new Tween
+        {
+            gameObject = gameObject,
+            valoreIniziale = gameObject.RotazioneWorldEuler(),
+            valoreDaRaggiungere = rotazioneDaRaggiungere.eulerAngles
+        };
+        tween.AndarePer(Tween.TipoTween.RUOTA_EULER, tempo);
+        return tween;
+    }
+
+    public static Tween Punch(GameObject gameObject, float scalaDaRaggiungere = 1.2f, float scalaIniziale = 1f, float tempo = 0.3f, AnimationCurve curvaAnimazione = null)
+    {
+        Tween tween = new Tween
+        {
+            gameObject = gameObject,
+            valoreIniziale = scalaIniziale,
+            valoreDaRaggiungere = scalaDaRaggiungere,
+            curvaAnimazione = curvaAnimazione ?? new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.1f, 1.0f), new Keyframe(0.4f, -0.1f), new Keyframe(0.5f, -0.5f), new Keyframe(1f, 0f)),
+            isLooping = false
+        };
+        tween.AndarePer(Tween.TipoTween.SCALA_UNIFORME, tempo, tween.curvaAnimazione);
+        return tween;
+    }
+
+    public static Tween Punch(GameObject gameObject, Vector3 scalaDaRaggiungere, float tempo = 0.3f, AnimationCurve curvaAnimazione = null)
+    {
+        float? valoreDaRaggiungere = curvaAnimazione?.Evaluate(0.7f) * (scalaDaRaggiungere.x - 1) + 1;
+
+        if (valoreDaRaggiungere == null || valoreDaRaggiungere == 1) valoreDaRaggiungere = 1.2f; // 1.2f = 20% in più, quindi è ok
+
+        Vector3 valoreDaRaggiungereTransform = new(1 * (float)valoreDaRaggiungere, 1 * (float)valoreDaRaggiungere, 1 * (float)valoreDaRaggiungere);
+
+        Tween tween = new Tween
+        {
+            gameObject = gameObject,
+            valoreIniziale = gameObject.transform.localScale,
+            valoreDaRaggiungere = valoreDaRaggiungereTransform,
+            curvaAnimazione = curvaAnimazione ?? new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.1f, 1.0f), new Keyframe(0.4f, -0.1f), new Keyframe(0.5f, -0.5f), new Keyframe(1f, 0f)),
+            isLooping = false
+        };
+        tween.AndarePer(Tween.TipoTween.SCALA_NON_UNIFORME, tempo, tween.curvaAnimazione);
+        return tween;
+    }
+
+    /// <summary>
+    /// Shake del gameObject metodo 1. Fornisci la magnitudine esplicitamente e il metodo determina autonomamente la quantità di vibrazioni del gameObject per adattarsi al tempo di vibrazione
+    /// </summary>
+    /// <param name="gameObject"></param>
+    /// <param name="tempoVibrazioneTotale"></param>
+    /// <param name="magnitudine"></param>
+    /// <param name="posizioneLocaleIniziale"></param>
+    /// <param name="modificatoreAssi"></param>
+    public static void Shake(GameObject gameObject, float tempoVibrazioneTotale = 0.5f, float magnitudine = 0.5f, Vector3? posizioneLocaleIniziale = null, Vector3? modificatoreAssi = null)
+    {
+        const float INTERVALLO_VIBRAZIONI = 0.18f;
+        int numeroVibrazioni = (int)Mathf.Ceil(tempoVibrazioneTotale / INTERVALLO_VIBRAZIONI);
+        float tempoPerVibrazione = tempoVibrazioneTotale / numeroVibrazioni;
+
+        Shake(gameObject, numeroVibrazioni, tempoPerVibrazione, magnitudine, null, posizioneLocaleIniziale, modificatoreAssi);
+    }
+
+    /// <summary>
+    /// Shake del gameObject metodo 2
+    /// </summary>
+    /// <param name="gameObject"></param>
+    /// <param name="numeroVibrazioni"></param>
+    /// <param name="tempoPerVibrazione"></param>
+    /// <param name="magnitudine"></param>
+    /// <param name="curvaAnimazione"></param>
+    /// <param name="posizioneLocaleIniziale"></param>
+    /// <param name="modificatoreAssi"></param>
+    public static void Shake(GameObject gameObject, int numeroVibrazioni, float tempoPerVibrazione, float magnitudine, AnimationCurve curvaAnimazione = null, Vector3? posizioneLocaleIniziale = null, Vector3? modificatoreAssi = null)
+    {
+        Vector3 startPosLocale = posizioneLocaleIniziale ?? gameObject.transform.localPosition;
+        Transform figlioConShake = gameObject.transform.AddChildWithComponent<ShakeInterquadrando>("EffettoShake", false, startPosLocale);
+        ShakeInterquadrando shake = figlioConShake.GetComponentInChildren<ShakeInterquadrando>();
+        Tween tweenShake = shake.Shake(numeroVibrazioni, tempoPerVibrazione, magnitudine, curvaAnimazione, modificatoreAssi);
+    }
+
+    /// <summary>
+    /// Effetto per far sentire al player il colpo di Pov. È sufficiente invocare l'evento serve solo per dare un po' di vita e movimento alla camera con l'effetto shake.
+    /// </summary>
+    /// <param name="telecamera"></param>
+    /// <param name="fovIniziale"></param>
+    /// <param name="fovFinale"></param>
+    /// <param name="numeroVibrazioni"></param>
+    /// <param name="tempoPerVibrazione"></param>
+    /// <param name="curvaAnimazione"></param>
+    public static void CameraHitPOV(Camera telecamera = null, float fovIniziale = 0f, float fovFinale = 0f, int numeroVibrazioni = 4, float tempoPerVibrazione = 0.1f, AnimationCurve curvaAnimazione = null)
+    {
+        if (telecamera == null) telecamera = ConfigCamera2D.instance.cameraDelPov;
+        fovIniziale = fovIniziale == 0 ? ConfigCamera2D.instance.mainCamera.fieldOfView : fovIniziale;
+        fovFinale = fovFinale == 0 ? ConfigCamera2D.instance.mainCamera.fieldOfView : fovFinale;
+
+        Tween tween = telecamera.FOVTo(fovFinale == 0 ? ConfigCamera2D.instance.cameraDelPov.fieldOfView : fovFinale, 1.5f);
+        tween.AndarePer(Tween.TipoTween.CUSTOM, 0.2f, (valore) => { telecamera.fieldOfView = valore; });
+        Shake(telecamera.gameObject, numeroVibrazioni, tempoPerVibrazione, 7.5f, curvaAnimazione);
+    }
+
+    public static Tween Salta(GameObject gameObject, Vector3 direzioneSalto, float tempo = 0.3f, AnimationCurve curvaAnimazione = null)
+    {
+        Tween tween = new Tween
+        {
+            gameObject = gameObject,
+            valoreIniziale = gameObject.transform.localPosition,
+            valoreDaRaggiungere = gameObject.transform.localPosition + new Vector3(direzioneSalto.x, direzioneSalto.y, 0f),
+            curvaAnimazione = curvaAnimazione ?? new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.3f, -0.3f), new Keyframe(1f, 0f)),
+            isLooping = false
+        };
+        tween.AndarePer(Tween.TipoTween.MUOVI_LOCALE, tempo, tween.curvaAnimazione);
+        return tween;
+    }
+
+    public static void Pausa(GameObject gameObject)
+    {
+        Pausa(gameObject.GetTween());
+    }
+
+    public static void Pausa(Tween tween)
+    {
+        if (tween != null && IsTweening(tween) == true && tween.inPausa == false)
+            tween.InPausa();
+    }
+
+    public static void Riprendi(GameObject gameObject)
+    {
+        Riprendi(gameObject.GetTween());
+    }
+
+    public static void Riprendi(Tween tween)
+    {
+        if (tween != null && IsTweening(tween) == true && tween.inPausa == true)
+            tween.Riprendi();
+    }
+
+    // Ritorna vero se il gameObject sta tweenando qualcosa
+    public static bool IsTweening(GameObject gameObject, Tween.TipoTween tipoTween, Tween tweenDaEscludere)
+    {
+        foreach (Tween tweenGenerico in LorrariaTween.instance.listaTween)
+        {
+            if (tweenDaEscludere != null && tweenGenerico == tweenDaEscludere) continue;
+            if (tweenGenerico.tipoTween == tipoTween)
+            {
+                if (tweenGenerico.gameObject == gameObject)
+                {
+                    return true;
+                }
+            }
+        }
+        return false;
+    }
+
+    public static bool IsTweening(GameObject gameObject)
+    {
+        return IsTweening(gameObject, Tween.TipoTween.NIENTE, null);
+    }
+
+    public static bool IsTweening(GameObject gameObject, Tween.TipoTween tipoTween)
+    {
+        return IsTweening(gameObject, tipoTween, null);
+    }
+
+    // Ritorna vero se il tween passato è tra quelli che stanno tweenando
+    public static bool IsTweening(Tween tween)
+    {
+        return LorrariaTween.instance.listaTween.Contains(tween);
+    }
+
+    public static void Cancella(GameObject gameObject)
+    {
+        foreach (Tween tweenGenerico in instance.TweenSuGameObject(gameObject))
+        {
+            if(tweenGenerico != null) tweenGenerico.Distruggi();
+        }
+    }
+
+    // Ferma tutti i tween di un certo tipo su un gameObject specifico
+    public static void Cancella(GameObject gameObject, Tween.TipoTween tipoTweenDaCancellare)
+    {
+        foreach (Tween tweenGenerico in new List<Tween>(instance.listaTween))
+        {
+            if (tweenGenerico.tipoTween == tipoTweenDaCancellare)
+            {
+                if (tweenGenerico.gameObject == gameObject)
+                {
+                    instance.RimuoviTween(tweenGenerico);
+                }
+            }
+        }
+    }
+
+    public static void Cancella(Tween tween)
+    {
+        if(tween != null) instance.RimuoviTween(tween);
+    }
+
+    public static void CancellaTutti(Tween.TipoTween tipoTween)
+    {
+        foreach (Tween tweenGenerico in new List<Tween>(instance.listaTween))
+        {
+            if (tweenGenerico.tipoTween == tipoTween)
+            {
+                instance.RimuoviTween(tweenGenerico);
+            }
+        }
+    }
+
+    public static void CancellaTutti()
+    {
+        instance.listaTween.Clear();
+    }
+
+    public static void CancellaTranne(GameObject gameObject, Tween tweenDaTenere, Tween.TipoTween tipoTweenDaCancellare)
+    {
+        foreach (Tween tweenGenerico in new List<Tween>(instance.listaTween))
+        {
+            if (tweenGenerico != tweenDaTenere && tweenGenerico.tipoTween == tipoTweenDaCancellare)
+            {
+                if (tweenGenerico.gameObject == gameObject)
+                {
+                    instance.RimuoviTween(tweenGenerico);
+                }
+            }
+        }
+    }
+
+    // Metodo che elimina tutti i tween sugli oggetti che finiscono con il tween di destinazione su cui sono montati
+    public static void CancellaTweenCompletati()
+    {
+        List<Tween> daCancellare = new List<Tween>();
+        foreach (Tween tweenGenerico in instance.listaTween)
+        {
+            bool isAlive = tweenGenerico.isAlive;
+            if (tweenGenerico.gameObject == null || tweenGenerico.valoreIniziale == tweenGenerico.valoreDaRaggiungere || isAlive == false)
+            {
+                daCancellare.Add(tweenGenerico);
+            }
+        }
+        
+        // Dopo aver riempito la lista elimino i tween se ce ne sono
+        foreach (Tween tweenGenerico in daCancellare)
+        {
+            instance.RimuoviTween(tweenGenerico);
+        }
+    }
+}

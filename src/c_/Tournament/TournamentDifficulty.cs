@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class TournamentDifficulty : MenuSelettoreDifficolta
+{
+    public override void OnSliderChanged(float value)
+    {
+        PlayerPrefs.SetInt("DifficolatAi", (int)value);
+        difficoltaButton.text = LocalizationManager.GetLocalizedString("MENU_COMMON", "DIFFICULTY_OPTION","BUTTON_LABELS", ((Difficolta)value).GetLocalization());
+    }
+
+    /// <summary>
+    /// Si occupa di inizializzare il torneo
+    /// Viene chiamato da un bottone nella scena di dafficolta' del torneo (se si gioca vs CPU)
+    /// </summary>
+    public void SetTournamentDifficulty()
+    {
+        PlayerPrefs.SetInt("RealAi", 0);
+        PlayerPrefs.SetInt("Vs", 0);
+        PlayerPrefs.SetInt("NumPlay", Tournament.instance.numberOfGames);
+        Tournament.instance.ResetTournament(true);
+        Tournament.instance.isPlayingTournament = true;
+    }
+    public void Back()
+    {
+        SceneController.instance.ReturnToMenu();
+    }
+}

@@ -1,0 +1,30 @@
+using System;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+namespace CalveNor.Shared.Views
+{
+    public abstract class SingletonBaseView<T> : MonoBehaviour where T : SingletonBaseView<T>
+    {
+        internal static T instance { get; private set; }
+
+        internal virtual void Awake()
+        {
+            if (instance == null)
+            {
+                instance = this as T;
+            }
+            else
+            {
+                throw new Exception($"More than one instance of {typeof(SingletonBaseView<T>)} exists");
+            }
+
+            DontDestroyOnLoad(gameObject);
+        }
+
+        internal virtual void OnDestroy()
+        {
+            instance = null;
+        }
+    }
+}
