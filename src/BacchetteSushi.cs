@@ -74,7 +74,7 @@ namespace CalveNor.TalviDex.Sushi
             this.isPizzicando = true;
             Invoke("SetIsPizzicando", 2f);
             int num = UnityEngine.Random.Range(UnityEngine.Random.Range(0, 2), 2);
-            if (this.giocatore == Giocatore.PLAYER1)
+            if (this.giocatore == Giocatore.Rosso)
             {
                 if (num == 0)
                 {
@@ -138,14 +138,14 @@ namespace CalveNor.TalviDex.Sushi
 
         private IEnumerator PizzicaCoroutine()
         {
-            this.bocca.LeanLocalMoveX(this.posizioneInizialeBacchettaSinistra.x + 0.1f, 0.1f);
+            this.bocca.LeanMoveLocalX(this.posizioneInizialeBacchettaSinistra.x + 0.1f, 0.1f);
             this.bacchettaSinistra.LeanMove(this.posizioneSinistraDaRaggiungere.localPosition, this.velocitaRaccolta * 2.5f);
             yield return new WaitForSeconds(this.velocitaRaccolta * 2.5f);
             this.bacchettaSinistra.LeanMove(this.posizioneSinistraDaRaggiungere.localPosition, this.velocitaRaccolta).setOnComplete(delegate ()
             {
-                this.bocca.LeanLocalMoveX(0f, 0.1f);
+                this.bocca.LeanMoveLocalX(0f, 0.1f);
                 this.bacchettaSinistra.LeanMove(this.posizioneInizialeBacchettaSinistra, this.velocitaRitorno);
-                this.bocca.LeanLocalMove(Vector3.zero, this.velocitaRitorno).setOnComplete(delegate ()
+                this.bocca.LeanMoveLocal(Vector3.zero, this.velocitaRitorno).setOnComplete(delegate ()
                 {
                     if (this.CPU)
                     {
@@ -159,12 +159,12 @@ namespace CalveNor.TalviDex.Sushi
         public void PezzoPreso(bool isOnigiri)
         {
             this.visualizzazioneDanno.material.color = this.coloreSfondo;
-            if (isOnigiri && this.giocatore == Giocatore.PLAYER1)
+            if (isOnigiri && this.giocatore == Giocatore.Rosso)
             {
                 this.controller.AggiungiTempo(!this.CPU ? 4f : 4f);
                 return;
             }
-            if (isOnigiri && this.giocatore == Giocatore.PLAYER2)
+            if (isOnigiri && this.giocatore == Giocatore.Blu)
             {
                 this.controller.AggiungiTempo(!this.CPU ? 4f : 4f);
             }

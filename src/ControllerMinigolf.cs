@@ -75,7 +75,7 @@ namespace CalveNor.TalviDex.Minigolf{
 		
 		public void CambiaTurno(){
 			
-			turno = (turno == Giocatore.GiocatoreBlu) ? Giocatore.GiocatoreRosso : Giocatore.GiocatoreBlu;
+			turno = (turno == Giocatore.Blu) ? Giocatore.Rosso : Giocatore.Blu;
 			
 			StartCoroutine(CambiaTurnoCoroutine());
 		}
@@ -108,7 +108,7 @@ namespace CalveNor.TalviDex.Minigolf{
 			Vector3 direzioneTriangolino = (posizioneDaRaggiungere.transform.position - posizioneDaLanciare.position).normalized;
 	
 			buca.transform.position = VettoreDifficolta() + new Vector3(0f, 0f, 0.1f);
-			pallinaRigid.position = (turno == Giocatore.GiocatoreBlu) ? posizioneDaLanciare.position : posizioneDaRaggiungere.transform.position;
+			pallinaRigid.position = (turno == Giocatore.Blu) ? posizioneDaLanciare.position : posizioneDaRaggiungere.transform.position;
 			pallinaTrans.position = (Vector3)pallinaRigid.position + direzioneTriangolino * 0.15f;
 		}
 		
@@ -119,8 +119,8 @@ namespace CalveNor.TalviDex.Minigolf{
 			
 			bool controllaCollisione = false; 
 			
-			if(turno == Giocatore.GiocatoreBlu){
-				controllaCollisione = touchablePallina.IsColliding(tocco.posizioneInput, tocco.touchIndex);
+			if(turno == Giocatore.Blu){
+				controllaCollisione = touchablePallina.IsColliding(tocco.posizione);
 			}else{
 				controllaCollisione = true;
 			}
@@ -149,7 +149,7 @@ namespace CalveNor.TalviDex.Minigolf{
 			
 			Rect rettangoloLimiteTap = new Rect(pallinaTrans.position.x - 2, pallinaTrans.position.y - 3, 4, 6);
 			
-			Vector2 direzione = tocco.posizioneInput - LivelloController.mainCamera.WorldToScreenPoint(pallinaTrans.position);
+			Vector2 direzione = tocco.posizione - LivelloController.mainCamera.WorldToScreenPoint(pallinaTrans.position);
 			float angolo = (Mathf.Atan2(direzione.y, direzione.x) * (Mathf.Rad2Deg));
 			
 			lineaTraiettoria.transform.eulerAngles = new Vector3(0f, 0f, angolo);
@@ -157,7 +157,7 @@ namespace CalveNor.TalviDex.Minigolf{
 			float angoloInRad = angolo * Mathf.Deg2Rad;
 			direzione = new Vector2(Mathf.Cos(angoloInRad), Mathf.Sin(angoloInRad)).normalized;
 			
-			Ray ray = LivelloController.mainCamera.ScreenPointToRay(tocco.posizioneInput);
+			Ray ray = LivelloController.mainCamera.ScreenPointToRay(tocco.posizione);
 			
 			if(!rettangoloLimiteTap.Contains(ray.origin))
 				return;
@@ -178,14 +178,14 @@ namespace CalveNor.TalviDex.Minigolf{
 			
 			pallinaPresa = false;
 			
-			Lancia(LivelloController.mainCamera.ScreenPointToRay(tocco.posizioneInput).origin);
+			Lancia(LivelloController.mainCamera.ScreenPointToRay(tocco.posizione).origin);
 			lineaTraiettoria.gameObject.SetActive(false);
 		}
 		
 		private float PrendiPotenzaMassima(){
 			float potenza = 0f;
 			
-				if(turno == Giocatore.GiocatoreRosso){
+				if(turno == Giocatore.Rosso){
 					if(potenza != 0f){
 						potenza = (potenza > potenzaMassima) ? potenzaMassima : potenza;
 					}else{
@@ -270,7 +270,7 @@ namespace CalveNor.TalviDex.Minigolf{
 		}
 		
 		private void Vittoria(){
-			controllerVittoriaSconfitta.MostraVittoria((turnoIniziale == turno || (giochiVsCPU == GiochiVsCPU.miniGolf && turno != Giocatore.GiocatoreBlu)), pointVittoria);
+			controllerVittoriaSconfitta.MostraVittoria((turnoIniziale == turno || (giochiVsCPU == GiochiVsCPU.miniGolf && turno != Giocatore.Blu)), pointVittoria);
 		}
 		
 		private bool ControllaVittoria(){
@@ -292,7 +292,7 @@ namespace CalveNor.TalviDex.Minigolf{
 			pistaCorrente++;
 			listaPiste[pistaCorrente].gameObject.SetActive(true);
 			rimbalzi = 0;
-			turno = Giocatore.GiocatoreBlu;
+			turno = Giocatore.Blu;
 			numeroTurno = 0;
 			PosizionaBucaPalla();
 		}

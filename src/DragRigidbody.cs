@@ -60,7 +60,7 @@ public class DragRigidbody : MonoBehaviour {
     }
 
     private OggettoPreso PrendiRigidbody(Tocco tocco) {
-        Vector2 posizioneViewport = new Vector2(tocco.pos.x / Screen.width, tocco.pos.y / Screen.height);
+        Vector2 posizioneViewport = new Vector2(tocco.posizione.x / Screen.width, tocco.posizione.y / Screen.height);
         Ray ray = telecamera.ViewportPointToRay(new Vector3(posizioneViewport.x, posizioneViewport.y, 0.0f));
         RaycastHit2D[] hits2D = Physics2D.GetRayIntersectionAll(ray, distanzaRaggio, layerMask.value);
         RaycastHit[] hits3D = Physics.RaycastAll(ray, distanzaRaggio, layerMask.value);

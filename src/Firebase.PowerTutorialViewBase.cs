@@ -2,12 +2,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using CalveNor.TalviDex.TapMatch.Levels;
-using CalveNor.TalviDex.TapMatch.Levels.Message;
 using CalveNor.TalviDex.TapMatch.Levels.Model;
 using CalveNor.TalviDex.TapMatch.Levels.View.Powers;
 using CalveNor.TalviDex.TapMatch.Levels.View;
-using CalveNor.TalviDex.TapMatch.Arsenal.EnergyManagement;
-using CalveNor.TalviDex.TapMatch.Levels.Controller;
 using Debug = CalveNor.TalviDex.TapMatch.Log.Debug;
 
 namespace CalveNor.TalviDex.TapMatch.Tutorials

@@ -124,9 +124,9 @@ public class Pendolo : MonoBehaviour
 				{
 					if (this.oldPercentualeProgresso <= this.offsetAnimazione && percentualeProgresso >= this.offsetAnimazione)
 					{
-						if (this.eventiAnimazione[(int)this.currentKeyframe].azioneDaRiprodurre != null)
+						if (this.eventiAnimazione[(int)this.currentKeyframe].OnAnimazioneEmessa != null)
 						{
-							this.eventiAnimazione[(int)this.currentKeyframe].azioneDaRiprodurre.Invoke();
+							this.eventiAnimazione[(int)this.currentKeyframe].OnAnimazioneEmessa.Invoke();
 						}
 					}
 				}

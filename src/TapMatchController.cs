@@ -1,12 +1,9 @@
 using System;
 using System.Collections;
 using GoogleMobileAds;
-using CalveNor.TalviDex.TapMatch.Levels.Extensions;
-using CalveNor.TalviDex.TapMatch.Levels.Loaders;
 using CalveNor.TalviDex.TapMatch.Levels.Model;
 using CalveNor.TalviDex.TapMatch.Levels.View;
 using CalveNor.TalviDex.TapMatch.Levels.View.Powers;
-using CalveNor.TalviDex.TapMatch.Services;
 using TMPro;
 using UnityEngine;
 

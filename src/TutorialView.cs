@@ -3,7 +3,6 @@ namespace CalveNor.TalviDex.TapMatch.Tutorials
     using System;
     using System.Collections;
     using System.Collections.Generic;
-    using CalveNor.TalviDex.TapMatch.Shared.InputManagement;
     using UnityEngine;
     using UnityEngine.UI;
     using CalveNor.TalviDex.TapMatch.Shared.View;

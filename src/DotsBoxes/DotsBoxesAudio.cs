@@ -25,7 +25,7 @@ public class DotsBoxesAudio : MonoBehaviour {
     public void PlayLineSFX(Giocatore player) {
         AudioSource audioSource = _lineCompletedSFX;
 
-        if (player == Giocatore.Bleu) {
+        if (player == Giocatore.Blu) {
             audioSource.pitch = _blueLineSoundPitch;
         }
         else {
@@ -38,7 +38,7 @@ public class DotsBoxesAudio : MonoBehaviour {
     public void PlayBoxSFX(Giocatore player) {
         AudioSource audioSource = _boxCompletedSFX;
         
-        if (player == Giocatore.Bleu) {
+        if (player == Giocatore.Blu) {
             audioSource.pitch = _blueBoxSoundPitch;
         }
         else {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using CalveNor.Common;
 using UnityEngine;
 
 namespace CalveNor.TalviDex.DotsBoxes;

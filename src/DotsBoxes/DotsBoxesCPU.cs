@@ -56,15 +56,15 @@ public class DotsBoxesCPU : MonoBehaviour
     }
 
     private IEnumerator StartPlayRoutine() {
-        if (_difficulty == Difficolta.Hard) {
+        if (_difficulty == Difficolta.Difficile) {
             ExecuteTurnSequence(_findThreeLinerPercentageOnHard, _avoidTwoLinerPercentageOnHard);
             yield return new WaitForSeconds(_delayToStartTurnOnHard);
         }
-        else if (_difficulty == Difficolta.Normale) {
+        else if (_difficulty == Difficolta.Medio) {
             ExecuteTurnSequence(_findThreeLinerPercentageOnNormal, _avoidTwoLinerPercentageOnNormal);
             yield return new WaitForSeconds(_delayToStartTurnOnNormal);
         }
-        else if (_difficulty == Difficolta.Easy) {
+        else if (_difficulty == Difficolta.Facile) {
             ExecuteTurnSequence(_findThreeLinerPercentageOnEasy, _avoidTwoLinerPercentageOnEasy);
             yield return new WaitForSeconds(_delayToStartTurnOnEasy);
         }

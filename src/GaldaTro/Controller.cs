@@ -482,8 +482,8 @@ public class Controller : Singleton<Controller>
             if (animate)
             {
                 puntoText.text = from + " → " + to;
-                puntoText.LeanCancel();
-                puntoText.LeanDelayedCall(0.5f, () => puntoText.text = to);
+                puntoText.gameObject.LeanCancel();
+                puntoText.gameObject.LeanDelayedCall(0.5f, () => puntoText.text = to);
             }
             else
             {

@@ -2,10 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using CalveNor.TalviDex.NetworkManager;
-using CalveNor.TalviDex.ScoreAPI;
-using CalveNor.TalviDex.SoundManager;
-using Orderan;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -313,16 +309,16 @@ namespace CalveNor.TalviDex.KnifeHit
             isIn = false;
             if (Partita.instance.OnlineMode)
             {
-                kUI.Winner(giocatore == Giocatore.Player1);
-                StartCoroutine(WaitForCoin(giocatore == Giocatore.Player1));
+                kUI.Winner(giocatore == Giocatore.Rosso);
+                StartCoroutine(WaitForCoin(giocatore == Giocatore.Rosso));
             }
             else
             {
-                kUI.Winner(giocatore == Giocatore.Player1);
+                kUI.Winner(giocatore == Giocatore.Rosso);
             }
 
             UserManager.i.user.partitePlayer1++;
-            if (giocatore == Giocatore.Player1)
+            if (giocatore == Giocatore.Rosso)
             {
                 UserManager.i.user.coins += UserManager.i.GetCoinAtLevel(SelezioneLivello.instance.livelloScelto-1);
                 UserManager.i.user.vittorie++;

@@ -1,8 +1,6 @@
-using CalveNor.Events;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using AudioManager;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -227,7 +225,7 @@ namespace CalveNor.TalviDex.Memory
                     float t = elapsed / (cardTripTime / 2);
                     Vector2 newScale = Vector2.Lerp(startScale, scale, t);
                     Vector2 newPosition = Vector2.Lerp(startPosition, position, t);
-                    float newAngle = Mathf.Lerp(startAngle, ((color == Giocatore.bot ? -280 : -80) + UnityEngine.Random.Range(-5f, 5f)) % 360, t);
+                    float newAngle = Mathf.Lerp(startAngle, ((color == Giocatore.Blu ? -280 : -80) + UnityEngine.Random.Range(-5f, 5f)) % 360, t);
                     tf.localScale = newScale;
                     tf.localPosition = newPosition;
                     tf.eulerAngles = new Vector3(tf.eulerAngles.x, tf.eulerAngles.y, newAngle);

@@ -1,9 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using UnityEngine;
-using LeanTween = com.dtt.leantween.Main.LeanTween;
-using LeanTweenType = com.dtt.leantween.Main.LeanTweenType;
-using LTDescr = com.dtt.leantween.Main.LTDescr;
 using UnityEngine.UI;
 
 public class Transizione : MonoBehaviour

@@ -1,4 +1,3 @@
-using FluffyUnderware.DevTools.Extensions;
 using UnityEngine;
 
 namespace CalveNor.TalviDex.Pirati
@@ -139,7 +138,7 @@ namespace CalveNor.TalviDex.Pirati
         {
             if (controller.IsMobile)
             {
-                Vector3 deltaTocco = tocco.PointerGameObject.Punto2D() - scudo.localPosition;
+                Vector3 deltaTocco = new Vector3(tocco.pointOnClipPlane.x, tocco.pointOnClipPlane.y) - scudo.localPosition;
                 RuotaScudo(deltaTocco);
             }
             else

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using CalveNor.TalviDex.TapMatch.Levels.Model;
 using CalveNor.TalviDex.TapMatch.Levels.View.Powers;
-using CalveNor.TalviDex.TapMatch.Tutorials.EnterLevelTutorialViewPages;
 using UnityEngine;
 
 namespace CalveNor.TalviDex.TapMatch.Tutorials {

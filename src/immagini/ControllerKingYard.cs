@@ -1,4 +1,3 @@
-using KevinCastejon.MoreAttributes;
 using UnityEngine;
 
 namespace CalveNor.TalviDex.KingYard {

@@ -1,5 +1,4 @@
 using System.Collections;
-using System.Runtime.InteropServices;
 using Il2CppDummyDll;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,8 +1,4 @@
 using UnityEngine;
-using UA.Sounds;
-using UA.Events;
-using UA.Lerp;
-using UA.Vibra;
 using UnityEngine.Events;
 using TMPro;
 

@@ -1,9 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UA.Sounds;
-using UA.Controls;
-using UA.Events;
-using UA.Lerp;
 using UnityEngine.Events;
 using UnityEngine.Rendering.Universal;
 

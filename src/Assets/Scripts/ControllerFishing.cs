@@ -1,8 +1,5 @@
 using UnityEngine;
 using TMPro;
-using UA.Sounds;
-using UA.Timer;
-using UA.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 

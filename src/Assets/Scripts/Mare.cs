@@ -1,8 +1,6 @@
 using UnityEngine;
-using UA.Sounds;
 using UnityEngine.SceneManagement;
 using UnityEngine.Events;
-using UA.Lerp;
 using TMPro;
 
 namespace CalveNor.TalviDex.Fishing

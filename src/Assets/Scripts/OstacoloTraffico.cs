@@ -1,9 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UA.Sounds;
-using UA.Timer;
-using UA.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.Events;
 using TMPro;

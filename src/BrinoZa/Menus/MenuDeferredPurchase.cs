@@ -3,7 +3,6 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.Video;
 using CalveNor.Shared.Models;
-using CalveNor.Shared.Utils;
 using Object = UnityEngine.Object;
 
 namespace CalveNor.TalviDex.Menus

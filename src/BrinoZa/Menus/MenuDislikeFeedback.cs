@@ -1,6 +1,5 @@
 using TMPro;
 using UnityEngine;
-using CalveNor.Shared.Utils;
 
 namespace CalveNor.TalviDex.Menus
 {

@@ -4,7 +4,6 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.Video;
 using CalveNor.Shared.Models;
-using CalveNor.Shared.Utils;
 using CalveNor.TalviDex.Models;
 using Object = UnityEngine.Object;
 

@@ -1,5 +1,4 @@
 using CalveNor.Shared.Models;
-using CalveNor.Shared.Utils;
 using CalveNor.TalviDex.Models;
 
 namespace CalveNor.TalviDex.Menus

@@ -1,6 +1,5 @@
 using Firebase.RemoteConfig;
 using CalveNor.Shared.Models;
-using CalveNor.Shared.Utils;
 
 namespace CalveNor.TalviDex.Models
 {

@@ -225,11 +225,11 @@ namespace CalveNor.TalviDex.Rubasoldi
 
         public void Punto(Giocatore giocatore, int punti)
         {
-            if (giocatore == Giocatore.Primo)
+            if (giocatore == Giocatore.Rosso)
             {
                 GameManager.GetIstanza().PuntoGiocatorePrimo(punti);
             }
-            else if (giocatore == Giocatore.Secondo)
+            else if (giocatore == Giocatore.Blu)
             {
                 if (GameManager.GetIstanza().modalitaDiGioco
                     == GameManager.ModalitaDiGioco.Single && PlayerPrefs.GetInt("CanzoneBoss") != 0)
@@ -248,13 +248,13 @@ namespace CalveNor.TalviDex.Rubasoldi
             {
                 poolMonete.Release(moneta.gameObject);
 
-                Punto(Giocatore.Primo, 1);
+                Punto(Giocatore.Rosso, 1);
             }
             else if (moneta.GetComponent<Banconota>())
             {
                 poolBanconote.Release(moneta.gameObject);
 
-                Punto(Giocatore.Primo, 5);
+                Punto(Giocatore.Rosso, 5);
             }
         }
     }

@@ -65,7 +65,7 @@ namespace CalveNor.TalviDex.Rubasoldi
                 AssegnaTocco((Trascinabile.ToccoCPU)null);
             }
 
-            if (toccoAssociato)
+            if (toccoAssociato != null)
             {
                 AssegnaTocco((Tocco)null);
             }
@@ -88,9 +88,9 @@ namespace CalveNor.TalviDex.Rubasoldi
 
         public void Colora()
         {
-            if (toccoAssociato)
+            if (toccoAssociato != null)
             {
-                if (toccoAssociato.presenzaCursore)
+                if (toccoAssociato.fase != TouchPhase.Ended)
                 {
                     this.Pittura(Color.white);
                 }

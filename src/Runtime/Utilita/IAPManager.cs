@@ -227,7 +227,7 @@ public class IAPManager : Singleton<IAPManager>, IStoreListener
     private void OnGooglePlayDeferredPurchase(Product product)
     {
         callbackFallimento?.Invoke(FailureReason.Deferred);
-        Utility.DiagnosticaDebug($"IAPManager: Acquisto del prodotto {product.definition.description}, differito");
+        Utility.DiagnosticaDebug($"IAPManager: Acquisto del prodotto {product.definition.id}, differito");
     }
 
     [EditorBrowsable(EditorBrowsableState.Never)]
@@ -242,12 +242,12 @@ public class IAPManager : Singleton<IAPManager>, IStoreListener
             {
                 callbackSuccessoAddizionale?.Invoke();
                 listaProdotti[i].successoAcquisto?.Invoke(prodotto);
-                Utility.DiagnosticaDebug($"IAPManager: Acquisito {prodotto.definition.description}");
+                Utility.DiagnosticaDebug($"IAPManager: Acquisito {prodotto.definition.id}");
                 return PurchaseProcessingResult.Complete;
             }
         }
 
-        Utility.DiagnosticaDebug($"IAPManager: Acquisito {prodotto.definition.description} ma non è previsto dal codice.. (forse dimenticato nella lista?");
+        Utility.DiagnosticaDebug($"IAPManager: Acquisito {prodotto.definition.id} ma non è previsto dal codice.. (forse dimenticato nella lista?");
         return PurchaseProcessingResult.Pending;
     }
 
@@ -260,17 +260,17 @@ public class IAPManager : Singleton<IAPManager>, IStoreListener
         {
             case PurchaseFailureReason.PurchasingUnavailable:
                 {
-                    Utility.DiagnosticaDebug($"IAPManager: L'acquisto di {prodotto.definition.description} non è disponibile");
+                    Utility.DiagnosticaDebug($"IAPManager: L'acquisto di {prodotto.definition.id} non è disponibile");
                     break;
                 }
             case PurchaseFailureReason.ExistingPurchasePending:
                 {
-                    Utility.DiagnosticaDebug($"IAPManager: L'acquisto di {prodotto.definition.description} è ancora pendente");
+                    Utility.DiagnosticaDebug($"IAPManager: L'acquisto di {prodotto.definition.id} è ancora pendente");
                     break;
                 }
             case PurchaseFailureReason.ProductUnavailable:
                 {
-                    Utility.DiagnosticaDebug($"IAPManager: Il prodotto {prodotto.definition.description} non esiste");
+                    Utility.DiagnosticaDebug($"IAPManager: Il prodotto {prodotto.definition.id} non esiste");
                     break;
                 }
             case PurchaseFailureReason.SignatureInvalid:
@@ -285,7 +285,7 @@ public class IAPManager : Singleton<IAPManager>, IStoreListener
                 }
             default:
                 {
-                    Utility.DiagnosticaDebug($"IAPManager: Acquisto di {prodotto.definition.description} non completato per qualche motivo non prevedibile (no connessione o account blocked)");
+                    Utility.DiagnosticaDebug($"IAPManager: Acquisto di {prodotto.definition.id} non completato per qualche motivo non prevedibile (no connessione o account blocked)");
                     break;
                 }
         }

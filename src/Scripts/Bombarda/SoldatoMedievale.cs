@@ -38,8 +38,8 @@ namespace CalveNor.TalviDex.Bombarda
 
                     Color coloreGiocatore = giocatore switch
                     {
-                        Giocatore.Giocatore1 => CostantsMatch.ColoreBombarda_Rosso,
-                        Giocatore.Giocatore2 => CostantsMatch.ColoreBombarda_Blu,
+                        Giocatore.Rosso => CostantsMatch.ColoreBombarda_Rosso,
+                        Giocatore.Blu => CostantsMatch.ColoreBombarda_Blu,
                         _ => Color.white
                     };
 
@@ -90,7 +90,7 @@ namespace CalveNor.TalviDex.Bombarda
             LeanTween.value(0f, 180f, 3).setOnUpdate(valore => elmo.transform.localRotation = Quaternion.Euler(0f, 0f, valore));
             LeanTween.moveY(elmo.gameObject, 3f, 1.75f).setEaseOutCirc();
 
-            transform.LeanMoveYLocal(3f, 1.75f).setOnComplete(() => elmo.gameObject.SetActive(false)).setEaseOutCirc();
+            transform.LeanMoveLocalY(3f, 1.75f).setOnComplete(() => elmo.gameObject.SetActive(false)).setEaseOutCirc();
             transform.LeanScale(Vector3.one * 2, 0.5f);
 
             for (int i = 0; i < spriteDaColorare.Length; i++)
@@ -100,9 +100,8 @@ namespace CalveNor.TalviDex.Bombarda
 
             GameObject particellaEsplosioneSoldato = bombarda.giocatore switch
             {
-                Giocatore.Nessuno => null,
-                Giocatore.Giocatore1 => bombarda.poolParticelleEsplosioneSoldatoBlu.PrendiOggetto(),
-                Giocatore.Giocatore2 => bombarda.poolParticelleEsplosioneSoldatoRosso.PrendiOggetto(),
+                Giocatore.Rosso => bombarda.poolParticelleEsplosioneSoldatoBlu.PrendiOggetto(),
+                Giocatore.Blu => bombarda.poolParticelleEsplosioneSoldatoRosso.PrendiOggetto(),
                 _ => null
             };
 
@@ -115,7 +114,7 @@ namespace CalveNor.TalviDex.Bombarda
             LeanTween.delayedCall(2.25f, () =>
             {
                 int giocatoreAvversario = ((int)giocatore + 1) % 2;
-                UI.main.GuadagnaPunteggio(giocatoreAvversario == (int)Giocatore.Giocatore1 ? 1 : -1, 5, ModalitaPunti.PunteggioSoldatoMurato);
+                UI.main.GuadagnaPunteggio(giocatoreAvversario == (int)Giocatore.Rosso ? 1 : -1, 5, ModalitaPunti.PunteggioSoldatoMurato);
 
                 elmo.gameObject.SetActive(false);
                 gameObject.SetActive(false);

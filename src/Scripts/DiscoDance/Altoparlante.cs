@@ -45,8 +45,8 @@ namespace CalveNor.TalviDex.DiscoDance
 
         private void Update()
         {
-            UpdateNote(noteRosse, Giocatore.Giocatore1);
-            UpdateNote(noteBlu, Giocatore.Giocatore2);
+            UpdateNote(noteRosse, Giocatore.Rosso);
+            UpdateNote(noteBlu, Giocatore.Blu);
         }
 
         private void UpdateNote(NotaDiscoDance[] arrayNote, Giocatore coloreNote)

@@ -1,8 +1,5 @@
 namespace CalveNor.TalviDex.Shuriken
 {
-  using SKUnityToolkit.Logging;
-  using SKUnityToolkit.UserInput.Touch;
-  using SKUnityToolkit.UserInput.Touch.Gestures;
   using UnityEngine;
 
   /// <summary>

@@ -1,6 +1,5 @@
 namespace CalveNor.TalviDex.Shuriken
 {
-  using SKUnityToolkit.Logging;
   using UnityEngine;
 
   /// <summary>

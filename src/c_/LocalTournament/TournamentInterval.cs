@@ -69,7 +69,7 @@ public class TournamentInterval : MonoBehaviour
     public void UpdateDescription(ref List<Gioco> chosenGames, int currentGameIndex, List<Giocatore> score)
     {
         var nextGameName = currentGameIndex + 1 < GameManager.GamesToPlay
-            ? chosenGames[currentGameIndex + 1].DisplayName
+            ? chosenGames[currentGameIndex + 1].parole.titolo
             : "Winner";
 
         nextGameTitle.text = nextGameName + " will start soon!";

@@ -30,7 +30,7 @@ public partial class Tournament : MonoBehaviour
     public bool isPlayingTournament;
     private bool againstCPU = false;
     private Dictionary<string, Giocatore> score = new Dictionary<string, Giocatore>();
-    public Difficolta difficulty = Difficolta.normal;
+    public Difficolta difficulty = Difficolta.Medio;
 
     #region UNITY FUNCTIONS
 
@@ -85,7 +85,7 @@ public partial class Tournament : MonoBehaviour
     public void UpdateIntervalScreen()
     {
         interScreen.UpdateScore(score);
-        interScreen.UpdateGameName(chosenGames[0].gameName);
+        interScreen.UpdateGameName(chosenGames[0].parole.titolo);
     }
     public void BackFromInterval()
     {
@@ -205,7 +205,7 @@ public partial class Tournament : MonoBehaviour
 
     private string GetChosenGameNames()
     {
-        return string.Join(",", chosenGames.Select(x => x.gameName).ToArray());
+        return string.Join(",", chosenGames.Select(x => x.parole.titolo).ToArray());
     }
 
     private string LogRealScore()

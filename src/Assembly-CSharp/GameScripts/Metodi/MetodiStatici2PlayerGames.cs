@@ -4,15 +4,15 @@ public static class MetodiStatici2PlayerGames
 {
 	public static Giocatore Inverso(this Giocatore giocatore)
 	{
-		return giocatore == Giocatore.rosso ? Giocatore.blu : Giocatore.rosso;
+		return giocatore == Giocatore.Rosso ? Giocatore.Blu : Giocatore.Rosso;
 	}
 	public static bool IsBlu(this Giocatore giocatore)
 	{
-		return giocatore == Giocatore.blu;
+		return giocatore == Giocatore.Blu;
 	}
 	public static bool IsRosso(this Giocatore giocatore)
 	{
-		return giocatore == Giocatore.rosso;
+		return giocatore == Giocatore.Rosso;
 	}
 
 

@@ -25,11 +25,11 @@ public class PartiDaColorare : MonoBehaviour
 
 	public void ColoraRosso()
 	{
-		Colora(Giocatore.rosso);
+		Colora(Giocatore.Rosso);
 	}
 	public void ColoraBlu()
 	{
-		Colora(Giocatore.blu);
+		Colora(Giocatore.Blu);
 	}
 	public void Colora(Giocatore giocatore)
 	{
@@ -37,15 +37,15 @@ public class PartiDaColorare : MonoBehaviour
 		{
 			foreach (SpriteRenderer sp in listaSprite)
 			{
-				sp.color = giocatore == Giocatore.rosso ? coloreRosso : coloreBlu;
+				sp.color = giocatore == Giocatore.Rosso ? coloreRosso : coloreBlu;
 			}
 		}
 		if (listaLineRenderer.Length > 0)
 		{
 			foreach (LineRenderer line in listaLineRenderer)
 			{
-				line.startColor = giocatore == Giocatore.rosso ? coloreRosso : coloreBlu;
-				line.endColor = giocatore == Giocatore.rosso ? coloreRosso : coloreBlu;
+				line.startColor = giocatore == Giocatore.Rosso ? coloreRosso : coloreBlu;
+				line.endColor = giocatore == Giocatore.Rosso ? coloreRosso : coloreBlu;
 			}
 		}
 	}
@@ -74,7 +74,7 @@ public class PartiDaColorare : MonoBehaviour
 		{
 			coloreRosso = Fisso.CsScambiaColori.ColoreClassicoDaSprite(listaSprite[0].sprite);
 			onStart = true;
-			giocatore = Giocatore.rosso;
+			giocatore = Giocatore.Rosso;
 		}
 		listaLineRenderer = GetComponentsInChildren<LineRenderer>();
 	}

@@ -121,15 +121,15 @@ public class Rotazione : MonoBehaviour
 
         for (int i = 0; i < eventiAnimazione.Length; i++)
         {
-            if (eventiAnimazione[i].keyFrame <= 1 && eventiAnimazione[i].keyFrame >= 0)
+            if (eventiAnimazione[i].percentualeProgressoEmittente <= 1 && eventiAnimazione[i].percentualeProgressoEmittente >= 0)
             {
-                if (tipoRotazione == TipoRotazione.Lineare ? eventiAnimazione[i].keyFrame < percentualeProgresso : percentualeProgresso > oldPercentualeProgresso)
+                if (tipoRotazione == TipoRotazione.Lineare ? eventiAnimazione[i].percentualeProgressoEmittente < percentualeProgresso : percentualeProgresso > oldPercentualeProgresso)
                 {
-                    if (eventiAnimazione[i].keyFrame > oldKeyframe || (currentKeyframe < oldKeyframe && percentualeProgresso < oldPercentualeProgresso))
+                    if (eventiAnimazione[i].percentualeProgressoEmittente > oldKeyframe || (currentKeyframe < oldKeyframe && percentualeProgresso < oldPercentualeProgresso))
                     {
-                        currentKeyframe = (tipoRotazione == TipoRotazione.Lineare) ? eventiAnimazione[i].keyFrame : percentualeProgresso;
+                        currentKeyframe = (tipoRotazione == TipoRotazione.Lineare) ? eventiAnimazione[i].percentualeProgressoEmittente : percentualeProgresso;
 
-                        eventiAnimazione[i].call.Invoke();
+                        eventiAnimazione[i].OnAnimazioneEmessa.Invoke();
 
                         oldKeyframe = currentKeyframe;
                     }
@@ -173,7 +173,7 @@ public class Rotazione : MonoBehaviour
     /// </summary>
     private void SetAsseRotazione(Asse asse)
     {
-        this.asse = asseRotazione.vettore;
+        this.asse = asseRotazione == Asse.X ? Vector3.right : asseRotazione == Asse.Z ? Vector3.forward : Vector3.up;
     }
     /// <summary>
     /// Fa iniziare l'animazione indotta dal componente
@@ -190,7 +190,7 @@ public class Rotazione : MonoBehaviour
 
     private void Reset()
     {
-        asseRotazione = Asse.y;
+        asseRotazione = Asse.Y;
         trans = transform;
     }
 

@@ -94,9 +94,9 @@ namespace CalveNor.TalviDex.HappyBirds
             new Vector3(myTransform.eulerAngles.x, myTransform.eulerAngles.y, myTransform.eulerAngles.z * -1);
 
             JumpParticle();
-            if (color == Giocatore.GiocatoreRosso)
+            if (color == Giocatore.Rosso)
             {
-                happpyBirdsController.UpdateScore(Giocatore.GiocatoreVerde, false);
+                happpyBirdsController.UpdateScore(Giocatore.Blu, false);
                 if (isBot)
                 {
                     HappyBirdsController.Instance.bird[1].jumpingBird.SetActive(true);
@@ -110,7 +110,7 @@ namespace CalveNor.TalviDex.HappyBirds
             }
             else
             {
-                happpyBirdsController.UpdateScore(Giocatore.GiocatoreRosso, true);
+                happpyBirdsController.UpdateScore(Giocatore.Rosso, true);
                 if (isBot)
                 {
                     HappyBirdsController.Instance.bird[0].jumpingBird.SetActive(true);
@@ -190,11 +190,11 @@ namespace CalveNor.TalviDex.HappyBirds
             var trail = jumpParticle.trails;
             switch (color)
             {
-                case Giocatore.GiocatoreRosso:
+                case Giocatore.Rosso:
                     jumpColor.startColor = happpyBirdsController.powerUpColors[0];
                     trail.colorOverLifetime = happpyBirdsController.powerUpColors[0];
                     break;
-                case Giocatore.GiocatoreVerde:
+                case Giocatore.Blu:
                     jumpColor.startColor = happpyBirdsController.powerUpColors[1];
                     trail.colorOverLifetime = happpyBirdsController.powerUpColors[1];
                     break;

@@ -92,12 +92,12 @@ namespace CalveNor.TalviDex.Basket
         {
             if ((telecamera.transform.position - myTrans.position).magnitude < 100)
                 if (tocco == null) tocco = new Tocco();
-            tocco.position = telecamera.WorldToScreenPoint(myTrans.position);
+            tocco.posizione = telecamera.WorldToScreenPoint(myTrans.position);
 
             if (!IsInVantaggio())
             {
-                tocco.position.x += -10;
-                tocco.position.y += 5;
+                tocco.posizione.x += -10;
+                tocco.posizione.y += 5;
             }
         }
 

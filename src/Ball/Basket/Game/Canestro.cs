@@ -33,7 +33,7 @@ namespace CalveNor.TalviDex.Basket
 
                 Vector3 pos = controllerBasket.palla.transform.localPosition;
 
-                Vector3 posXYZ = GetComponent<Canestro>().giocatore == Giocatore.G1 ? rete.localPosition
+                Vector3 posXYZ = GetComponent<Canestro>().giocatore == Giocatore.Rosso ? rete.localPosition
                     : controllerBasket.player2 == ControllerBasket.Player2.CPU ? rete.localPosition : controllerBasket.canestroOpposto.GetComponent<Canestro>().uscitaPalla.localPosition;
 
                 pos = Vector3.Lerp(pos, posXYZ, Time.deltaTime * 5);

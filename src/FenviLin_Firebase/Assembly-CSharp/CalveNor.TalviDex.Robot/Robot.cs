@@ -1,5 +1,5 @@
 using UnityEngine;
-using static ControllerRobotArena;
+using static CalveNor.TalviDex.Robot.ControllerRobotArena;
 using static PartiDaColorare;
 
 namespace CalveNor.TalviDex.Robot

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using CalveNor.TalviDex.SlideAndMerge;
 
 namespace CalveNor.TalviDex.PopIt
 {

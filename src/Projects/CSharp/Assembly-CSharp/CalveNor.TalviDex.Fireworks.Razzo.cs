@@ -1,5 +1,4 @@
 using System.Collections;
-using CalveNor.TalviDex.Halloween;
 using UnityEngine;
 
 namespace CalveNor.TalviDex.Fireworks

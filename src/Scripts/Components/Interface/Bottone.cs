@@ -1,4 +1,3 @@
-using SKUnityToolkit.Attributes;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;

@@ -1,5 +1,3 @@
-using CalveNor.Api;
-using CalveNor.TalviDex.Generic;
 using UnityEngine;
 
 namespace CalveNor.TalviDex.Pizza

@@ -1,10 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using CalveNor.Api;
-using CalveNor.TalviDex.Generic;
 using CalveNor.TalviDex.Pizza;
-using MetadataSO.Party;
 using UnityEngine;
 
 namespace CalveNor.TalviDex.Pizza

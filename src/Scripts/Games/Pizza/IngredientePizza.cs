@@ -1,4 +1,3 @@
-using MetadataSO.Party;
 using UnityEngine;
 
 namespace CalveNor.TalviDex.Pizza
@@ -26,10 +25,10 @@ namespace CalveNor.TalviDex.Pizza
 
 		private void Update()
 		{
-			bool interagibile = this.toccoCollegato.controlloInterno.Interagibile;
+			bool interagibile = this.toccoCollegato.fase != TouchPhase.Ended;
 			if (interagibile)
 			{
-				this.sprite.position = new Vector3(this.toccoCollegato.transform.position.x, this.toccoCollegato.transform.position.y, -0.01f);
+				this.sprite.position = new Vector3(this.toccoCollegato.pointOnClipPlane.x, this.toccoCollegato.pointOnClipPlane.y, -0.01f);
 			}
 			this.transform.position = new Vector3(this.transform.position.x, this.transform.position.y, -0.01f);
 			this.ombra.position = this.sprite.position + this.offsetOmbra;

@@ -328,7 +328,7 @@ namespace CalveNor.TalviDex.Bowling{
         }
 
         public void OnPress(Tocco tocco){
-            Ray ray = Camera.main.ScreenPointToRay(tocco.press);
+            Ray ray = Camera.main.ScreenPointToRay(tocco.posizioneIniziale);
             if (Physics.Raycast(ray, out RaycastHit hit)){
                 if (hit.collider.tag == "Pallina" && pallaPresa == false){
                     pallaPresa = true;
@@ -350,7 +350,7 @@ namespace CalveNor.TalviDex.Bowling{
 
         public void OnKeep(Tocco tocco){
             if (pallaPresa == true){
-                Ray ray = Camera.main.ScreenPointToRay(tocco.keep);
+                Ray ray = Camera.main.ScreenPointToRay(tocco.posizione);
                 if (Physics.Raycast(ray, out RaycastHit hit)){
                     if (hit.collider.tag == "Pallina" || hit.collider.tag == "Trigger"){
                         Vector3 nuovaPosizione = new Vector3(hit.point.x, pallaRigid.transform.position.y, hit.point.z);
@@ -375,7 +375,7 @@ namespace CalveNor.TalviDex.Bowling{
         public void OnRelease(Tocco tocco){
             if (pallaPresa == true){
                 Time.timeScale = 1.0F;
-                Ray ray = Camera.main.ScreenPointToRay(tocco.release);
+                Ray ray = Camera.main.ScreenPointToRay(tocco.posizione);
                 if (Physics.Raycast(ray, out RaycastHit hit)){
                     if (hit.collider.tag == "Trigger" && (turno.giocatoreControllato || ControllerGioco.tutorialLivello == 3)){
                         pallaRigid.gameObject.transform.position = new Vector3(hit.point.x, pallaRigid.position.y, pallaRigid.position.z);

@@ -1,5 +1,4 @@
 using CalveNor.TalviDex.TapMatch.Levels.Model;
-using CalveNor.TalviDex.TapMatch.UI.Shared.StatusCounter.View;
 using UnityEngine;
 using UnityEngine.UI;
 

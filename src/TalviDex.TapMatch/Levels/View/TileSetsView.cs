@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using CalveNor.Shared.Views;
-using CalveNor.TalviDex.TapMatch.Levels.Logic;
 using CalveNor.TalviDex.TapMatch.Levels.Model;
-using Sirenix.OdinInspector;
 using UnityEngine;
 
 namespace CalveNor.TalviDex.TapMatch.Levels.View

@@ -76,7 +76,7 @@ namespace CalveNor.TalviDex.Traffico
                     {
 
 
-                        if(LevelManager.instance.GetTurno() == Giocatore.NORD)
+                        if(LevelManager.instance.GetTurno() == Giocatore.Rosso)
                             LevelManager.instance.AggiungiPuntiFineLivello(LevelManager.instance.puntiSud);
                         else
                             LevelManager.instance.AggiungiPuntiFineLivello(LevelManager.instance.puntiNord);
@@ -99,7 +99,7 @@ namespace CalveNor.TalviDex.Traffico
                 if(ostacoli[i].transform.position.z > sogliaResetOstacoli)
                 {
                     int indice = UnityEngine.Random.Range(0, ostacoli.Length);
-                    ostacoli[indice].Carica(LevelManager.instance.GetTurno() == Giocatore.NORD);
+                    ostacoli[indice].Carica(LevelManager.instance.GetTurno() == Giocatore.Rosso);
                 }
             }
 

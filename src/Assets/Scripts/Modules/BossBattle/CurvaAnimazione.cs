@@ -75,25 +75,25 @@ public static class CurvaAnimazione {
 
     public static AnimationCurve TipoCurva(TipoCurvaAnimazione tipoCurva) {
         switch (tipoCurva) {
-            case TipoCurvaAnimazione.lineare: {
+            case TipoCurvaAnimazione.Lineare: {
                 return Lineare();
             }
-            case TipoCurvaAnimazione.lineareInversa: {
+            case TipoCurvaAnimazione.LineareInversa: {
                 return LineareInversa();
             }
-            case TipoCurvaAnimazione.smooth: {
+            case TipoCurvaAnimazione.Smooth: {
                 return Smooth();
             }
-            case TipoCurvaAnimazione.esponenziale: {
+            case TipoCurvaAnimazione.Esponenziale: {
                 return Esponenziale();
             }
-            case TipoCurvaAnimazione.logaritmica: {
+            case TipoCurvaAnimazione.Logaritmica: {
                 return Logaritmica();
             }
-            case TipoCurvaAnimazione.logaritmicaInversa: {
+            case TipoCurvaAnimazione.LogaritmicaInversa: {
                 return LogaritmicaInversa();
             }
-            case TipoCurvaAnimazione.backOut: {
+            case TipoCurvaAnimazione.BackOut: {
                 return BackOut();
             }
             default: {

@@ -1,13 +1,6 @@
 using UnityEngine;
-using CalveNor.TalviDex.Menu;
-using CalveNor.TalviDex.Menu.Home;
-using CalveNor.TalviDex.NavigationScenes;
 using CalveNor.Shared;
-using CalveNor.Shared.Serializing;
-using CalveNor.Shared.ObserverPattern;
 using CalveNor.Shared.View;
-using static CalveNor.TalviDex.Menu.Home.BottoneGioco;
-using CalveNor.Shared.UIAnimations;
 
 namespace CalveNor.TalviDex
 {

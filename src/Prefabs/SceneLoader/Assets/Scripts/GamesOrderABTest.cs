@@ -1,5 +1,3 @@
-using CalveNor.Shared.Runner;
-using CalveNor.Shared.Utils;
 using CalveNor.TalviDex.Loader;
 using UnityEngine;
 

@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using CalveNor.TalviDex.IntroTutorial;
-using CalveNor.Social;
 
 namespace CalveNor.TalviDex.Camaleonti
 {

@@ -1,7 +1,5 @@
 using UnityEngine;
 using TMPro;
-using CalveNor.TalviDex.IntroTutorial;
-using CalveNor.Social;
 
 namespace CalveNor.TalviDex.Pool
 {
@@ -294,15 +292,15 @@ namespace CalveNor.TalviDex.Pool
         //se palla in buca non era dell'avversario oppure era fallo, passa il turno
         void AzioneFinita()
         {
-            if (giocatoreEsegueMossa && turno == Giocatore.S1)
+            if (giocatoreEsegueMossa && turno == Giocatore.Rosso)
             {
-                FindObjectOfType<ControllerEnvironmentCameraMovements>().MoveToPosition(Giocatore.S2);
+                FindObjectOfType<ControllerEnvironmentCameraMovements>().MoveToPosition(Giocatore.Blu);
             }
-            else if (!giocatoreEsegueMossa || turno == Giocatore.S2)
+            else if (!giocatoreEsegueMossa || turno == Giocatore.Blu)
             {
-                FindObjectOfType<ControllerEnvironmentCameraMovements>().MoveToPosition(Giocatore.S1);
+                FindObjectOfType<ControllerEnvironmentCameraMovements>().MoveToPosition(Giocatore.Rosso);
             }
-            turno = turno == Giocatore.S1 ? Giocatore.S2 : Giocatore.S1;
+            turno = turno == Giocatore.Rosso ? Giocatore.Blu : Giocatore.Rosso;
             return;
             
         }
@@ -416,13 +414,13 @@ namespace CalveNor.TalviDex.Pool
 
             Vector3 forzaTocco;
 
-            if (tocco.posizioneTocco.x > telecamera.pixelWidth / 2)
+            if (tocco.posizione.x > telecamera.pixelWidth / 2)
             { //dx min=0 max=n
-                forzaTocco = new Vector2(tocco.posizioneTocco.x, tocco.posizioneTocco.y);
+                forzaTocco = new Vector2(tocco.posizione.x, tocco.posizione.y);
             }
             else
             {
-                forzaTocco = new Vector2(tocco.posizioneTocco.x, tocco.posizioneTocco.y);
+                forzaTocco = new Vector2(tocco.posizione.x, tocco.posizione.y);
             }
 
             Vector3 posizionePallaCamera = telecamera.WorldToScreenPoint(pallaBianca.position);
@@ -502,7 +500,7 @@ namespace CalveNor.TalviDex.Pool
             if (freccia.gameObject.activeInHierarchy == false) freccia.gameObject.SetActive(true);
 
             Vector3 forzaTocco;
-            forzaTocco = new Vector2(tocco.posizioneTocco.x, tocco.posizioneTocco.y);
+            forzaTocco = new Vector2(tocco.posizione.x, tocco.posizione.y);
 
             Vector3 posizionePallaCamera = telecamera.WorldToScreenPoint(pallaBianca.position);
             posizionePallaCamera.z = 1;
@@ -561,7 +559,7 @@ namespace CalveNor.TalviDex.Pool
 
             Vector3 forzaTocco;
 
-            forzaTocco = new Vector2(tocco.posizioneTocco.x, tocco.posizioneTocco.y);
+            forzaTocco = new Vector2(tocco.posizione.x, tocco.posizione.y);
 
  
 
@@ -573,7 +571,7 @@ namespace CalveNor.TalviDex.Pool
             freccia.gameObject.SetActive(false);
             isCaricando = false;
 
-            if (tocco.tempoPressStart > .3f)
+            if (tocco.durata > .3f)
             {
                 LanciaPalla(new Vector2(differenzaPosizione.x, differenzaPosizione.y) * potenzaLancio);
             }

@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using CalveNor.Shared.Models.MapReducing;
 using CalveNor.TalviDex.TapMatch.Levels.Model;
-using CalveNor.TalviDex.TapMatch.Utils;
-using CalveNor.TalviDex.TapMatch.Services;
 
 namespace CalveNor.TalviDex.TapMatch.Shared.Model.Powers
 {

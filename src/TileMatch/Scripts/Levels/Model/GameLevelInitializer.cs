@@ -1,10 +1,6 @@
 using UnityEngine;
 using CalveNor.TalviDex.TapMatch.Levels.Model;
-using CalveNor.TalviDex.TapMatch.Stacks.Model;
-using CalveNor.TalviDex.TapMatch.Tiles.Model;
 using CalveNor.Shared;
-using CalveNor.Shared.InAppPurchasing;
-using CalveNor.Shared.ObserverPattern;
 
 namespace CalveNor.TileMatch
 {

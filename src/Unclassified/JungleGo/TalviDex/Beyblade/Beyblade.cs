@@ -1,6 +1,5 @@
 using UnityEngine;
 using CalveNor.TalviDex;
-using SDD.Events;
 
 namespace CalveNor.TalviDex.Beyblade
 {
@@ -56,7 +55,7 @@ namespace CalveNor.TalviDex.Beyblade
                 if(joystick == null)
                 {
                     Debug.Log("FindController");
-                    if(giocatore == Giocatore.NORD)
+                    if(giocatore == Giocatore.Rosso)
                         joystick = FindObjectOfType<Joystick_Nord>();
                     else
                         joystick = FindObjectOfType<Joystick_Sud>();

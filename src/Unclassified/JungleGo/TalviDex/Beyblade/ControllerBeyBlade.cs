@@ -1,5 +1,4 @@
 using UnityEngine;
-using SDD.Events;
 
 namespace CalveNor.TalviDex.Beyblade
 {
@@ -35,7 +34,7 @@ namespace CalveNor.TalviDex.Beyblade
 
                 if(LevelManager.instance.GetTurno() == beyblade.giocatore)
                 {
-                    if(beyblade.giocatore == Giocatore.NORD)
+                    if(beyblade.giocatore == Giocatore.Rosso)
                         LevelManager.instance.AggiungiPuntiFineLivello(LevelManager.instance.puntiSud);
                     else
                         LevelManager.instance.AggiungiPuntiFineLivello(LevelManager.instance.puntiNord);

@@ -1,5 +1,4 @@
 using System;
-using SKUnityToolkit.CustomInspector;
 using UnityEngine;
 
 namespace CalveNor.TalviDex.Bombarda

@@ -81,7 +81,7 @@ namespace CalveNor.TalviDex.Archery
             if (poolFrecce.GetComponent<PoolSystem>().IsPoolInitialized)
                 PoolInizializzato();
 
-            faretra.sortingLayerName = giocatore == Giocatore.Secondo ? "P2Topmost" : "P1Topmost";
+            faretra.sortingLayerName = giocatore == Giocatore.Blu ? "P2Topmost" : "P1Topmost";
             try
             {
                 triggerTouchable.giocatore = giocatore;
@@ -220,7 +220,7 @@ namespace CalveNor.TalviDex.Archery
         // Funzione per ruotare il giocatore con l'arco
         private Quaternion RotazioneGiocatore(Giocatore giocatore)
         {
-            Quaternion degree = Quaternion.Euler(0, 0, giocatore == Giocatore.Primo ? 0 : -180);
+            Quaternion degree = Quaternion.Euler(0, 0, giocatore == Giocatore.Rosso ? 0 : -180);
             return controller.arcoBase.transform.rotation * degree;
         }
 
@@ -295,7 +295,7 @@ namespace CalveNor.TalviDex.Archery
             if (!CPU)
             {
                 isDitoDown = false;
-                if (existException || (finestreAperte != 0 && giocatore == Giocatore.Primo))
+                if (existException || (finestreAperte != 0 && giocatore == Giocatore.Rosso))
                 {
                     StartCoroutine(ReleaseAspetta(tocco));
                     return;
@@ -329,7 +329,7 @@ namespace CalveNor.TalviDex.Archery
             if (caricamento / tensioneMassimaCorda > 0.5f)
             {
                 SoundEffects.FrecciaLanciata();
-                if (giocatore == Giocatore.Primo)
+                if (giocatore == Giocatore.Rosso)
                     SistemaBase.singletonSistemaArchery.metriFreccia = frecciaIncoccata.scagliata.transform.position;
             }
 
@@ -474,7 +474,7 @@ namespace CalveNor.TalviDex.Archery
         // Funzione per impostare il giocatore
         private void ImpostaGiocatore()
         {
-            bool test = giocatore == (latoDestro ? Giocatore.Secondo : Giocatore.Primo);
+            bool test = giocatore == (latoDestro ? Giocatore.Blu : Giocatore.Rosso);
             if (test)
             {
                 controller.primoTouch = true;
@@ -482,7 +482,7 @@ namespace CalveNor.TalviDex.Archery
                 return;
             }
             controller = (latoDestro ? controller2 : controller);
-            giocatore = (latoDestro ? Giocatore.Secondo : Giocatore.Primo);
+            giocatore = (latoDestro ? Giocatore.Blu : Giocatore.Rosso);
             controller.primoTouch = true;
 
             if (astante != null)

@@ -11,7 +11,7 @@ namespace CalveNor.TalviDex.Archery
         // Funzione richiamata quando il bersaglio viene colpito dalla freccia di un giocatore
         public void Colpito(Giocatore giocatore)
         {
-            var checkGiocatore = giocatore == Giocatore.Primo;
+            var checkGiocatore = giocatore == Giocatore.Rosso;
             if (checkGiocatore == latoDestro)
             {
                 schema.CambiaScena();

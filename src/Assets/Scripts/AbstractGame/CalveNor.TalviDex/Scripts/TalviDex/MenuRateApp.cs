@@ -1,15 +1,10 @@
 using UnityEngine;
-using CalveNor.Shared.Sounds;
 using System.Collections;
 using TMPro;
-using CalveNor.Shared.Tracking;
-using CalveNor.Shared.Views.Translations;
-using CalveNor.Shared.Tracking.AdsLogger;
 using CalveNor.Shared.Models;
 
 using UnityEngine.UI;
 
-using CalveNor.Shared.Tracking;
 
 
 

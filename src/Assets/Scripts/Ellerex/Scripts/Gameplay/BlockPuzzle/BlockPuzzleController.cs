@@ -251,9 +251,9 @@ namespace CalveNor.TalviDex.BlockPuzzle
 
         public void CreatePieces()
         {
-            easyPieces = pieces.Where(piece => piece.difficulty == 0).ToList();
-            mediumPieces = pieces.Where(piece => piece.difficulty == 0 || piece.difficulty == 1).ToList();
-            hardPieces = pieces.Where(piece => piece.difficulty == 2).ToList();
+            easyPieces = pieces.Where(piece => piece.difficulty == Difficolta.Facile).ToList();
+            mediumPieces = pieces.Where(piece => piece.difficulty == Difficolta.Facile || piece.difficulty == Difficolta.Medio).ToList();
+            hardPieces = pieces.Where(piece => piece.difficulty == Difficolta.Difficile).ToList();
             StartCoroutine(CreatePiecesRoutine());
         }
         

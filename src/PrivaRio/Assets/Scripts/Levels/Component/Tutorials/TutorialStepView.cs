@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using SKD.Tweening;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

@@ -1,11 +1,9 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using CalveNor.TalviDex.Helpers;
 using CalveNor.TalviDex.TapMatch.Levels.Model;
 using CalveNor.TalviDex.TapMatch.Shared.Model;
 using CalveNor.TalviDex.TapMatch.Shared.Model.Powers;
-using CalveNor.TalviDex.TapMatch.Shared.Services;
 using CalveNor.TalviDex.TapMatch.Shared.View;
 using TMPro;
 using UnityEngine;

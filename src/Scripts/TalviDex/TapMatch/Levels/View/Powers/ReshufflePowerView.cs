@@ -1,6 +1,5 @@
 using CalveNor.TalviDex.TapMatch.Shared;
 using CalveNor.TalviDex.TapMatch.Shared.Model.Powers;
-using CalveNor.TalviDex.TapMatch.Shared.Services;
 using CalveNor.TalviDex.TapMatch.Shared.View;
 
 namespace CalveNor.TalviDex.TapMatch.Levels.View.Powers

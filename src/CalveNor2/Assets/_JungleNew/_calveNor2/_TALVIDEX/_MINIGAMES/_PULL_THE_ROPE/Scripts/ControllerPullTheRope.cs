@@ -1,7 +1,6 @@
 namespace CalveNor.TalviDex.PullTheRope
 {
     using UnityEngine;
-    using CalveNor.MelveLia;
 
     public class ControllerPullTheRope : ControllerLivello
     {
@@ -150,12 +149,12 @@ namespace CalveNor.TalviDex.PullTheRope
             if (soundManager != null)
                 base.soundManager.PlayAudioClip(winningSoundEffect);
 
-            MelveLiaDis.Instance.SetPointsMultiplier(winner == Giocatore.Player1 ? PlayerIndex.One : PlayerIndex.Two);
+            MelveLiaDis.Instance.SetPointsMultiplier(winner == Giocatore.Rosso ? PlayerIndex.One : PlayerIndex.Two);
 
-            CheerEffect.Instance.Cheer(Giocatore.Player1);
+            CheerEffect.Instance.Cheer(Giocatore.Rosso);
             WinEffect[(int)winner].Play();
 
-            win.Invoke((winner == Giocatore.Player1) ? true : false);
+            win.Invoke((winner == Giocatore.Rosso) ? true : false);
         }
 
         private void MoveLegs(GameObject[] legs, GameObject head, int index)

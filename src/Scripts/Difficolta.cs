@@ -1,0 +1,9 @@
+/// <summary>
+/// Difficoltà della CPU scelta nel menu.
+/// </summary>
+public enum Difficolta
+{
+    Facile,
+    Medio,
+    Difficile
+}

@@ -1,0 +1,110 @@
+// Stand-in for Google Mobile Ads (GoogleMobileAds.Api, AdMob Unity plugin): no ad ever fills; every load reports a "No fill" error on a later frame.
+using System;
+using UnityEngine;
+
+namespace GoogleMobileAds.Api
+{
+    public static class MobileAds
+    {
+        public static bool RaiseAdEventsOnUnityMainThread { get; set; }
+    }
+
+    public class AdRequest
+    {
+    }
+
+    public class AdSize
+    {
+        public static readonly AdSize Banner = new AdSize(320, 50);
+
+        readonly int width;
+        readonly int height;
+
+        public AdSize(int width, int height)
+        {
+            this.width = width;
+            this.height = height;
+        }
+    }
+
+    public class ResponseInfo
+    {
+        public override string ToString() => "{ ResponseId: null, MediationAdapterClassName: null }";
+    }
+
+    public class AdError
+    {
+        readonly int code;
+        readonly string message;
+
+        public AdError(int code, string message)
+        {
+            this.code = code;
+            this.message = message;
+        }
+
+        public string GetMessage() => message;
+        public override string ToString() => "Code: " + code + ", Message: " + message;
+    }
+
+    public class LoadAdError : AdError
+    {
+        public LoadAdError(int code, string message) : base(code, message) { }
+    }
+
+    public class AdValue
+    {
+    }
+
+    public class AdErrorEventArgs : EventArgs
+    {
+        public AdError AdError { get; set; }
+    }
+
+    public class AdFailedToLoadEventArgs : EventArgs
+    {
+    }
+
+    public class AdValueEventArgs : EventArgs
+    {
+        public AdValue AdValue { get; set; }
+    }
+
+    public class AppOpenAd
+    {
+        // AdMob's error code 3: the request was valid but no ad was returned.
+        const int NoFillCode = 3;
+
+        public event Action OnAdFullScreenContentOpened;
+        public event Action OnAdFullScreenContentClosed;
+        public event Action<AdError> OnAdFullScreenContentFailed;
+        public event Action OnAdImpressionRecorded;
+        public event Action<AdValue> OnAdPaid;
+
+        AppOpenAd() { }
+
+        // Never fills: the callback gets no ad and a "No fill" error on a later frame.
+        public static void Load(string adUnitId, AdRequest request, Action<AppOpenAd, LoadAdError> adLoadCallback)
+        {
+            if (request == null) throw new ArgumentNullException(nameof(request));
+            new AsyncOperation(() => adLoadCallback?.Invoke(null, new LoadAdError(NoFillCode, "No fill.")));
+        }
+
+        // Only a loaded ad can be shown, and none ever loads.
+        public void Show()
+        {
+            OnAdFullScreenContentFailed?.Invoke(new AdError(NoFillCode, "The ad is not ready to be shown."));
+        }
+
+        public ResponseInfo GetResponseInfo() => new ResponseInfo();
+
+        public void Destroy()
+        {
+            OnAdFullScreenContentOpened = null;
+            OnAdFullScreenContentClosed = null;
+            OnAdFullScreenContentFailed = null;
+            OnAdImpressionRecorded = null;
+            OnAdPaid = null;
+        }
+    }
+}

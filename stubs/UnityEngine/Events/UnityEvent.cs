@@ -1,0 +1,115 @@
+// Stand-in for Unity's UnityEngine.Events.UnityEvent family (Unity engine): lists of runtime listeners invoked in order; no persistent (inspector) listeners.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
+    public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
+    public delegate void UnityAction<T0, T1, T2, T3>(T0 arg0, T1 arg1, T2 arg2, T3 arg3);
+
+    [Serializable]
+    public abstract class UnityEventBase
+    {
+        // Runtime listeners are not serialized (Unity keeps only persistent ones), so a cloned event starts empty.
+        [NonSerialized] private List<Delegate> m_Calls;
+
+        private List<Delegate> Calls => m_Calls ??= new List<Delegate>();
+
+        internal void AddCall(Delegate call)
+        {
+            if (call == null) throw new ArgumentNullException(nameof(call));
+            Calls.Add(call);
+        }
+
+        internal void RemoveCall(Delegate call)
+        {
+            // Unity removes every registration of the same method on the same target.
+            Calls.RemoveAll(d => d.Method == call.Method && ReferenceEquals(d.Target, call.Target));
+        }
+
+        // A copy of the current listeners: those added while invoking run from the next Invoke.
+        internal Delegate[] PrepareInvoke() => m_Calls == null ? Array.Empty<Delegate>() : m_Calls.ToArray();
+
+        public int GetPersistentEventCount() => 0;
+
+        public void RemoveAllListeners() => m_Calls?.Clear();
+    }
+
+    [Serializable]
+    public class UnityEvent : UnityEventBase
+    {
+        public UnityEvent() { }
+
+        public void AddListener(UnityAction call) => AddCall(call);
+
+        public void RemoveListener(UnityAction call) => RemoveCall(call);
+
+        public void Invoke()
+        {
+            foreach (Delegate call in PrepareInvoke()) ((UnityAction)call)();
+        }
+    }
+
+    [Serializable]
+    public class UnityEvent<T0> : UnityEventBase
+    {
+        public UnityEvent() { }
+
+        public void AddListener(UnityAction<T0> call) => AddCall(call);
+
+        public void RemoveListener(UnityAction<T0> call) => RemoveCall(call);
+
+        public void Invoke(T0 arg0)
+        {
+            foreach (Delegate call in PrepareInvoke()) ((UnityAction<T0>)call)(arg0);
+        }
+    }
+
+    [Serializable]
+    public class UnityEvent<T0, T1> : UnityEventBase
+    {
+        public UnityEvent() { }
+
+        public void AddListener(UnityAction<T0, T1> call) => AddCall(call);
+
+        public void RemoveListener(UnityAction<T0, T1> call) => RemoveCall(call);
+
+        public void Invoke(T0 arg0, T1 arg1)
+        {
+            foreach (Delegate call in PrepareInvoke()) ((UnityAction<T0, T1>)call)(arg0, arg1);
+        }
+    }
+
+    [Serializable]
+    public class UnityEvent<T0, T1, T2> : UnityEventBase
+    {
+        public UnityEvent() { }
+
+        public void AddListener(UnityAction<T0, T1, T2> call) => AddCall(call);
+
+        public void RemoveListener(UnityAction<T0, T1, T2> call) => RemoveCall(call);
+
+        public void Invoke(T0 arg0, T1 arg1, T2 arg2)
+        {
+            foreach (Delegate call in PrepareInvoke()) ((UnityAction<T0, T1, T2>)call)(arg0, arg1, arg2);
+        }
+    }
+
+    [Serializable]
+    public class UnityEvent<T0, T1, T2, T3> : UnityEventBase
+    {
+        public UnityEvent() { }
+
+        public void AddListener(UnityAction<T0, T1, T2, T3> call) => AddCall(call);
+
+        public void RemoveListener(UnityAction<T0, T1, T2, T3> call) => RemoveCall(call);
+
+        public void Invoke(T0 arg0, T1 arg1, T2 arg2, T3 arg3)
+        {
+            foreach (Delegate call in PrepareInvoke()) ((UnityAction<T0, T1, T2, T3>)call)(arg0, arg1, arg2, arg3);
+        }
+    }
+}

@@ -1,0 +1,52 @@
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    public class TouchableTests : Mondo
+    {
+        private class Ascoltatore : MonoBehaviour
+        {
+            public int pressioni, rilasci, tap;
+            private void OnPress(Tocco tocco) => pressioni++;
+            private void OnRelease(Tocco tocco) => rilasci++;
+            private void OnTap(Tocco tocco) => tap++;
+        }
+
+        private static Ascoltatore Bersaglio(string nome, Vector3 posizione)
+        {
+            var oggetto = new GameObject(nome, typeof(BoxCollider2D), typeof(Touchable));
+            oggetto.transform.position = posizione;
+            return oggetto.AddComponent<Ascoltatore>();
+        }
+
+        [Fact]
+        public void UnTapSulColliderArrivaAgliScriptDellOggetto()
+        {
+            Scene.CreaTelecamera();
+            var bersaglio = Bersaglio("Bersaglio", new Vector3(1, 2, 0));
+            var altro = Bersaglio("Altro", new Vector3(-2, -3, 0));
+            Frames.Step();
+
+            Passi.Tap(bersaglio.gameObject);
+
+            Assert.Equal((1, 1, 1), (bersaglio.pressioni, bersaglio.rilasci, bersaglio.tap));
+            Assert.Equal((0, 0, 0), (altro.pressioni, altro.rilasci, altro.tap));
+        }
+
+        [Fact]
+        public void UnaPressioneLungaSiRilasciaSenzaTap()
+        {
+            Scene.CreaTelecamera();
+            var bersaglio = Bersaglio("Bersaglio", Vector3.zero);
+            Frames.Step();
+
+            Passi.Premi(bersaglio.gameObject);
+            Frames.Run(1f);
+            Passi.Rilascia();
+
+            Assert.Equal((1, 1, 0), (bersaglio.pressioni, bersaglio.rilasci, bersaglio.tap));
+        }
+    }
+}
