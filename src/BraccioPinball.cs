@@ -24,7 +24,7 @@ namespace CalveNor.TalviDex.Pinball {
             // Asse di rotazione dell'elemento a 90° per allinearlo alla pallina
             transform.rotation = Quaternion.Euler(57 * (flip ? 1 : -1), 90, 90);
             vincolo.motor = motore;
-            if (suono != null) AudioManager.Instance.Play("VoiceAndClick", suono);
+            if (suono != null) AudioManager.Instance.Play(suono);
         }
         public void AbbassaBraccio() {
             JointMotor2D motore = new JointMotor2D();

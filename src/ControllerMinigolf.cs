@@ -131,7 +131,7 @@ namespace CalveNor.TalviDex.Minigolf{
 				isFrenando = false;
 				
 				if(tweenFrenata != null)
-					tweenFrenata.Kill();
+					tweenFrenata.Cancella();
 			}
 			
 			Vector3 movimento = (pallinaTrans.position - posizioneDaLanciare.position).normalized;
@@ -219,7 +219,7 @@ namespace CalveNor.TalviDex.Minigolf{
 				pallinaRigid.AddForce(velocita, ForceMode2D.Impulse);	
 				
 				if(tweenFrenata != null)
-					tweenFrenata.Kill();
+					tweenFrenata.Cancella();
 			}
 		}
 		

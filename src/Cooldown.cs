@@ -55,5 +55,11 @@ public class Cooldown : MonoBehaviour {
     }
 
     private void Inizializza() {
+        // riparte dallo stato iniziale: overlay e numeri nascosti
+        overlay.SetActive(false);
+        tre.SetActive(false);
+        due.SetActive(false);
+        uno.SetActive(false);
+        via.SetActive(false);
     }
 }

@@ -2,5 +2,6 @@ using UnityEngine;
 
 public class Loader : MonoBehaviour {
     public void SetActive(bool valore) {
+        gameObject.SetActive(valore);
     }
 }

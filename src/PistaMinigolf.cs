@@ -10,12 +10,12 @@ namespace CalveNor.TalviDex.Minigolf{
 		
 		public void Entra(){
 			foreach(Transizione t in listaOstacoli)
-				t._DaFueraAlCentro();
+				t.Appari();
 		}
 		
 		public void Esci(){
 			foreach(Transizione t in listaOstacoli)
-				t._DalCentroAlGentro();
+				t.Scompari();
 		}
 		
 		private void DisattivaOstacoliEditor(){
@@ -26,7 +26,7 @@ namespace CalveNor.TalviDex.Minigolf{
 		private void AttivaOstacoliEditor(){
 			foreach(Transizione t in listaOstacoli){
 				t.transform.position = Vector3.zero;
-				t._DaFueraAlCentro();
+				t.Appari();
 			}
 		}
 	}

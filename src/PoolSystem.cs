@@ -4,6 +4,7 @@ using System.Runtime.InteropServices;
 using UnityEngine;
 using UnityEngine.Events;
 using System;
+using System.Linq;
 
 public class PoolSystem : MonoBehaviour
 {
@@ -152,7 +153,7 @@ public class PoolSystem : MonoBehaviour
 				oggettoDaIstanziare.SetActive(false);
 			}
 
-			this.oggettiPool = this.oggettiPool.AddItem(oggettoDaIstanziare);
+			this.oggettiPool = this.oggettiPool.Append(oggettoDaIstanziare).ToArray();
 			
 			return this.oggettiPool[this.oggettiPool.Length - 1];
 		}
@@ -201,6 +202,30 @@ public class PoolSystem : MonoBehaviour
 		}
 		
 		return oggettoDaInstanziare;
+	}
+	/// <summary>
+	/// Restituisce l'oggetto alla pool: lo disattiva e lo rimette nel container
+	/// </summary>
+	public void Ricicla(GameObject oggetto)
+	{
+		oggetto.SetActive(false);
+		oggetto.transform.SetParent(this.container);
+	}
+
+	/// <summary>
+	/// Numero degli oggetti della pool attivi in questo momento
+	/// </summary>
+	public int GetNumeroOggettiAttivi()
+	{
+		int attivi = 0;
+		for (int i = 0; i < this.oggettiPool.Length; i++)
+		{
+			if (this.oggettiPool[i] != null && this.oggettiPool[i].activeSelf == true)
+			{
+				attivi++;
+			}
+		}
+		return attivi;
 	}
 	#endregion
 

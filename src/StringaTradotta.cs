@@ -22,7 +22,7 @@ public class StringaTradotta : ScriptableObject
 		}
 		else
 		{
-			return listaTraduzioni[0].stringa;
+			return listaTraduzioni[0].testo;
 		}
 	}
 

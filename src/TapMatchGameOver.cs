@@ -11,12 +11,12 @@ namespace CalveNor.TalviDex.TapMatch {
 
         internal void Open()
         {
-            transizione.Show();
+            transizione.Appari();
         }
 
         private void Close()
         {
-            transizione.Hide();
+            transizione.Scompari();
         }
 
         public void SaveMePressed()

@@ -31,6 +31,9 @@ public class Gioco : ScriptableObject
     [Tooltip("Se impostato viene istanziato al posto di attivare scenaDaAttivare")]
     public GameObject prefabScena;
 
+    [Tooltip("Quanti giocatori servono per giocarlo")]
+    public int numeroGiocatori = 2;
+
     [Header("Testi")]
     [Tooltip("Chiave del gioco per la localizzazione e il tracking")]
     public string chiaveLokalizzazione;

@@ -31,6 +31,15 @@ public class GiocoMoreGames : ScriptableObject {
     [Tooltip("Inserisci qui la chiave che andremo a controllare sui player prefs")]
     public string chiavePlayerPrefs;
 
+    public enum TipoCrossPromotion { Standard, PromuoviQuattroPlayers }
+
+    [Header("Cross promotion")]
+    [Tooltip("In quale cross promotion compare il gioco: quella standard o quella dei giochi a quattro giocatori")]
+    public TipoCrossPromotion tipo;
+    [Tooltip("Il video del gioco, mostrato dalla cross promotion attraverso renderTextureVideo")]
+    public VideoStreaming video;
+    public RenderTexture renderTextureVideo;
+
     [Header("Secondo requisiti")]
     public int ramMinima = 0;
     public UnityEngine.Rendering.GraphicsDeviceType[] apiEscluse;
@@ -40,6 +49,24 @@ public class GiocoMoreGames : ScriptableObject {
 
     private bool VideoClipNonImpostato() {
         return videoClip == null;
+    }
+
+    /// <summary>
+    /// L'utente non è interessato al gioco: lo si ricorda nei player prefs
+    /// </summary>
+    public void BottoneNonMiInteressa() {
+        PlayerPrefs.SetInt(chiavePlayerPrefs, 1);
+        PlayerPrefs.Save();
+    }
+
+    /// <summary>
+    /// Apre la pagina del gioco sullo store della piattaforma
+    /// </summary>
+    public void BottoneGuardaAppPremuto() {
+        if (Application.platform == RuntimePlatform.IPhonePlayer)
+            Application.OpenURL("https://apps.apple.com/app/id" + linkIOS);
+        else
+            Application.OpenURL(linkAndroid);
     }
 
     public bool ControllaSeRequisitiOK() {

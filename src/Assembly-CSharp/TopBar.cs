@@ -31,7 +31,7 @@ public class TopBar : MonoBehaviour {
     {
         if (!adsRemoved)
         {
-            AllPurchasableComponents.tuttoNoPub.GetComponent<BottoneGestioneNegozioIAP>().Buy(FindObjectOfType<Traduzione>().GetTraduzione(31, TipoTesto.Informazioni));
+            Controller.Instance.RimuoviAds();
             removeAdsChild.gameObject.SetActive(true);
             if (thankYouChild != null)
                 thankYouChild.gameObject.SetActive(true);

@@ -38,4 +38,28 @@ public class VideoStreaming : MonoBehaviour
 	[ReadOnly]
 	[SerializeField]
 	private bool isInizializzando;
+
+	/// <summary>
+	/// Prepara il video perché venga mostrato nella rawImage attraverso la render texture data
+	/// </summary>
+	public void Inizializza(RenderTexture renderTexture)
+	{
+		rawImage.texture = renderTexture;
+		Inizializza();
+	}
+
+	/// <summary>
+	/// Mostra la thumbnail finché il video non parte; se onStart il video parte subito
+	/// </summary>
+	public void Inizializza()
+	{
+		if (thumbnailRawImage != null) thumbnailRawImage.texture = thumbnail;
+		inizializzato = true;
+
+		if (onStart)
+		{
+			videoPlayer.Play();
+			eventoOnPlay.Invoke();
+		}
+	}
 }

@@ -29,7 +29,7 @@ public class CrossPromotion : MonoBehaviour {
         if ( Application.internetReachability == NetworkReachability.NotReachable ) return;
         
         List< GiocoMoreGames > listaTemp = new List<GiocoMoreGames>();
-        bool crossPromoFourPlayers = (GameLogic.carrelloDatiRuntime.scenaSelezionata.numeroGiocatori == 4) ;
+        bool crossPromoFourPlayers = (Controller.Instance.giocoSelezionato.numeroGiocatori == 4) ;
 
         for (int i = 0; i < listaGiochi.Length; i++) {
             if ( crossPromoFourPlayers ) {
@@ -73,15 +73,13 @@ public class CrossPromotion : MonoBehaviour {
             gioco0.video.Inizializza();
             video.Inizializza(gioco0.renderTextureVideo);
             interfaccia.SetActive(true);
-            scrittaNomeGioco.textoAChiamare.text = gioco0.nomeGioco;
-            scrittaNomeGioco.ScriviValoreCheDevessiMostrare();
+            scrittaNomeGioco.SetText(gioco0.titoloGioco);
         } else {
             gioco0 = listaTemp[UnityEngine.Random.Range(0, listaTemp.Count)];
             gioco0.video.Inizializza();
             video.Inizializza(gioco0.renderTextureVideo);
             interfaccia.SetActive(true);
-            scrittaNomeGioco.textoAChiamare.text = gioco0.nomeGioco;
-            scrittaNomeGioco.ScriviValoreCheDevessiMostrare();
+            scrittaNomeGioco.SetText(gioco0.titoloGioco);
         }
 
         giocoDaPubblicizzare = gioco0;

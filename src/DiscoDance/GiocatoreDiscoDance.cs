@@ -96,12 +96,12 @@ namespace CalveNor.TalviDex.DiscoDance
 			if (direzione == Direzione.Destra)
 			{
 				partenza = puntoPartenzaPomodoroSinistra;
-				verdura = poolPomodori.Create(partenza.position, partenza.rotation);
+				verdura = poolPomodori.Instantiate(partenza.position, partenza.rotation);
 			}
 			else
 			{
 				partenza = puntoPartenzaPomodoroDestra;
-				verdura = poolPomodori.Create(partenza.position, partenza.rotation);
+				verdura = poolPomodori.Instantiate(partenza.position, partenza.rotation);
 			}
 
 			StartCoroutine(LanciaPomodoroCoroutine(verdura));

@@ -36,12 +36,12 @@ public class BoardLine : BoardComponent {
     }
 
     public void LineIsCompleted(Color lineColor) {
-        _spriteAnimation.SetBaseColor(lineColor, 0f);
-        _spriteAnimation.Attiva();
+        LorrariaTween.Colore(_spriteAnimation.gameObject, lineColor, 0f);
+        _spriteAnimation.Appari();
     }
     
     public void LineIsStatic(Color lineColor) {
-        _spriteAnimation.SetBaseColor(lineColor, 0f);
+        LorrariaTween.Colore(_spriteAnimation.gameObject, lineColor, 0f);
     }
 
     #endregion //Methods

@@ -296,6 +296,7 @@ public class Controller : Singleton<Controller>
             ActivateLoading();
 
             this.isLoadingScena = true;
+            vinto = false;
             
             if (scenaAttiva != null)
                 scenaAttiva.SetActive(false);
@@ -386,6 +387,17 @@ public class Controller : Singleton<Controller>
             UI_gruppoUscita.SetActive(true);
             UI_gruppoPunteggio.SetActive(true);
 
+            // Chiude il gioco (l'istanza del prefab viene distrutta, la scena del menu disattivata) e torna al menu
+            if (scenaAttiva != null)
+            {
+                if (giocoSelezionato != null && giocoSelezionato.prefabScena != null) Destroy(scenaAttiva);
+                else scenaAttiva.SetActive(false);
+                scenaAttiva = null;
+            }
+            ShowMenuAfterGame();
+            callbackScenaChiusa?.Invoke();
+
+            yield return StartCoroutine(TryShowAdCo(canShowAd && shouldShowAd));
 
             closingScene = false;
         }
@@ -619,10 +631,10 @@ public class Controller : Singleton<Controller>
                         Debug.Log("[ADS][H] prima condizione drgtdfgtdfvggd " + AdManager.Instance.pauseBackgroundAD);
                         if (AppSetting.Instance.Local.Ads.AggregatorOttInterstitialHideTimeout.value <= 0)
                         {
-                            if (AdsManager.Instance != null)
+                            if (AdManager.Instance != null)
                             {
-                                if (AdsManager.Instance.adBreak_AdsData != null)
-                                    AdsManager.Instance.adBreak_AdsData.gameObject.SetActive(false);
+                                if (AdManager.Instance.adBreak_AdsData != null)
+                                    AdManager.Instance.adBreak_AdsData.gameObject.SetActive(false);
                             }
 
                             if (TemOtt.Features.AdBreaks.HasAdBreak(TemOtt.Features.AdBreaks.AdBreakCodes.Interstitial.Value.Code))
@@ -753,7 +765,7 @@ public class Controller : Singleton<Controller>
 
         if (noAds != null)
         {
-            IAPManager.TryPurchase(noAds);
+            IAPManager.Instance.Acquista(noAds.id);
         }
     }
 
@@ -873,19 +885,28 @@ public class Controller : Singleton<Controller>
         }
     }
 
+    /// <summary>
+    /// Nasconde l'interfaccia del gioco (uscita, punteggi, turni e scritte di vittoria): il contrario di AttivaMenu
+    /// </summary>
     public void DisattivaMenu()
     {
+        ChiudiTurni();
+        UI_gruppoUscita.SetActive(false);
+        UI_gruppoPunteggio.SetActive(false);
+        vittoriaRossa.SetActive(false);
+        vittoriaBlu.SetActive(false);
+        vittoriaNone.SetActive(false);
     }
 
     public void TestAttivaCoolDown()
     {
         Controller.Instance.cooldown.StopCooldown();
-        Controller.Instance.cooldown.StartCooldown();
+        Controller.Instance.cooldown.Play(0f);
     }
 
     public void StopCooldown()
     {
-        cooldown.Pausa();
+        cooldown.StopCooldown();
     }
     
     /// <summary>
@@ -895,7 +916,7 @@ public class Controller : Singleton<Controller>
     /// <param name="metodoDaChiamareDopoCooldown"></param>
     public void AttivaCoolDown(float rotation, Action metodoDaChiamareDopoCooldown = null)
     {
-      cooldown.avviaRotazione(rotation, metodoDaChiamareDopoCooldown);
+      cooldown.Play(rotation, metodoDaChiamareDopoCooldown);
     }
 
     /// <summary>
@@ -947,14 +968,12 @@ public class Controller : Singleton<Controller>
     {
         var noAds = Resources.Load<PurchaseProduct>("noAds");
 
-        IAPManager.TryPurchase(noAds, success =>
+        // Solo se l'acquisto riesce
+        IAPManager.Instance.Acquista(noAds.id, () =>
         {
-            if (success)
-            {
-                removeAds = true;
-                ChiudiScena();
-                AdManager.DestroyAll();
-            }
+            removeAds = true;
+            ChiudiScena();
+            AdManager.DestroyAll();
         });
     }
 

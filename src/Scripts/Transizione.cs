@@ -53,7 +53,7 @@ public class Transizione : MonoBehaviour
     [HideInInspector, SerializeField] Vector3 posizioneLocaleIniziale = Vector3.zero;
     [HideInInspector, SerializeField] Vector3 rotazioneIniziale = Vector3.zero;
     [HideInInspector, SerializeField] float opacitaIniziale = 0;
-    [HideInInspector, SerializeField] ElementoGrafico elementoGrafico = ElementoGrafico.None;
+    [HideInInspector, SerializeField] TipoElementoGrafico elementoGrafico = TipoElementoGrafico.None;
     [HideInInspector, SerializeField] GameObject myGameObject;
     [HideInInspector, SerializeField] Transform myTransform;
     [HideInInspector] public bool isAppearing = false;
@@ -126,30 +126,30 @@ public class Transizione : MonoBehaviour
 
     void PrendiValoriIniziali()
     {
-        if (elementoGrafico == ElementoGrafico.None)
+        if (elementoGrafico == TipoElementoGrafico.None)
         {
             if (GetComponent<Image>())
             {
-                elementoGrafico = ElementoGrafico.Image;
+                elementoGrafico = TipoElementoGrafico.Image;
                 isUI = true;
             }
             else if (GetComponent<Text>())
             {
-                elementoGrafico = ElementoGrafico.Text;
+                elementoGrafico = TipoElementoGrafico.Text;
                 isUI = true;
             }
             else if (GetComponent<TMPro.TextMeshProUGUI>())
             {
-                elementoGrafico = ElementoGrafico.TextMeshPro;
+                elementoGrafico = TipoElementoGrafico.TextMeshPro;
                 isUI = true;
             }
             else if (GetComponent<SpriteRenderer>())
             {
-                elementoGrafico = ElementoGrafico.SpriteRenderer;
+                elementoGrafico = TipoElementoGrafico.SpriteRenderer;
             }
             else if (GetComponent<MeshRenderer>())
             {
-                elementoGrafico = ElementoGrafico.MeshRenderer;
+                elementoGrafico = TipoElementoGrafico.MeshRenderer;
             }
             scalaIniziale = transform.localScale;
             posizioneIniziale = transform.position;
@@ -397,19 +397,19 @@ public class Transizione : MonoBehaviour
     {
         switch (elementoGrafico)
         {
-            case ElementoGrafico.Image:
+            case TipoElementoGrafico.Image:
                 GetComponent<Image>().color = new Color(GetComponent<Image>().color.r, GetComponent<Image>().color.g, GetComponent<Image>().color.b, opacita);
                 break;
-            case ElementoGrafico.Text:
+            case TipoElementoGrafico.Text:
                 GetComponent<Text>().color = new Color(GetComponent<Text>().color.r, GetComponent<Text>().color.g, GetComponent<Text>().color.b, opacita);
                 break;
-            case ElementoGrafico.TextMeshPro:
+            case TipoElementoGrafico.TextMeshPro:
                 GetComponent<TMPro.TextMeshProUGUI>().color = new Color(GetComponent<TMPro.TextMeshProUGUI>().color.r, GetComponent<TMPro.TextMeshProUGUI>().color.g, GetComponent<TMPro.TextMeshProUGUI>().color.b, opacita);
                 break;
-            case ElementoGrafico.SpriteRenderer:
+            case TipoElementoGrafico.SpriteRenderer:
                 GetComponent<SpriteRenderer>().color = new Color(GetComponent<SpriteRenderer>().color.r, GetComponent<SpriteRenderer>().color.g, GetComponent<SpriteRenderer>().color.b, opacita);
                 break;
-            case ElementoGrafico.MeshRenderer:
+            case TipoElementoGrafico.MeshRenderer:
                 Material materiale = animazioneOpacita.HasMaterial() ? myGameObject.GetComponent<Renderer>().sharedMaterial : myGameObject.GetComponent<Renderer>().material;
                 Color colore = materiale.GetColor(animazioneOpacita.nomeProprietaColore);
                 materiale.SetColor(animazioneOpacita.nomeProprietaColore, new Color(colore.r, colore.g, colore.b, opacita));
@@ -422,19 +422,19 @@ public class Transizione : MonoBehaviour
         float opacita = 0;
         switch (elementoGrafico)
         {
-            case ElementoGrafico.Image:
+            case TipoElementoGrafico.Image:
                 opacita = GetComponent<Image>().color.a;
                 break;
-            case ElementoGrafico.Text:
+            case TipoElementoGrafico.Text:
                 opacita = GetComponent<Text>().color.a;
                 break;
-            case ElementoGrafico.TextMeshPro:
+            case TipoElementoGrafico.TextMeshPro:
                 opacita = GetComponent<TMPro.TextMeshProUGUI>().color.a;
                 break;
-            case ElementoGrafico.SpriteRenderer:
+            case TipoElementoGrafico.SpriteRenderer:
                 opacita = GetComponent<SpriteRenderer>().color.a;
                 break;
-            case ElementoGrafico.MeshRenderer:
+            case TipoElementoGrafico.MeshRenderer:
                 if (animazioneOpacita.HasMaterial())
                     opacita = myGameObject.GetComponent<Renderer>().sharedMaterial.GetColor(animazioneOpacita.nomeProprietaColore).a;
                 else

@@ -10,7 +10,7 @@ public static class TweenDebugger
         int i = 0;
         foreach (LTDescr tween in tweenAttivi)
         {
-            Debug.Log($"Tween in esecuzione:  {tween.toString()}");
+            Debug.Log($"Tween in esecuzione:  {tween.ToString()}");
             i++;
             if (i > 30) break;
         }            

@@ -107,4 +107,67 @@ namespace GoogleMobileAds.Api
             OnAdPaid = null;
         }
     }
+    public enum AdPosition
+    {
+        Top,
+        Bottom
+    }
+
+    public class InterstitialAd
+    {
+        // AdMob's error code 3: the request was valid but no ad was returned.
+        const int NoFillCode = 3;
+
+        public event Action OnAdFullScreenContentOpened;
+        public event Action OnAdFullScreenContentClosed;
+        public event Action<AdError> OnAdFullScreenContentFailed;
+
+        InterstitialAd() { }
+
+        // Never fills: the callback gets no ad and a "No fill" error on a later frame.
+        public static void Load(string adUnitId, AdRequest request, Action<InterstitialAd, LoadAdError> adLoadCallback)
+        {
+            if (request == null) throw new ArgumentNullException(nameof(request));
+            new AsyncOperation(() => adLoadCallback?.Invoke(null, new LoadAdError(NoFillCode, "No fill.")));
+        }
+
+        public bool CanShowAd() => false;
+
+        // Only a loaded ad can be shown, and none ever loads.
+        public void Show()
+        {
+            OnAdFullScreenContentFailed?.Invoke(new AdError(NoFillCode, "The ad is not ready to be shown."));
+        }
+
+        public void Destroy()
+        {
+            OnAdFullScreenContentOpened = null;
+            OnAdFullScreenContentClosed = null;
+            OnAdFullScreenContentFailed = null;
+        }
+    }
+
+    public class BannerView
+    {
+        // AdMob's error code 3: the request was valid but no ad was returned.
+        const int NoFillCode = 3;
+
+        public event Action OnBannerAdLoaded;
+        public event Action<LoadAdError> OnBannerAdLoadFailed;
+
+        public BannerView(string adUnitId, AdSize adSize, AdPosition position) { }
+
+        // Never fills: the banner reports a "No fill" error on a later frame.
+        public void LoadAd(AdRequest request)
+        {
+            if (request == null) throw new ArgumentNullException(nameof(request));
+            new AsyncOperation(() => OnBannerAdLoadFailed?.Invoke(new LoadAdError(NoFillCode, "No fill.")));
+        }
+
+        public void Destroy()
+        {
+            OnBannerAdLoaded = null;
+            OnBannerAdLoadFailed = null;
+        }
+    }
 }

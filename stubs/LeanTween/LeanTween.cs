@@ -173,6 +173,8 @@ public class LeanTween : MonoBehaviour
 
     // ---- control ----
 
+    public static LTDescr[] getTweens() => s_Tweens.ToArray();
+
     public static bool isTweening(GameObject gameObject)
     {
         if (gameObject == null) return false;

@@ -88,6 +88,11 @@ public class ProdottoIAP
     /// </summary>
     [UnityEngine.Tooltip("Tale evento viene scatenato al termine dell'acquisto.")]
     public UnityEngine.Events.UnityEvent callbackSuccesso;
+    /// <summary>
+    /// Tale evento viene scatenato quando lo store, inizializzato, restituisce il prodotto (prezzo reale, disponibilità).
+    /// </summary>
+    [UnityEngine.Tooltip("Tale evento viene scatenato quando lo store, inizializzato, restituisce il prodotto.")]
+    public UnityEngine.Events.UnityEvent<UnityEngine.Purchasing.Product> ottieniProdotto;
 }
 
 #endregion IAP.cs

@@ -118,12 +118,12 @@ namespace CalveNor.TalviDex.Fishing
         }
         void LancioQuasiCompletato()
         {
-            AudioManager.instance.DoSuono(suonoLancio[Random.Range(0, suonoLancio.Length)]);
+            AudioManager.instance.Play(suonoLancio[Random.Range(0, suonoLancio.Length)]);
             Invoke("LancioCompletato", 0.25f);
         }
         void LancioCompletato()
         {
-            AudioManager.instance.DoSuono(suonoSplash[Random.Range(0, suonoSplash.Length)]);
+            AudioManager.instance.Play(suonoSplash[Random.Range(0, suonoSplash.Length)]);
             particelleSplash.Play();
 
             if (CPU == false)
@@ -152,7 +152,7 @@ namespace CalveNor.TalviDex.Fishing
 
             isShocking = true;
             particellaScossa.Play();
-            AudioManager.instance.DoSuono(suonoShock);
+            AudioManager.instance.Play(suonoShock);
             GetComponent<LineRenderer>().enabled = false;
             amo.localScale = new Vector3(0f, 0f, 0f);
         }

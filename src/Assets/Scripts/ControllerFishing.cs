@@ -81,8 +81,8 @@ namespace CalveNor.TalviDex.Fishing
                 giocatore = Giocatore.Rosso;
             }
 
-            int sceltaPesci = Random.Range(0, poolPesci.objects.Length);
-            GameObject pesce = poolPesci.GetPoolObject(sceltaPesci);
+            int sceltaPesci = Random.Range(0, poolPesci.oggettiPool.Length);
+            GameObject pesce = poolPesci.GetItemDisponibile();
             pesce.transform.position = new Vector3(spawnPesce.position.x, spawnPesce.position.y, 0f);
             pesce.transform.rotation = Quaternion.identity;
 

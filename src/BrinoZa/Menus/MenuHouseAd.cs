@@ -61,11 +61,11 @@ namespace CalveNor.TalviDex.Menus
         {
             while (counter > 1)
             {
-                yield return Globals.WaitForSecondsRealtime(1);
+                yield return new WaitForSecondsRealtime(1);
                 counter--;
                 UpdateCounter();
             }
-            yield return Globals.WaitForSecondsRealtime(1);
+            yield return new WaitForSecondsRealtime(1);
             UpdateCounter();
             closeButton.SetActive(true);
             secondsTextWrapper.SetActive(false);

@@ -1,4 +1,5 @@
 using Firebase.RemoteConfig;
+using UnityEngine;
 using CalveNor.Shared.Models;
 
 namespace CalveNor.TalviDex.Models
@@ -42,22 +43,22 @@ namespace CalveNor.TalviDex.Models
         
         internal override void Load()
         {
-            adsAdMobRatio = PlayerPrefs.Get(ADS_ADMOB_RATIO_PREF, defaultValue: 0.5f);
-            crossPromoFourPlayers = PlayerPrefs.Get(CROSS_PROMO_FOUR_PLAYERS_PREF);
-            gamesOrder = PlayerPrefs.Get(GAMES_ORDER_PREF);
-            gamesLayout = PlayerPrefs.Get(GAMES_LAYOUT_PREF, defaultValue: "ABCDCD");
-            premiumForFree = PlayerPrefs.Get(PREMIUM_FOR_FREE_PREF, defaultValue: GoogleAdsModel.instance.debugMode);
-            rateAppUseOld = PlayerPrefs.Get(RATE_APP_USE_OLD_PREF);
+            adsAdMobRatio = PlayerPrefs.GetFloat(ADS_ADMOB_RATIO_PREF, defaultValue: 0.5f);
+            crossPromoFourPlayers = PlayerPrefs.GetInt(CROSS_PROMO_FOUR_PLAYERS_PREF) == 1;
+            gamesOrder = PlayerPrefs.GetString(GAMES_ORDER_PREF);
+            gamesLayout = PlayerPrefs.GetString(GAMES_LAYOUT_PREF, defaultValue: "ABCDCD");
+            premiumForFree = PlayerPrefs.GetInt(PREMIUM_FOR_FREE_PREF, defaultValue: GoogleAdsModel.instance.debugMode ? 1 : 0) == 1;
+            rateAppUseOld = PlayerPrefs.GetInt(RATE_APP_USE_OLD_PREF) == 1;
         }
 
         internal override void Save()
         {
-            PlayerPrefs.Set(ADS_ADMOB_RATIO_PREF, adsAdMobRatio);
-            PlayerPrefs.Set(CROSS_PROMO_FOUR_PLAYERS_PREF, crossPromoFourPlayers);
-            PlayerPrefs.Set(GAMES_ORDER_PREF, gamesOrder);
-            PlayerPrefs.Set(GAMES_LAYOUT_PREF, gamesLayout);
-            PlayerPrefs.Set(PREMIUM_FOR_FREE_PREF, premiumForFree);
-            PlayerPrefs.Set(RATE_APP_USE_OLD_PREF, rateAppUseOld);
+            PlayerPrefs.SetFloat(ADS_ADMOB_RATIO_PREF, adsAdMobRatio);
+            PlayerPrefs.SetInt(CROSS_PROMO_FOUR_PLAYERS_PREF, crossPromoFourPlayers ? 1 : 0);
+            PlayerPrefs.SetString(GAMES_ORDER_PREF, gamesOrder);
+            PlayerPrefs.SetString(GAMES_LAYOUT_PREF, gamesLayout);
+            PlayerPrefs.SetInt(PREMIUM_FOR_FREE_PREF, premiumForFree ? 1 : 0);
+            PlayerPrefs.SetInt(RATE_APP_USE_OLD_PREF, rateAppUseOld ? 1 : 0);
         }
     }
 }

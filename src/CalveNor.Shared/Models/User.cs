@@ -19,6 +19,11 @@ namespace CalveNor.Shared.Models
         internal string removeAdsLastOpenedAt;
         internal DateTime startConsentGivenAt;
         internal bool targetedAds;
+        internal int numberOfTimesDeferredPurchase;
+        internal bool dontAskMeToRateApp;
+        internal int numberOfGamesPlayed;
+        internal bool ratedApp;
+        internal bool dislikedApp;
 
         public static User instance
         {

@@ -132,7 +132,7 @@ namespace CalveNor.TalviDex.MathGame
 
             LeanTween.scale(redAnswersToAnimate, Vector3.one * 1.8f, 0.5f);
             LeanTween.move(redAnswersToAnimate.gameObject, player1GO.position, answersAnimationDuration)
-                .setEase(animationCurve.curva)
+                .setEase(CurvaAnimazione.TipoCurva(animationCurve))
                 .setOnComplete(() =>
                     LeanTween.move(redAnswersToAnimate.gameObject,
                         redAnswersToAnimate.position + (totalDirection * 1.1f),
@@ -143,7 +143,7 @@ namespace CalveNor.TalviDex.MathGame
 
             LeanTween.scale(blueAnswersToAnimate, Vector3.one * 1.8f, 0.5f);
             LeanTween.move(blueAnswersToAnimate.gameObject, player2GO.position, answersAnimationDuration)
-                .setEase(animationCurve.curva)
+                .setEase(CurvaAnimazione.TipoCurva(animationCurve))
                 .setOnComplete(() =>
                     LeanTween.move(blueAnswersToAnimate.gameObject,
                         blueAnswersToAnimate.position + (totalDirection * 1.1f),

@@ -20,7 +20,7 @@ namespace CalveNor.TalviDex.Rubasoldi
 
 
                 controllerLivello.Punto(this.giocatore, 1);
-                AudioPlayer.GetInstance().PlayOneShotAmbient(suonoSoldi);
+                AudioManager.Instance.Play(suonoSoldi);
             }
             else if (soldo.GetComponent<Banconota>())
             {
@@ -30,7 +30,7 @@ namespace CalveNor.TalviDex.Rubasoldi
 
 
                 controllerLivello.Punto(this.giocatore, 5);
-                AudioPlayer.GetInstance().PlayOneShotAmbient(suonoSoldi);
+                AudioManager.Instance.Play(suonoSoldi);
             }
         }
     }

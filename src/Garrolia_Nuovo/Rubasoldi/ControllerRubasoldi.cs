@@ -152,7 +152,7 @@ namespace CalveNor.TalviDex.Rubasoldi
                 poolScelto = poolMonete;
             }
 
-            GameObject g = poolScelto.Get();
+            GameObject g = poolScelto.GetItemDisponibile();
 
             float rIngrandimento = Random.Range(0.85f, 1.15f);
 
@@ -246,13 +246,13 @@ namespace CalveNor.TalviDex.Rubasoldi
         {
             if (moneta.GetComponent<Moneta>())
             {
-                poolMonete.Release(moneta.gameObject);
+                poolMonete.Ricicla(moneta.gameObject);
 
                 Punto(Giocatore.Rosso, 1);
             }
             else if (moneta.GetComponent<Banconota>())
             {
-                poolBanconote.Release(moneta.gameObject);
+                poolBanconote.Ricicla(moneta.gameObject);
 
                 Punto(Giocatore.Rosso, 5);
             }

@@ -8,7 +8,11 @@ public struct Linea
 
 	public Vector3 puntoB;
 
-	public float lunghezza { get; }
+	public float lunghezza { get { return Vector3.Distance(puntoA, puntoB); } }
 
-	public Linea(Vector3 puntoA, Vector3 puntoB) : this() { }
+	public Linea(Vector3 puntoA, Vector3 puntoB) : this()
+	{
+		this.puntoA = puntoA;
+		this.puntoB = puntoB;
+	}
 }

@@ -18,7 +18,10 @@ public class Scritta
 		[ReadOnly]
 		public Text text;
 
-		public bool AlmenoUnComponenteOttenuto() { return default(bool); }
+		public bool AlmenoUnComponenteOttenuto()
+		{
+			return textMesh != null || TMP != null || text != null;
+		}
 	}
 
 	public GameObject gameObject;
@@ -29,17 +32,43 @@ public class Scritta
 
 	public Scritta.Componenti componenti;
 
-	private bool HasGameObject() { return default(bool); }
+	private bool HasGameObject() { return gameObject != null; }
 
-	public string text { get; set; }
+	public string text { get { return GetText(); } set { SetText(value); } }
 
-	public bool IsInizializzata { get; }
+	public bool IsInizializzata { get { return componenti != null && componenti.AlmenoUnComponenteOttenuto(); } }
 
-	public string GetText() { return null; }
+	public string GetText()
+	{
+		if (!IsInizializzata) AggiornaComponenti();
+		if (componenti.TMP != null) return componenti.TMP.text;
+		if (componenti.text != null) return componenti.text.text;
+		if (componenti.textMesh != null) return componenti.textMesh.text;
+		return null;
+	}
 
-	public void SetText(string testo) { }
+	public void SetText(string testo)
+	{
+		if (!IsInizializzata) AggiornaComponenti();
+		if (componenti.TMP != null) componenti.TMP.text = testo;
+		if (componenti.text != null) componenti.text.text = testo;
+		if (componenti.textMesh != null) componenti.textMesh.text = testo;
+	}
 
-	public void SetSize(int fontSize) { }
+	public void SetSize(int fontSize)
+	{
+		if (!IsInizializzata) AggiornaComponenti();
+		if (componenti.TMP != null) componenti.TMP.fontSize = fontSize;
+		if (componenti.text != null) componenti.text.fontSize = fontSize;
+		if (componenti.textMesh != null) componenti.textMesh.fontSize = fontSize;
+	}
 
-	public void AggiornaComponenti() { }
+	public void AggiornaComponenti()
+	{
+		if (componenti == null) componenti = new Scritta.Componenti();
+		if (!HasGameObject()) return;
+		componenti.textMesh = gameObject.GetComponent<TextMesh>();
+		componenti.TMP = gameObject.GetComponent<TMP_Text>();
+		componenti.text = gameObject.GetComponent<Text>();
+	}
 }

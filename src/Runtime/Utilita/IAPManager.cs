@@ -84,8 +84,8 @@ public class IAPManager : Singleton<IAPManager>, IStoreListener
         var configBuilder = ConfigurationBuilder.Instance(modulo);
         for (int i = 0; i < listaProdotti.Length; i++) //Aggiunta Prodotti nella configurazione Builder
         {
-            if (listaProdotti[i].IDStore != "")
-                configBuilder.AddProduct(listaProdotti[i].IDStore, listaProdotti[i].tipoProdotto);
+            if (listaProdotti[i].id != "")
+                configBuilder.AddProduct(listaProdotti[i].id, listaProdotti[i].tipoProdotto);
         }
         UnityPurchasing.Initialize(this, configBuilder);
     }
@@ -170,7 +170,7 @@ public class IAPManager : Singleton<IAPManager>, IStoreListener
     {
         for (int i = 0; i < listaProdotti.Length; i++)
         {
-            if (listaProdotti[i].IDStore == idProdotto)
+            if (listaProdotti[i].id == idProdotto)
                 return listaProdotti[i];
         }
         return null;
@@ -189,7 +189,7 @@ public class IAPManager : Singleton<IAPManager>, IStoreListener
             int j = 0;
             for (int i = 0; i < listaProdotti.Length; i++)
             {
-                Product prodotto = controllerStore.products.WithID(listaProdotti[i].IDStore);
+                Product prodotto = controllerStore.products.WithID(listaProdotti[i].id);
                 if (prodotto != null)
                 {
                     listaProdotti[i].ottieniProdotto?.Invoke(prodotto);
@@ -237,11 +237,11 @@ public class IAPManager : Singleton<IAPManager>, IStoreListener
         Utility.DiagnosticaDebug($"IAPManager: Processo acquisto ID Prodotto? = {prodotto.definition.id}");
         for (int i = 0; i < listaProdotti.Length; i++)
         {
-            string productID = listaProdotti[i].IDStore;
+            string productID = listaProdotti[i].id;
             if (prodotto.definition.id == productID)
             {
                 callbackSuccessoAddizionale?.Invoke();
-                listaProdotti[i].successoAcquisto?.Invoke(prodotto);
+                listaProdotti[i].callbackSuccesso?.Invoke();
                 Utility.DiagnosticaDebug($"IAPManager: Acquisito {prodotto.definition.id}");
                 return PurchaseProcessingResult.Complete;
             }

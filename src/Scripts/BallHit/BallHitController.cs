@@ -79,7 +79,7 @@ namespace CalveNor.TalviDex.BallHit
             // Play hit effect
             var randIndex = Random.Range(0, bulletHitWall.Length);
             var hitRandAudio = (isWall) ? bulletHitWall [randIndex] : bulletHitBeachBall [randIndex];
-            AudioController.Instance?.Play (hitRandAudio);
+            AudioManager.Instance?.Play (hitRandAudio);
             Instantiate(bulletParticle, beachBall.transform.position, bulletParticle.gameObject.transform.rotation);
         }
 
@@ -94,7 +94,7 @@ namespace CalveNor.TalviDex.BallHit
         public void PlayBallEffect()
         {
             var shrinkRandAudio = beachBallShrinkAudio [Random.Range(0, beachBallShrinkAudio.Length)];
-            AudioController.Instance?.PlayAsSFX(shrinkRandAudio, Random.Range(0.3f, 0.6f));
+            AudioManager.Instance?.Play(shrinkRandAudio, volume: Random.Range(0.3f, 0.6f));
             Instantiate(redBulletFX, beachBall.transform.position, redBulletFX.gameObject.transform.rotation);
         }
 

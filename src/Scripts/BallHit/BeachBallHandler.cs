@@ -53,7 +53,7 @@ namespace CalveNor.TalviDex.BallHit
             if (other.gameObject.CompareTag("Wall"))
             {
                 beachBallRigidbody.isKinematic = false;
-                transform.LeanScale(new Vector2(0.45f, 0.45f), timeToScaleBack).setEase(smoothSetUp);
+                transform.LeanScale(new Vector2(0.45f, 0.45f), timeToScaleBack).setEase(CurvaAnimazione.TipoCurva(smoothSetUp));
                 beachBallCollider.enabled = true;
                 
                 if (trailParticle != null)

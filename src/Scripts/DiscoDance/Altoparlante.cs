@@ -24,13 +24,13 @@ namespace CalveNor.TalviDex.DiscoDance
 
             for (int i = 0; i < totaleNote; i++)
             {
-                GameObject nota = pool.CreaOggetto();
+                GameObject nota = pool.GetItemDisponibile();
                 nota.name = $"Nota_{GetInstanceID()}_{i}";
 
                 NotaDiscoDance notaDiscoDance = nota.GetComponent<NotaDiscoDance>();
                 notaDiscoDance.CallbackPoolInizializzato(pool);
 
-                pool.ArchiviaOggetto(nota);
+                pool.Ricicla(nota);
             }
 
             if (pool == poolRosso)
@@ -102,7 +102,7 @@ namespace CalveNor.TalviDex.DiscoDance
                 PoolSystem pool = i == 0 ? poolRosso : poolBlu;
                 NotaDiscoDance[] noteArray = i == 0 ? noteRosse : noteBlu;
 
-                GameObject gameObjectNota = pool.PrendiOggetto();
+                GameObject gameObjectNota = pool.GetItemDisponibile();
                 NotaDiscoDance nota = PrendiNotaCreata(noteArray, gameObjectNota);
 
                 nota.controllerAnimazioneNotaDiscoDance.InterpolaColore(controller.coloreStandardNota);

@@ -1,10 +1,9 @@
 using System.Collections;
 using System.Linq;
-using CalveNor.Game;
-using CalveNor.Shared.PeltaVan;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using CalveNor.Shared.Loader;
 using static LanveNix.Utils;
 
 namespace CalveNor.Shared.LorrariaBlu
@@ -16,26 +15,19 @@ namespace CalveNor.Shared.LorrariaBlu
         internal override IEnumerator FadeInCoverCo()
         {
             isFading = true;
-            LorrariaBlu_Manager.frogRigidbody.isKinematic = true;
-
-            if (LorrariaBlu_Manager.targetWhite.Length > 0)
-                LorrariaBlu_Manager.targetWhite.First().gameObject.SetActive(false);
 
             if (loaderCoverTransizione == null)
                 loaderCoverTransizione = GetComponentInChildren<Transizione>(true);
 
-            if (loaderCoverTransizione.transizioneFinita) yield break;
-
-            loaderCoverTransizione.ChangeCursore(Color.black);
+            if (loaderCoverTransizione.isAppearing) yield break;
 
             // siamo n fps, si sposta l'asse temporale alla prossima operazione abbassando
-            loaderCoverTransizione.AttivaRiempitivo();
+            ShowCover(true);
 
             yield return Wait(0.4f);
             yield return null;
 
-            loaderCoverTransizione.DisattivaRiempitivo();
-            loaderCoverTransizione.TransizioneIn();
+            loaderCoverTransizione.Appari();
             isFading = false;
         }
 
@@ -46,20 +38,15 @@ namespace CalveNor.Shared.LorrariaBlu
             // nella submitscore si va preliminarmente nella schermata successiva
             // perché in automatico setta il click sui button per cui serve
             // subirito lo scambio delle view
-            if (LorrariaBlu_Manager.targetWhite.Length > 0)
-                LorrariaBlu_Manager.targetWhite.First().gameObject.SetActive(true);
+            if (loaderCoverTransizione == null)
+                loaderCoverTransizione = GetComponentInChildren<Transizione>(true);
 
-            if (loaderCoverTransizione.transizioneFinita) yield break;
+            if (loaderCoverTransizione.isDisappearing) yield break;
 
-            var tempoMinimo = loaderCoverTransizione.AttivaRiempitivo();
+            loaderCoverTransizione.Scompari(true);
+            yield return WaitForSecondsWithPausedGame(loaderCoverTransizione.animazioneUscita.TempoAnimazioneTotale());
 
-            loaderCoverTransizione.TransizioneOut(tempoMinimo);
-            yield return WaitForSecondsWithPausedGame(loaderCoverTransizione.tempoTransizione);
-
-            loaderCoverTransizione.DisattivaRiempitivo(tempoMinimo);
-            loaderCoverTransizione.ChangeCursore(Color.white);
-
-            StartCoroutine(LorrariaBlu_Manager.instance.FadeOutLorrariaBlu());
+            ShowCover(false);
 
             yield return new WaitForSecondsRealtime(1f);
             isFading = false;

@@ -4,8 +4,6 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
-using static CalveNor.Game.StateCoreData;
-using static CalveNor.Shared.Utils;
 
 namespace CalveNor.Shared.Loader
 {
@@ -31,6 +29,12 @@ namespace CalveNor.Shared.Loader
         private HashSet<string> loadedScenes;
         private string          ownSceneName;
         private bool            initialized;
+
+        private protected SceneLoader(string[] gameAllScenes, string[] gameInitialScenes)
+        {
+            this.gameAllScenes     = gameAllScenes;
+            this.gameInitialScenes = gameInitialScenes;
+        }
 
         internal void Awake()
         {
@@ -93,13 +97,13 @@ namespace CalveNor.Shared.Loader
             }
             // l'intera GAMEPLAY è stata caricata, si attiva
             // la prima schermata per l'inizio.
-            if ( ! lorrariaBluLoader.instance.isFading)
-                lorrariaBluLoader.instance.LoadPresentationView();
+            if ( ! LoaderView.instance.isFading)
+                LoaderView.instance.LoadPresentationView();
 
-            while (lorrariaBluLoader.instance is not {isInitialized: true})
+            while (LoaderView.instance is not {isInitialized: true})
                 yield return null;
 
-            lorrariaBluLoader.instance.Play();
+            LoaderView.instance.Play();
 
             foreach (var scene in gameAllScenes.Except(gameInitialScenes))
             {
@@ -157,14 +161,14 @@ namespace CalveNor.Shared.Loader
 
         private void AllScenesLoaded()
         {
-            lorrariaBluLoader.instance.AllScenesLoaded();
-            lorrariaBluLoader.instance.DisattivaLoading();
+            LoaderView.instance.AllScenesLoaded();
+            LoaderView.instance.DisattivaLoading();
 
             FindObjectOfType<EventSystem>(true).gameObject.SetActive(true);
             mainCamera.gameObject.SetActive(true);
 
             // leva il layout dall'editor in game e setta le coordinate di canvas
-            GetComponent<Canvas>().scaleFactor = Screen.width / (lorrariaBluLoader.appScreenWidth * 2);
+            GetComponent<Canvas>().scaleFactor = Screen.width / (LoaderView.appScreenWidth * 2);
         }
 
         private List<T>

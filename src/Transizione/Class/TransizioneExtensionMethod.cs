@@ -11,7 +11,7 @@ public static class TransizioneExtensionMethod
     public static void Appari(this GameObject proprietario, Action callbackAppari = null)
     {
         var transizione = proprietario.GetOrAddComponent<Transizione>();
-        transizione.Appari(false, false, callbackAppari);    
+        transizione.Appari(callbackAppari);    
     }
 
     /// <summary>

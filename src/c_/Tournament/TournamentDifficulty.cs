@@ -5,7 +5,7 @@ public class TournamentDifficulty : MenuSelettoreDifficolta
     public override void OnSliderChanged(float value)
     {
         PlayerPrefs.SetInt("DifficolatAi", (int)value);
-        difficoltaButton.text = LocalizationManager.GetLocalizedString("MENU_COMMON", "DIFFICULTY_OPTION","BUTTON_LABELS", ((Difficolta)value).GetLocalization());
+        difficoltaButton.text = ((Difficolta)value).ToString();
     }
 
     /// <summary>
@@ -22,6 +22,6 @@ public class TournamentDifficulty : MenuSelettoreDifficolta
     }
     public void Back()
     {
-        SceneController.instance.ReturnToMenu();
+        Chiudi();
     }
 }

@@ -144,6 +144,7 @@ namespace UnityEngine
                 s_Constructing = prev;
             }
             c.m_GameObject = this;
+            SerializedDefaults.Fill(c);
             m_Components.Add(c);
             return c;
         }

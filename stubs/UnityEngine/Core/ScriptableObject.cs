@@ -14,6 +14,7 @@ namespace UnityEngine
             if (type == null || type.IsAbstract || !typeof(ScriptableObject).IsAssignableFrom(type)) return null;
             ScriptableObject so = (ScriptableObject)Activator.CreateInstance(type, true);
             so.name = "";
+            SerializedDefaults.Fill(so);
             so.SendCreated();
             return so;
         }

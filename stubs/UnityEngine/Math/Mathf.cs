@@ -122,9 +122,9 @@ namespace UnityEngine
         }
 
         public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime)
-            => SmoothDamp(current, target, ref currentVelocity, smoothTime, Infinity, MathTime.DeltaTime);
+            => SmoothDamp(current, target, ref currentVelocity, smoothTime, Infinity, Time.deltaTime);
         public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed)
-            => SmoothDamp(current, target, ref currentVelocity, smoothTime, maxSpeed, MathTime.DeltaTime);
+            => SmoothDamp(current, target, ref currentVelocity, smoothTime, maxSpeed, Time.deltaTime);
         public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed, float deltaTime)
         {
             smoothTime = Max(0.0001f, smoothTime);
@@ -218,32 +218,6 @@ namespace UnityEngine
             }
             for (int i = 0; i < 512; i++) p[i] = src[i & 255];
             return p;
-        }
-    }
-
-    // The frame's delta time for the math calls that default to Time.deltaTime (found at run time, as Time lives with the frame loop).
-    internal static class MathTime
-    {
-        static System.Reflection.PropertyInfo deltaTimeProperty;
-        static System.Reflection.FieldInfo deltaTimeField;
-        static bool looked;
-
-        internal static float DeltaTime
-        {
-            get
-            {
-                if (!looked)
-                {
-                    looked = true;
-                    var timeType = typeof(MathTime).Assembly.GetType("UnityEngine.Time");
-                    var flags = System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static;
-                    deltaTimeProperty = timeType?.GetProperty("deltaTime", flags);
-                    deltaTimeField = timeType?.GetField("deltaTime", flags);
-                }
-                if (deltaTimeProperty != null) return Convert.ToSingle(deltaTimeProperty.GetValue(null));
-                if (deltaTimeField != null) return Convert.ToSingle(deltaTimeField.GetValue(null));
-                return 1f / 60f;
-            }
         }
     }
 }

@@ -10,5 +10,8 @@ namespace UnityEngine
 
         // There is no GPU: the common texture limit of current devices.
         public static int maxTextureSize => 16384;
+
+        // No graphics device, as Unity reports when it runs without graphics (-nographics).
+        public static UnityEngine.Rendering.GraphicsDeviceType graphicsDeviceType => UnityEngine.Rendering.GraphicsDeviceType.Null;
     }
 }

@@ -1,9 +1,22 @@
+using System;
+using CalveNor.Shared.Models;
 using UnityEngine;
 
 public class MenuStart : MenuInterfaccia // Classe che gestisce la comparsa del Menu di gioco
 {
+	public AudioClip debug_UI_AD_PlayMenuFinish;
+
 	public void Start()//----------------------------------------------------------FUNZIONI CLASSE [1]--------------------------
 	{
+		// finché non si risponde il menu dietro non prende input
+		ControllerMenu.Instance.isStartGame = true;
+		ControllerMenu.Instance.SetInterazioneAttiva(false);
+	}
+
+	public override void Apri()
+	{
+		base.Apri();
+		Open();
 	}
 
 	internal void Open()
@@ -14,14 +27,14 @@ public class MenuStart : MenuInterfaccia // Classe che gestisce la comparsa del 
 	public void PlayPressed()
 	{
 		Close(true);
-		AudioManager.Instance.debug_UI_AD_PlayMenuFinish.Play2D();
+		AudioManager.Instance.Play(debug_UI_AD_PlayMenuFinish);
 	}
 
 
 	public void PlayRejectPressed()
 	{
 		Close(false);
-		AudioManager.Instance.debug_UI_AD_PlayMenuFinish.Play2D();
+		AudioManager.Instance.Play(debug_UI_AD_PlayMenuFinish);
 	}
 
 	private void Close(bool targetedAds)
@@ -31,22 +44,18 @@ public class MenuStart : MenuInterfaccia // Classe che gestisce la comparsa del 
 
 	private System.Collections.IEnumerator CloseCo(bool targetedAds)
 	{
-		GameModeSolitaire gm = (GameModeSolitaire)DataManager.Instance.gameMode;
-		gm.targetedAdsAnswer = targetedAds;
-		gm.targetedAdsAnswerSaved = false;
-		DataManager.Instance.Save();
+		User.instance.targetedAds = targetedAds;
+		User.instance.startConsentGivenAt = DateTime.Now;
+		User.instance.Save();
+		PlayerPrefs.SetInt("personalized_ads_switch", targetedAds ? 1 : 0);
 
 		transform.GetChild(0).gameObject.SetActive(false);
 		yield return null;
-		AudioManager.Instance.tutorial = 0;
-		AudioManager.Instance.Gioca();
-		GameModeSolitaire.Instance.ginocchi = false;
-		GameModeSolitaire.Instance.flusso = false;
-		LevelSolitaire.Instance.mostraNomeGioco(1f);
-		TrofeoManager.Instance.Login();
-		if (CameraMenu.Instance != null)
+		ControllerMenu.Instance.isStartGame = false;
+		ControllerMenu.Instance.SetInterazioneAttiva(true);
+		if (ControllerMenu.Instance.cameraController != null)
 		{
-			CameraMenu.Instance.DoMenuGiocatore(false, false);
+			ControllerMenu.Instance.cameraController.SwitchType(Eclissi.Shared.CameraLooking.Controller.CameraSwitchType.SmoothEaseInOut);
 		}
 
 	}

@@ -7,7 +7,7 @@ public class MenuToast : MenuInterfaccia
 	public TMP_Text toastText;
 	internal void Open(StringaTradotta message)
 	{
-		toastText.text = message.gameObject.name;
+		toastText.text = message.name;
 		transform.GetChild(0).gameObject.SetActive(true);
 		StartCoroutine(CloseLaterCo());
 	}

@@ -134,6 +134,11 @@ public partial class ElementoGrafico
         _numeroMaterialiApplicati = gameObject.GetComponent<Renderer>().materials.Length;
     }
 
+    private Material[] GetRendererMaterials()
+    {
+        return gameObject.GetComponent<Renderer>().materials;
+    }
+
     public Color GetColore([Optional] string nomeProprietaColore)
     {
         ColorableObject cmp = gameObject.GetComponent<ColorableObject>();

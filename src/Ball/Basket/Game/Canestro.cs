@@ -21,7 +21,7 @@ namespace CalveNor.TalviDex.Basket
                 if (controllerBasket.modalita == ControllerBasket.Modalita.Normale_2_GIOCATORI)
                 {
                     GameManagerBasket.instance.timerAssistTolto = 0.8f;
-                    AudioHandler.instance.PlaySfx(suonoBordo);
+                    AudioManager.Instance.Play(suonoBordo);
                 }
         }
 

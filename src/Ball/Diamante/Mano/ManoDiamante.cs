@@ -80,8 +80,8 @@ namespace CalveNor.TalviDex.Diamante
 
             if (!controllerDiamante.isVuoto)
             {
-                AudioHandler.instance.PlaySfx(suonoPreso);
-                AudioHandler.instance.PlaySfx(suonoTeca[Random.Range(0, suonoTeca.Length)]);
+                AudioManager.Instance.Play(suonoPreso);
+                AudioManager.Instance.Play(suonoTeca[Random.Range(0, suonoTeca.Length)]);
             }
 
             GameManagerDiamante.instance.PrendiTeca(giocatore, !controllerDiamante.isVuoto);

@@ -16,19 +16,86 @@ public class RandomizerNonRipete
 
 	private bool haEstrattoTuttiAlmenoUnaVolta;
 
-	public int GetUltimoNumeroEstratto() { return default(int); }
+	/// <summary>
+	/// Estrae gli indici di un array lungo lunghezzaArray (da 0 se partiDaZero, altrimenti da 1)
+	/// </summary>
+	public RandomizerNonRipete(int lunghezzaArray, bool partiDaZero)
+	{
+		int primo = partiDaZero ? 0 : 1;
+		AggiornaLimiti(primo, primo + lunghezzaArray - 1);
+	}
 
-	public int GetNumeroEstrazioniEffettuate() { return default(int); }
+	/// <summary>
+	/// Estrae i numeri da minimo a massimo (compresi)
+	/// </summary>
+	public RandomizerNonRipete(int minimo, int massimo)
+	{
+		AggiornaLimiti(minimo, massimo);
+	}
 
-	public bool HaEstrattoTuttiAlmenoUnaVolta() { return default(bool); }
+	public int GetUltimoNumeroEstratto() { return ultimoNumeroEstratto; }
 
-	public void AggiornaLimiti(int minimo, int massimo) { }
+	public int GetNumeroEstrazioniEffettuate() { return numeroEstrazioniEffettuate; }
 
-	public void ResettaNumeriEstratti() { }
+	public bool HaEstrattoTuttiAlmenoUnaVolta() { return haEstrattoTuttiAlmenoUnaVolta; }
 
-	public void SetNumeroComeGiaEstratto(int indiceDaSegnare) { }
+	public void AggiornaLimiti(int minimo, int massimo)
+	{
+		this.minimo = minimo;
+		this.massimo = massimo;
+		lunghezzaArray = Mathf.Max(0, massimo - minimo + 1);
+		listaNumeriEstratti = new bool[lunghezzaArray];
+		ultimoNumeroEstratto = minimo - 1;
+		numeroEstrazioniEffettuate = 0;
+		haEstrattoTuttiAlmenoUnaVolta = false;
+	}
 
-	public int Estrai() { return default(int); }
+	public void ResettaNumeriEstratti()
+	{
+		for (int i = 0; i < listaNumeriEstratti.Length; i++)
+			listaNumeriEstratti[i] = false;
+	}
 
-	private void ControllaSeTuttiEstratti() { }
+	public void SetNumeroComeGiaEstratto(int indiceDaSegnare)
+	{
+		listaNumeriEstratti[indiceDaSegnare] = true;
+		ControllaSeTuttiEstratti();
+	}
+
+	public int Estrai()
+	{
+		// indici non ancora estratti in questo giro (senza ripetere l'ultimo numero uscito se c'è altra scelta)
+		System.Collections.Generic.List<int> disponibili = new System.Collections.Generic.List<int>();
+		for (int i = 0; i < lunghezzaArray; i++)
+		{
+			if (!listaNumeriEstratti[i] && minimo + i != ultimoNumeroEstratto)
+				disponibili.Add(i);
+		}
+		if (disponibili.Count == 0)
+		{
+			for (int i = 0; i < lunghezzaArray; i++)
+			{
+				if (!listaNumeriEstratti[i])
+					disponibili.Add(i);
+			}
+		}
+
+		int indice = disponibili[Random.Range(0, disponibili.Count)];
+		listaNumeriEstratti[indice] = true;
+		ultimoNumeroEstratto = minimo + indice;
+		numeroEstrazioniEffettuate++;
+		ControllaSeTuttiEstratti();
+		return ultimoNumeroEstratto;
+	}
+
+	private void ControllaSeTuttiEstratti()
+	{
+		for (int i = 0; i < listaNumeriEstratti.Length; i++)
+		{
+			if (!listaNumeriEstratti[i]) return;
+		}
+		// estratti tutti: si ricomincia un nuovo giro
+		haEstrattoTuttiAlmenoUnaVolta = true;
+		ResettaNumeriEstratti();
+	}
 }

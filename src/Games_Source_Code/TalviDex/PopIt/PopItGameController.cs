@@ -242,7 +242,7 @@ namespace CalveNor.TalviDex.PopIt
 
                 TopUI.Instance.OpenTopUI(0.4f);
 
-                AudioManager.Instance.PlayMainVoiceover("youWin");
+                AudioManager.Instance.Play(Resources.Load<AudioClip>("youWin"));
                 StartCoroutine(WaitForLanguagingMalan("gameOverMalan", 1f));
             }
         }

@@ -18,7 +18,7 @@ namespace CalveNor.TalviDex.PopIt
                 {
                     audioClipName = AudioManager.Instance.soundEffectsSubstitutePopItPress[randomIndex];
                 }
-                AudioManager.Instance.PlaySoundEffect(audioClipName, 0.85f, 1.15f, 0.2f);
+                AudioManager.Instance.Play(Resources.Load<AudioClip>(audioClipName), 1f, 0.15f, 0.2f);
                 button.PopButton();
             }
 

@@ -16,32 +16,32 @@ public class Bottone : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IB
             #region Enum Wrapper
             private bool IsPlaying()
             {
-                return false;
+                return Application.isPlaying;
             }
 
             private bool IsEditingPress()
             {
-                return false;
+                return animazioneDaModificare == TipoAnimazione.Premi;
             }
 
             private bool IsEditingRelease()
             {
-                return false;
+                return animazioneDaModificare == TipoAnimazione.Rilascia;
             }
 
             private bool IsEditingCancel()
             {
-                return false;
+                return animazioneDaModificare == TipoAnimazione.Cancella;
             }
 
             private bool IsEditingActivate()
             {
-                return false;
+                return animazioneDaModificare == TipoAnimazione.Attiva;
             }
 
             private bool IsEditingDeactivate()
             {
-                return false;
+                return animazioneDaModificare == TipoAnimazione.Disattiva;
             }
             #endregion
 
@@ -68,6 +68,14 @@ public class Bottone : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IB
 
             public ParametriAnimazione PrendiParametriInBaseAlTipoAnimazione(TipoAnimazione tipoAnimazione)
             {
+                switch (tipoAnimazione)
+                {
+                    case TipoAnimazione.Premi: return onPress;
+                    case TipoAnimazione.Rilascia: return onRelease;
+                    case TipoAnimazione.Cancella: return onCancel;
+                    case TipoAnimazione.Attiva: return onActivate;
+                    case TipoAnimazione.Disattiva: return onDeactivate;
+                }
                 return null;
             }
         }
@@ -168,12 +176,18 @@ public class Bottone : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IB
 
         public void AggiornaGraphicElemento()
         {
-
+            graphic = gameObject ? gameObject.GetComponent<Graphic>() : null;
+            nome = gameObject ? gameObject.name : "";
         }
 
         public void PrendiValoriIniziali(bool isAttivo = false)
         {
-
+            // i valori "a riposo" dell'elemento sono quelli che ha adesso
+            if (!gameObject) return;
+            if (SCALA) scala.valoreIniziale = gameObject.transform.localScale;
+            if (MOVIMENTO) movimento.valoreIniziale = gameObject.transform.localPosition;
+            if (ROTAZIONE) rotazione.valoreIniziale = gameObject.transform.localEulerAngles;
+            if (COLORE && graphic) colore.valoreIniziale = graphic.color;
         }
 
     }
@@ -220,32 +234,32 @@ public class Bottone : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IB
         #region Enum Wrapper
         private bool IsEditingPress()
         {
-            return false;
+            return tipoSuonoSelezionato == TipoSuono.OnPress;
         }
 
         private bool IsEditingTap()
         {
-            return false;
+            return tipoSuonoSelezionato == TipoSuono.OnTap;
         }
 
         private bool IsEditingPressLongPress()
         {
-            return false;
+            return tipoSuonoSelezionato == TipoSuono.OnLongPress;
         }
 
         private bool IsEditingCancel()
         {
-            return false;
+            return tipoSuonoSelezionato == TipoSuono.OnCancel;
         }
 
         private bool IsEditingActivate()
         {
-            return false;
+            return tipoSuonoSelezionato == TipoSuono.OnActivate;
         }
 
         private bool IsEditingDeactivate()
         {
-            return false;
+            return tipoSuonoSelezionato == TipoSuono.OnDeactivate;
         }
 
         #endregion
@@ -282,6 +296,15 @@ public class Bottone : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IB
 
         public ParametriSuono PrendiParametriInBaseAlTipoSuono(TipoSuono tipoSuono)
         {
+            switch (tipoSuono)
+            {
+                case TipoSuono.OnPress: return onPress;
+                case TipoSuono.OnTap: return onTap;
+                case TipoSuono.OnLongPress: return onLongPress;
+                case TipoSuono.OnCancel: return onCancel;
+                case TipoSuono.OnActivate: return onActivate;
+                case TipoSuono.OnDeactivate: return onDeactivate;
+            }
             return null;
         }
     }
@@ -328,264 +351,425 @@ public class Bottone : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IB
 
     public bool IsAttivo()
     {
-        return default;
+        return attivo;
     }
 
  
     private bool HasTouchable()
     {
-        return default;
+        return touchable != null;
     }
 
     public bool IsInteractable()
     {
-        return default;
+        return interactable;
     }
 
     private bool HasLongPress()
     {
-        return default;
+        // il long press conta solo se qualcuno lo ascolta: altrimenti una pressione lunga resta un tap
+        return callback.onLongPress.GetEventCount() > 0;
     }
 
     public bool HasDragged()
     {
-        return default;
+        return hasDragged;
     }
 
 
     public void RimuoviTouchable()
     {
-
-
+        if (HasTouchable())
+        {
+            touchable.actionDown -= OnPointerDown;
+            touchable.actionMove -= OnDrag;
+            touchable.actionUp -= OnPointerUp;
+        }
+        touchable = null;
     }
 
     public void SetTouchable(Touchable touchable)
     {
-
+        RimuoviTouchable();
+        this.touchable = touchable;
+        ImpostaTouchable();
     }
 
     public void ImpostaTouchable()
     {
-
+        if (!HasTouchable()) return;
+        // i tocchi arrivano dal Touchable: pressione, tocco tenuto, rilascio
+        touchable.actionDown -= OnPointerDown;
+        touchable.actionMove -= OnDrag;
+        touchable.actionUp -= OnPointerUp;
+        touchable.actionDown += OnPointerDown;
+        touchable.actionMove += OnDrag;
+        touchable.actionUp += OnPointerUp;
     }
 
     private void Awake()
     {
-
+        scrollRect = GetComponentInParent<ScrollRect>();
+        isInsideScrollRect = scrollRect != null;
+        SalvaValoriIniziali();
     }
 
     private void Start()
     {
-
+        ImpostaTouchable();
+        ImpostaValoriIniziali();
     }
 
     private void AggiungiElemento()
     {
-
+        Elemento elemento = new Elemento();
+        elemento.gameObject = gameObject;
+        elemento.AggiornaGraphicElemento();
+        elementi.Add(elemento);
     }
 
     public void AggiungiElementoRuntime(Elemento elemento)
     {
-
+        elemento.AggiornaGraphicElemento();
+        elemento.PrendiValoriIniziali(attivo);
+        elementi.Add(elemento);
     }
 
     public void OnPointerDown(PointerEventData pointer)
     {
-
+        OnPointerDown();
     }
 
     public void OnPointerUp(PointerEventData pointer)
     {
-
+        OnPointerUp();
     }
 
     public void OnBeginDrag(PointerEventData pointer)
     {
-
+        // dentro una scroll view il trascinamento fa scorrere la lista
+        if (isInsideScrollRect) scrollRect.OnBeginDrag(pointer);
+        OnBeginDrag();
     }
 
     public void OnDrag(PointerEventData pointer)
     {
-
+        if (isInsideScrollRect) scrollRect.OnDrag(pointer);
+        OnDrag();
     }
 
     public void OnEndDrag(PointerEventData pointer)
     {
-
+        if (isInsideScrollRect) scrollRect.OnEndDrag(pointer);
+        OnEndDrag();
     }
 
     public void OnPointerExit(PointerEventData pointer)
     {
-
+        OnPointerExit();
     }
 
     public void OnPointerDown(Tocco tocco)
     {
-
+        OnPointerDown();
     }
 
     public void OnPointerUp(Tocco tocco)
     {
-
+        // un tocco annullato non è un rilascio
+        if (tocco.fase == TouchPhase.Canceled)
+        {
+            if (premuto) OnCancel();
+            return;
+        }
+        OnPointerUp();
     }
 
     public void OnBeginDrag(Tocco tocco)
     {
-
+        OnBeginDrag();
     }
 
     public void OnDrag(Tocco tocco)
     {
-
+        OnDrag();
     }
 
     public void OnEndDrag(Tocco tocco)
     {
-
+        OnEndDrag();
     }
 
     public void OnPointerExit(Tocco tocco)
     {
-
+        OnPointerExit();
     }
 
     public void OnPointerDown()
     {
-
+        if (!IsInteractable() || !IsAttivo()) return;
+        premuto = true;
+        timerPremuto = 0f;
+        hasLongPressed = false;
+        hasExit = false;
+        hasDragged = false;
+        hasCanceled = false;
+        OnPress();
     }
 
     public void OnPointerUp()
     {
-
+        if (!premuto) return;
+        premuto = false;
+        OnRelease();
+        // un tap è una pressione rilasciata senza long press e senza trascinamento
+        if (!hasLongPressed && !hasDragged) OnTap();
     }
 
     public void OnBeginDrag()
     {
-
+        hasDragged = true;
+        callback.onBeginDrag.Invoke();
+        if (isInsideScrollRect && premuto) OnCancel();
     }
 
     public void OnDrag()
     {
-
+        callback.onDrag.Invoke();
     }
 
     public void OnEndDrag()
     {
-
+        callback.onEndDrag.Invoke();
     }
 
     public void OnPointerExit()
     {
-
+        if (!premuto) return;
+        // il dito è uscito dal bottone: la pressione viene annullata
+        hasExit = true;
+        callback.onExit.Invoke();
+        OnCancel();
     }
 
     private void Update()
     {
-
+        if (!premuto) return;
+        timerPremuto += Time.unscaledDeltaTime;
+        OnKeep();
+        if (HasLongPress() && !hasLongPressed && timerPremuto >= sogliaLongPress)
+        {
+            hasLongPressed = true;
+            OnLongPress();
+        }
     }
 
     private void OnPress()
     {
-      
+        DebugPrint("OnPress");
+        Anima(TipoAnimazione.Premi);
+        Suona(Suono.TipoSuono.OnPress);
+        callback.onPress.Invoke();
     }
 
     private void OnTap()
     {
-
+        DebugPrint("OnTap");
+        Suona(Suono.TipoSuono.OnTap);
+        callback.onTap.Invoke();
     }
 
     private void OnLongPress()
     {
-       
+        DebugPrint("OnLongPress");
+        Suona(Suono.TipoSuono.OnLongPress);
+        callback.onLongPress.Invoke();
     }
 
     private void OnKeep()
     {
-      
+        callback.onKeep.Invoke();
     }
 
     private void OnCancel()
     {
+        DebugPrint("OnCancel");
+        premuto = false;
+        hasCanceled = true;
+        Anima(TipoAnimazione.Cancella);
+        Suona(Suono.TipoSuono.OnCancel);
     }
 
     private void OnRelease()
     {
-     
+        DebugPrint("OnRelease");
+        Anima(TipoAnimazione.Rilascia);
+        callback.onRelease.Invoke();
     }
 
     private void Suona(Suono.TipoSuono tipoSuono)
     {
-      
+        if (!SUONO) return;
+        ParametriSuono parametri = suono.PrendiParametriInBaseAlTipoSuono(tipoSuono);
+        if (parametri == null || parametri.suono == null) return;
+        AudioManager.Instance.Play(parametri.suono, parametri.pitch, parametri.randomPitch, parametri.volume);
     }
 
     public void DebugPrint(object mess)
     {
-
+        if (debug) Debug.Log(name + " [Bottone]: " + mess);
     }
 
     private void Reset()
     {
-      
+        attivo = true;
+        interactable = true;
+        sogliaLongPress = 0.5f;
+        callback = new Callback();
+        elementi = new List<Elemento>();
+        AggiungiElemento();
     }
 
 
     private void OnApplicationQuit()
     {
-
+        isApplicationQuitting = true;
     }
 
     private void OnDisable()
     {
-  
+        if (isApplicationQuitting) return;
+        // disattivato mentre era premuto: torna allo stato di riposo
+        premuto = false;
+        ImpostaValoriIniziali();
     }
 
     private void Anima(TipoAnimazione tipoAnimazione, bool istantaneo = false)
     {
-       
+        // valore da raggiungere per il tipo di animazione: premuto, disattivato o quello a riposo
+        T Valore<T>(T premuto, T disattivato, T iniziale)
+        {
+            switch (tipoAnimazione)
+            {
+                case TipoAnimazione.Premi: return premuto;
+                case TipoAnimazione.Disattiva: return disattivato;
+                default: return iniziale;
+            }
+        }
+
+        bool IsIstantanea(ParametriAnimazione parametri)
+        {
+            return istantaneo || parametri == null || (parametri.durata <= 0f && parametri.delay <= 0f);
+        }
+
+        void ImpostaParametri(LTDescr tween, ParametriAnimazione parametri)
+        {
+            tween.setDelay(parametri.delay);
+            if (parametri.curva != null && parametri.curva.length > 0) tween.setEase(parametri.curva);
+        }
+
+        foreach (Elemento elemento in elementi)
+        {
+            GameObject oggetto = elemento.gameObject;
+            if (!oggetto) continue;
+            LeanTween.cancel(oggetto);
+
+            if (elemento.SCALA)
+            {
+                Vector3 valore = Valore(elemento.scala.valorePremuto, elemento.scala.valoreDisattivato, elemento.scala.valoreIniziale);
+                ParametriAnimazione parametri = elemento.scala.PrendiParametriInBaseAlTipoAnimazione(tipoAnimazione);
+                if (IsIstantanea(parametri)) oggetto.transform.localScale = valore;
+                else ImpostaParametri(LeanTween.scale(oggetto, valore, parametri.durata), parametri);
+            }
+
+            if (elemento.MOVIMENTO)
+            {
+                Vector3 valore = Valore(elemento.movimento.valorePremuto, elemento.movimento.valoreDisattivato, elemento.movimento.valoreIniziale);
+                ParametriAnimazione parametri = elemento.movimento.PrendiParametriInBaseAlTipoAnimazione(tipoAnimazione);
+                if (IsIstantanea(parametri)) oggetto.transform.localPosition = valore;
+                else ImpostaParametri(LeanTween.moveLocal(oggetto, valore, parametri.durata), parametri);
+            }
+
+            if (elemento.ROTAZIONE)
+            {
+                Vector3 valore = Valore(elemento.rotazione.valorePremuto, elemento.rotazione.valoreDisattivato, elemento.rotazione.valoreIniziale);
+                ParametriAnimazione parametri = elemento.rotazione.PrendiParametriInBaseAlTipoAnimazione(tipoAnimazione);
+                if (IsIstantanea(parametri)) oggetto.transform.localEulerAngles = valore;
+                else ImpostaParametri(LeanTween.rotateLocal(oggetto, valore, parametri.durata), parametri);
+            }
+
+            if (elemento.COLORE && elemento.graphic)
+            {
+                Graphic grafico = elemento.graphic;
+                Color valore = Valore(elemento.colore.valorePremuto, elemento.colore.valoreDisattivato, elemento.colore.valoreIniziale);
+                ParametriAnimazione parametri = elemento.colore.PrendiParametriInBaseAlTipoAnimazione(tipoAnimazione);
+                if (IsIstantanea(parametri)) grafico.color = valore;
+                else
+                {
+                    Color colorePartenza = grafico.color;
+                    ImpostaParametri(LeanTween.value(oggetto, 0f, 1f, parametri.durata).setOnUpdate((float t) => grafico.color = Color.Lerp(colorePartenza, valore, t)), parametri);
+                }
+            }
+        }
     }
 
     public void Attiva(bool animazioneIstantantea = false)
     {
-        
+        attivo = true;
+        DebugPrint("Attiva");
+        Anima(TipoAnimazione.Attiva, animazioneIstantantea);
+        Suona(Suono.TipoSuono.OnActivate);
+        callback.onAttiva.Invoke();
     }
     public void Attiva()
     {
-        
+        Attiva(false);
     }
 
     public void Disattiva(bool animazioneIstantantea = false)
     {
-        
+        attivo = false;
+        premuto = false;
+        DebugPrint("Disattiva");
+        Anima(TipoAnimazione.Disattiva, animazioneIstantantea);
+        Suona(Suono.TipoSuono.OnDeactivate);
+        callback.onDisattiva.Invoke();
     }
 
 
     public void Disattiva()
     {
-        
+        Disattiva(false);
     }
 
     public void AttivaInterazione()
     {
-
+        interactable = true;
     }
 
     public void DisattivaInterazione()
     {
-
+        interactable = false;
     }
 
     private void ValoreAttivoCambiatoInspector()
     {
-
+        if (attivo) Attiva();
+        else Disattiva();
     }
 
     private void SalvaValoriIniziali()
     {
-
+        foreach (Elemento elemento in elementi)
+        {
+            elemento.AggiornaGraphicElemento();
+            elemento.PrendiValoriIniziali(attivo);
+        }
     }
 
     private void ImpostaValoriIniziali()
     {
-     
+        // porta subito gli elementi allo stato attivo o disattivo del bottone
+        Anima(attivo ? TipoAnimazione.Attiva : TipoAnimazione.Disattiva, true);
     }
 }

@@ -6,7 +6,7 @@ namespace CalveNor.TalviDex.Pizza
 	{
 		public IngredientePizza CreaIngrediente(Tocco tocco, ControllerPizza controller)
 		{
-			GameObject gameObject = this.poolIngredienti.GetObject(base.transform.position, Quaternion.identity);
+			GameObject gameObject = this.poolIngredienti.Instantiate(base.transform.position, Quaternion.identity);
 			IngredientePizza component = gameObject.GetComponent<IngredientePizza>();
 			bool flag = controller.tipoPizza == 2;
 			if (flag)

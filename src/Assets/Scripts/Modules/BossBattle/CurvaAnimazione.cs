@@ -96,6 +96,12 @@ public static class CurvaAnimazione {
             case TipoCurvaAnimazione.BackOut: {
                 return BackOut();
             }
+            case TipoCurvaAnimazione.BackIn: {
+                return BackIn();
+            }
+            case TipoCurvaAnimazione.Pulse: {
+                return Pulse();
+            }
             default: {
                 return Lineare();
             }

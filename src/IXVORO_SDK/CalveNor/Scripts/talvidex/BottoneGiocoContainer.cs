@@ -1,6 +1,5 @@
 using UnityEngine;
 using CalveNor.Shared;
-using CalveNor.Shared.View;
 
 namespace CalveNor.TalviDex
 {

@@ -5,21 +5,16 @@ using CalveNor.Shared.Utils;
 using CalveNor.Shared.Tracking;
 using CalveNor.Shared.Login;
 using CalveNor.Shared.Tracking.Analytics;
-using CalveNor.Shared.Theme;
 using CalveNor.Shared.Views;
-using CalveNor.Shared.Localization;
 using UnityEngine;
-using CalveNor.Shared.Cache;
 using CalveNor.TalviDex.Menus;
+using CalveNor.TalviDex.Models;
 using CalveNor.Shared.Tracking.AdsLogger;
 using CalveNor.Shared.Runner;
 using CalveNor.Shared.LorrariaBlu;
-using CalveNor.Shared.LorrariaBlu.UI;
-using CalveNor.Shared.Validation;
 using CalveNor.Shared.Maintenance;
 using CalveNor.Shared.ABTests;
 using CalveNor.Shared.FirebaseInitializer;
-using CalveNor.Shared.FrontMatter;
 
 namespace CalveNor.TalviDex.Loader
 {
@@ -27,6 +22,7 @@ namespace CalveNor.TalviDex.Loader
 	{
 		[SerializeField] MenuStart menuStart;
 		[SerializeField] MenuWebView menuWebView;
+		private LeanScriptControllerv2 leanscriptControllerv2;
 
 		private protected override void RegisterSingletons(Container container)
 		{
@@ -35,6 +31,7 @@ namespace CalveNor.TalviDex.Loader
 			container.RegisterDynamicSingleton<ConsentInfo>(container => ConsentInfo.instance);
 			container.RegisterDynamicSingleton<VisibilityManager>(container => new VisibilityManager());
 			container.RegisterDynamicSingleton<ChallangeManager>(container => new ChallangeManager());
+			container.RegisterDynamicSingleton<RemoteConfigBase>(container => new RemoteConfigModel());
 		}
 
 		private protected override IEnumerator OpenAndWaitForConsentPopupCo()

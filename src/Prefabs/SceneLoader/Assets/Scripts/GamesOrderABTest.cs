@@ -1,4 +1,6 @@
+using CalveNor.Shared.Utils;
 using CalveNor.TalviDex.Loader;
+using CalveNor.TalviDex.Models;
 using UnityEngine;
 
 namespace CalveNor.TalviDex.ABTests
@@ -24,6 +26,9 @@ namespace CalveNor.TalviDex.ABTests
 		public void Awake()
 		{
 			instance = this;
+			// l'ordine del remote config, se c'è, prende il posto di quello impostato qui
+			if (RemoteConfigModel.instance != null && !string.IsNullOrEmpty(RemoteConfigModel.instance.gamesOrder))
+				gamesOrder = RemoteConfigModel.instance.gamesOrder;
 			ActivateDeactivateGames.instance.OnMove += (a, b) =>
 			{
 				string[] games = gamesOrder.Split(',');

@@ -10,6 +10,10 @@ namespace CalveNor.TalviDex.Loader
     {
         public static readonly string[] GAME_ALL_SCENES = { "Title", "Game", "Game_level_inside", "Editor", "Nodesp" };
 
+        public TalviDexSceneLoader() : base(new[] { SceneName.Gioco.ToString() }, new[] { SceneName.Gioco.ToString() })
+        {
+        }
+
         public enum SceneName {
             Loader,
             Gioco

@@ -136,7 +136,7 @@ namespace CalveNor.TalviDex.Camaleonti
             lingua.onTime = true;
             controller.delaySchiocciata = 0f;
             controller.isColpito = true;
-            AudioManager.instance.PlayEffect(suonoSlurp);
+            AudioManager.instance.Play(suonoSlurp);
         }
     }
 }

@@ -83,7 +83,7 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
             new Keyframe(1f, 1)
         };
         curvaAnimazioneBackOut = new AnimationCurve(keysBackOut);
-        curvaAnimazioneBackIn = curvaAnimazioneBackOut.Invertita();
+        curvaAnimazioneBackIn = CurvaAnimazione.BackIn();
 
         // Animation curve Pulse
         Keyframe[] keysPulse = new Keyframe[] {
@@ -121,7 +121,7 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
             if (!_tween.inPausa)
             {
                 tweenAttivi++;
-                _tween.Esegui();
+                _tween.Update();
             }
         }
     }
@@ -146,7 +146,7 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
         if (listaTween.Contains(tween))
         {
             listaTween.Remove(tween);
-            tween.Distruggi();
+            tween.Cancella();
         }
         else Debug.LogError("Passato tween che non era all'interno di listaTween");
     }
@@ -169,7 +169,10 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
         {
             gameObject = gameObject
         };
-        tween.AndarePer(Tween.TipoTween.DELAYED, delay, metodoDaInvocare);
+        tween.tipoTween = Tween.TipoTween.DelayedCall;
+        tween.tempo = delay;
+        tween.delayedCall = metodoDaInvocare;
+        tween.PlayTween();
 
         return tween;
     }
@@ -178,11 +181,13 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
     {
         Tween tween = new Tween
         {
-            valoreIniziale = valoreIniziale,
-            valoreDaRaggiungere = valoreDaRaggiungere,
+            valoreFloatIniziale = valoreIniziale,
+            valoreFloatDaRaggiungere = valoreDaRaggiungere,
             gameObject = gameObject
         };
-        tween.AndarePer(Tween.TipoTween.VALORE, tempo);
+        tween.tipoTween = Tween.TipoTween.ValoreFloat;
+        tween.tempo = tempo;
+        tween.PlayTween();
         return tween;
     }
 
@@ -191,10 +196,12 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
         Tween tween = new Tween
         {
             gameObject = gameObject,
-            valoreIniziale = valoreIniziale,
-            valoreDaRaggiungere = valoreDaRaggiungere
+            valoreVector3Iniziale = valoreIniziale,
+            valoreVector3DaRaggiungere = valoreDaRaggiungere
         };
-        tween.AndarePer(Tween.TipoTween.VALORE, tempo);
+        tween.tipoTween = Tween.TipoTween.ValoreVector3;
+        tween.tempo = tempo;
+        tween.PlayTween();
         return tween;
     }
 
@@ -203,10 +210,12 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
         Tween tween = new Tween
         {
             gameObject = gameObject,
-            valoreIniziale = valoreIniziale,
-            valoreDaRaggiungere = valoreDaRaggiungere
+            valoreVector2Iniziale = valoreIniziale,
+            valoreVector2DaRaggiungere = valoreDaRaggiungere
         };
-        tween.AndarePer(Tween.TipoTween.VALORE, tempo);
+        tween.tipoTween = Tween.TipoTween.ValoreVector2;
+        tween.tempo = tempo;
+        tween.PlayTween();
         return tween;
     }
 
@@ -215,10 +224,12 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
         Tween tween = new Tween
         {
             gameObject = gameObject,
-            valoreIniziale = coloreIniziale,
-            valoreDaRaggiungere = coloreDaRaggiungere
+            valoreColoreIniziale = coloreIniziale,
+            valoreColoreDaRaggiungere = coloreDaRaggiungere
         };
-        tween.AndarePer(Tween.TipoTween.COLORE, tempo);
+        tween.tipoTween = Tween.TipoTween.Colore;
+        tween.tempo = tempo;
+        tween.PlayTween();
         return tween;
     }
 
@@ -228,12 +239,13 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
         Tween tween = new Tween
         {
             gameObject = graphic.gameObject,
-            valoreIniziale = coloreAttuale,
-            valoreDaRaggiungere = coloreDaRaggiungere,
-            graphic = graphic,
-            nomeProprieta = "graphic"
+            valoreColoreIniziale = coloreAttuale,
+            valoreColoreDaRaggiungere = coloreDaRaggiungere,
+            elementoGrafico = new ElementoGrafico { gameObject = graphic.gameObject },
         };
-        tween.AndarePer(Tween.TipoTween.COLORE, tempo);
+        tween.tipoTween = Tween.TipoTween.Colore;
+        tween.tempo = tempo;
+        tween.PlayTween();
         return tween;
     }
 
@@ -243,12 +255,13 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
         Tween tween = new Tween
         {
             gameObject = spriteRenderer.gameObject,
-            valoreIniziale = coloreAttuale,
-            valoreDaRaggiungere = coloreDaRaggiungere,
-            spriteRenderer = spriteRenderer,
-            nomeProprieta = "spriteRenderer"
+            valoreColoreIniziale = coloreAttuale,
+            valoreColoreDaRaggiungere = coloreDaRaggiungere,
+            elementoGrafico = new ElementoGrafico { gameObject = spriteRenderer.gameObject },
         };
-        tween.AndarePer(Tween.TipoTween.COLORE, tempo);
+        tween.tipoTween = Tween.TipoTween.Colore;
+        tween.tempo = tempo;
+        tween.PlayTween();
         return tween;
     }
 
@@ -258,12 +271,13 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
         Tween tween = new Tween
         {
             gameObject = textMesh.gameObject,
-            valoreIniziale = coloreAttuale,
-            valoreDaRaggiungere = coloreDaRaggiungere,
-            textMesh = textMesh,
-            nomeProprieta = "textMesh"
+            valoreColoreIniziale = coloreAttuale,
+            valoreColoreDaRaggiungere = coloreDaRaggiungere,
+            elementoGrafico = new ElementoGrafico { gameObject = textMesh.gameObject },
         };
-        tween.AndarePer(Tween.TipoTween.COLORE, tempo);
+        tween.tipoTween = Tween.TipoTween.Colore;
+        tween.tempo = tempo;
+        tween.PlayTween();
         return tween;
     }
 
@@ -273,12 +287,13 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
         Tween tween = new Tween
         {
             gameObject = renderer.gameObject,
-            valoreIniziale = coloreAttuale,
-            valoreDaRaggiungere = coloreDaRaggiungere,
-            renderer = renderer,
-            nomeProprieta = "renderer"
+            valoreColoreIniziale = coloreAttuale,
+            valoreColoreDaRaggiungere = coloreDaRaggiungere,
+            elementoGrafico = new ElementoGrafico { gameObject = renderer.gameObject },
         };
-        tween.AndarePer(Tween.TipoTween.COLORE, tempo);
+        tween.tipoTween = Tween.TipoTween.Colore;
+        tween.tempo = tempo;
+        tween.PlayTween();
         return tween;
     }
 
@@ -288,12 +303,13 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
         Tween tween = new Tween
         {
             gameObject = gameObject,
-            valoreIniziale = coloreAttuale,
-            valoreDaRaggiungere = coloreDaRaggiungere,
-            material = material,
-            nomeProprieta = material.name
+            valoreColoreIniziale = coloreAttuale,
+            valoreColoreDaRaggiungere = coloreDaRaggiungere,
+            myMaterial = material,
         };
-        tween.AndarePer(Tween.TipoTween.COLORE, tempo);
+        tween.tipoTween = Tween.TipoTween.Colore;
+        tween.tempo = tempo;
+        tween.PlayTween();
         return tween;
     }
 
@@ -307,12 +323,13 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
             Tween tween = new Tween
             {
                 gameObject = image.gameObject,
-                valoreIniziale = coloreAttuale,
-                valoreDaRaggiungere = coloreDaRaggiungere,
-                image = image,
-                nomeProprieta = "image"
+                valoreColoreIniziale = coloreAttuale,
+                valoreColoreDaRaggiungere = coloreDaRaggiungere,
+                elementoGrafico = new ElementoGrafico { gameObject = image.gameObject },
             };
-            tween.AndarePer(Tween.TipoTween.COLORE, tempo);
+            tween.tipoTween = Tween.TipoTween.Colore;
+            tween.tempo = tempo;
+            tween.PlayTween();
             return tween;
         }
         else
@@ -329,12 +346,13 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
                 Tween tween = new Tween
                 {
                     gameObject = textMeshProUGUI.gameObject,
-                    valoreIniziale = coloreAttuale,
-                    valoreDaRaggiungere = coloreDaRaggiungere,
-                    textMeshProUGUI = textMeshProUGUI,
-                    nomeProprieta = "textMeshProUGUI"
+                    valoreColoreIniziale = coloreAttuale,
+                    valoreColoreDaRaggiungere = coloreDaRaggiungere,
+                    elementoGrafico = new ElementoGrafico { gameObject = textMeshProUGUI.gameObject },
                 };
-                tween.AndarePer(Tween.TipoTween.COLORE, tempo);
+                tween.tipoTween = Tween.TipoTween.Colore;
+                tween.tempo = tempo;
+                tween.PlayTween();
                 return tween;
             }
         }
@@ -348,12 +366,13 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
             Tween tween = new Tween
             {
                 gameObject = spriteRenderer.gameObject,
-                valoreIniziale = coloreAttuale,
-                valoreDaRaggiungere = coloreDaRaggiungere,
-                spriteRenderer = spriteRenderer,
-                nomeProprieta = "spriteRenderer"
+                valoreColoreIniziale = coloreAttuale,
+                valoreColoreDaRaggiungere = coloreDaRaggiungere,
+                elementoGrafico = new ElementoGrafico { gameObject = spriteRenderer.gameObject },
             };
-            tween.AndarePer(Tween.TipoTween.COLORE, tempo);
+            tween.tipoTween = Tween.TipoTween.Colore;
+            tween.tempo = tempo;
+            tween.PlayTween();
             return tween;
         }
 
@@ -367,12 +386,13 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
         Tween tween = new Tween
         {
             gameObject = audioSource.gameObject,
-            valoreIniziale = coloreAttuale,
-            valoreDaRaggiungere = valoreDaRaggiungere,
+            valoreFloatIniziale = coloreAttuale,
+            valoreFloatDaRaggiungere = valoreDaRaggiungere,
             audioSource = audioSource,
-            nomeProprieta = "audioSource"
         };
-        tween.AndarePer(Tween.TipoTween.COLORE, tempo);
+        tween.tipoTween = Tween.TipoTween.Audio;
+        tween.tempo = tempo;
+        tween.PlayTween();
         return tween;
     }
 
@@ -388,12 +408,13 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
         Tween tween = new Tween
         {
             gameObject = canvasGroup.gameObject,
-            valoreIniziale = canvasGroup.alpha,
-            valoreDaRaggiungere = valoreDaRaggiungere,
-            canvasGroup = canvasGroup,
-            nomeProprieta = "canvasGroup"
+            valoreFloatIniziale = canvasGroup.alpha,
+            valoreFloatDaRaggiungere = valoreDaRaggiungere,
+            elementoGrafico = new ElementoGrafico { gameObject = canvasGroup.gameObject },
         };
-        tween.AndarePer(Tween.TipoTween.ALPHA, tempo);
+        tween.tipoTween = Tween.TipoTween.Alfa;
+        tween.tempo = tempo;
+        tween.PlayTween();
         return tween;
     }
 
@@ -402,12 +423,13 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
         Tween tween = new Tween
         {
             gameObject = graphic.gameObject,
-            valoreIniziale = graphic.color.a,
-            valoreDaRaggiungere = valoreDaRaggiungere,
-            graphic = graphic
+            valoreFloatIniziale = graphic.color.a,
+            valoreFloatDaRaggiungere = valoreDaRaggiungere,
+            elementoGrafico = new ElementoGrafico { gameObject = graphic.gameObject }
         };
-        tween.nomeProprieta = "graphic";
-        tween.AndarePer(Tween.TipoTween.ALPHA, tempo);
+        tween.tipoTween = Tween.TipoTween.Alfa;
+        tween.tempo = tempo;
+        tween.PlayTween();
         return tween;
     }
 
@@ -416,12 +438,13 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
         Tween tween = new Tween
         {
             gameObject = spriteRenderer.gameObject,
-            valoreIniziale = spriteRenderer.color.a,
-            valoreDaRaggiungere = valoreDaRaggiungere,
-            spriteRenderer = spriteRenderer
+            valoreFloatIniziale = spriteRenderer.color.a,
+            valoreFloatDaRaggiungere = valoreDaRaggiungere,
+            elementoGrafico = new ElementoGrafico { gameObject = spriteRenderer.gameObject }
         };
-        tween.nomeProprieta = "spriteRenderer";
-        tween.AndarePer(Tween.TipoTween.ALPHA, tempo);
+        tween.tipoTween = Tween.TipoTween.Alfa;
+        tween.tempo = tempo;
+        tween.PlayTween();
         return tween;
     }
 
@@ -430,12 +453,13 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
         Tween tween = new Tween
         {
             gameObject = textMesh.gameObject,
-            valoreIniziale = textMesh.color.a,
-            valoreDaRaggiungere = valoreDaRaggiungere,
-            textMesh = textMesh
+            valoreFloatIniziale = textMesh.color.a,
+            valoreFloatDaRaggiungere = valoreDaRaggiungere,
+            elementoGrafico = new ElementoGrafico { gameObject = textMesh.gameObject }
         };
-        tween.nomeProprieta = "textMesh";
-        tween.AndarePer(Tween.TipoTween.ALPHA, tempo);
+        tween.tipoTween = Tween.TipoTween.Alfa;
+        tween.tempo = tempo;
+        tween.PlayTween();
         return tween;
     }
 
@@ -445,12 +469,14 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
         Tween tween = new Tween
         {
             gameObject = renderer.gameObject,
-            valoreIniziale = renderer.material.GetColor(propertyName).a,
-            valoreDaRaggiungere = valoreDaRaggiungere,
-            renderer = renderer,
-            nomeProprieta = renderer.material.name
+            valoreFloatIniziale = renderer.material.GetColor(propertyName).a,
+            valoreFloatDaRaggiungere = valoreDaRaggiungere,
+            elementoGrafico = new ElementoGrafico { gameObject = renderer.gameObject },
+            nomeProprietaColore = propertyName
         };
-        tween.AndarePer(Tween.TipoTween.ALPHA, tempo);
+        tween.tipoTween = Tween.TipoTween.Alfa;
+        tween.tempo = tempo;
+        tween.PlayTween();
         return tween;
     }
 
@@ -459,12 +485,13 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
         Tween tween = new Tween
         {
             gameObject = gameObject,
-            valoreIniziale = material.color.a,
-            valoreDaRaggiungere = valoreDaRaggiungere,
-            material = material,
-            nomeProprieta = material.name
+            valoreFloatIniziale = material.color.a,
+            valoreFloatDaRaggiungere = valoreDaRaggiungere,
+            myMaterial = material,
         };
-        tween.AndarePer(Tween.TipoTween.ALPHA, tempo);
+        tween.tipoTween = Tween.TipoTween.Alfa;
+        tween.tempo = tempo;
+        tween.PlayTween();
         return tween;
     }
 
@@ -478,12 +505,13 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
             Tween tween = new Tween
             {
                 gameObject = graphic.gameObject,
-                valoreIniziale = coloreAttuale,
-                valoreDaRaggiungere = valoreDaRaggiungere,
-                graphic = graphic,
-                nomeProprieta = "graphic"
+                valoreFloatIniziale = coloreAttuale,
+                valoreFloatDaRaggiungere = valoreDaRaggiungere,
+                elementoGrafico = new ElementoGrafico { gameObject = graphic.gameObject },
             };
-            tween.AndarePer(Tween.TipoTween.ALPHA, tempo);
+            tween.tipoTween = Tween.TipoTween.Alfa;
+            tween.tempo = tempo;
+            tween.PlayTween();
             return tween;
         }
 
@@ -495,12 +523,13 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
             Tween tween = new Tween
             {
                 gameObject = renderer.gameObject,
-                valoreIniziale = coloreAttuale,
-                valoreDaRaggiungere = valoreDaRaggiungere,
-                renderer = renderer,
-                nomeProprieta = "renderer"
+                valoreFloatIniziale = coloreAttuale,
+                valoreFloatDaRaggiungere = valoreDaRaggiungere,
+                elementoGrafico = new ElementoGrafico { gameObject = renderer.gameObject },
             };
-            tween.AndarePer(Tween.TipoTween.ALPHA, tempo);
+            tween.tipoTween = Tween.TipoTween.Alfa;
+            tween.tempo = tempo;
+            tween.PlayTween();
             return tween;
         }
 
@@ -512,12 +541,13 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
             Tween tween = new Tween
             {
                 gameObject = spriteRenderer.gameObject,
-                valoreIniziale = coloreAttuale,
-                valoreDaRaggiungere = valoreDaRaggiungere,
-                spriteRenderer = spriteRenderer,
-                nomeProprieta = "spriteRenderer"
+                valoreFloatIniziale = coloreAttuale,
+                valoreFloatDaRaggiungere = valoreDaRaggiungere,
+                elementoGrafico = new ElementoGrafico { gameObject = spriteRenderer.gameObject },
             };
-            tween.AndarePer(Tween.TipoTween.ALPHA, tempo);
+            tween.tipoTween = Tween.TipoTween.Alfa;
+            tween.tempo = tempo;
+            tween.PlayTween();
             return tween;
         }
 
@@ -529,10 +559,12 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
         Tween tween = new Tween
         {
             gameObject = gameObject,
-            valoreIniziale = gameObject.transform.localScale.x,
-            valoreDaRaggiungere = scalaDaRaggiungere,
+            valoreVector3Iniziale = gameObject.transform.localScale,
+            valoreVector3DaRaggiungere = Vector3.one * scalaDaRaggiungere,
         };
-        tween.AndarePer(Tween.TipoTween.SCALA_UNIFORME, tempo);
+        tween.tipoTween = Tween.TipoTween.Scala;
+        tween.tempo = tempo;
+        tween.PlayTween();
         return tween;
     }
 
@@ -541,10 +573,12 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
         Tween tween = new Tween
         {
             gameObject = gameObject,
-            valoreIniziale = gameObject.transform.localScale,
-            valoreDaRaggiungere = scalaDaRaggiungere,
+            valoreVector3Iniziale = gameObject.transform.localScale,
+            valoreVector3DaRaggiungere = scalaDaRaggiungere,
         };
-        tween.AndarePer(Tween.TipoTween.SCALA_NON_UNIFORME, tempo);
+        tween.tipoTween = Tween.TipoTween.Scala;
+        tween.tempo = tempo;
+        tween.PlayTween();
         return tween;
     }
 
@@ -553,10 +587,12 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
         Tween tween = new Tween
         {
             gameObject = gameObject,
-            valoreIniziale = gameObject.transform.localScale.x,
-            valoreDaRaggiungere = scalaDaRaggiungere,
+            valoreVector3Iniziale = gameObject.transform.localScale,
+            valoreVector3DaRaggiungere = new Vector3(scalaDaRaggiungere, gameObject.transform.localScale.y, gameObject.transform.localScale.z),
         };
-        tween.AndarePer(Tween.TipoTween.SCALA_X, tempo);
+        tween.tipoTween = Tween.TipoTween.Scala;
+        tween.tempo = tempo;
+        tween.PlayTween();
         return tween;
     }
 
@@ -565,10 +601,12 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
         Tween tween = new Tween
         {
             gameObject = gameObject,
-            valoreIniziale = gameObject.transform.localScale.y,
-            valoreDaRaggiungere = scalaDaRaggiungere,
+            valoreVector3Iniziale = gameObject.transform.localScale,
+            valoreVector3DaRaggiungere = new Vector3(gameObject.transform.localScale.x, scalaDaRaggiungere, gameObject.transform.localScale.z),
         };
-        tween.AndarePer(Tween.TipoTween.SCALA_Y, tempo);
+        tween.tipoTween = Tween.TipoTween.Scala;
+        tween.tempo = tempo;
+        tween.PlayTween();
         return tween;
     }
 
@@ -577,10 +615,12 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
         Tween tween = new Tween
         {
             gameObject = gameObject,
-            valoreIniziale = gameObject.transform.localScale.z,
-            valoreDaRaggiungere = scalaDaRaggiungere,
+            valoreVector3Iniziale = gameObject.transform.localScale,
+            valoreVector3DaRaggiungere = new Vector3(gameObject.transform.localScale.x, gameObject.transform.localScale.y, scalaDaRaggiungere),
         };
-        tween.AndarePer(Tween.TipoTween.SCALA_Z, tempo);
+        tween.tipoTween = Tween.TipoTween.Scala;
+        tween.tempo = tempo;
+        tween.PlayTween();
         return tween;
     }
 
@@ -589,10 +629,12 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
         Tween tween = new Tween
         {
             gameObject = gameObject,
-            valoreIniziale = gameObject.PosizioneWorld(),
-            valoreDaRaggiungere = posizioneDaRaggiungere
+            valoreVector3Iniziale = gameObject.transform.position,
+            valoreVector3DaRaggiungere = posizioneDaRaggiungere
         };
-        tween.AndarePer(Tween.TipoTween.MUOVI, tempo);
+        tween.tipoTween = Tween.TipoTween.Muovi;
+        tween.tempo = tempo;
+        tween.PlayTween();
         return tween;
     }
 
@@ -601,9 +643,11 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
         Tween tween = new Tween
         {
             gameObject = gameObject,
-            curvaBezier = curvaBezierDaSeguire
+            curvaBezierMovimento = curvaBezierDaSeguire
         };
-        tween.AndarePer(Tween.TipoTween.MUOVI_BEZIER, tempo);
+        tween.tipoTween = Tween.TipoTween.Muovi;
+        tween.tempo = tempo;
+        tween.PlayTween();
         return tween;
     }
 
@@ -612,10 +656,13 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
         Tween tween = new Tween
         {
             gameObject = gameObject,
-            valoreIniziale = gameObject.PosizioneWorld().x,
-            valoreDaRaggiungere = coordinataDaRaggiungere,
+            valoreVector3Iniziale = gameObject.transform.position,
+            valoreVector3DaRaggiungere = new Vector3(coordinataDaRaggiungere, 0f, 0f),
+            muoviX = true,
         };
-        tween.AndarePer(Tween.TipoTween.MUOVI_X, tempo);
+        tween.tipoTween = Tween.TipoTween.Muovi;
+        tween.tempo = tempo;
+        tween.PlayTween();
         return tween;
     }
 
@@ -624,10 +671,13 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
         Tween tween = new Tween
         {
             gameObject = gameObject,
-            valoreIniziale = gameObject.PosizioneWorld().y,
-            valoreDaRaggiungere = coordinataDaRaggiungere,
+            valoreVector3Iniziale = gameObject.transform.position,
+            valoreVector3DaRaggiungere = new Vector3(0f, coordinataDaRaggiungere, 0f),
+            muoviY = true,
         };
-        tween.AndarePer(Tween.TipoTween.MUOVI_Y, tempo);
+        tween.tipoTween = Tween.TipoTween.Muovi;
+        tween.tempo = tempo;
+        tween.PlayTween();
         return tween;
     }
 
@@ -636,10 +686,13 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
         Tween tween = new Tween
         {
             gameObject = gameObject,
-            valoreIniziale = gameObject.PosizioneWorld().z,
-            valoreDaRaggiungere = coordinataDaRaggiungere,
+            valoreVector3Iniziale = gameObject.transform.position,
+            valoreVector3DaRaggiungere = new Vector3(0f, 0f, coordinataDaRaggiungere),
+            muoviZ = true,
         };
-        tween.AndarePer(Tween.TipoTween.MUOVI_Z, tempo);
+        tween.tipoTween = Tween.TipoTween.Muovi;
+        tween.tempo = tempo;
+        tween.PlayTween();
         return tween;
     }
 
@@ -648,10 +701,12 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
         Tween tween = new Tween
         {
             gameObject = gameObject,
-            valoreIniziale = gameObject.RotazioneWorldEuler(),
-            valoreDaRaggiungere = angoliDaRaggiungere
+            valoreQuaternioneIniziale = gameObject.transform.rotation,
+            valoreQuaternioneDaRaggiungere = Quaternion.Euler(angoliDaRaggiungere)
         };
-        tween.AndarePer(Tween.TipoTween.RUOTA_EULER, tempo);
+        tween.tipoTween = Tween.TipoTween.Ruota;
+        tween.tempo = tempo;
+        tween.PlayTween();
         return tween;
     }
 
@@ -660,10 +715,12 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
         Tween tween = new Tween
         {
             gameObject = gameObject,
-            valoreIniziale = gameObject.transform.rotation.eulerAngles.x,
-            valoreDaRaggiungere = angolo,
+            valoreQuaternioneIniziale = gameObject.transform.rotation,
+            valoreQuaternioneDaRaggiungere = Quaternion.Euler(angolo, gameObject.transform.rotation.eulerAngles.y, gameObject.transform.rotation.eulerAngles.z),
         };
-        tween.AndarePer(Tween.TipoTween.RUOTA_X, tempo);
+        tween.tipoTween = Tween.TipoTween.Ruota;
+        tween.tempo = tempo;
+        tween.PlayTween();
         return tween;
     }
 
@@ -672,10 +729,12 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
         Tween tween = new Tween
         {
             gameObject = gameObject,
-            valoreIniziale = gameObject.transform.rotation.eulerAngles.y,
-            valoreDaRaggiungere = angolo,
+            valoreQuaternioneIniziale = gameObject.transform.rotation,
+            valoreQuaternioneDaRaggiungere = Quaternion.Euler(gameObject.transform.rotation.eulerAngles.x, angolo, gameObject.transform.rotation.eulerAngles.z),
         };
-        tween.AndarePer(Tween.TipoTween.RUOTA_Y, tempo);
+        tween.tipoTween = Tween.TipoTween.Ruota;
+        tween.tempo = tempo;
+        tween.PlayTween();
         return tween;
     }
 
@@ -684,10 +743,12 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
         Tween tween = new Tween
         {
             gameObject = gameObject,
-            valoreIniziale = gameObject.transform.rotation.eulerAngles.z,
-            valoreDaRaggiungere = angolo,
+            valoreQuaternioneIniziale = gameObject.transform.rotation,
+            valoreQuaternioneDaRaggiungere = Quaternion.Euler(gameObject.transform.rotation.eulerAngles.x, gameObject.transform.rotation.eulerAngles.y, angolo),
         };
-        tween.AndarePer(Tween.TipoTween.RUOTA_Z, tempo);
+        tween.tipoTween = Tween.TipoTween.Ruota;
+        tween.tempo = tempo;
+        tween.PlayTween();
         return tween;
     }
 
@@ -696,10 +757,12 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
         Tween tween = new Tween
         {
             gameObject = gameObject,
-            valoreIniziale = gameObject.RotazioneWorldEuler(),
-            valoreDaRaggiungere = rotazioneDaRaggiungere.eulerAngles
+            valoreQuaternioneIniziale = gameObject.transform.rotation,
+            valoreQuaternioneDaRaggiungere = rotazioneDaRaggiungere
         };
-        tween.AndarePer(Tween.TipoTween.RUOTA_EULER, tempo);
+        tween.tipoTween = Tween.TipoTween.Ruota;
+        tween.tempo = tempo;
+        tween.PlayTween();
         return tween;
     }
 
@@ -708,12 +771,13 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
         Tween tween = new Tween
         {
             gameObject = gameObject,
-            valoreIniziale = scalaIniziale,
-            valoreDaRaggiungere = scalaDaRaggiungere,
+            valoreVector3Iniziale = Vector3.one * scalaIniziale,
+            valoreVector3DaRaggiungere = Vector3.one * scalaDaRaggiungere,
             curvaAnimazione = curvaAnimazione ?? new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.1f, 1.0f), new Keyframe(0.4f, -0.1f), new Keyframe(0.5f, -0.5f), new Keyframe(1f, 0f)),
-            isLooping = false
         };
-        tween.AndarePer(Tween.TipoTween.SCALA_UNIFORME, tempo, tween.curvaAnimazione);
+        tween.tipoTween = Tween.TipoTween.Punch;
+        tween.tempo = tempo;
+        tween.SetFrom(tween.valoreVector3Iniziale).PlayTween();
         return tween;
     }
 
@@ -728,12 +792,13 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
         Tween tween = new Tween
         {
             gameObject = gameObject,
-            valoreIniziale = gameObject.transform.localScale,
-            valoreDaRaggiungere = valoreDaRaggiungereTransform,
+            valoreVector3Iniziale = gameObject.transform.localScale,
+            valoreVector3DaRaggiungere = valoreDaRaggiungereTransform,
             curvaAnimazione = curvaAnimazione ?? new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.1f, 1.0f), new Keyframe(0.4f, -0.1f), new Keyframe(0.5f, -0.5f), new Keyframe(1f, 0f)),
-            isLooping = false
         };
-        tween.AndarePer(Tween.TipoTween.SCALA_NON_UNIFORME, tempo, tween.curvaAnimazione);
+        tween.tipoTween = Tween.TipoTween.Punch;
+        tween.tempo = tempo;
+        tween.PlayTween();
         return tween;
     }
 
@@ -787,8 +852,8 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
         fovIniziale = fovIniziale == 0 ? ConfigCamera2D.instance.mainCamera.fieldOfView : fovIniziale;
         fovFinale = fovFinale == 0 ? ConfigCamera2D.instance.mainCamera.fieldOfView : fovFinale;
 
-        Tween tween = telecamera.FOVTo(fovFinale == 0 ? ConfigCamera2D.instance.cameraDelPov.fieldOfView : fovFinale, 1.5f);
-        tween.AndarePer(Tween.TipoTween.CUSTOM, 0.2f, (valore) => { telecamera.fieldOfView = valore; });
+        Tween tween = Valore(telecamera.gameObject, fovIniziale, fovFinale == 0 ? ConfigCamera2D.instance.cameraDelPov.fieldOfView : fovFinale, 0.2f);
+        tween.SetOnUpdate((float valore) => { telecamera.fieldOfView = valore; });
         Shake(telecamera.gameObject, numeroVibrazioni, tempoPerVibrazione, 7.5f, curvaAnimazione);
     }
 
@@ -797,29 +862,31 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
         Tween tween = new Tween
         {
             gameObject = gameObject,
-            valoreIniziale = gameObject.transform.localPosition,
-            valoreDaRaggiungere = gameObject.transform.localPosition + new Vector3(direzioneSalto.x, direzioneSalto.y, 0f),
+            valoreVector3Iniziale = gameObject.transform.localPosition,
+            valoreVector3DaRaggiungere = gameObject.transform.localPosition + new Vector3(direzioneSalto.x, direzioneSalto.y, 0f),
             curvaAnimazione = curvaAnimazione ?? new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.3f, -0.3f), new Keyframe(1f, 0f)),
-            isLooping = false
+            localCoordinate = true,
         };
-        tween.AndarePer(Tween.TipoTween.MUOVI_LOCALE, tempo, tween.curvaAnimazione);
+        tween.tipoTween = Tween.TipoTween.Salto;
+        tween.tempo = tempo;
+        tween.PlayTween();
         return tween;
     }
 
     public static void Pausa(GameObject gameObject)
     {
-        Pausa(gameObject.GetTween());
+        foreach (Tween tween in instance.TweenSuGameObject(gameObject)) Pausa(tween);
     }
 
     public static void Pausa(Tween tween)
     {
         if (tween != null && IsTweening(tween) == true && tween.inPausa == false)
-            tween.InPausa();
+            tween.Pausa();
     }
 
     public static void Riprendi(GameObject gameObject)
     {
-        Riprendi(gameObject.GetTween());
+        foreach (Tween tween in instance.TweenSuGameObject(gameObject)) Riprendi(tween);
     }
 
     public static void Riprendi(Tween tween)
@@ -847,7 +914,7 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
 
     public static bool IsTweening(GameObject gameObject)
     {
-        return IsTweening(gameObject, Tween.TipoTween.NIENTE, null);
+        return IsTweening(gameObject, Tween.TipoTween.Default, null);
     }
 
     public static bool IsTweening(GameObject gameObject, Tween.TipoTween tipoTween)
@@ -865,7 +932,7 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
     {
         foreach (Tween tweenGenerico in instance.TweenSuGameObject(gameObject))
         {
-            if(tweenGenerico != null) tweenGenerico.Distruggi();
+            if(tweenGenerico != null) tweenGenerico.Cancella();
         }
     }
 
@@ -925,8 +992,8 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
         List<Tween> daCancellare = new List<Tween>();
         foreach (Tween tweenGenerico in instance.listaTween)
         {
-            bool isAlive = tweenGenerico.isAlive;
-            if (tweenGenerico.gameObject == null || tweenGenerico.valoreIniziale == tweenGenerico.valoreDaRaggiungere || isAlive == false)
+            bool isAlive = !tweenGenerico.prontoPerEssereEliminato;
+            if (tweenGenerico.gameObject == null || tweenGenerico.completato || isAlive == false)
             {
                 daCancellare.Add(tweenGenerico);
             }

@@ -208,7 +208,7 @@ namespace CalveNor.TalviDex.Bombarda
 
         public void SpawnaSoldato(Vector3 posizioneSpawn)
         {
-            GameObject spawnato = poolSoldati.Spawna();
+            GameObject spawnato = poolSoldati.GetItemDisponibile();
             spawnato.transform.position = posizioneSpawn;
             
             Soldato soldato = spawnato.GetComponent<Soldato>();
@@ -217,7 +217,7 @@ namespace CalveNor.TalviDex.Bombarda
 
         public void OnPress()
         {
-            if(isSparando || poolPalle.Disponibile() == false) return;
+            if(isSparando || (poolPalle.canExpand == false && poolPalle.GetNumeroOggettiAttivi() >= poolPalle.oggettiPool.Length)) return;
             
             if(controller.stato != ControllerLivello.Stato.Gioco) return;
             if(cpu) return;
@@ -235,7 +235,7 @@ namespace CalveNor.TalviDex.Bombarda
 
         public void OnRelease()
         {
-            if(isSparando || poolPalle.Disponibile() == false) return;
+            if(isSparando || (poolPalle.canExpand == false && poolPalle.GetNumeroOggettiAttivi() >= poolPalle.oggettiPool.Length)) return;
             
             if(controller.stato != ControllerLivello.Stato.Gioco) return;
             if(cpu) return;
@@ -270,14 +270,14 @@ namespace CalveNor.TalviDex.Bombarda
 
             if (listaMerletti != null && listaMerletti.Length > 0)
             {
-                SpriteRenderer merlettoRotto = listaMerletti[randomizerMerletti.Next()];
+                SpriteRenderer merlettoRotto = listaMerletti[randomizerMerletti.Estrai()];
                 merlettoRotto.sprite = spriteMerlettiRotti[Random.Range(0, spriteMerlettiRotti.Length)];
             }    
         }
 
         public void Polverone(Vector3 posizione)
         {
-            GameObject polverone = poolPolverone.Spawna(posizione);
+            GameObject polverone = poolPolverone.Istanzia(posizione);
 
             ParticleSystem[] ps;
             ps = polverone.GetComponentsInChildren<ParticleSystem>();
@@ -289,7 +289,7 @@ namespace CalveNor.TalviDex.Bombarda
 
         public void Spara()
         {
-            if(isSparando || poolPalle.Disponibile() == false) return;
+            if(isSparando || (poolPalle.canExpand == false && poolPalle.GetNumeroOggettiAttivi() >= poolPalle.oggettiPool.Length)) return;
             
             StartCoroutine(SparaCoroutine());
         }
@@ -302,7 +302,7 @@ namespace CalveNor.TalviDex.Bombarda
             
             Vector3 posizioneDestinazione = CalcolaPuntoDiArrivo();
             
-            GameObject spawnata = poolPalle.Spawna(boccaCannone.position);
+            GameObject spawnata = poolPalle.Istanzia(boccaCannone.position);
             spawnata.GetComponentInChildren<Pallina>().giocatoreCorrente = giocatore;
             Transform spawnataT = spawnata.transform;
             

@@ -424,7 +424,7 @@ namespace CalveNor.TalviDex.TapMatch.Levels.View
             {
                 var layerView = layerViews[i];
                 var tileViews = layerView.GetComponentsInChildren<TileView>();
-                AudioManager.instance.Play(this.layerFlyInAudioClip, this.layerFlyInVolume * (TalviDex.instance.player.playerManagerValue ? 0.7f : 1f));
+                AudioManager.instance.Play(this.layerFlyInAudioClip, volume: this.layerFlyInVolume * (TalviDex.instance.player.playerManagerValue ? 0.7f : 1f));
 
                 if (animate)
                 {
@@ -665,7 +665,7 @@ namespace CalveNor.TalviDex.TapMatch.Levels.View
         {
             int index = MathUtility.CircularIndex(Array.IndexOf(this.tileViews, instance.levelTouchHandler.currentTile), this.tileSelectedSounds.Length);
             index = Mathf.Min(this.tileSelectedSounds.Length - 1, index);
-            AudioManager.instance.Play(this.tileSelectedSounds[index], this.tileSelectedVolume * (TalviDex.instance.player.playerManagerValue ? 0.7f : 1f));
+            AudioManager.instance.Play(this.tileSelectedSounds[index], volume: this.tileSelectedVolume * (TalviDex.instance.player.playerManagerValue ? 0.7f : 1f));
         }
 
         internal override void ClearLevel()

@@ -79,7 +79,7 @@ namespace CalveNor.TalviDex.Sumo {
             jingle.Stop();
             AudioManager.Instance.InClaxonOnly();
             AudioManager.Instance.Stop("Intro");
-            AudioManager.Instance.PlayWithOverlap("VoiceAndClick", suonoFischio);
+            AudioManager.Instance.Play(suonoFischio);
             if (sumokaRosso.giocatore.id == giocatore.id) {
                 sumokaRosso.colore = "rosso";
                 sumokaRosso.frozen = true;

@@ -1,5 +1,4 @@
 using System;
-using Shared.Managers;
 using UnityEngine;
 
 namespace CalveNor.Shared.Views
@@ -15,15 +14,15 @@ namespace CalveNor.Shared.Views
                 (RectTransform)contentRectTransform.Find("WebViewClientRect");
             clientRect.gameObject.SetActive(true);
 
-            var clientBounds = GetRectTransformBounds(MainScene.instance.mainCamera, clientRect);
+            var clientBounds = GetRectTransformBounds(Camera.main, clientRect);
 
             clientRect.gameObject.SetActive(false);
 
             var width = clientBounds.max.x - clientBounds.min.x;
             var height = clientBounds.max.y - clientBounds.min.y;
 
-            var p2 = GetPosition(MainScene.instance.mainCamera, clientBounds.min);
-            var p3 = GetPosition(MainScene.instance.mainCamera, clientBounds.max);
+            var p2 = GetPosition(Camera.main, clientBounds.min);
+            var p3 = GetPosition(Camera.main, clientBounds.max);
 
             this.webViewGameObject = new GameObject();
             this.webViewGameObject.SetActive(true);

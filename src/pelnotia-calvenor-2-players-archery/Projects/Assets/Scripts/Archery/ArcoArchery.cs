@@ -75,10 +75,10 @@ namespace CalveNor.TalviDex.Archery
         {
             ImpostaGiocatore();
 
-            poolFrecce.OnPoolInitialized += PoolInizializzato;
-            poolFrecceFaretra.OnPoolInitialized += PoolInizializzato;
+            poolFrecce.callbackInizializzazione.AddListener(PoolInizializzato);
+            poolFrecceFaretra.callbackInizializzazione.AddListener(PoolInizializzato);
 
-            if (poolFrecce.GetComponent<PoolSystem>().IsPoolInitialized)
+            if (poolFrecce.GetComponent<PoolSystem>().inizializzato)
                 PoolInizializzato();
 
             faretra.sortingLayerName = giocatore == Giocatore.Blu ? "P2Topmost" : "P1Topmost";
@@ -124,7 +124,7 @@ namespace CalveNor.TalviDex.Archery
             while (containerFrecceFaretra.transform.childCount > 0)
             {
                 GameObject freccia = containerFrecceFaretra.GetChild(0).gameObject;
-                poolFrecceFaretra.ReturnInPool(freccia);
+                poolFrecceFaretra.Ricicla(freccia);
                 Destroy(freccia);
             }
             listaFrecceFaretra.Clear();
@@ -147,7 +147,7 @@ namespace CalveNor.TalviDex.Archery
             float delay = 0f;
             for (int i = 0; i < munizioni; i++)
             {
-                while (poolFrecceFaretra.GetActiveObjectCount() > 0)
+                while (poolFrecceFaretra.GetNumeroOggettiAttivi() > 0)
                     yield return null;
 
                 Vector3 posizione = posizionePrimaFreccia.position + (posizionePrimaFreccia.position - posizioneUltimaFreccia.position) / 2 * i;
@@ -157,7 +157,7 @@ namespace CalveNor.TalviDex.Archery
                 delay = 0.1f;
             }
 
-            while (poolFrecceFaretra.GetActiveObjectCount() > 0)
+            while (poolFrecceFaretra.GetNumeroOggettiAttivi() > 0)
                 yield return null;
 
             isRiempendoFaretra = false;
@@ -167,7 +167,7 @@ namespace CalveNor.TalviDex.Archery
         // Funzione per creare una freccia nella faretra
         private GameObject CreaFrecciaFaretra(Vector3 posizione, Quaternion rotazione)
         {
-            GameObject freccia = poolFrecceFaretra.GetFromPool();
+            GameObject freccia = poolFrecceFaretra.GetItemDisponibile();
             if (freccia.TryGetComponent(out FrecciaArchery frecciaField))
                 frecciaField.onCollisioneArco = null;
 
@@ -391,11 +391,11 @@ namespace CalveNor.TalviDex.Archery
                 if (!CPU)
                 {
                     listaFrecceFaretra.RemoveAt(0);
-                    poolFrecceFaretra.ReturnInPool(frecciaInFaretra);
+                    poolFrecceFaretra.Ricicla(frecciaInFaretra);
                 }
 
                 Quaternion defaultRotation = controller.corpoFrecciaPrefab.transform.rotation;
-                GameObject freccia = poolFrecce.GetFromPool();
+                GameObject freccia = poolFrecce.GetItemDisponibile();
 
                 freccia.transform.SetParent(controller.corpoFrecciaPrefab.transform.parent);
                 controller.corpoFrecciaPrefab.SetActive(false);
@@ -427,7 +427,7 @@ namespace CalveNor.TalviDex.Archery
                 if (CPU && isRiempendoFaretra && listaFrecceFaretra.Count <= 0)
                     yield return new WaitForSeconds(0.5f);
 
-                GameObject freccia2 = poolFrecceFaretra.GetFromPool();
+                GameObject freccia2 = poolFrecceFaretra.GetItemDisponibile();
                 freccia2.transform.SetParent(containerFrecceFaretra);
                 freccia2.transform.position = posizioneUltimaFreccia.position;
                 freccia2.transform.rotation = defaultRotation;

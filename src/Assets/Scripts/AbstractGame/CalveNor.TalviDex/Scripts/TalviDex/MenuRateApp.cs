@@ -2,6 +2,8 @@ using UnityEngine;
 using System.Collections;
 using TMPro;
 using CalveNor.Shared.Models;
+using CalveNor.Shared.Tracking;
+using CalveNor.Shared.Tracking.AdsLogger;
 
 using UnityEngine.UI;
 

@@ -1,9 +1,6 @@
 using UnityEngine;
-using CalveNor.Shared.Sounds;
 using CalveNor.Shared.Views;
 using TMPro;
-using CalveNor.Shared.Views.Translations;
-using CalveNor.Shared.Views.TMPTools;
 
 namespace CalveNor.TalviDex.Menus
 {
@@ -25,27 +22,27 @@ namespace CalveNor.TalviDex.Menus
 
         internal void ShowWebView()
         {
-            webViewHelper.Show(contentRectTransform);
+            webViewHelper.OpenWebView(contentRectTransform, url);
         }
 
         public override void Chiudi()
         {
             base.Chiudi();
-            webViewHelper.Hide();
+            webViewHelper.Close();
         }
 
         internal void InitializePrivacyPolicy()
         {
             url = "https://www.studio.example/privacy/";
-            titleText.text = titleL10nUI.PrimaLettera(privacyPolicyL10n.traduzione);
-            webViewHelper = new WebViewHelper(url);
+            titleText.text = titleL10nUI.PrimaLettera(privacyPolicyL10n.GetStringaTradotta());
+            webViewHelper = new WebViewHelper();
         }
 
         internal void InitializeTerms()
         {
             url = "https://www.studio.example/terms/";
-            titleText.text = titleL10nUI.PrimaLettera(termsL10n.traduzione);
-            webViewHelper = new WebViewHelper(url);
+            titleText.text = titleL10nUI.PrimaLettera(termsL10n.GetStringaTradotta());
+            webViewHelper = new WebViewHelper();
         }
     }
 }

@@ -1,4 +1,4 @@
-using CalveNor.Shared.Sounds;
+using CalveNor.Shared.Models;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -6,6 +6,8 @@ namespace CalveNor.TalviDex.Menus
 {
     public class TargetedAdsButton : MonoBehaviour
     {
+        [SerializeField] private AudioClip suonoClick;
+
         /// <summary>
         /// The specularius background button.
         /// </summary>
@@ -90,11 +92,13 @@ namespace CalveNor.TalviDex.Menus
                 onChild.localPosition = onChildPosition;
             }
             PlayerPrefs.SetInt("personalized_ads_switch", isOn ? 1 : 0);
+            User.instance.targetedAds = isOn;
+            User.instance.Save();
         }
 
         public void Pressed()
         {
-            SoundManager.instance.Play(Sounds.BTN_CLICK);
+            AudioManager.Instance.Play(suonoClick);
             var isOn = PlayerPrefs.GetInt("personalized_ads_switch", 1);
             if (isOn == 0)
             {

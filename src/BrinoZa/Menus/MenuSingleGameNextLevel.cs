@@ -1,0 +1,9 @@
+namespace CalveNor.TalviDex.Menus
+{
+    /// <summary>
+    /// Menu del livello successivo dei giochi a un giocatore.
+    /// </summary>
+    public class MenuSingleGameNextLevel : MenuInterfaccia
+    {
+    }
+}
