@@ -1,16 +1,20 @@
 using System;
 using System.Globalization;
+using System.Linq;
 using System.Threading;
+using CalveNor.TalviDex;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 
 namespace Host
 {
     /// <summary>
-    /// L'host: fa la parte di Unity. Registra le scene (costruite in codice), carica la prima, fa girare i frame
-    /// e passa al gioco l'input dei passi dati sulla riga di comando.
-    ///   dotnet run --project example                      avvia l'app
-    ///   dotnet run --project example -- GIOCO [passi...]   poi gioca i passi (vedi Passi)
+    /// L'host: fa la parte di Unity. Registra le scene (costruite in codice), carica la prima e fa girare i frame
+    /// fino al menu, poi gioca come un giocatore: preme il gioco, sceglie 2 giocatori o la CPU e la difficoltà, e i passi.
+    ///   dotnet run --project example                                           avvia l'app e mostra i giochi del menu
+    ///   dotnet run --project example -- GIOCO [2p | cpu DIFFICOLTA] [passi...]   poi gioca (vedi Passi)
     /// </summary>
     public static class Programma
     {
@@ -18,23 +22,88 @@ namespace Host
         {
             Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
             Avvia();
-            Console.WriteLine($"Frame: {Time.frameCount}, tempo: {Time.time:0.00} s, scena: {SceneManager.GetActiveScene().name}");
-            if (args.Length > 0)
+            Console.WriteLine("Giochi a 2 giocatori: " + string.Join(", ", GiochiDelPannello(0)));
+            Console.WriteLine("Giochi a 1 giocatore: " + string.Join(", ", GiochiDelPannello(1)));
+            if (args.Length == 0) return 0;
+
+            int passo = 1;
+            Difficolta? difficolta = null;
+            if (args.Length > 1 && args[1] == "2p") passo = 2;
+            else if (args.Length > 2 && args[1] == "cpu")
             {
-                Passi.Esegui(args[1..]);
-                Console.WriteLine($"Frame: {Time.frameCount}, tempo: {Time.time:0.00} s");
+                difficolta = Enum.Parse<Difficolta>(args[2], true);
+                passo = 3;
             }
+            ScegliGioco(args[0], difficolta);
+            Passi.Esegui(args[passo..]);
+            Frames.Run(1f);
+            Console.WriteLine(Risultato());
             return 0;
         }
 
         /// <summary>
-        /// Registra le scene e carica la prima ("Loader"), come Unity all'avvio, poi fa girare i frame del caricamento.
+        /// Registra le scene e carica la prima ("Loader"), come Unity all'avvio; fa girare i frame finché il popup del
+        /// consenso è su, preme Play e aspetta che il menu prenda l'input.
         /// </summary>
         public static void Avvia()
         {
             Scene.Registra();
             SceneManager.LoadScene(Scene.Loader);
-            Frames.Run(1f);
+            if (!Frames.RunUntil(() => GameObject.Find("Popup") != null, 30f))
+                throw new InvalidOperationException("Il popup del consenso non è comparso");
+            Passi.Tap(Passi.Trova("Play"));
+            if (!Frames.RunUntil(() => ControllerMenu.Instance.interazioneAttiva && !ControllerMenu.Instance.isStartGame, 10f))
+                throw new InvalidOperationException("Il menu non prende l'input");
+        }
+
+        /// <summary>
+        /// I titoli dei giochi di un pannello (0: 2 giocatori, 1: 1 giocatore) nell'ordine dei bottoni
+        /// </summary>
+        public static string[] GiochiDelPannello(int pannello)
+        {
+            var contenitore = pannello == 0 ? Controller.Instance.gameButtonsContainer : Controller.Instance.singleGameButtonsContainer;
+            return contenitore.GetComponentsInChildren<BottoneGioco>().Select(b => b.gioco.parole.titolo).ToArray();
+        }
+
+        /// <summary>
+        /// Dal menu: preme il bottone del gioco, poi "2 giocatori" (difficolta nulla) o "CPU", la difficoltà e "Gioca";
+        /// aspetta che il gioco sia pronto.
+        /// </summary>
+        public static void ScegliGioco(string titolo, Difficolta? difficolta)
+        {
+            Passi.Tap(Passi.Trova(titolo));
+            Frames.Run(0.5f);
+            if (Controller.Instance.giocoSelezionato.numeroGiocatori == 1) Passi.Tap(Passi.Trova("Gioca"));
+            else if (difficolta == null) Passi.Tap(Passi.Trova("DueGiocatori"));
+            else
+            {
+                Passi.Tap(Passi.Trova("ControCPU"));
+                Frames.Run(0.3f);
+                var slider = Passi.Trova("Difficolta").GetComponent<Slider>();
+                var rect = ((RectTransform)slider.transform).rect;
+                var centro = EventSystem.ScreenPointOf(slider.gameObject);
+                var x = centro.x + ((int)difficolta.Value / slider.maxValue - 0.5f) * rect.width * slider.transform.lossyScale.x;
+                EventSystem.current.SimulatePointer(slider.gameObject, "tap", new Vector2(x, centro.y));
+                Frames.Step();
+                Passi.Tap(Passi.Trova("Gioca"));
+            }
+            if (!Frames.RunUntil(() => UnityEngine.Object.FindObjectOfType<ControllerLivello>() is { inizializzato: true }, 10f))
+                throw new InvalidOperationException("Il gioco " + titolo + " non è partito");
+            Frames.Run(1.5f);
+        }
+
+        /// <summary>
+        /// I punti della partita, le vittorie e il vincitore come li tiene il Controller
+        /// </summary>
+        public static string Risultato()
+        {
+            var controller = Controller.Instance;
+            var livello = UnityEngine.Object.FindObjectOfType<ControllerLivello>();
+            var vincitore = controller.vittoriaRossa.activeSelf ? "Rosso"
+                : controller.vittoriaBlu.activeSelf ? "Blu"
+                : controller.vittoriaNone.activeSelf ? "pareggio" : "nessuno";
+            var punti = livello != null ? $"Punti: Rosso {livello.punteggioRosso} - Blu {livello.punteggioBlu} | " : "";
+            return $"{punti}Vittorie: Rosso {controller.redWinsCount} - Blu {controller.blueWinsCount} | Vincitore: {vincitore}";
         }
     }
 }

@@ -14,11 +14,11 @@ namespace CalveNor.TalviDex.Sushi
 
         public void Update()
         {
-            if (this.scriptRotazione.velocitaRotazione <= this.rotazioneMinimaPerEffetto)
+            if (this.scriptRotazione.velocita <= this.rotazioneMinimaPerEffetto)
             {
                 this.spriteEffettoVelocita.enabled = false;
             }
-            if (this.scriptRotazione.velocitaRotazione >= this.rotazioneMassimaPerEffetto)
+            if (this.scriptRotazione.velocita >= this.rotazioneMassimaPerEffetto)
             {
                 this.spriteEffettoVelocita.enabled = true;
             }

@@ -23,7 +23,17 @@ public class DragRigidbody : MonoBehaviour {
         PrendiOggetto(tocco);
     }
 
-    public void OnKeep(Tocco tocco) {}
+    public void OnKeep(Tocco tocco) {
+        if (listaOggettiPresi == null) return;
+        foreach (OggettoPreso oggetto in listaOggettiPresi) {
+            if (oggetto.toccoAssociato != tocco) continue;
+            // L'oggetto segue il dito: si sposta sullo schermo quanto il dito dalla presa, alla stessa profondità
+            Vector3 spostamentoViewport = new Vector3((tocco.posizione.x - tocco.posizioneIniziale.x) / Screen.width, (tocco.posizione.y - tocco.posizioneIniziale.y) / Screen.height, 0.0f);
+            Vector3 posizione = telecamera.ViewportToWorldPoint(oggetto.posizioneViewportIniziale + spostamentoViewport);
+            if (oggetto.is2D) oggetto.rigidbody2DAssociato.MovePosition(posizione);
+            else oggetto.rigidbodyAssociato.MovePosition(posizione);
+        }
+    }
 
     public void OnRelease(Tocco tocco) {
         LasciaOggetto(tocco);

@@ -94,7 +94,7 @@ public class Pendolo : MonoBehaviour
 			
 
 				this.percentualeProgresso = Mathf.SmoothStep(this.percentualeProgresso, 1, this.tempoNormalizzato);
-				this.tempoNormalizzato = this.deltaTime * this.eventiAnimazione[(int)this.currentKeyframe].velocita / this.angolo / this.asseRotazione.escursioneAngolare();
+				this.tempoNormalizzato = this.deltaTime * this.eventiAnimazione[(int)this.currentKeyframe].velocita / this.angolo;
 				if (this.eventiAnimazione.Length == 1 && this.eventiAnimazione[(int)this.currentKeyframe].velocita == 0)
 				{
 					return;
@@ -103,7 +103,7 @@ public class Pendolo : MonoBehaviour
 
 				
 				// Ricalcolo il tempoNormalizzato tenendo conto della velocità dell'evento
-				this.tempoNormalizzato = this.deltaTime * this.eventiAnimazione[(int)this.currentKeyframe].velocita / angolo / this.asseRotazione.escursioneAngolare();
+				this.tempoNormalizzato = this.deltaTime * this.eventiAnimazione[(int)this.currentKeyframe].velocita / angolo;
 				if (this.eventiAnimazione[(int)this.currentKeyframe].curvaAnimazione == AnimationCurve.Constant(0, 1, 0))
 				{
 					this.valoreParametro = this.eventiAnimazione[(int)this.currentKeyframe].curvaAnimazione.Evaluate(this.percentualeProgresso);
@@ -117,7 +117,7 @@ public class Pendolo : MonoBehaviour
 						this.valoreParametro = this.eventiAnimazione[(int)this.currentKeyframe].curvaAnimazione.Evaluate(this.percentualeProgresso * this.eventiAnimazione.Length - (int)(this.currentKeyframe));
 					}
 				}
-				this.trans.localRotation = Quaternion.Euler(this.angoliIniziali + this.valoreParametro * this.angolo * this.asseRotazione.aV);
+				this.trans.localRotation = Quaternion.Euler(this.angoliIniziali + this.valoreParametro * this.angolo * (this.asseRotazione == Asse.X ? Vector3.right : this.asseRotazione == Asse.Z ? Vector3.forward : Vector3.up));
 				
 				// Se nella finestra c'è un offset maggiore di 0 allora attiva l'azione precedentemente settata
 				if (this.inspector_bottone_PlayOneShot == true && this.offsetAnimazione > 0)
@@ -136,10 +136,6 @@ public class Pendolo : MonoBehaviour
 					this.currentKeyframe = 0;
 					this.percentualeProgresso = 0;
 					animazioneOneShotConclusa = true;
-					if (this.asseRotazione.endFunction != null)
-					{
-						this.asseRotazione.endFunction.Invoke();
-					}
 				}
 				this.oldPercentualeProgresso = this.percentualeProgresso;
 			}
@@ -186,16 +182,11 @@ public class Pendolo : MonoBehaviour
 	
 	private void Reset()
 	{
-		this.asseRotazione = this.GetComponent<Asse>();
+		this.asseRotazione = Asse.Z;
 	}
 
 	private void OnValidate()
 	{
-		if (this.asseRotazione == null)
-		{
-			this.asseRotazione = this.GetComponent<Asse>();
-		}
-
 		if (this.pausaTraAnimazioni < 0)
 		{
 			this.pausaTraAnimazioni = 0;
@@ -208,6 +199,6 @@ public class Pendolo : MonoBehaviour
 		}
 
 		if(!this.angolo.Equals(1) ) { this.angolo = 1; }
-		this.tempoNormalizzato = this.deltaTime * this.eventiAnimazione[(int)this.currentKeyframe].velocita / this.angolo / this.asseRotazione.escursioneAngolare();
+		this.tempoNormalizzato = this.deltaTime * this.eventiAnimazione[(int)this.currentKeyframe].velocita / this.angolo;
 	}
 }

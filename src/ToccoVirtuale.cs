@@ -40,7 +40,11 @@ public class ToccoVirtuale : MonoBehaviour
     public List<Tocco> listaTocchiCreati;
     bool isTapping;
 
-    void Start() {}
+    void Start()
+    {
+        // Senza una lista specificata i Touchable sono tutti quelli della scena
+        if (specificaTouchable == false) PrendiTouchables();
+    }
 
     public void PrendiTouchables()
 	{

@@ -1,6 +1,9 @@
+using CalveNor.Shared.Loader;
+using CalveNor.TalviDex.Loader;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
+using static Host.Costruttore;
 
 namespace Host
 {
@@ -11,16 +14,34 @@ namespace Host
     public static partial class Scene
     {
         public const string Loader = "Loader";
+        public const string Gioco = "Gioco";
 
         public static void Registra()
         {
             SceneManager.RegisterBuilder(Loader, CostruisciLoader);
+            SceneManager.RegisterBuilder(Gioco, CostruisciGioco);
         }
 
+        /// <summary>
+        /// La prima scena: telecamera, EventSystem, il caricatore delle scene e la vista del caricamento
+        /// (che chiede il consenso, avvia tracking e pubblicità e poi carica "Gioco")
+        /// </summary>
         private static void CostruisciLoader()
         {
             CreaTelecamera();
-            new GameObject("EventSystem", typeof(EventSystem));
+            Oggetto("EventSystem", null, typeof(EventSystem));
+
+            var sceneLoader = Oggetto("SceneLoader", null, typeof(Canvas)).AddComponent<TalviDexSceneLoader>();
+            Imposta(sceneLoader, "autoLoad", true);
+
+            var vista = Oggetto("LoaderView", null, typeof(LoaderCover));
+            var copertura = OggettoUI("Cover", vista.transform, typeof(CanvasGroup), typeof(Transizione));
+            var loaderView = vista.AddComponent<TalviDexLoaderView>();
+            Imposta(loaderView, "loaderCover", copertura);
+            Imposta(loaderView, "loaderCoverCanvasGroup", copertura.GetComponent<CanvasGroup>());
+            Imposta(loaderView, "fadeDuration", 0.3f);
+
+            Oggetto("PrimissimaScena", null, typeof(PrimissimaScena));
         }
 
         /// <summary>

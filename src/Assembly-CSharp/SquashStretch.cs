@@ -5,26 +5,145 @@ public class SquashStretch : MonoBehaviour
 {
 	private void Start()
 	{
+		this.trans = base.transform;
+		this.scalaIniziale = this.trans.localScale;
+		this.posizioneLocaleIniziale = this.trans.localPosition;
+		this.posizioneOldFrame = this.trans.position;
+		this.oldPercentualeProgresso = -1f;
+		this.animazioneOneShotConclusa = true;
+		this.Aggiorna();
 	}
 
 	private void AggiungiEvento()
 	{
+		Array.Resize<EventoAnimazione>(ref this.eventiAnimazione, this.eventiAnimazione.Length + 1);
+		this.eventiAnimazione[this.eventiAnimazione.Length - 1] = new EventoAnimazione();
 	}
 
 	private void Update()
 	{
+		this.deltaTime = (this.timeIndipendent ? Time.unscaledDeltaTime : Time.deltaTime);
+		if (this.isVelocityBased)
+		{
+			// La deformazione segue la velocità dell'oggetto lungo l'asse
+			if (this.deltaTime > 0f)
+			{
+				this.velocitaFramePrecedente = this.velocitaFrameAttuale;
+				this.velocitaFrameAttuale = (this.trans.position - this.posizioneOldFrame) / this.deltaTime;
+				this.deltaSpeed = this.velocitaFrameAttuale.magnitude - this.velocitaFramePrecedente.magnitude;
+			}
+			this.posizioneOldFrame = this.trans.position;
+			this.wantedStretch = Mathf.Clamp(this.velocitaFrameAttuale.magnitude * this.direzioneAsse, -1f, 1f);
+			this.valoreParametro = Mathf.Lerp(this.valoreParametro, this.wantedStretch, this.velocitaLerpVelocityBased * this.deltaTime);
+			this.Deforma(this.valoreParametro);
+			return;
+		}
+		if (!this.isPlaying)
+		{
+			return;
+		}
+		if (this.timerPausaTraAnimazioni > 0f)
+		{
+			this.timerPausaTraAnimazioni -= this.deltaTime;
+			return;
+		}
+		this.oldPercentualeProgresso = this.percentualeProgresso;
+		this.percentualeProgresso += this.deltaTime * this.velocita;
+		bool fineCiclo = this.percentualeProgresso >= 1f;
+		if (fineCiclo)
+		{
+			this.percentualeProgresso = 1f;
+		}
+		this.valoreParametro = this.curva.Evaluate(Mathf.Repeat(this.percentualeProgresso + this.offsetAnimazione, 1f));
+		this.Deforma(this.valoreParametro);
+		for (int i = 0; i < this.eventiAnimazione.Length; i++)
+		{
+			EventoAnimazione evento = this.eventiAnimazione[i];
+			if (evento != null && this.oldPercentualeProgresso < evento.percentualeProgressoEmittente && this.percentualeProgresso >= evento.percentualeProgressoEmittente)
+			{
+				evento.OnAnimazioneEmessa.Invoke();
+			}
+		}
+		if (fineCiclo)
+		{
+			this.percentualeProgresso = 0f;
+			this.oldPercentualeProgresso = -1f;
+			this.timerPausaTraAnimazioni = this.pausaTraAnimazioni;
+			if (!this.animazioneOneShotConclusa)
+			{
+				// Fine del one shot: torna alla scala di partenza
+				this.animazioneOneShotConclusa = true;
+				this.isPlaying = false;
+				this.Deforma(0f);
+			}
+		}
 	}
 
+	/// <summary>
+	/// Calcola la scala di massimo stretch e di massimo squash dallo stretch, dal modificatore e dall'asse.
+	/// </summary>
 	private void Aggiorna()
 	{
+		// Se lo stretch è negativo non deforma
+		this.scalaMassima = 1f + Mathf.Max(0f, this.stretch) * this.modificatore;
+		this.scalaMinima = 1f / this.scalaMassima;
+		this.volume = this.scalaIniziale.x * this.scalaIniziale.y * this.scalaIniziale.z;
+		this.scalaStretch = Vector3.Scale(this.scalaIniziale, this.FattoriScala(this.scalaMassima));
+		this.scalaSquash = Vector3.Scale(this.scalaIniziale, this.FattoriScala(this.scalaMinima));
+	}
+
+	/// <summary>
+	/// Fattori di scala che allungano l'asse del fattore dato e stringono gli altri mantenendo il volume.
+	/// </summary>
+	private Vector3 FattoriScala(float fattore)
+	{
+		switch (this.asse)
+		{
+		case Asse.X:
+			return new Vector3(fattore, 1f / fattore, 1f);
+		case Asse.Z:
+			return new Vector3(1f / Mathf.Sqrt(fattore), 1f / Mathf.Sqrt(fattore), fattore);
+		case Asse.X_Z:
+			return new Vector3(fattore, 1f / (fattore * fattore), fattore);
+		default:
+			return new Vector3(1f / fattore, fattore, 1f);
+		}
+	}
+
+	/// <summary>
+	/// Applica la deformazione: 0 scala di partenza, 1 stretch massimo, -1 squash massimo.
+	/// </summary>
+	private void Deforma(float valore)
+	{
+		this.trans.localScale = Vector3.LerpUnclamped(this.scalaIniziale, (valore >= 0f) ? this.scalaStretch : this.scalaSquash, Mathf.Abs(valore));
+		if (this.mantieniPivotAllaBase)
+		{
+			SpriteRenderer spriteRenderer = base.GetComponent<SpriteRenderer>();
+			float baseSprite = (spriteRenderer != null && spriteRenderer.sprite != null) ? spriteRenderer.sprite.bounds.min.y : -0.5f;
+			this.trans.localPosition = new Vector3(this.posizioneLocaleIniziale.x, this.posizioneLocaleIniziale.y + baseSprite * (this.scalaIniziale.y - this.trans.localScale.y), this.posizioneLocaleIniziale.z);
+		}
+	}
+
+	/// <summary>
+	/// Fa partire un'animazione one shot: un ciclo della curva, poi si ferma.
+	/// </summary>
+	public void PlayOneShot()
+	{
+		this.animazioneOneShotConclusa = false;
+		this.percentualeProgresso = 0f;
+		this.oldPercentualeProgresso = -1f;
+		this.timerPausaTraAnimazioni = 0f;
+		this.isPlaying = true;
 	}
 
 	private void BottonePlayOneShot()
 	{
+		this.PlayOneShot();
 	}
 
 	private void OnValidate()
 	{
+		this.Aggiorna();
 	}
 
 	[Range(-1f, 1f)]
@@ -57,7 +176,7 @@ public class SquashStretch : MonoBehaviour
 
 	[Header("Animazione")]
 	[Space(15f)]
-	[Tooltip("Se attivo, il gameobject avrà la scale deformato all'indietro.")]
+	// [Tooltip("Se attivo, il gameobject avrà la scale deformato all'indietro.")]
 	[Header("Main")]
 	[Tooltip("Attiva la riproduzione dell'animazione.")]
 	public bool isPlaying;

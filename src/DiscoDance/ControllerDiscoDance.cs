@@ -169,13 +169,13 @@ namespace CalveNor.TalviDex.DiscoDance
 			intervalloSpawnNote = tempoSpawnNoteFinale * 0.2f;
 
 			yield return new WaitForSeconds((tempoSpawnNoteFinale) * 0.6f);
-			giocatoreRosso.pedanaDestra.shaker.Vibra();
+			giocatoreRosso.pedanaDestra.shaker.OneShot();
 
 			yield return new WaitForSeconds(tempoProvvisorio - tempoSpawnNoteFinale);
 			round = 2;
 
 			yield return new WaitForSeconds(PopupFineDiscoVinciRitmo.tempo - tempoProvvisorio);
-			giocatoreBlu.pedanaDestra.shaker.Vibra();
+			giocatoreBlu.pedanaDestra.shaker.OneShot();
 		}
 
 		public void Punto(Giocatore giocatore)

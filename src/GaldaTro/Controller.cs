@@ -150,6 +150,11 @@ public class Controller : Singleton<Controller>
     [SerializeField][LineHorizontalStackable]
     private bool inspector_lineaOrizzontale_62;
 
+    private void Start()
+    {
+        OnEnterGame();
+    }
+
     public IEnumerator InitializeCo()
     {
         // Init Context

@@ -993,22 +993,12 @@ public static class LorrariaFramework
 
     public static bool IsInside(this Vector3 posizione, Box box)
     {
-        if (posizione.x > box.VerticeUno.x && posizione.x < box.VerticeDue.x)
-        {
-            if (posizione.y > box.VerticeUno.y && posizione.y < box.VerticeDue.y)
-            {
-                if (posizione.z > box.VerticeUno.z && posizione.z < box.VerticeDue.z)
-                {
-                    return true;
-                }
-            }
-        }
-        return false;
+        return box.IsPositionInside(posizione);
     }
 
     public static bool IsInside(this Vector3 posizione, Sfera sfera, bool superficieConsiderataInterno = true)
     {
-        return posizione.IsInside(sfera.Centro, sfera.Raggio, superficieConsiderataInterno);
+        return posizione.IsInside(sfera.origineSfera, sfera.raggioSfera, superficieConsiderataInterno);
     }
 
     public static bool IsInside(this Vector3 posizione, Vector3 centroSfera, float raggioSfera, bool superficieConsiderataInterno = true)
@@ -1029,7 +1019,7 @@ public static class LorrariaFramework
             case TipoSnap.Snap:
 
                 break;
-            case TipoSnap.Killa:
+            case TipoSnap.Floor:
                 arrotondamentoX = Mathf.Floor(arrotondamentoX / dimensioneGrigliaX) * dimensioneGrigliaX;
                 arrotondamentoY = Mathf.Floor(arrotondamentoY / dimensioneGrigliaY) * dimensioneGrigliaY;
                 break;
@@ -1058,7 +1048,7 @@ public static class LorrariaFramework
             case TipoSnap.Snap:
 
                 break;
-            case TipoSnap.Killa:
+            case TipoSnap.Floor:
                 arrotondamentoX = Mathf.Floor(arrotondamentoX / dimensioneGrigliaX) * dimensioneGrigliaX;
                 arrotondamentoY = Mathf.Floor(arrotondamentoY / dimensioneGrigliaY) * dimensioneGrigliaY;
                 arrotondamentoZ = Mathf.Floor(arrotondamentoZ / dimensioneGrigliaZ) * dimensioneGrigliaZ;
@@ -1088,7 +1078,7 @@ public static class LorrariaFramework
             case TipoSnap.Snap:
 
                 break;
-            case TipoSnap.Killa:
+            case TipoSnap.Floor:
                 arrotondamento = Mathf.Floor(arrotondamento / dimensioneGriglia) * dimensioneGriglia;
                 break;
             case TipoSnap.Round:
@@ -1201,7 +1191,7 @@ public static class LorrariaFramework
     #region COMUNI VECTOR
     public static Vector3 RandomInsideBox(Box box)
     {
-        return RandomInsideBox(box.VerticeUno, box.VerticeDue);
+        return box.Random();
     }
 
     public static Vector3 RandomInsideBox(float xMinima, float xMassima, float yMinima, float yMassima, float zMinima, float zMassima)
@@ -1235,7 +1225,7 @@ public static class LorrariaFramework
 
     public static Vector3[] RandomInsideBox(int numeroPosizioniDaGenerare, float distanzaMinimaTraPosizioni, Box box, int tentativiMassimi = 100)
     {
-        Vector3[] array = GeneraPosizioniCasuali(numeroPosizioniDaGenerare, distanzaMinimaTraPosizioni, TipoPosizioneRandom.Box, box: box, tentativiMassimi: tentativiMassimi);
+        Vector3[] array = GeneraPosizioniCasuali(numeroPosizioniDaGenerare, distanzaMinimaTraPosizioni, TipoPosizioneRandom.InsideBox, box: box, tentativiMassimi: tentativiMassimi);
 
         return array;
     }
@@ -1299,7 +1289,7 @@ public static class LorrariaFramework
 
     public static Vector3 RandomInsideSphere(Sfera sfera)
     {
-        return RandomInsideSphere(sfera.Centro, sfera.Raggio);
+        return RandomInsideSphere(sfera.origineSfera, sfera.raggioSfera);
     }
 
     public static Vector3 RandomInsideSphere(Vector3 origineSfera, float raggioSfera)
@@ -1316,14 +1306,14 @@ public static class LorrariaFramework
 
     public static Vector3[] RandomInsideSphere(int numeroPosizioniDaGenerare, float distanzaMinimaTraPosizioni, Sfera sfera, int tentativiMassimi = 100)
     {
-        Vector3[] array = GeneraPosizioniCasuali(numeroPosizioniDaGenerare, distanzaMinimaTraPosizioni, TipoPosizioneRandom.Sfera, sfera: sfera, tentativiMassimi: tentativiMassimi);
+        Vector3[] array = GeneraPosizioniCasuali(numeroPosizioniDaGenerare, distanzaMinimaTraPosizioni, TipoPosizioneRandom.InsideSphere, sfera: sfera, tentativiMassimi: tentativiMassimi);
 
         return array;
     }
 
     public static Vector3 RandomOnSphere(Sfera sfera)
     {
-        return RandomOnSphere(sfera.Centro, sfera.Raggio);
+        return RandomOnSphere(sfera.origineSfera, sfera.raggioSfera);
     }
 
     public static Vector3 RandomOnSphere(Vector3 origineSfera, float raggioSfera)
@@ -1340,7 +1330,7 @@ public static class LorrariaFramework
 
     public static Vector3[] RandomOnSphere(int numeroPosizioniDaGenerare, float distanzaMinimaTraPosizioni, Sfera sfera, int tentativiMassimi = 100)
     {
-        Vector3[] array = GeneraPosizioniCasuali(numeroPosizioniDaGenerare, distanzaMinimaTraPosizioni, TipoPosizioneRandom.SuperficieSfera, sfera: sfera, tentativiMassimi: tentativiMassimi);
+        Vector3[] array = GeneraPosizioniCasuali(numeroPosizioniDaGenerare, distanzaMinimaTraPosizioni, TipoPosizioneRandom.OnSphere, sfera: sfera, tentativiMassimi: tentativiMassimi);
 
         return array;
     }
@@ -1379,11 +1369,11 @@ public static class LorrariaFramework
         {
             switch (tipoPosizioneRandom)
             {
-                case TipoPosizioneRandom.Box:
+                case TipoPosizioneRandom.InsideBox:
                     return RandomInsideBox(box);
-                case TipoPosizioneRandom.Sfera:
+                case TipoPosizioneRandom.InsideSphere:
                     return RandomInsideSphere(sfera);
-                case TipoPosizioneRandom.SuperficieSfera:
+                case TipoPosizioneRandom.OnSphere:
                     return RandomOnSphere(sfera);
             }
 
@@ -1558,6 +1548,27 @@ public static class LorrariaFramework
         return numero;
     }
 
+    /// <summary>
+    /// Aumenta (o diminuisce) di uno il numero: col Loop oltre un tetto riparte dall'altro, col Clamp si ferma ai tetti.
+    /// </summary>
+    private static void IncrementaOrDecrementa(this ref int numero, int tettoMassimo, int tettoMinimo, TipoIncremento tipoIncremento, bool incrementa = true)
+    {
+        numero += incrementa ? 1 : -1;
+
+        switch (tipoIncremento)
+        {
+            case TipoIncremento.Loop:
+                if (numero > tettoMassimo)
+                    numero = tettoMinimo;
+                else if (numero < tettoMinimo)
+                    numero = tettoMassimo;
+                break;
+            case TipoIncremento.Clamp:
+                numero = Mathf.Clamp(numero, tettoMinimo, tettoMassimo);
+                break;
+        }
+    }
+
     public static bool IsCompreso(this float numero, float valoreMinimo, float valoreMassimo, bool ancheUguale = true)
     {
         if (ancheUguale)
@@ -1574,7 +1585,7 @@ public static class LorrariaFramework
     #region VECTOR
     public static Vector3 ClampBox(this Vector3 vettoreDaClampare, Box boxContainer)
     {
-        return new Vector3(vettoreDaClampare.x.Clamp(boxContainer.VerticeUno.x, boxContainer.VerticeDue.x), vettoreDaClampare.y.Clamp(boxContainer.VerticeUno.y, boxContainer.VerticeDue.y), vettoreDaClampare.z.Clamp(boxContainer.VerticeUno.z, boxContainer.VerticeDue.z));
+        return boxContainer.Clampa(vettoreDaClampare);
     }
     #endregion
     #region GameObject & Component & Transform
@@ -1694,9 +1705,11 @@ public static class LorrariaFramework
     }
     #endregion
     #region BASIC TYPES
+    private static readonly SystemLanguage[] TIPILINGUE_CINESI = new SystemLanguage[] { SystemLanguage.Chinese, SystemLanguage.ChineseSimplified, SystemLanguage.ChineseTraditional };
+
     public static bool IsChinese(this SystemLanguage lingua)
     {
-        return GameManager.TIPILINGUE_CINESI.Contains(lingua);
+        return TIPILINGUE_CINESI.Contains(lingua);
     }
 
     public static Direzione Inverso(this Direzione direzione)
@@ -1720,12 +1733,14 @@ public static class LorrariaFramework
     #endregion
     public static bool IsEditor()
     {
-        return false;
+        return Application.isEditor;
     }
+
+    private static bool debugGame;
 
     public static void SetDebugAttivo(bool val)
     {
-        GameManager.debugGame = val;
+        debugGame = val;
     }
 
     #region BASE 64
@@ -1742,22 +1757,25 @@ public static class LorrariaFramework
     #region DATETIME TO STRINGA E VICEVERSA
     public static string ConvertiInStringa<T>(string chiave, T valore, bool criptato = true)
     {
-        return GameManager.ConvertiInStringa<T>(chiave, valore, criptato);
+        string json = JsonUtility.ToJson(new PacchettoSalvataggio<T> { chiave = chiave, valore = valore }, false);
+        return criptato ? json.ToBase64() : json;
     }
 
     public static T ConvertiInOggetto<T>(string stringa)
     {
-        return GameManager.ConvertiInOggetto<T>(stringa);
+        string json = stringa.TrimStart().StartsWith("{") ? stringa : stringa.FromBase64();
+        return JsonUtility.FromJson<PacchettoSalvataggio<T>>(json).valore;
     }
 
     public static string ConvertiDateTimeInStringa(DateTime dateTime, bool orario = true)
     {
-        return GameManager.ConvertiDateTimeInStringa(dateTime, orario);
+        JsonDateTime jsonDateTime = orario ? dateTime : dateTime.Date;
+        return JsonUtility.ToJson(jsonDateTime, false);
     }
 
     public static DateTime ConvertiStringaInDateTime(string dateTime)
     {
-        return GameManager.ConvertiStringaInDateTime(dateTime);
+        return JsonUtility.FromJson<JsonDateTime>(dateTime);
     }
 
     public static DateTime ToDateTime(this string stringa)
@@ -1984,11 +2002,24 @@ public static class LorrariaFramework
     {
         ConteinerEvento conteinerEvento = new ConteinerEvento(nomeEvento, destinatario);
 
-        GameManager istanza = GameManager.istanza;
-
-        istanza.ChiamaMessaggio(conteinerEvento);
+        ChiamaMessaggio(conteinerEvento);
 
         return conteinerEvento.valorePrendibile;
+    }
+
+    /// <summary>
+    /// Manda il messaggio al destinatario (GameObject o componente), o a tutti gli oggetti attivi se non c'è;
+    /// chi lo riceve può scrivere la risposta in valorePrendibile.
+    /// </summary>
+    private static void ChiamaMessaggio(ConteinerEvento conteinerEvento)
+    {
+        if (conteinerEvento.destinatario is GameObject gameObjectDestinatario)
+            gameObjectDestinatario.SendMessage(conteinerEvento.nomeEvento, conteinerEvento, SendMessageOptions.DontRequireReceiver);
+        else if (conteinerEvento.destinatario is Component componenteDestinatario)
+            componenteDestinatario.SendMessage(conteinerEvento.nomeEvento, conteinerEvento, SendMessageOptions.DontRequireReceiver);
+        else
+            foreach (GameObject oggetto in UnityEngine.Object.FindObjectsOfType<GameObject>())
+                oggetto.SendMessage(conteinerEvento.nomeEvento, conteinerEvento, SendMessageOptions.DontRequireReceiver);
     }
 
     public static T SendMessage<T>(string nomeEvento, [Optional] object destinatario)
@@ -2044,7 +2075,7 @@ public static class LorrariaFramework
                 Debug.LogException(e);
 
                 if (nomeCampo != null)
-                    StampaDebug.Errore("ERRORE PRELEVAMENTO VALORE POSIZIONE IN MESSAGGIO DA OPERAZIONE: " + nomeCampo);
+                    Debug.LogError("ERRORE PRELEVAMENTO VALORE POSIZIONE IN MESSAGGIO DA OPERAZIONE: " + nomeCampo);
 
             }
         }
@@ -2170,12 +2201,17 @@ public static class LorrariaFramework
         return true;
     }
 
+    // Operatori di confronto (i doppi prima dei singoli) e separatori dei token delle condizioni "Componente.campo==valore"
+    private static readonly string[] separatoriMultipli = new string[] { "==", "!=", ">=", "<=", ">", "<" };
+    private const string JSON_COMPARERE_CON_TOKEN_SEPARATORE = ".";
+    private const string JSON_MAP_TOKEN_SEPARATORE = ":";
+
     private static bool ControllaCondizioneSingola(string condizione, object oggetto)
     {
-        foreach (var item in GameManager.separatoriMultipli)
+        foreach (var item in separatoriMultipli)
         {
-            string comparazioneNoToken = condizione.Replace(item, GameManager.JSON_COMPARERE_CON_TOKEN_SEPARATORE);
-            string[] s = comparazioneNoToken.Split(GameManager.JSON_COMPARERE_CON_TOKEN_SEPARATORE);
+            string comparazioneNoToken = condizione.Replace(item, JSON_COMPARERE_CON_TOKEN_SEPARATORE);
+            string[] s = comparazioneNoToken.Split(JSON_COMPARERE_CON_TOKEN_SEPARATORE);
 
             GameObject gameObject = (GameObject)oggetto;
 
@@ -2199,9 +2235,9 @@ public static class LorrariaFramework
                     s[2] = EnumUtil.GetEnumIndex<Madornale>(s[2]);
                 }
 
-                if (s[2].Contains(GameManager.JSON_MAP_TOKEN_SEPARATORE))
+                if (s[2].Contains(JSON_MAP_TOKEN_SEPARATORE))
                 {
-                    string[] u = s[2].Split(GameManager.JSON_MAP_TOKEN_SEPARATORE);
+                    string[] u = s[2].Split(JSON_MAP_TOKEN_SEPARATORE);
 
                     string nomeValoreSinistra = u[0];
                     string nomeValoreDestra = u[1];
@@ -2262,41 +2298,34 @@ public static class LorrariaFramework
     #region SYNC
     public static void UnloadScena (string nomeScena)
     {
-        GameManager.istanza.GetActiveScene().StampaNomeScenaOVoidBaseADebug();
+        SceneManager.GetActiveScene().StampaNomeScenaOVoidBaseADebug();
 
-        UIManager uiManager = UIManager.current;
-
-        uiManager.metodiEffettiVideo.LiberaEsplosivoAppenaNecessarioLaSceneDaScaricare(nomeScena);
-
-        uiManager.assetBundlesManager.DistruggiAssetBundlesDiSceneParticolariSeNecessario(nomeScena);
-
-        GameManager.istanza.adManager.ScaricaScena(nomeScena);
+        // Effetti video e asset bundle delle scene non ci sono in questa app: resta lo scaricamento della scena.
+        SceneManager.UnloadSceneAsync(nomeScena);
     }
 
     public static void CaricaScena(string nomeScena, bool additiva = false)
     {
-        GameManager.istanza.GetActiveScene().StampaNomeScenaOVoidBaseADebug();
+        SceneManager.GetActiveScene().StampaNomeScenaOVoidBaseADebug();
 
-        GameManager.istanza.adManager.CaricaScena(nomeScena);
+        SceneManager.LoadScene(nomeScena, additiva ? LoadSceneMode.Additive : LoadSceneMode.Single);
+    }
+
+    private static void StampaNomeScenaOVoidBaseADebug(this Scene scena)
+    {
+        if (debugGame)
+            Debug.Log("Scena attiva: " + (string.IsNullOrEmpty(scena.name) ? "VoidBase" : scena.name));
     }
     #endregion
     #region ASYNC
     public static CaricatoreSceneAsync CaricaScenaAsync(string nomeScena, MonoBehaviour chiamante, bool attivaScenaAlCompletamento = false, bool additiva = false, Action callbackOnCaricata = null, Action<float> callbackOnUpdate = null)
     {
-        GameManager.istanza.GetActiveScene().StampaNomeScenaOVoidBaseADebug();
+        SceneManager.GetActiveScene().StampaNomeScenaOVoidBaseADebug();
 
-        GameObject contenitore = new GameObject(nomeScena + GameManager.NOME_OGGETTO_SCELTO_DA_APPLICAZIONE + GameManager.NOME_GAME_COMPONENT);
-        CaricatoreSceneAsync caricatoreSceneAsync = contenitore.AddComponent<CaricatoreSceneAsync>();
+        CaricatoreSceneAsync caricatoreSceneAsync = new CaricatoreSceneAsync();
 
-        caricatoreSceneAsync.ImpostaValoriAsync(nomeScena, chiamante, attivaScenaAlCompletamento, additiva);
+        chiamante.StartCoroutine(caricatoreSceneAsync.CoroutineCaricaScenaAsync(nomeScena, attivaScenaAlCompletamento, additiva, callbackOnCaricata, callbackOnUpdate));
 
-        if (callbackOnCaricata != null)
-            caricatoreSceneAsync.onComplete.AddListener(() => callbackOnCaricata());
-
-        if (callbackOnUpdate != null)
-            caricatoreSceneAsync.onUpdate.AddListener(v => callbackOnUpdate.Invoke(v));
-
-        AsyncOperation asyncLoad = GameManager.istanza.arcadeManager.CaricaScenaAsync(nomeScena);
         return caricatoreSceneAsync;
     }
     #endregion

@@ -83,16 +83,16 @@ public class Scala : MonoBehaviour
         //Aggiorna lo stato degli eventi una volta ogni tanto
         if(dontRunEveryFrame)
         {
-            timerAggiornamento = timerAggiornamento + TimerourGame.deltaTime;
+            timerAggiornamento = timerAggiornamento + Time.deltaTime;
             if(timerAggiornamento >= frequenzaAggiornamento)
             {
                 timerAggiornamento = 0;
                 for(int i = 0; i < eventiAnimazione.Length; i++)
                 {
-                    if(eventiAnimazione[i].parametro != null)
+                    if(eventiAnimazione[i] != null)
                     {
-                        valoreParametro = eventiAnimazione[i].parametro.GetFloat();
-                        eventiAnimazione[i].dataEvento.Update(valoreParametro);
+                        valoreParametro = percentualeProgresso;
+                        AggiornaEvento(eventiAnimazione[i], valoreParametro);
                     }
                 }
             }
@@ -103,7 +103,7 @@ public class Scala : MonoBehaviour
             return;
         }
 
-        timerPausaTraAnimazioni = timerPausaTraAnimazioni + TimerourGame.deltaTime;
+        timerPausaTraAnimazioni = timerPausaTraAnimazioni + Time.deltaTime;
         if(timerPausaTraAnimazioni < pausaTraAnimazioni)
         {
             return;
@@ -115,12 +115,12 @@ public class Scala : MonoBehaviour
         }
         else
         {
-            deltaTime = TimerourGame.deltaTime;
+            deltaTime = Time.deltaTime;
         }
 
         if(curva != null && curva.length > 0)
         {
-            tempoPausa = tempoPausa + TimerourGame.deltaTime * velocita  * Time.timeScale;
+            tempoPausa = tempoPausa + Time.deltaTime * velocita  * Time.timeScale;
             percentualeProgresso =  Mathf.Clamp(tempoPausa / curva.DurataCurva(), 0f, 1f);
             percentualeProgresso = percentualeProgresso + offsetAnimazione;
             if(percentualeProgresso > 1)
@@ -141,14 +141,31 @@ public class Scala : MonoBehaviour
             {
                 oldPercentualeProgresso = percentualeProgresso;
                 oldKeyframe = currentKeyframe;
-                trans.localScale = Vector3.Lerp(trans.localScale, scalaFinaleCalcolata, TimerourGame.deltaTime * velocita);
+                trans.localScale = Vector3.Lerp(trans.localScale, scalaFinaleCalcolata, Time.deltaTime * velocita);
             }
         }
 
         for(int i = 0; i < eventiAnimazione.Length; i++)
         {
-            eventiAnimazione[i].dataEvento.Update(percentualeProgresso);
-            eventiAnimazione[i].dataEvento.Update(TimerourGame.deltaTime * velocita);
+            AggiornaEvento(eventiAnimazione[i], percentualeProgresso);
+        }
+    }
+
+    ///<summary>Emette l'evento quando il progresso passa la sua percentuale; lo riarma quando il progresso ricomincia (e lo emette di nuovo se è "due volte")</summary>
+    private void AggiornaEvento(EventoAnimazione evento, float progresso)
+    {
+        if(evento.alreadyEmessed == false && progresso >= evento.percentualeProgressoEmittente)
+        {
+            evento.alreadyEmessed = true;
+            evento.OnAnimazioneEmessa.Invoke();
+        }
+        else if(evento.alreadyEmessed && progresso < evento.percentualeProgressoEmittente)
+        {
+            evento.alreadyEmessed = false;
+            if(evento.isDueVolte)
+            {
+                evento.OnAnimazioneEmessa.Invoke();
+            }
         }
     }
 

@@ -75,13 +75,13 @@ public class Segui : MonoBehaviour
         }
         if(isShadow == false)
         {
-            offset = Vector3.Lerp(offset, Vector3.zero, TimerourGame.deltaTime * velocitaFollow);
+            offset = Vector3.Lerp(offset, Vector3.zero, Time.deltaTime * velocitaFollow);
         }
         else
         {
             if(bloccaAssi.IsSomethingBlocked() == true)
             {
-                posizioneNuovaCalcolata = Vector3.Lerp(myTrans.position, posizioneNuovaCalcolata, TimerourGame.deltaTime * velocitaFollow);
+                posizioneNuovaCalcolata = Vector3.Lerp(myTrans.position, posizioneNuovaCalcolata, Time.deltaTime * velocitaFollow);
             }
         }
 
@@ -89,7 +89,7 @@ public class Segui : MonoBehaviour
 
         if(copiaRotazione == true)
         {
-            myTrans.rotation = Quaternion.Lerp(myTrans.rotation, target.rotation * rotazioneIniziale, TimerourGame.deltaTime * velocitaFollow);
+            myTrans.rotation = Quaternion.Lerp(myTrans.rotation, target.rotation * rotazioneIniziale, Time.deltaTime * velocitaFollow);
         }
     }
 
@@ -97,7 +97,7 @@ public class Segui : MonoBehaviour
     {
         if(target.name.Contains("Shadow") == false)
         {
-            myTrans.position = Vector3.Lerp(myTrans.position, posizione, TimerourGame.deltaTime * velocitaFollow);
+            myTrans.position = Vector3.Lerp(myTrans.position, posizione, Time.deltaTime * velocitaFollow);
             return;
         }
         //controlla se c'è un altro shadow
@@ -107,10 +107,10 @@ public class Segui : MonoBehaviour
         Physics.SphereCast(myTrans.position, raggioTemp, direzioneTemp, out hit, 1);
         if(hit.transform == null || U.RitornaNomeMeglio(hit.transform) != U.RitornaNomeMeglio(target))
         {
-            myTrans.position = Vector3.Lerp(myTrans.position, posizione, TimerourGame.deltaTime * velocitaFollow);
+            myTrans.position = Vector3.Lerp(myTrans.position, posizione, Time.deltaTime * velocitaFollow);
             return;
         }
-        myTrans.position = Vector3.Lerp(myTrans.position, myTrans.position - hit.normal * 0.5f, TimerourGame.deltaTime * velocitaFollow);
+        myTrans.position = Vector3.Lerp(myTrans.position, myTrans.position - hit.normal * 0.5f, Time.deltaTime * velocitaFollow);
     }
 
     private void SetRendererAttivo(bool val)

@@ -20,6 +20,6 @@ public class SeguiCatena : MonoBehaviour
             return;
         }
         Vector3 posizioneDaSegnare = myTrans.position + posizioneRagionevole;
-        myTrans.position = Vector3.Lerp(myTrans.position, posizioneDaSegnare, TimerourGame.deltaTime * velocitaFollow);
+        myTrans.position = Vector3.Lerp(myTrans.position, posizioneDaSegnare, Time.deltaTime * velocitaFollow);
     }
 }

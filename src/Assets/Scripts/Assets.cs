@@ -37,7 +37,7 @@ public enum TipoPercorsoSalvataggio{Automatico, Portable, Manuale}
 
 public enum TipoPosizioneRandom{InsideBox, InsideSphere, OnSphere}
 
-public enum TipoSnap{Snap, Floor, Ceil}
+public enum TipoSnap{Snap, Floor, Ceil, Round}
 
 public enum TipoUpdate{Update, LateUpdate, FixedUpdate, Nessuno}
 

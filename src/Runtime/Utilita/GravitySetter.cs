@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class GravitySetter : MonoBehaviour
 {
-    public Dimensioni dimensioni;
+    public TriggerCollisionCallback.Dimensioni dimensioni;
     public Vector3 vettoreGravita;
 
     void Start()

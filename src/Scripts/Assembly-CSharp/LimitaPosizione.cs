@@ -59,13 +59,19 @@ public class LimitaPosizione : MonoBehaviour
 
     private void FixedUpdate()
     {
-
+        if (isAttivo && tipoUpdate == TipoUpdate.FixedUpdate)
+        {
+            Limita();
+        }
     }
 
     // Update is called once per frame after Update
     private void LateUpdate()
     {
-
+        if (isAttivo && tipoUpdate == TipoUpdate.LateUpdate)
+        {
+            Limita();
+        }
     }
 
     #endregion

@@ -99,7 +99,74 @@ public class Muovi : MonoBehaviour
     // Use this for initialization
     private void Start()
     {
+        trans = transform;
+        rectTrans = GetComponent<RectTransform>();
+        hasRectTrans = rectTrans != null;
+        if (tipoMovimento == TipoMovimento.Transform)
+        {
+            // Movimento da transform: prende i valori allo start
+            if (IsMovimentoTransform())
+            {
+                posizioneInizialeVettore = posizioneIniziale.position;
+                posizioneFinaleVettore = posizioneFinale.position;
+            }
+        }
+        else if (isLocale && hasRectTrans)
+        {
+            posizioneInizialeVettoreAnchored = rectTrans.anchoredPosition;
+            posizioneFinaleVettoreAnchored = posizioneInizialeVettoreAnchored + vettoreMovimento;
+        }
+        else
+        {
+            // Movimento da Vector3: di quanto si muove dal punto in cui è
+            posizioneInizialeVettore = isLocale ? trans.localPosition : trans.position;
+            posizioneFinaleVettore = posizioneInizialeVettore + vettoreMovimento;
+        }
+        t = 0;
+        percentualeProgresso = offsetAnimazione;
+        oldPercentualeProgresso = percentualeProgresso;
+    }
 
+    /// <summary>
+    /// Fa avanzare il movimento lungo la curva; alla fine del ciclo attende la pausa e ricomincia.
+    /// </summary>
+    private void AggiornaMovimento()
+    {
+        deltaTime = timeIndipendent ? Time.unscaledDeltaTime : Time.deltaTime;
+        if (timerPausaTraAnimazioni > 0)
+        {
+            timerPausaTraAnimazioni -= deltaTime;
+            return;
+        }
+        t += deltaTime * velocita;
+        bool fineCiclo = t >= 1;
+        if (fineCiclo)
+        {
+            t = 1;
+        }
+        percentualeProgresso = t + offsetAnimazione;
+        if (percentualeProgresso > 1)
+        {
+            percentualeProgresso -= 1;
+        }
+        valoreParametro = curva.Evaluate(percentualeProgresso);
+        if (tipoMovimento == TipoMovimento.Vector3 && isLocale && hasRectTrans)
+        {
+            rectTrans.anchoredPosition = Vector3.LerpUnclamped(posizioneInizialeVettoreAnchored, posizioneFinaleVettoreAnchored, valoreParametro);
+        }
+        else if (tipoMovimento == TipoMovimento.Vector3 && isLocale)
+        {
+            trans.localPosition = Vector3.LerpUnclamped(posizioneInizialeVettore, posizioneFinaleVettore, valoreParametro);
+        }
+        else
+        {
+            trans.position = Vector3.LerpUnclamped(posizioneInizialeVettore, posizioneFinaleVettore, valoreParametro);
+        }
+        if (fineCiclo)
+        {
+            t = 0;
+            timerPausaTraAnimazioni = pausaTraAnimazioni;
+        }
     }
 
     private void AggiungiEvento()
@@ -121,6 +188,11 @@ public class Muovi : MonoBehaviour
             (IsMovimentoTransform() || tipoMovimento == TipoMovimento.Vector3)
             )
         {
+            if (isPlaying)
+            {
+                AggiornaMovimento();
+            }
+
             for (int k = 0; k < eventiAnimazione.Length; k++)
             {
                 if (!eventiAnimazione[k].isDueVolte && !eventiAnimazione[k].alreadyEmessed && percentualeProgresso > eventiAnimazione[k].percentualeProgressoEmittente)

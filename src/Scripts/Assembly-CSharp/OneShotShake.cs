@@ -6,6 +6,13 @@ public class OneShotShake
 {
 	public void Update()
 	{
+		this.timerLifeTime += Time.deltaTime / this.tempo;
+		if (this.timerLifeTime >= 1f)
+		{
+			this.timerLifeTime = 1f;
+			this.terminato = true;
+		}
+		this.intensitaCorrente = 1f - this.timerLifeTime;
 	}
 
 	public float GetIntensitaCorrente()

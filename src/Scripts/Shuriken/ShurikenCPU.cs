@@ -235,7 +235,7 @@ namespace CalveNor.TalviDex.Shuriken
     {
 
       isLaunching = false;
-      toccoVirtuale.OnRelease(null);
+      toccoVirtuale.Release();
     }
     #endregion
   }

@@ -20,7 +20,12 @@ namespace UnityEngine
                 {
                     if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
                     if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
-                    if (f.GetValue(target) != null) continue;
+                    object current = f.GetValue(target);
+                    if (current != null)
+                    {
+                        if (IsSerializableClass(current.GetType())) Fill(current, depth + 1);
+                        continue;
+                    }
                     object value = DefaultOf(f.FieldType, depth);
                     if (value != null) f.SetValue(target, value);
                 }
@@ -32,11 +37,14 @@ namespace UnityEngine
             if (type == typeof(string)) return "";
             if (type.IsArray && type.GetArrayRank() == 1) return Array.CreateInstance(type.GetElementType(), 0);
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(type);
-            if (!type.IsClass || type.IsAbstract || typeof(Object).IsAssignableFrom(type)) return null;
-            if (!type.IsDefined(typeof(SerializableAttribute), false) || type.GetConstructor(Type.EmptyTypes) == null) return null;
+            if (!IsSerializableClass(type)) return null;
             object value = Activator.CreateInstance(type);
             Fill(value, depth + 1);
             return value;
         }
+
+        static bool IsSerializableClass(Type type) =>
+            type.IsClass && !type.IsAbstract && !typeof(Object).IsAssignableFrom(type)
+            && type.IsDefined(typeof(SerializableAttribute), false) && type.GetConstructor(Type.EmptyTypes) != null;
     }
 }

@@ -72,6 +72,9 @@ namespace UnityEngine
 
         public Keyframe this[int index] => m_Keys[index];
         public int length => m_Keys.Count;
+        // Kept as set; Evaluate holds the end values outside the keys (as ClampForever does).
+        public WrapMode preWrapMode { get; set; } = WrapMode.ClampForever;
+        public WrapMode postWrapMode { get; set; } = WrapMode.ClampForever;
 
         void SetKeys(Keyframe[] keys)
         {

@@ -66,12 +66,13 @@ public class Rotazione : MonoBehaviour
 
     private void AggiungiEvento()
     {
-        MyEditorTools.AddElementInArray<EventoAnimazione>(ref eventiAnimazione);
+        System.Array.Resize(ref eventiAnimazione, eventiAnimazione.Length + 1); eventiAnimazione[eventiAnimazione.Length - 1] = new EventoAnimazione();
     }
 
     private void Start()
     {
         trans = transform;
+        Aggiorna();
     }
 
     private void Update()
@@ -83,21 +84,21 @@ public class Rotazione : MonoBehaviour
         }
         if (timerPausaTraAnimazioni > 0) //Controlla il delay tra un loop e l'altro
         {
-            timerPausaTraAnimazioni -= time_ta.DeltaTime();
+            timerPausaTraAnimazioni -= Time.deltaTime;
             return;
         }
 
         switch (tipoRotazione)
         {
             case TipoRotazione.Lineare:
-                tempo = tempo + time_ta.DeltaTime();
-                deltaTime = deltaTime + time_ta.DeltaTime();
-                trans.Rotate(asse, velocita * time_ta.DeltaTime(), coordinateLocali);
+                tempo = tempo + Time.deltaTime;
+                deltaTime = deltaTime + Time.deltaTime;
+                trans.Rotate(asse, velocita * Time.deltaTime, coordinateLocali);
                 valoreParametro = velocita;
                 break;
             case TipoRotazione.Curva:
-                tempo = tempo + time_ta.DeltaTime();
-                deltaTime = deltaTime + time_ta.DeltaTime();
+                tempo = tempo + Time.deltaTime;
+                deltaTime = deltaTime + Time.deltaTime;
                 trans.Rotate(trans.up, curva.Evaluate(tempo));
                 percentualeProgresso = (tempo - (curva.length + pausaTraAnimazioni) * (int)(tempo / (curva.length + pausaTraAnimazioni))) / curva.length;
                 break;

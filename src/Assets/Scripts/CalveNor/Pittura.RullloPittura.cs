@@ -85,7 +85,7 @@ namespace CalveNor.TalviDex.Pittura
             velocitaMovimentoAttuale = velocitaMovimento;
 
             dragIniziale = myRigid.linearDamping;
-            velocitaMassimaIniziale = scriptLimitaVelocita.maxVelocity;
+            velocitaMassimaIniziale = scriptLimitaVelocita.velocitaMassima;
             scalaIniziale = meshRullo.localScale.x;
             larghezzaTrailIniziale = trail.startWidth;
             materialeRullo = meshTextureRullo.material;
@@ -151,13 +151,13 @@ namespace CalveNor.TalviDex.Pittura
             powerUpVelocita = true;
             timerVelocita = durataVelocita;
 
-            scriptLimitaVelocita.maxVelocity = velocitaMassimaDurantePowerUp;
+            scriptLimitaVelocita.velocitaMassima = velocitaMassimaDurantePowerUp;
             myRigid.linearDamping = linearDragDurantePowerUp;
         }
 
         public void TogliPowerUpVelocita()
         {
-            scriptLimitaVelocita.maxVelocity = velocitaMassimaIniziale;
+            scriptLimitaVelocita.velocitaMassima = velocitaMassimaIniziale;
             myRigid.linearDamping = dragIniziale;
             powerUpVelocita = false;
         }

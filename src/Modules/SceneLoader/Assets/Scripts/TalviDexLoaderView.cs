@@ -76,6 +76,7 @@ namespace CalveNor.TalviDex.Loader
 				menuStart = FindObjectOfType<MenuStart>();
 				yield return null;
 			}
+			yield return Controller.Instance.InitializeCo();
 			menuStart.Apri();
 		}
 

@@ -298,7 +298,7 @@ namespace CalveNor.TalviDex.Bombarda
         {
             isSparando = true;
 
-            squash.Effetto();
+            squash.PlayOneShot();
             
             Vector3 posizioneDestinazione = CalcolaPuntoDiArrivo();
             
@@ -316,7 +316,7 @@ namespace CalveNor.TalviDex.Bombarda
             audioSource.clip = suonoCannone;
             audioSource.Play();
             
-            shakerCannone.StartShake(intervalloShake.x, intervalloShake.y);
+            shakerCannone.OneShot(intervalloShake.x, intervalloShake.y);
 
             Vector3 destinazione;
             for (float i = 0; i < 1; i += Time.deltaTime*velocitaPalla / Vector3.Distance(spawnataT.position, posizioneDestinazione))

@@ -1,0 +1,45 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Host
+{
+    /// <summary>
+    /// I giochi che il menu mostra: per ognuno l'asset Gioco e il costruttore del suo prefab
+    /// (la scena del gioco, istanziata dal Controller quando lo si sceglie).
+    /// </summary>
+    public static partial class Giochi
+    {
+        private static readonly (string titolo, string chiave, int giocatori, Func<GameObject> prefab)[] elenco =
+        {
+            ("Tris", "tris", 2, Tris),
+        };
+
+        private static List<Gioco> tutti;
+
+        /// <summary>
+        /// Gli asset dei giochi, creati una volta per mondo (Frames.Reset li distrugge)
+        /// </summary>
+        public static List<Gioco> Tutti
+        {
+            get
+            {
+                if (tutti == null || tutti.Count == 0 || tutti[0] == null)
+                {
+                    tutti = new List<Gioco>();
+                    foreach (var (titolo, chiave, giocatori, prefab) in elenco)
+                    {
+                        var gioco = ScriptableObject.CreateInstance<Gioco>();
+                        gioco.name = titolo;
+                        gioco.parole.titolo = titolo;
+                        gioco.chiaveLokalizzazione = chiave;
+                        gioco.numeroGiocatori = giocatori;
+                        gioco.prefabScena = prefab();
+                        tutti.Add(gioco);
+                    }
+                }
+                return tutti;
+            }
+        }
+    }
+}

@@ -1,0 +1,171 @@
+using System.Linq;
+using CalveNor.TalviDex;
+using CalveNor.TalviDex.ABTests;
+using CalveNor.TalviDex.Menus;
+using UnityEngine;
+using UnityEngine.UI;
+using static Host.Costruttore;
+using CameraController = Eclissi.Shared.CameraLooking.Controller;
+
+namespace Host
+{
+    public static partial class Scene
+    {
+        /// <summary>
+        /// La scena principale ("Gioco"): il Controller con la sua interfaccia (punti, turni, vittoria, uscita),
+        /// il menu con i due pannelli dei giochi, il popup del consenso, la scelta 2 giocatori / CPU e la difficoltà.
+        /// </summary>
+        private static void CostruisciGioco()
+        {
+            Oggetto("AudioManager", null, typeof(AudioManager));
+            Oggetto("AdManager", null, typeof(AdManager));
+
+            var controller = Oggetto("Controller").AddComponent<Controller>();
+            var ui = Canvas("UI");
+            var menu = Oggetto("Menu").AddComponent<ControllerMenu>();
+            controller.controllerMenu = menu;
+            controller.UI = ui.gameObject;
+            controller.menu = menu.gameObject;
+            controller.coloreRosso = Color.red;
+            controller.coloreBlu = Color.blue;
+
+            // Punti, turni e vittoria
+            controller.UI_gruppoPunteggio = OggettoUI("Punteggio", ui.transform);
+            controller.UI_gruppoPunteggioTwo = OggettoUI("PunteggioDue", controller.UI_gruppoPunteggio.transform);
+            controller.UI_gruppoPunteggioSingle = OggettoUI("PunteggioSingolo", controller.UI_gruppoPunteggio.transform);
+            controller.scrittaPuntiROSSO = Scritta("PuntiRosso", controller.UI_gruppoPunteggioTwo.transform, "0");
+            controller.scrittaPuntiBLU = Scritta("PuntiBlu", controller.UI_gruppoPunteggioTwo.transform, "0");
+            controller.scrittaPuntiSingle = Scritta("PuntiSingolo", controller.UI_gruppoPunteggioSingle.transform, "0");
+            controller.turnoGiocatoreRosso = OggettoUI("TurnoRosso", ui.transform);
+            controller.turnoGiocatoreRossoBlocco = OggettoUI("TurnoRossoBlocco", ui.transform);
+            controller.turnoGiocatoreBlu = OggettoUI("TurnoBlu", ui.transform);
+            controller.turnoGiocatoreBluBlocco = OggettoUI("TurnoBluBlocco", ui.transform);
+            controller.vittoriaRossa = OggettoUI("VittoriaRossa", ui.transform);
+            controller.vittoriaBlu = OggettoUI("VittoriaBlu", ui.transform);
+            controller.vittoriaNone = OggettoUI("Pareggio", ui.transform);
+            foreach (var oggetto in new[] { controller.turnoGiocatoreRosso, controller.turnoGiocatoreRossoBlocco, controller.turnoGiocatoreBlu,
+                         controller.turnoGiocatoreBluBlocco, controller.vittoriaRossa, controller.vittoriaBlu, controller.vittoriaNone })
+                oggetto.SetActive(false);
+            controller.suonoVittoria = Oggetto("SuonoVittoria", ui.transform, typeof(AudioSource)).GetComponent<AudioSource>();
+            controller.suonoVittoria.clip = Suono("vittoria");
+
+            // Uscita dal gioco
+            controller.UI_gruppoUscita = OggettoUI("Uscita", ui.transform);
+            Bottone("Esci", controller.UI_gruppoUscita.transform, controller.ChiudiScena);
+            controller.UI_gruppoUscita.SetActive(false);
+            controller.UI_gruppoPunteggio.SetActive(false);
+
+            // Il conto alla rovescia
+            var cooldown = OggettoUI("Cooldown", ui.transform).AddComponent<Cooldown>();
+            cooldown.overlay = OggettoUI("Overlay", cooldown.transform);
+            cooldown.tre = OggettoUI("3", cooldown.overlay.transform);
+            cooldown.due = OggettoUI("2", cooldown.overlay.transform);
+            cooldown.uno = OggettoUI("1", cooldown.overlay.transform);
+            cooldown.via = OggettoUI("Via", cooldown.overlay.transform);
+            cooldown.overlay.SetActive(false);
+            cooldown.durataSecondo = cooldown.durataSecondoInEditor = 0.5f;
+            controller.cooldown = cooldown;
+
+            controller.loading = OggettoUI("Loading", ui.transform);
+            controller.loading.SetActive(false);
+            controller.toastUscita = OggettoUI("ToastUscita", ui.transform);
+            controller.toastUscita.SetActive(false);
+            controller.pulsanteRimuoviAd = Bottone("RimuoviAds", ui.transform, controller.RimuoviAds).gameObject;
+            controller.pulsanteGrazieDellAcquisto = OggettoUI("GrazieDellAcquisto", ui.transform);
+            controller.pulsanteGrazieDellAcquisto.SetActive(false);
+
+            // I due pannelli dei giochi (2 giocatori, 1 giocatore)
+            var canvasScrollView = Canvas("ScrollView", menu.transform);
+            var scrollView = OggettoUI("MenuScrollView", canvasScrollView.transform, typeof(ScrollRect), typeof(RectMask2D));
+            controller.menuScrollView = scrollView;
+            controller.mascheraScrollView = scrollView.GetComponent<RectMask2D>();
+            var pannelli = new GameObject[2];
+            var contenitori = new BottoneGiocoContainer[2];
+            for (int p = 0; p < 2; p++)
+            {
+                pannelli[p] = OggettoUI(p == 0 ? "Giochi2Giocatori" : "Giochi1Giocatore", scrollView.transform);
+                contenitori[p] = OggettoUI("Contenuto", pannelli[p].transform).AddComponent<BottoneGiocoContainer>();
+            }
+            var scroll = scrollView.GetComponent<ScrollRect>();
+            scroll.content = (RectTransform)scrollView.transform;
+            controller.gamesContainer = contenitori[0].gameObject;
+            controller.singleGamesContainer = contenitori[1].gameObject;
+            controller.gameButtonsContainer = contenitori[0];
+            controller.singleGameButtonsContainer = contenitori[1];
+
+            // Il menu
+            menu.canvasScrollView = canvasScrollView;
+            menu.intercettatore = OggettoUI("Intercettatore", ui.transform);
+            menu.toastUscita = controller.toastUscita;
+            menu.cameraController = Oggetto("CameraController", menu.transform).AddComponent<CameraController>();
+            var pannelliScroll = scrollView.AddComponent<PannelliScroll>();
+            pannelliScroll.scrollRect = scroll;
+            menu.AllScrolls = new[] { pannelliScroll };
+            menu.IconBack = OggettoUI("IconBack", ui.transform, typeof(Image)).GetComponent<Image>();
+            menu.IconPanel = OggettoUI("IconPanel", ui.transform, typeof(Image)).GetComponent<Image>();
+            menu.gvFinePartita = OggettoUI("FinePartita", ui.transform, typeof(CanvasGroup)).AddComponent<VistaLerp>();
+            menu.gvFinePartita.canvasGroup = menu.gvFinePartita.GetComponent<CanvasGroup>();
+            menu.suonoAbbaio = Suono("abbaio");
+
+            // Il gioco scelto: 2 giocatori o contro la CPU (a un giocatore un solo bottone)
+            menu.menuGiocoSelezionato = MenuGiocoSelezionato("MenuGiocoSelezionato", ui.transform, true);
+            menu.menuGiocoSingle = MenuGiocoSelezionato("MenuGiocoSingolo", ui.transform, false);
+            controller.menuGiocoSelezionato = menu.menuGiocoSelezionato.gameObject;
+
+            // La difficoltà della CPU
+            var selettore = OggettoUI("MenuSelettoreDifficolta", ui.transform).AddComponent<MenuSelettoreDifficolta>();
+            selettore.slider = OggettoUI("Difficolta", selettore.transform, typeof(Slider)).GetComponent<Slider>();
+            ((RectTransform)selettore.slider.transform).sizeDelta = new Vector2(600, 80);
+            selettore.slider.minValue = 0;
+            selettore.slider.maxValue = 2;
+            selettore.slider.wholeNumbers = true;
+            selettore.difficoltaButton = Scritta("DifficoltaScelta", selettore.transform);
+            Bottone("Gioca", selettore.transform, selettore.Gioca);
+            selettore.gameObject.SetActive(false);
+            menu.menuSelettoreDifficolta = selettore;
+
+            // Il popup del consenso
+            var menuStart = OggettoUI("MenuStart", ui.transform).AddComponent<MenuStart>();
+            var popup = OggettoUI("Popup", menuStart.transform);
+            Bottone("Play", popup.transform, menuStart.PlayPressed);
+            Bottone("NoAnnunciPersonalizzati", popup.transform, menuStart.PlayRejectPressed);
+            popup.SetActive(false);
+            menuStart.debug_UI_AD_PlayMenuFinish = Suono("play");
+
+            // I bottoni dei giochi, nell'ordine dell'A/B test
+            var ordine = Oggetto("GamesOrder", null, typeof(ActivateDeactivateGames));
+            var abTest = ordine.AddComponent<GamesOrderABTest>();
+            foreach (var gioco in Giochi.Tutti)
+            {
+                var pannello = gioco.numeroGiocatori == 1 ? 1 : 0;
+                var menuGioco = pannello == 0 ? menu.menuGiocoSelezionato : menu.menuGiocoSingle;
+                var bottone = Bottone(gioco.parole.titolo, contenitori[pannello].transform, () =>
+                {
+                    Controller.Instance.SelezionaScena(gioco);
+                    menuGioco.Apri();
+                });
+                bottone.gameObject.AddComponent<BottoneGioco>().gioco = gioco;
+                var badge = OggettoUI("Premium", bottone.transform);
+                badge.SetActive(false);
+                badge.transform.SetAsFirstSibling();
+            }
+            foreach (var contenitore in contenitori)
+                Imposta(contenitore, "gameButtons", contenitore.GetComponentsInChildren<BottoneGioco>(true));
+            abTest.gamesOrder = string.Concat(Giochi.Tutti.Select(g => g.parole.titolo + ","));
+        }
+
+        private static MenuGiocoSelezionato MenuGiocoSelezionato(string nome, Transform padre, bool dueGiocatori)
+        {
+            var menu = OggettoUI(nome, padre).AddComponent<MenuGiocoSelezionato>();
+            menu.titolo = Scritta("Titolo", menu.transform);
+            if (dueGiocatori)
+            {
+                Bottone("DueGiocatori", menu.transform, menu.GiocaControGiocatore);
+                Bottone("ControCPU", menu.transform, menu.GiocaControCPU);
+            }
+            else Bottone("Gioca", menu.transform, menu.GiocaControGiocatore);
+            menu.gameObject.SetActive(false);
+            return menu;
+        }
+    }
+}

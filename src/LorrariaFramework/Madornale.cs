@@ -1,0 +1,6 @@
+/// <summary>
+/// Tipo letto dalle condizioni di LorrariaFramework ("TipoMadornale"), confrontato per indice.
+/// </summary>
+public enum Madornale
+{
+}
