@@ -30,8 +30,9 @@ public class DragRigidbody : MonoBehaviour {
             // L'oggetto segue il dito: si sposta sullo schermo quanto il dito dalla presa, alla stessa profondità
             Vector3 spostamentoViewport = new Vector3((tocco.posizione.x - tocco.posizioneIniziale.x) / Screen.width, (tocco.posizione.y - tocco.posizioneIniziale.y) / Screen.height, 0.0f);
             Vector3 posizione = telecamera.ViewportToWorldPoint(oggetto.posizioneViewportIniziale + spostamentoViewport);
-            if (oggetto.is2D) oggetto.rigidbody2DAssociato.MovePosition(posizione);
-            else oggetto.rigidbodyAssociato.MovePosition(posizione);
+            // La velocità che lo porta lì al prossimo passo della fisica: quando viene lasciato la mantiene (lancio)
+            if (oggetto.is2D) oggetto.rigidbody2DAssociato.velocity = ((Vector2)posizione - oggetto.rigidbody2DAssociato.position) / Time.fixedDeltaTime;
+            else oggetto.rigidbodyAssociato.velocity = (posizione - oggetto.rigidbodyAssociato.position) / Time.fixedDeltaTime;
         }
     }
 

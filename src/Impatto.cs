@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class Impatto : MonoBehaviour {
-    public TipoImpatto tipoImpatto = TipoImpatto.Normale;
+    public TipoImpatto tipoImpatto = TipoImpatto.Radiale;
     public Animation animazione;
     public SpriteRenderer[] spicchi;
     public UnityEngine.Rendering.SortingGroup sortingGroup;

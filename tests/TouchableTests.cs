@@ -48,5 +48,37 @@ namespace Tests
 
             Assert.Equal((1, 1, 0), (bersaglio.pressioni, bersaglio.rilasci, bersaglio.tap));
         }
+
+        [Fact]
+        public void IlJoystickSegueIlDitoFinoAlBordoETornaAlCentro()
+        {
+            var telecamera = Scene.CreaTelecamera();
+            var oggetto = new GameObject("Joystick", typeof(CircleCollider2D), typeof(Touchable));
+            oggetto.GetComponent<CircleCollider2D>().radius = 1.5f;
+            var manopola = new GameObject("Manopola");
+            var limite = new GameObject("Limite");
+            manopola.transform.SetParent(oggetto.transform, false);
+            limite.transform.SetParent(oggetto.transform, false);
+            limite.transform.localPosition = new Vector3(1, 0, 0);
+            var joystick = oggetto.AddComponent<Joystick>();
+            joystick.manopola = manopola.transform;
+            joystick.distanzaMassima = limite.transform;
+            joystick.modificatoreManopola = 1;
+            joystick.tempoRitorno = 0.2f;
+            Frames.Step();
+
+            Input.SetTouch(0, telecamera.WorldToScreenPoint(Vector3.zero), TouchPhase.Began);
+            Frames.Step();
+            Input.SetTouch(0, telecamera.WorldToScreenPoint(new Vector3(0, 0.5f, 0)), TouchPhase.Moved);
+            Frames.Step();
+            Assert.Equal(0.5f, joystick.direzione.y, 3);
+            Input.SetTouch(0, telecamera.WorldToScreenPoint(new Vector3(3, 0, 0)), TouchPhase.Moved);
+            Frames.Step();
+            Assert.Equal(1f, joystick.direzione.x, 3);
+
+            Input.SetTouch(0, telecamera.WorldToScreenPoint(new Vector3(3, 0, 0)), TouchPhase.Ended);
+            Frames.Run(0.3f);
+            Assert.Equal(0f, joystick.direzione.magnitude, 3);
+        }
     }
 }

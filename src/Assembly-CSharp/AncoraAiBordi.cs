@@ -26,6 +26,8 @@ public class AncoraAiBordi : MonoBehaviour {
    
 
 	private void Awake() {
+        if (onStart)
+            Posiziona();
 	}
 
 	private void Update() {

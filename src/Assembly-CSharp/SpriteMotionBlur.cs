@@ -12,12 +12,121 @@ public class SpriteMotionBlur : MonoBehaviour
 		base.enabled = false;
 	}
 
+	/// <summary>
+	/// Crea i samples: copie dello sprite che restano indietro e disegnano la scia.
+	/// </summary>
 	private void IstanziaOggettiSample()
 	{
+		this.myTransform = base.transform;
+		this.mySpriteRenderer = base.GetComponent<SpriteRenderer>();
+		this.mySprite = this.mySpriteRenderer.sprite;
+		if (this.spriteContainer == null)
+		{
+			this.spriteContainer = new GameObject(base.name + " MotionBlur");
+		}
+		this.samplesObj = new GameObject[this.numeroSamples];
+		this.samplesSpriteRenderer = new SpriteRenderer[this.numeroSamples];
+		this.samplesTransform = new Transform[this.numeroSamples];
+		for (int i = 0; i < this.numeroSamples; i++)
+		{
+			this.samplesObj[i] = new GameObject("Sample " + i);
+			this.samplesTransform[i] = this.samplesObj[i].transform;
+			this.samplesTransform[i].SetParent(this.spriteContainer.transform, false);
+			this.samplesTransform[i].position = this.myTransform.position;
+			this.samplesTransform[i].rotation = this.myTransform.rotation;
+			this.samplesTransform[i].localScale = this.myTransform.lossyScale;
+			this.samplesSpriteRenderer[i] = this.samplesObj[i].AddComponent<SpriteRenderer>();
+			this.samplesSpriteRenderer[i].sprite = this.mySprite;
+			this.samplesSpriteRenderer[i].flipX = this.mySpriteRenderer.flipX;
+		}
+		this.AggiornaSortingOrder();
+		this.AggiornaColori();
 	}
 
 	private void Update()
 	{
+		if (this.samplesObj == null)
+		{
+			return;
+		}
+		this.posizioneAttuale = this.myTransform.position;
+		this.scalaAttuale = this.myTransform.lossyScale;
+		this.rotazioneAttuale = this.myTransform.rotation;
+		this.coloreAttuale = this.mySpriteRenderer.color;
+		if (this.posizione)
+		{
+			this.distanzaPercorsa += Vector3.Distance(this.posizioneAttuale, this.posizioneOld);
+			this.posizioneOld = this.posizioneAttuale;
+		}
+		if (this.scala)
+		{
+			this.scalaPercorsa += Vector3.Distance(this.scalaAttuale, this.scalaOld);
+			this.scalaOld = this.scalaAttuale;
+		}
+		if (this.rotazione)
+		{
+			this.rotazionePercorsa += Quaternion.Angle(this.rotazioneAttuale, this.rotazioneOld);
+			this.rotazioneOld = this.rotazioneAttuale;
+		}
+		if (this.disegnaSopra != this.disegnaSopraOld)
+		{
+			this.AggiornaSortingOrder();
+		}
+		if (this.coloreAttuale != this.coloreOld || this.mySpriteRenderer.sprite != this.mySprite)
+		{
+			this.AggiornaColori();
+		}
+		this.timerSampling += Time.deltaTime;
+		if (this.timerSampling >= this.frequenzaSampling)
+		{
+			// Nuovo sample: la scia scorre di un posto e il primo sample prende lo stato attuale
+			this.timerSampling = 0f;
+			bool inMovimento = this.distanzaPercorsa > 0f || this.scalaPercorsa > 0f || this.rotazionePercorsa > 0f;
+			for (int i = this.samplesObj.Length - 1; i > 0; i--)
+			{
+				this.samplesTransform[i].position = this.samplesTransform[i - 1].position;
+				this.samplesTransform[i].rotation = this.samplesTransform[i - 1].rotation;
+				this.samplesTransform[i].localScale = this.samplesTransform[i - 1].localScale;
+				this.samplesSpriteRenderer[i].enabled = this.samplesSpriteRenderer[i - 1].enabled;
+			}
+			if (this.samplesObj.Length > 0)
+			{
+				this.samplesTransform[0].position = this.posizioneAttuale;
+				this.samplesTransform[0].rotation = this.rotazioneAttuale;
+				this.samplesTransform[0].localScale = this.scalaAttuale;
+				this.samplesSpriteRenderer[0].enabled = inMovimento;
+			}
+			this.distanzaPercorsa = (this.scalaPercorsa = (this.rotazionePercorsa = 0f));
+		}
+		for (int j = 0; j < this.samplesObj.Length; j++)
+		{
+			// Le proprietà non interessate seguono il corpo principale
+			if (!this.posizione)
+			{
+				this.samplesTransform[j].position = this.posizioneAttuale;
+			}
+			if (!this.scala)
+			{
+				this.samplesTransform[j].localScale = this.scalaAttuale;
+			}
+			if (!this.rotazione)
+			{
+				this.samplesTransform[j].rotation = this.rotazioneAttuale;
+			}
+			if (this.shouldImpostarePosizione)
+			{
+				this.samplesTransform[j].position = this.posizioneDaImpostare;
+			}
+			if (this.shouldImpostareScala)
+			{
+				this.samplesTransform[j].localScale = this.scalaDaImpostare;
+			}
+			if (this.shouldImpostareRotazione)
+			{
+				this.samplesTransform[j].rotation = this.rotazioneDaImpostare;
+			}
+		}
+		this.shouldImpostarePosizione = (this.shouldImpostareScala = (this.shouldImpostareRotazione = false));
 	}
 
 	public void DistruggiSamples()
@@ -79,6 +188,10 @@ public class SpriteMotionBlur : MonoBehaviour
 			return;
 		}
 		this.distanzaPercorsa = (this.scalaPercorsa = (this.rotazionePercorsa = (this.timerSampling = 0f)));
+		if (this.samplesObj == null)
+		{
+			this.IstanziaOggettiSample();
+		}
 		this.tweenScomparsa = new Tween[this.samplesObj.Length];
 		if (this.posizione)
 		{
@@ -101,12 +214,41 @@ public class SpriteMotionBlur : MonoBehaviour
 		base.enabled = false;
 	}
 
+	/// <summary>
+	/// Mette i samples sopra o sotto il corpo principale, i più vecchi più lontani.
+	/// </summary>
 	private void AggiornaSortingOrder()
 	{
+		this.disegnaSopraOld = this.disegnaSopra;
+		if (this.samplesObj == null)
+		{
+			return;
+		}
+		for (int i = 0; i < this.samplesObj.Length; i++)
+		{
+			this.samplesSpriteRenderer[i].sortingLayerID = this.mySpriteRenderer.sortingLayerID;
+			this.samplesSpriteRenderer[i].sortingOrder = this.mySpriteRenderer.sortingOrder + (this.disegnaSopra ? (i + 1) : (-i - 1));
+		}
 	}
 
+	/// <summary>
+	/// Dà ai samples lo sprite e il colore del corpo principale, sempre più trasparenti verso la fine della scia.
+	/// </summary>
 	private void AggiornaColori()
 	{
+		this.coloreOld = this.mySpriteRenderer.color;
+		this.mySprite = this.mySpriteRenderer.sprite;
+		if (this.samplesObj == null)
+		{
+			return;
+		}
+		for (int i = 0; i < this.samplesObj.Length; i++)
+		{
+			Color colore = this.coloreOld;
+			colore.a *= 1f - (float)(i + 1) / (float)(this.samplesObj.Length + 1);
+			this.samplesSpriteRenderer[i].color = colore;
+			this.samplesSpriteRenderer[i].sprite = this.mySprite;
+		}
 	}
 
 	[Range(0f, 20f)]

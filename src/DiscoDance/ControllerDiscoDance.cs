@@ -84,9 +84,9 @@ namespace CalveNor.TalviDex.DiscoDance
 
 			if (tempoLuccichio > Mathf.Epsilon && !isCanzoneFinita)
 			{
-				Color c = pavimento.color;
+				Color c = pavimento.colore;
 				c = Color.Lerp(pavimento.colorePartenza, c, modificatoreLuccichio);
-				pavimento.color = c;
+				pavimento.SetColore(c);
 				tempoLuccichio -= deltaTime;
 			}
 			else
@@ -146,7 +146,7 @@ namespace CalveNor.TalviDex.DiscoDance
 
 		private void FineCanzone()
 		{
-			pavimento.color = Color.white;
+			pavimento.SetColore(Color.white);
 			musica.pitch = 2.0f;
 			StartCoroutine(FineCanzoneCoroutine());
 		}

@@ -159,7 +159,7 @@ public class OmbraDeformabile : MonoBehaviour
 
 					o = objOmbra.transform;
 					
-					objOmbra.transform.Find("ombra").GetComponent<SpriteRenderer>().sprite = Caricatore.Carica<Sprite>("Sprites/ombre/"+nome);
+					objOmbra.transform.Find("ombra").GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Sprites/ombre/"+nome);
 				}
 			}
 

@@ -1589,6 +1589,31 @@ public static class LorrariaFramework
     }
     #endregion
     #region GameObject & Component & Transform
+    /// <summary>
+    /// Gira il transform perché l'asse locale dato punti verso la posizione: X e Y girano solo attorno a z (mantengono l'asse z),
+    /// Z guarda la posizione, X_Z gira solo attorno a y sul piano XZ.
+    /// </summary>
+    public static void AllineaAsse(this Transform transform, Vector3 posizioneDaGuardare, Asse asseLocale)
+    {
+        Vector3 direzione = posizioneDaGuardare - transform.position;
+
+        switch (asseLocale)
+        {
+            case Asse.X:
+                transform.rotation = Quaternion.FromToRotation(Vector3.right, new Vector3(direzione.x, direzione.y, 0));
+                break;
+            case Asse.Y:
+                transform.rotation = Quaternion.FromToRotation(Vector3.up, new Vector3(direzione.x, direzione.y, 0));
+                break;
+            case Asse.Z:
+                transform.rotation = Quaternion.LookRotation(direzione);
+                break;
+            case Asse.X_Z:
+                transform.rotation = Quaternion.LookRotation(new Vector3(direzione.x, 0, direzione.z));
+                break;
+        }
+    }
+
     public static void DestroyChildren(this Transform transform)
     {
         for (int i = 0; i < transform.childCount; i++)

@@ -29,7 +29,7 @@ public class BezierRenderer : MonoBehaviour
     }
     public void Disegna() {
         lineRenderer.positionCount = risoluzioneLinea;
-        curva.Disegna(lineRenderer.positionCount, lineRenderer);
+        curva.Disegna(lineRenderer, lineRenderer.positionCount);
     }
 
     private void Reset() {

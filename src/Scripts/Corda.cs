@@ -31,6 +31,8 @@ public partial class Corda : MonoBehaviour {
 
 	void CreaCorda()
 	{
+		if (lineRenderer == null) lineRenderer = GetComponent<LineRenderer>();
+		Update();
     }
 
 	void Start () {

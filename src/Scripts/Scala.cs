@@ -197,7 +197,7 @@ public class Scala : MonoBehaviour
 
     private void Reset()
     {
-        ExecuteInEditMode.ForceOnValidate(transform);
+        OnValidate();
     }
 
     private void OnValidate()

@@ -13,7 +13,7 @@ public class ScalaInBaseAdAltezza : MonoBehaviour
         public float scalaB;
         [Space]
         public AnimationCurve curvaScala;
-        public EventoWrappedFloat eventoOnUpdate;
+        public EventoWrapped<float> eventoOnUpdate;
     }
     [Header("Impostazioni")]
     public Asse asse;
@@ -49,10 +49,10 @@ public class ScalaInBaseAdAltezza : MonoBehaviour
             {
                 continue;
             }
-            valoreTra0E1 = U.Remap(posizioneTemp, intervalli[i].coordinataA, intervalli[i].coordinataB, 0, 1);
+            valoreTra0E1 = LorrariaFramework.Remap(posizioneTemp, intervalli[i].coordinataA, intervalli[i].coordinataB, 0, 1);
             if(intervalli[i].curvaScala == null || intervalli[i].curvaScala.length == 0)
             {
-                float temp = U.Remap(posizioneTemp, intervalli[i].coordinataA, intervalli[i].coordinataB, intervalli[i].scalaA, intervalli[i].scalaB);
+                float temp = LorrariaFramework.Remap(posizioneTemp, intervalli[i].coordinataA, intervalli[i].coordinataB, intervalli[i].scalaA, intervalli[i].scalaB);
                 myTransform.localScale = Vector3.Lerp(scalaIniziale, scalaIniziale * temp, 1);
             }
             else
@@ -75,14 +75,14 @@ public class ScalaInBaseAdAltezza : MonoBehaviour
     private void Reset()
     {
         IntervalloScala temp = new IntervalloScala();
-        temp.eventoOnUpdate = new EventoWrappedFloat();
+        temp.eventoOnUpdate = new EventoWrapped<float>();
         intervalli.Add(temp);
     }
 
     private void AggiungiElemento()
     {
         IntervalloScala temp = new IntervalloScala();
-        temp.eventoOnUpdate = new EventoWrappedFloat();
+        temp.eventoOnUpdate = new EventoWrapped<float>();
         intervalli.Add(temp);
     }
 }

@@ -12,4 +12,44 @@ public static class Utility
     {
         Debug.Log(messaggio);
     }
+
+    /// <summary>
+    /// Riporta il valore su un'altra base: quanto vale "valore" (misurato su "totale") se il totale diventa "nuovoTotale".
+    /// </summary>
+    public static float PercentualeSu(float totale, float valore, float nuovoTotale)
+    {
+        return valore / totale * nuovoTotale;
+    }
+
+    /// <summary>
+    /// Percentuale (0-1) della parte sul totale.
+    /// </summary>
+    public static float PercentualeDiTotale(int parte, int totale)
+    {
+        return (float)parte / totale;
+    }
+
+    /// <summary>
+    /// Porta un valore tra 0 e valoreMassimo nella scala 0-1.
+    /// </summary>
+    public static float Scala0_1Da(int livelli, int valoreMassimo, float valore)
+    {
+        return Mathf.Clamp01(valore / valoreMassimo);
+    }
+
+    /// <summary>
+    /// True se i due colori hanno tutti i canali (anche l'alfa) entro la tolleranza.
+    /// </summary>
+    public static bool ColoriUguali(Color colore1, Color colore2, float tolleranza)
+    {
+        return ColoriUgualiRGB(colore1, colore2, tolleranza) && Mathf.Abs(colore1.a - colore2.a) <= tolleranza;
+    }
+
+    /// <summary>
+    /// True se i due colori hanno i canali rosso, verde e blu entro la tolleranza.
+    /// </summary>
+    public static bool ColoriUgualiRGB(Color colore1, Color colore2, float tolleranza)
+    {
+        return Mathf.Abs(colore1.r - colore2.r) <= tolleranza && Mathf.Abs(colore1.g - colore2.g) <= tolleranza && Mathf.Abs(colore1.b - colore2.b) <= tolleranza;
+    }
 }

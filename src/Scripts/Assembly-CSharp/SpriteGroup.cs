@@ -78,6 +78,8 @@ public class SpriteGroup : MonoBehaviour
 
 	private void Reset()
 	{
+		this.PrendiChildren();
+		this.ImpostaValoriIniziali();
 	}
 
 	[OnValueChanged("SetAlfaEditor")]

@@ -70,7 +70,7 @@ namespace CalveNor.TalviDex.DiscoDance
 
                         if (Vector3.Distance(centro.transform.position, nota.transform.position) <= 0.45f && !nota.suonato)
                         {
-                            scriptPulsazione.Pulsa();
+                            scriptPulsazione.PlayOneShot();
 
                             controller.PulsazioneCentroMusicaFacile(Game1.main.giocatoreSelezionatoMusicaFacile, (int)direzione);
                             controller.PulsazioneCentroMusicaMedia(Game1.main.giocatoreSelezionatoMusicaMedia, (int)direzione);

@@ -90,15 +90,42 @@ namespace UnityEngine
         {
             return (Color32[])m_Pixels.Clone();
         }
+
+        // Copies the pixels of RenderTexture.active (source rect, from the bottom left) into this texture at (destX, destY).
+        public void ReadPixels(Rect source, int destX, int destY)
+        {
+            RenderTexture rt = RenderTexture.active;
+            if (rt == null) return;
+            for (int y = 0; y < (int)source.height; y++)
+            {
+                for (int x = 0; x < (int)source.width; x++)
+                {
+                    int sx = (int)source.x + x, sy = (int)source.y + y, dx = destX + x, dy = destY + y;
+                    if (sx < 0 || sy < 0 || sx >= rt.width || sy >= rt.height || dx < 0 || dy < 0 || dx >= m_Width || dy >= m_Height) continue;
+                    m_Pixels[dy * m_Width + dx] = rt.m_Pixels[sy * rt.width + sx];
+                }
+            }
+        }
+
+        // Uploads to the GPU in Unity; there is none here.
+        public void Apply()
+        {
+        }
     }
 
     public class RenderTexture : Texture
     {
+        // What a camera drew: nothing renders here, so it stays clear.
+        internal Color32[] m_Pixels;
+
         public RenderTexture(int width, int height, int depth, RenderTextureFormat format)
         {
             m_Width = width;
             m_Height = height;
+            m_Pixels = new Color32[System.Math.Max(0, width) * System.Math.Max(0, height)];
         }
+
+        public static RenderTexture active { get; set; }
 
         // Frees the GPU copy in Unity; there is none here.
         public void Release()

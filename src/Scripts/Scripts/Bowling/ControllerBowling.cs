@@ -123,7 +123,7 @@ namespace CalveNor.TalviDex.Bowling{
                 // QUI CREO OMBRA
                 GameObject ombraGO = Instantiate(controllerOmbre.ombrellaOmbraPrefab, ombreTeam);
                 OmbraDeformabile ombra = ombraGO.GetComponent<OmbraDeformabile>();
-                ombra.trasformaListener = birilli[i];
+                ombra.target = birilli[i];
                 ombreBirilli[i] = ombra;
                 ombra.GetComponentInChildren<ParticleSystemRenderer>().material = ombraDeformabileMateriale;
             }

@@ -123,6 +123,8 @@ public partial class CameraDrawTexture : MonoBehaviour {
 	}
 
 	void Update () {
+		// Dopo un Resetta ricrea le render texture
+		if (creaAtRuntime && !inizializzato && materialeSuCuiDisegnare != null) Inizializza();
 	}
 	
 	
