@@ -23,6 +23,19 @@ namespace Tests
         }
 
         [Fact]
+        public void LInterruttoreDegliAnnunciPersonalizzatiCambiaLaRispostaData()
+        {
+            Programma.Avvia();
+
+            Passi.Tap(Passi.Trova("AnnunciPersonalizzati"));
+            Assert.Equal(0, PlayerPrefs.GetInt("personalized_ads_switch", -1));
+            Assert.False(User.instance.targetedAds);
+            Passi.Tap(Passi.Trova("AnnunciPersonalizzati"));
+            Assert.Equal(1, PlayerPrefs.GetInt("personalized_ads_switch", -1));
+            Assert.True(User.instance.targetedAds);
+        }
+
+        [Fact]
         public void DueGiocatoriAvviaIlGiocoSenzaCPU()
         {
             Programma.Avvia();

@@ -66,7 +66,7 @@ namespace Host
             cooldown.durataSecondo = cooldown.durataSecondoInEditor = 0.5f;
             controller.cooldown = cooldown;
 
-            controller.loading = OggettoUI("Loading", ui.transform);
+            controller.loading = OggettoUI("Loading", ui.transform, typeof(Loader));
             controller.loading.SetActive(false);
             controller.toastUscita = OggettoUI("ToastUscita", ui.transform);
             controller.toastUscita.SetActive(false);
@@ -131,6 +131,15 @@ namespace Host
             Bottone("NoAnnunciPersonalizzati", popup.transform, menuStart.PlayRejectPressed);
             popup.SetActive(false);
             menuStart.debug_UI_AD_PlayMenuFinish = Suono("play");
+
+            // L'interruttore degli annunci personalizzati (la risposta al consenso si può cambiare)
+            var annunci = Bottone("AnnunciPersonalizzati", ui.transform, null);
+            var acceso = OggettoUI("On", annunci.transform, typeof(Image));
+            OggettoUI("Spunta", acceso.transform, typeof(Image));
+            OggettoUI("Off", annunci.transform);
+            var interruttore = annunci.gameObject.AddComponent<TargetedAdsButton>();
+            Imposta(interruttore, "suonoClick", Suono("click"));
+            annunci.onClick.AddListener(interruttore.Pressed);
 
             // I bottoni dei giochi, nell'ordine dell'A/B test
             var ordine = Oggetto("GamesOrder", null, typeof(ActivateDeactivateGames));
