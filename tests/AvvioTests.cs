@@ -36,6 +36,18 @@ namespace Tests
         }
 
         [Fact]
+        public void SenzaPagareLaPubblicitaNonVieneTolta()
+        {
+            Programma.Avvia();
+
+            Passi.Tap(Passi.Trova("RimuoviAds"));
+            Frames.Run(1f);
+
+            Assert.False(Controller.Instance.removeAds);
+            Assert.False(PurchaseController.Instance.isPremium);
+        }
+
+        [Fact]
         public void DueGiocatoriAvviaIlGiocoSenzaCPU()
         {
             Programma.Avvia();

@@ -20,6 +20,13 @@ namespace Host
             Oggetto("AudioManager", null, typeof(AudioManager));
             Oggetto("AdManager", null, typeof(AdManager));
 
+            // Lo store: il prodotto che toglie la pubblicità (negli asset Resources del progetto)
+            var iap = Oggetto("IAPManager").AddComponent<IAPManager>();
+            iap.listaProdotti = new[] { new ProdottoIAP { id = "noAds", tipoProdotto = UnityEngine.Purchasing.ProductType.NonConsumable } };
+            var noAds = ScriptableObject.CreateInstance<PurchaseProduct>();
+            noAds.id = "noAds";
+            Resources.Register("noAds", noAds);
+
             var controller = Oggetto("Controller").AddComponent<Controller>();
             var ui = Canvas("UI");
             var menu = Oggetto("Menu").AddComponent<ControllerMenu>();
