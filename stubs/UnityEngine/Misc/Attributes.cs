@@ -115,22 +115,3 @@ namespace UnityEngine
         public int order { get; set; }
     }
 }
-
-namespace UnityEngine.Serialization
-{
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true, Inherited = false)]
-    public class FormerlySerializedAsAttribute : Attribute
-    {
-        private readonly string m_oldName;
-
-        public FormerlySerializedAsAttribute(string oldName) { m_oldName = oldName; }
-
-        public string oldName => m_oldName;
-    }
-}
-
-namespace UnityEngine.Scripting
-{
-    [AttributeUsage(AttributeTargets.Assembly | AttributeTargets.Class | AttributeTargets.Struct | AttributeTargets.Enum | AttributeTargets.Constructor | AttributeTargets.Method | AttributeTargets.Property | AttributeTargets.Field | AttributeTargets.Event | AttributeTargets.Interface | AttributeTargets.Delegate, Inherited = false)]
-    public class PreserveAttribute : Attribute { }
-}

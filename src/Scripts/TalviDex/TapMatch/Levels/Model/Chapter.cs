@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using UnityEngine.Serialization;
 
 namespace CalveNor.TalviDex.TapMatch.Levels.Model
 {
