@@ -1,11 +1,14 @@
 using System.Linq;
+using Host;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Tests
 {
     /// <summary>
-    /// I componenti condivisi su cui poggiano i giochi: il passo del tween, la pool, la transizione
+    /// I componenti condivisi su cui poggiano i giochi: il passo del tween, la pool, la transizione, il bottone
     /// </summary>
     public class ComponentiTests : Mondo
     {
@@ -76,6 +79,36 @@ namespace Tests
             Frames.Run(0.7f);
             Assert.False(oggetto.activeSelf);
             Assert.Equal(1f, oggetto.transform.localScale.x, 3);
+        }
+
+        [Fact]
+        public void IlBottoneDaIlTapIlLongPressSoloSeAscoltatoENienteDaDisattivato()
+        {
+            new GameObject("EventSystem", typeof(EventSystem));
+            var canvas = Costruttore.Canvas("UI");
+            var bottone = Costruttore.OggettoUI("Bottone", canvas.transform, typeof(Image)).AddComponent<Bottone>();
+            Costruttore.Imposta(bottone, "attivo", true);
+            Costruttore.Imposta(bottone, "interactable", true);
+            bottone.sogliaLongPress = 0.5f;
+            int tap = 0, pressioniLunghe = 0;
+            bottone.callback.onTap.AddRuntimeListener(() => tap++);
+            Frames.Step();
+
+            Passi.Tap(bottone.gameObject);
+            Passi.Premi(bottone.gameObject);
+            Frames.Run(1f);
+            Passi.Rilascia();
+            Assert.Equal(2, tap);
+
+            bottone.callback.onLongPress.AddRuntimeListener(() => pressioniLunghe++);
+            Passi.Premi(bottone.gameObject);
+            Frames.Run(1f);
+            Passi.Rilascia();
+            Assert.Equal((2, 1), (tap, pressioniLunghe));
+
+            bottone.Disattiva(true);
+            Passi.Tap(bottone.gameObject);
+            Assert.Equal(2, tap);
         }
     }
 }

@@ -6,7 +6,8 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Le regole del Tris: vittoria con la riga bianca, pareggio, punti fino alla vittoria, le scelte della CPU
+    /// Le regole del Tris: vittoria con la riga bianca, pareggio, punti fino alla vittoria, le scelte della CPU;
+    /// e la difficoltà elastica di ControllerLivello su cui la CPU poggia
     /// </summary>
     public class TrisTests : Mondo
     {
@@ -84,6 +85,18 @@ namespace Tests
             Assert.Equal(2, tris.ControllaSePuoiBloccare());
             Griglia(tris, X, O, X, X, O, O, O, X, _);
             Assert.Equal(8, tris.MettilaDoveVuoi());
+        }
+
+        [Fact]
+        public void LaDifficoltaElasticaVaVersoLEstremoDifficileQuandoIlRossoEAvanti()
+        {
+            var tris = Avvia(Difficolta.Difficile);
+
+            tris.AumentaPunteggioGiocatore(Giocatore.Rosso, 2, false);
+            Assert.Equal(tris.intervalloDifficoltaHard.y, tris.difficoltaCalcolata, 3);
+            tris.AumentaPunteggioGiocatore(Giocatore.Blu, 4, false);
+            Assert.Equal(tris.intervalloDifficoltaHard.x, tris.difficoltaCalcolata, 3);
+            Assert.Equal(1f - tris.difficoltaCalcolata, tris.difficoltaCalcolataInversa, 3);
         }
     }
 }
