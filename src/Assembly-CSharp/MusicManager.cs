@@ -126,13 +126,7 @@ public class MusicManager : SingletonIstanziabile<MusicManager>
 
 	private System.Collections.IEnumerator StopGenericCoroutine(float durataFadeOut = 0f, bool chiamaGarbageCollector = false)
 	{
-		float volumePartenza = audioSource.volume;
-		for (float t = 0f; t < durataFadeOut; t += Time.unscaledDeltaTime)
-		{
-			audioSource.volume = Mathf.Lerp(volumePartenza, 0f, t / durataFadeOut);
-			yield return null;
-		}
-		audioSource.volume = 0f;
+		yield return SfumaVolumeCoroutine(0f, durataFadeOut);
 		audioSource.Stop();
 		SetIsPlaying(false);
 		SetIsPaused(false);
@@ -171,13 +165,7 @@ public class MusicManager : SingletonIstanziabile<MusicManager>
 		audioSource.Play();
 		SetIsPlaying(true);
 		SetIsPaused(false);
-		float volumePartenza = audioSource.volume;
-		for (float t = 0f; t < durataFadeIn; t += Time.unscaledDeltaTime)
-		{
-			audioSource.volume = Mathf.Lerp(volumePartenza, volumeMassimo, t / durataFadeIn);
-			yield return null;
-		}
-		audioSource.volume = volumeMassimo;
+		yield return SfumaVolumeCoroutine(volumeMassimo, durataFadeIn);
 	}
 
 	public void TogglePausa([Optional, DefaultParameterValue(0f)] float durataFade, [Optional] Action callbackCompletata)
@@ -195,13 +183,7 @@ public class MusicManager : SingletonIstanziabile<MusicManager>
 	private System.Collections.IEnumerator PausaCoroutine([Optional, DefaultParameterValue(0f)] float durataFade, [Optional] Action callbackCompletata)
 	{
 		isAzioneInCorso = true;
-		float volumePartenza = audioSource.volume;
-		for (float t = 0f; t < durataFade; t += Time.unscaledDeltaTime)
-		{
-			audioSource.volume = Mathf.Lerp(volumePartenza, 0f, t / durataFade);
-			yield return null;
-		}
-		audioSource.volume = 0f;
+		yield return SfumaVolumeCoroutine(0f, durataFade);
 		audioSource.Pause();
 		SetIsPaused(true);
 		isAzioneInCorso = false;
@@ -220,13 +202,7 @@ public class MusicManager : SingletonIstanziabile<MusicManager>
 		isAzioneInCorso = true;
 		audioSource.UnPause();
 		SetIsPaused(false);
-		float volumePartenza = audioSource.volume;
-		for (float t = 0f; t < durataFade; t += Time.unscaledDeltaTime)
-		{
-			audioSource.volume = Mathf.Lerp(volumePartenza, volumeMassimo, t / durataFade);
-			yield return null;
-		}
-		audioSource.volume = volumeMassimo;
+		yield return SfumaVolumeCoroutine(volumeMassimo, durataFade);
 		isAzioneInCorso = false;
 		coroutineMultimedia = null;
 		if (callbackCompletata != null) callbackCompletata();
@@ -260,16 +236,24 @@ public class MusicManager : SingletonIstanziabile<MusicManager>
 		// la musica che sta suonando passa al nuovo volume
 		if (isPlaying && !isPaused)
 		{
-			float volumePartenza = audioSource.volume;
-			for (float t = 0f; t < durataTransizione; t += Time.unscaledDeltaTime)
-			{
-				audioSource.volume = Mathf.Lerp(volumePartenza, volumeMassimo, t / durataTransizione);
-				yield return null;
-			}
-			audioSource.volume = volumeMassimo;
+			yield return SfumaVolumeCoroutine(volumeMassimo, durataTransizione);
 		}
 		coroutineVolume = null;
 		if (callbackCompletata != null) callbackCompletata();
+	}
+
+	/// <summary>
+	/// Porta il volume della musica dal valore attuale a volumeFinale in durata secondi (tempo non scalato)
+	/// </summary>
+	private System.Collections.IEnumerator SfumaVolumeCoroutine(float volumeFinale, float durata)
+	{
+		float volumePartenza = audioSource.volume;
+		for (float t = 0f; t < durata; t += Time.unscaledDeltaTime)
+		{
+			audioSource.volume = Mathf.Lerp(volumePartenza, volumeFinale, t / durata);
+			yield return null;
+		}
+		audioSource.volume = volumeFinale;
 	}
 
 	private void SetIsPaused(bool valore)
