@@ -13,6 +13,7 @@ namespace Host
         private static readonly (string titolo, string chiave, int giocatori, Func<GameObject> prefab)[] elenco =
         {
             ("Tris", "tris", 2, Tris),
+            ("Astronavi", "astronavi", 2, Astronavi),
         };
 
         private static List<Gioco> tutti;

@@ -1,4 +1,7 @@
+using System;
+using System.Collections;
 using UnityEngine;
+using Random = UnityEngine.Random;
 
 namespace CalveNor.TalviDex.Astronavi
 {
@@ -8,7 +11,7 @@ namespace CalveNor.TalviDex.Astronavi
 		{
 			base.Start();
 			this.Inizializza();
-			foreach (Giocatore giocatore in this.giocatori)
+			foreach (Astronave giocatore in this.giocatori)
 			{
 				giocatore.InizializzaGame();
 			}
@@ -16,6 +19,7 @@ namespace CalveNor.TalviDex.Astronavi
 
 		public override void Inizializza()
 		{
+			base.Inizializza();
 			this.OnMorteAstronave1 = delegate(float valore)
 			{
 				base.StartCoroutine(this.DelayFineGioco(0.5f));
@@ -42,6 +46,7 @@ namespace CalveNor.TalviDex.Astronavi
 			if (this.esisteStella)
 			{
 				this.stellaCollider = this.stella.GetComponent<CircleCollider2D>();
+				this.posizioneStella = this.stella.transform.position;
 			}
 			if (this.esisteBucoNero)
 			{
@@ -110,6 +115,81 @@ namespace CalveNor.TalviDex.Astronavi
 			this.timerStella = 0f;
 		}
 
+		/// <summary>
+		/// Fine del round: dopo l'attesa la nave rimasta viva prende il punto (nessun punto se muoiono entrambe o nessuna);
+		/// se la partita non è finita ricomincia un round come il primo: navi al loro posto, stella al centro, niente buco nero
+		/// </summary>
+		public IEnumerator DelayFineGioco(float attesa)
+		{
+			if (this.isfugging)
+			{
+				yield break;
+			}
+			this.isfugging = true;
+			yield return new WaitForSeconds(attesa);
+			bool mortoRosso = this.astronaveRosso.morta;
+			if (mortoRosso != this.astronaveBlu.morta && base.AumentaPunteggioGiocatore(mortoRosso ? Giocatore.Blu : Giocatore.Rosso))
+			{
+				yield break;
+			}
+			foreach (Astronave giocatore in this.giocatori)
+			{
+				giocatore.InizializzaGame();
+			}
+			this.ScompariBucoNero();
+			this.timerBucoNero = 0f;
+			if (this.esisteStella)
+			{
+				this.stella.transform.position = this.posizioneStella;
+				this.stella.transform.localScale = Vector3.one;
+				this.stella.SetActive(true);
+				this.timerStella = 0f;
+			}
+			this.isfugging = false;
+		}
+
+		/// <summary>
+		/// La stella non presa se ne va (velocitaUscita), ricompare in un punto a caso del box e cresce (velocitaEntrata)
+		/// </summary>
+		private IEnumerator CreaStellaCoroutine()
+		{
+			Transform trasformStella = this.stella.transform;
+			while (this.stella.activeSelf && trasformStella.localScale.x > 0f)
+			{
+				trasformStella.localScale = Vector3.MoveTowards(trasformStella.localScale, Vector3.zero, this.velocitaUscita);
+				yield return null;
+			}
+			trasformStella.localScale = Vector3.zero;
+			trasformStella.position = this.PuntoNelBox();
+			this.stella.SetActive(true);
+			AudioManager.Instance.Play(this.suonoStellaCreata);
+			while (trasformStella.localScale.x < 1f)
+			{
+				trasformStella.localScale = Vector3.MoveTowards(trasformStella.localScale, Vector3.one, this.velocitaEntrata);
+				yield return null;
+			}
+			this.timerStella = 0f;
+			this.isCreandoStella = false;
+		}
+
+		/// <summary>
+		/// Il buco nero compare in un punto a caso del box, resta tempoRimaneBucoNero secondi e scompare
+		/// </summary>
+		private IEnumerator CreaBucoNeroCoroutine()
+		{
+			this.bucoNero.transform.position = this.PuntoNelBox();
+			this.bucoNero.SetActive(true);
+			this.suonoBucoNero.Play();
+			yield return new WaitForSeconds(this.tempoRimaneBucoNero);
+			this.ScompariBucoNero();
+			this.isCreandoBucoNero = false;
+		}
+
+		private Vector3 PuntoNelBox()
+		{
+			return new Vector3(Random.Range(this.limiteBox1.position.x, this.limiteBox2.position.x), Random.Range(this.limiteBox1.position.y, this.limiteBox2.position.y), 0f);
+		}
+
 		public ControllerAstronavi()
 		{
 		}
@@ -151,6 +231,33 @@ namespace CalveNor.TalviDex.Astronavi
 		public AudioClip suonoStella;
 
 		public AudioClip suonoStellaCreata;
+
+		[Header("Partita")]
+		public Astronave[] giocatori;
+
+		[Tooltip("Per quanti secondi la nave che ha preso la stella può uccidere l'altra")]
+		public float timerMorte = 5f;
+
+		public bool esisteStella = true;
+
+		public bool esisteBucoNero = true;
+
+		[Tooltip("Il round è finito: si aspetta il prossimo (niente buco nero)")]
+		[ReadOnly]
+		public bool isfugging;
+
+		[ReadOnly]
+		public string metodoMorteAiutante;
+
+		public Action<float> OnMorteAstronave1;
+
+		public Action<float> OnMorteAstronave2;
+
+		public Action OnMorteObiettivo;
+
+		public Action OnMorteAiutante;
+
+		private Vector3 posizioneStella;
 
 		private CircleCollider2D stellaCollider;
 
