@@ -14,6 +14,7 @@ namespace Host
         {
             ("Tris", "tris", 2, Tris),
             ("Astronavi", "astronavi", 2, Astronavi),
+            ("AirHockey", "airhockey", 2, AirHockey),
         };
 
         private static List<Gioco> tutti;
