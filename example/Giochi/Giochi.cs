@@ -15,6 +15,7 @@ namespace Host
             ("Tris", "tris", 2, Tris),
             ("Astronavi", "astronavi", 2, Astronavi),
             ("AirHockey", "airhockey", 2, AirHockey),
+            ("Beyblade", "beyblade", 2, Beyblade),
         };
 
         private static List<Gioco> tutti;

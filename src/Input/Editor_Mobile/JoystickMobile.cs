@@ -187,6 +187,7 @@ public class JoystickMobile : MonoBehaviour, IPointerDownHandler, IPointerUpHand
 
         this.tempoPressione = 0;
         this.isPremuto = false;
+        this.direzioneRaw = this.direzione = Vector2.zero; //lasciato il joystick la direzione torna a zero
 
         this.eventoOnRelease?.Invoke();
     }

@@ -42,11 +42,11 @@ namespace CalveNor.TalviDex.Beyblade
 
 
 		System.Collections.IEnumerator Start() {
-            while(controller == null || controller.loader)
+            while(controller == null || !controller.inizializzato)
                 yield return null;
 
 
-            difficolta = LevelManager.instance.difficolta;
+            difficolta = controller.difficoltaCalcolata;
 
 			myRigidbody = GetComponent<Rigidbody>();
 
@@ -71,7 +71,6 @@ namespace CalveNor.TalviDex.Beyblade
 
             inizializzato = true;
 
-            TweenHelper.ImpostaAnimazione("Start");
         }
 
 
@@ -82,18 +81,16 @@ namespace CalveNor.TalviDex.Beyblade
             if(!inizializzato)
                 return;
 
-            if(LevelManager.instance.GetTurno() != giocatore)
-                return;
 
-            if(LevelManager.instance.GetStatoGioco() == StatoGioco.ATTESA && CPU)
+            if(!controller.canTap && CPU)
                 myRigidbody.velocity = Vector3.zero;
 
-            if(LevelManager.instance.GetStatoGioco() != StatoGioco.GIOCANDO)
+            if(!controller.canTap)
                 return;
 
             if(!CPU)
             {
-                Vector2 input = joystick.inputJoystick;
+                Vector2 input = joystick.direzione;
 			    myRigidbody.velocity = new Vector3(input.x, myRigidbody.velocity.y, input.y)*velocita;
             }
             else
@@ -117,7 +114,7 @@ namespace CalveNor.TalviDex.Beyblade
             if(!inizializzato)
                 return;
 
-            if(LevelManager.instance.GetStatoGioco() == StatoGioco.GIOCANDO)
+            if(controller.canTap)
             {
                 spriteRotazione.Rotate(myRigidbody.velocity.magnitude * (-10f * velocitaRotazione) * Time.deltaTime, 0, 0, Space.Self);
             }
@@ -131,11 +128,9 @@ namespace CalveNor.TalviDex.Beyblade
 
 
 		void OnCollisionEnter(Collision collisione) {
-            if(LevelManager.instance.GetTurno() != giocatore)
-                return;
 
             if(!CPU)
-                controller.Vibra();
+                Handheld.Vibrate();
             else
             {
                 direzioneCPU = (new Vector3(Random.Range(-7.5f, 7.5f), myRigidbody.velocity.y, Random.Range(-5f, 5f)) - myRigidbody.transform.position).normalized;
@@ -153,7 +148,6 @@ namespace CalveNor.TalviDex.Beyblade
             if(morto)
                 return;
 
-            TweenHelper.ImpostaAnimazione("Morte");
 
 			MaterialUtils.ImpostaAlphaMateriali(gameObject, 0.05f, 2);
 
@@ -168,7 +162,6 @@ namespace CalveNor.TalviDex.Beyblade
             if(!morto)
                 return;
 
-            TweenHelper.ImpostaAnimazione("Vita");
 
             MaterialUtils.ImpostaAlphaMateriali(gameObject, 1f, 2);
 

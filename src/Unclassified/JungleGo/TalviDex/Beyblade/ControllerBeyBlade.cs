@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 namespace CalveNor.TalviDex.Beyblade
@@ -11,15 +12,17 @@ namespace CalveNor.TalviDex.Beyblade
         public AudioClip[] suoniClang;
 
 
-        public void Start()
+        public override void Start()
         {
+            base.Start();
+            posizioneNORD = giocatoreNORD.transform.localPosition;
+            posizioneSUD = giocatoreSUD.transform.localPosition;
+
             giocatoreNORD.controller = this;
             giocatoreSUD.controller = this;
 
-            if(LevelManager.instance.nord_VersusCPU)
-                giocatoreNORD.CPU = true;
 
-            if(LevelManager.instance.sud_VersusCPU)
+            if(CPU)
                 giocatoreSUD.CPU = true;
         }
 
@@ -32,23 +35,58 @@ namespace CalveNor.TalviDex.Beyblade
             {
                 Beyblade beyblade = collider.gameObject.GetComponent<Beyblade>();
 
-                if(LevelManager.instance.GetTurno() == beyblade.giocatore)
+                if(canTap)
                 {
                     if(beyblade.giocatore == Giocatore.Rosso)
-                        LevelManager.instance.AggiungiPuntiFineLivello(LevelManager.instance.puntiSud);
+                        AumentaPunteggioGiocatore(Giocatore.Blu);
                     else
-                        LevelManager.instance.AggiungiPuntiFineLivello(LevelManager.instance.puntiNord);
+                        AumentaPunteggioGiocatore(Giocatore.Rosso);
 
-                    TweenHelper.ImpostaAnimazione("VinciSingola");
+                    beyblade.Muori();
 
-                    LevelManager.instance.impostatore.Show_Superato();
                     
-                    LevelManager.instance.Avanza();
+                    Avanza();
 
 
-                    BoxManager.instance.GeneraBox(1);            
                 }
             }
+        }
+
+
+        /// <summary>
+        /// Secondi tra il punto e il round successivo
+        /// </summary>
+        const float ATTESA_NUOVO_ROUND = 1.5f;
+
+        Vector3 posizioneNORD, posizioneSUD;
+
+        /// <summary>
+        /// Dopo un punto il round si ferma; se la partita non è vinta, dopo un'attesa le trottole tornano al loro posto,
+        /// rinascono e si riparte
+        /// </summary>
+        public void Avanza()
+        {
+            canTap = false;
+
+            if(!vinto)
+                StartCoroutine(NuovoRound());
+        }
+
+        IEnumerator NuovoRound()
+        {
+            yield return new WaitForSeconds(ATTESA_NUOVO_ROUND);
+
+            Riposiziona(giocatoreNORD, posizioneNORD);
+            Riposiziona(giocatoreSUD, posizioneSUD);
+
+            canTap = true;
+        }
+
+        void Riposiziona(Beyblade beyblade, Vector3 posizione)
+        {
+            beyblade.transform.localPosition = posizione;
+            beyblade.GetComponent<Rigidbody>().velocity = Vector3.zero;
+            beyblade.Rinasci();
         }
     }
 }
