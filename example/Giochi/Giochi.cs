@@ -16,6 +16,7 @@ namespace Host
             ("Astronavi", "astronavi", 2, Astronavi),
             ("AirHockey", "airhockey", 2, AirHockey),
             ("Beyblade", "beyblade", 2, Beyblade),
+            ("Archery", "archery", 2, Archery),
         };
 
         private static List<Gioco> tutti;

@@ -98,6 +98,8 @@ namespace UnityEngine
                 if (index >= 0) s_Touches[index] = t;
                 else s_Touches.Add(t);
             }
+            // As Unity's simulateMouseWithTouches: the mouse position follows the first touch
+            if (s_Touches.Count > 0) s_MousePosition = s_Touches[0].position;
             s_SetTouches.Clear();
             s_SetOrder.Clear();
 

@@ -87,7 +87,7 @@ namespace CalveNor.TalviDex.Archery
                 triggerTouchable.giocatore = giocatore;
                 coordinataInizialeCordaCentrale = ancoraCordaCentrale.localPosition.x;
                 coordinataInizialeFreccia = controller.corpoFrecciaPrefab.transform.position.x;
-                RiempiFaretra();
+                RiempiFaretra(FrecciaConclusa);
             }
             catch { }
         }
@@ -403,7 +403,7 @@ namespace CalveNor.TalviDex.Archery
                 freccia.transform.position = controller.corpoFrecciaPrefab.transform.position;
                 freccia.transform.rotation = defaultRotation;
 
-                frecciaIncoccata = freccia.GetComponentInChildren<FrecciaArchery>();
+                frecciaIncoccata = freccia.GetComponentInChildren<FrecciaArchery>(true);
                 frecciaIncoccata.onCollisioneArco = FrecciaConclusa;
                 frecciaIncoccata.giocatore = giocatore;
 
