@@ -22,7 +22,7 @@ namespace CalveNor.TalviDex.Archery
         // Lancia la freccia con la velocità per il caricamento della corda
         public IEnumerator LanciaFreccia(float caricamento, float velocita, float inclinazione)
         {
-            transform.up = Quaternion.Euler(0, 0, inclinazione * angoloInclinazione) * transform.up;
+            transform.rotation = Quaternion.Euler(0, 0, inclinazione * angoloInclinazione) * transform.rotation;
             for (float tempo = 0; tempo < durataVolo; tempo += Time.deltaTime)
             {
                 yield return null;

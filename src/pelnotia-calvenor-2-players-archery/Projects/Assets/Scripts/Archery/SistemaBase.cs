@@ -1,4 +1,5 @@
 using System.Collections;
+using UnityEngine;
 
 namespace CalveNor.TalviDex.Archery
 {
@@ -12,7 +13,7 @@ namespace CalveNor.TalviDex.Archery
 
         public Swipe swipeControls;
         public ArcoArchery arcoCPU;
-        public UnityEngine.Vector3 metriFreccia;
+        public Vector3 metriFreccia;
 
         private void Awake()
         {
