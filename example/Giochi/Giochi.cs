@@ -17,6 +17,7 @@ namespace Host
             ("AirHockey", "airhockey", 2, AirHockey),
             ("Beyblade", "beyblade", 2, Beyblade),
             ("Archery", "archery", 2, Archery),
+            ("Basket", "basket", 2, Basket),
         };
 
         private static List<Gioco> tutti;

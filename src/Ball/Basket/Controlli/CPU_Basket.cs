@@ -99,21 +99,25 @@ namespace CalveNor.TalviDex.Basket
                 tocco.posizione.x += -10;
                 tocco.posizione.y += 5;
             }
+
+            // Il tiro: il tocco della mano lascia la palla
+            tocco.touchable = touchablePalla;
+            tocco.OnRelease();
         }
 
         private bool IsInVantaggio()
         {
-            return GameManagerBasket.instance.puntiTotaliCPU > GameManagerBasket.instance.puntiTotaliG1;
+            return controller.punteggioBlu > controller.punteggioRosso;
         }
 
         private bool IsInSvantaggio()
         {
-            return GameManagerBasket.instance.puntiTotaliCPU < GameManagerBasket.instance.puntiTotaliG1;
+            return controller.punteggioBlu < controller.punteggioRosso;
         }
 
         private bool IsInPareggio()
         {
-            return GameManagerBasket.instance.puntiTotaliCPU == GameManagerBasket.instance.puntiTotaliG1;
+            return controller.punteggioBlu == controller.punteggioRosso;
         }
     }
 }

@@ -20,7 +20,7 @@ namespace CalveNor.TalviDex.Basket
             if (collisione.gameObject.name.StartsWith("Rim") && collisione.gameObject.name != "RimWood (2)")
                 if (controllerBasket.modalita == ControllerBasket.Modalita.Normale_2_GIOCATORI)
                 {
-                    GameManagerBasket.instance.timerAssistTolto = 0.8f;
+                    controllerBasket.timerAssistTolto = 0.8f;
                     AudioManager.Instance.Play(suonoBordo);
                 }
         }
