@@ -199,6 +199,7 @@ public class PoolSystem : MonoBehaviour
 			{
 				oggettoDaInstanziare.transform.localRotation = rotazione;
 			}
+			oggettoDaInstanziare.SetActive(true);
 		}
 		
 		return oggettoDaInstanziare;

@@ -18,6 +18,7 @@ namespace Host
             ("Beyblade", "beyblade", 2, Beyblade),
             ("Archery", "archery", 2, Archery),
             ("Basket", "basket", 2, Basket),
+            ("Bombarda", "bombarda", 2, Bombarda),
         };
 
         private static List<Gioco> tutti;

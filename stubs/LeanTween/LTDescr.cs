@@ -83,6 +83,14 @@ public class LTDescr
         return this;
     }
 
+    // Goes there and back "loops" times (-1: for ever).
+    public LTDescr setLoopPingPong(int loops)
+    {
+        loopType = LeanTweenType.pingPong;
+        loopCount = loops < 0 ? -1 : loops * 2;
+        return this;
+    }
+
     public LTDescr setOnComplete(Action onComplete) { this.onComplete = onComplete; return this; }
     public LTDescr setOnStart(Action onStart) { this.onStart = onStart; return this; }
     public LTDescr setOnUpdate(Action<float> onUpdate) { onUpdateFloat = onUpdate; return this; }

@@ -91,7 +91,7 @@ namespace CalveNor.TalviDex.Bombarda
             particellaEsplosione.Play();
             colliderInAria.gameObject.SetActive(false);
 
-            AudioPlayer.main.PlaySound(suonoMassoRotto);
+            suonoMassoRotto.Play();
 
             Collider2D[] colliderColpitiArray = Physics2D.OverlapCircleAll(transform.position, raggioImpatto, 1 << LayerMask.NameToLayer(layerSoldati));
 

@@ -16,7 +16,7 @@ namespace CalveNor.TalviDex.Bombarda
         [ReadOnly] public Bombarda bombarda;
         [ReadOnly] public StatoSoldato stato;
 
-        private Tween tweenCamminata;
+        private LTDescr tweenCamminata;
         private bool colorato;
 
         public void Inizializza(Vector3 puntoSpawn, Vector3 puntoArrivo, Bombarda scriptBombarda)
@@ -27,10 +27,11 @@ namespace CalveNor.TalviDex.Bombarda
             {
                 transform.position = puntoSpawn;
                 transform.localScale = Vector3.one;
+                CambiaStato(StatoSoldato.isCamminando); /* dalla pool torna in marcia */
 
                 yield return new WaitForEndOfFrame(); /* aspetto perchè così i calcoli sono corretti */
 
-                tweenCamminata = LeanTween.move(this.gameObject, puntoArrivo, 1f / scriptBombarda.percentualeSpawnVelocitaMarciaDelSoldato * (-Vector3.Distance(puntoSpawn, puntoArrivo))).setSpeed(scriptBombarda.velocitaMarciaDelSoldato).setOnComplete(ArrivatoAlCastello);
+                tweenCamminata = LeanTween.move(this.gameObject, puntoArrivo, 1f / scriptBombarda.percentualeSpawnVelocitaMarciaDelSoldato * (-Vector3.Distance(puntoSpawn, puntoArrivo))).setSpeed(scriptBombarda.controller.velocitaSoldati).setOnComplete(ArrivatoAlCastello);
 
                 if (!colorato)
                 {
@@ -38,8 +39,8 @@ namespace CalveNor.TalviDex.Bombarda
 
                     Color coloreGiocatore = giocatore switch
                     {
-                        Giocatore.Rosso => CostantsMatch.ColoreBombarda_Rosso,
-                        Giocatore.Blu => CostantsMatch.ColoreBombarda_Blu,
+                        Giocatore.Rosso => scriptBombarda.coloreRosso,
+                        Giocatore.Blu => scriptBombarda.coloreBlu,
                         _ => Color.white
                     };
 
@@ -48,21 +49,21 @@ namespace CalveNor.TalviDex.Bombarda
                         spriteDaColorare[i].color = coloreGiocatore;
                     }
 
-                    elmo.sprite = spriteElmi[(int)giocatore - 1];
+                    elmo.sprite = spriteElmi[(int)giocatore];
                 }
             }
         }
 
         private void ArrivatoAlCastello()
         {
-            UI.main.AggiornaPunteggio();
+            bombarda.PrendiDanno();
 
             gameObject.SetActive(false);
         }
 
         public void Attacca()
         {
-            tweenCamminata.setPaused(true);
+            tweenCamminata.pause();
 
             CambiaStato(StatoSoldato.isAttaccando);
         }
@@ -76,7 +77,9 @@ namespace CalveNor.TalviDex.Bombarda
 
         public void Esplodi(Vector3 posizioneEsplosione)
         {
-            tweenCamminata.setPaused(true);
+            if (stato == StatoSoldato.isEsplodendo) return; /* già colpito: i suoi punti sono già dati */
+
+            tweenCamminata.pause();
 
             CambiaStato(StatoSoldato.isEsplodendo);
 
@@ -100,8 +103,8 @@ namespace CalveNor.TalviDex.Bombarda
 
             GameObject particellaEsplosioneSoldato = bombarda.giocatore switch
             {
-                Giocatore.Rosso => bombarda.poolParticelleEsplosioneSoldatoBlu.PrendiOggetto(),
-                Giocatore.Blu => bombarda.poolParticelleEsplosioneSoldatoRosso.PrendiOggetto(),
+                Giocatore.Rosso => bombarda.poolParticelleEsplosioneSoldatoBlu.GetItemDisponibile(),
+                Giocatore.Blu => bombarda.poolParticelleEsplosioneSoldatoRosso.GetItemDisponibile(),
                 _ => null
             };
 
@@ -114,7 +117,7 @@ namespace CalveNor.TalviDex.Bombarda
             LeanTween.delayedCall(2.25f, () =>
             {
                 int giocatoreAvversario = ((int)giocatore + 1) % 2;
-                UI.main.GuadagnaPunteggio(giocatoreAvversario == (int)Giocatore.Rosso ? 1 : -1, 5, ModalitaPunti.PunteggioSoldatoMurato);
+                bombarda.controller.AumentaPunteggioGiocatore((Giocatore)giocatoreAvversario, 5, false);
 
                 elmo.gameObject.SetActive(false);
                 gameObject.SetActive(false);

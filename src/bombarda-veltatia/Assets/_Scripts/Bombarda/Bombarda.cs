@@ -21,6 +21,7 @@ namespace CalveNor.TalviDex.Bombarda
         public Vector2 intervalloShake;
         public Vector2 intervalloPitchCannone;
         public int layerMaskSoldati;
+        public float percentualeSpawnVelocitaMarciaDelSoldato;
 
         [Header("Read Only")]
         [ReadOnly]
@@ -51,6 +52,8 @@ namespace CalveNor.TalviDex.Bombarda
         public Transform meshCannone;
         public PoolSystem poolPalle;
         public PoolSystem poolSoldati;
+        public PoolSystem poolParticelleEsplosioneSoldatoRosso;
+        public PoolSystem poolParticelleEsplosioneSoldatoBlu;
         public Transform boccaCannone;
         public PoolSystem poolPolverone;
         public ParticleSystem particellePolverone;
@@ -61,7 +64,7 @@ namespace CalveNor.TalviDex.Bombarda
         public Pendolo pendolo;
         public SquashStretch squash;
 
-        private Tween tweenDanno;
+        private LTDescr tweenDanno;
         
         Color coloreSfondoCastelloIniziale;
         bool isSparando = false;
@@ -74,10 +77,15 @@ namespace CalveNor.TalviDex.Bombarda
         
         RandomizerNonRipete randomizerMerletti;
         int vitaIniziale;
+
+        /// <summary>
+        /// La bombarda del giocatore Blu: le palle delle altre colpiscono i suoi soldati
+        /// </summary>
+        public static Bombarda bombardaAppartenenteABlu;
         
         public void Inizializza()
         {
-            controller = (ControllerBombarda)ControllerLivello.controller;
+            controller = GetComponentInParent<ControllerBombarda>();
             if (giocatore == Giocatore.Rosso)
             {
                 controller.giocatoreRosso = this;
@@ -88,6 +96,7 @@ namespace CalveNor.TalviDex.Bombarda
             if (giocatore == Giocatore.Blu)
             {
                 controller.giocatoreBlu = this;
+                bombardaAppartenenteABlu = this;
                 if (sfondoCastello)
                     sfondoCastello.color = coloreBlu;
                 
@@ -211,15 +220,19 @@ namespace CalveNor.TalviDex.Bombarda
             GameObject spawnato = poolSoldati.GetItemDisponibile();
             spawnato.transform.position = posizioneSpawn;
             
-            Soldato soldato = spawnato.GetComponent<Soldato>();
-            soldato.giocatoreCorrente = giocatore;
+            SoldatoMedievale soldato = spawnato.GetComponent<SoldatoMedievale>();
+            soldato.giocatore = giocatore;
+            // marcia verso il castello dell'avversario, la cui bombarda lo abbatte
+            soldato.bombarda = controller.PrendiGiocatoreInverso(this);
+            spawnato.SetActive(true);
+            soldato.Inizializza(posizioneSpawn, soldato.bombarda.transform.position, this);
         }
 
         public void OnPress()
         {
             if(isSparando || (poolPalle.canExpand == false && poolPalle.GetNumeroOggettiAttivi() >= poolPalle.oggettiPool.Length)) return;
             
-            if(controller.stato != ControllerLivello.Stato.Gioco) return;
+            if(controller.stato != ControllerBombarda.Stato.PrimoTempo && controller.stato != ControllerBombarda.Stato.SecondoTempo) return;
             if(cpu) return;
             
             Premi();
@@ -227,7 +240,7 @@ namespace CalveNor.TalviDex.Bombarda
 
         private void Premi()
         {
-            suonoCaricamento.volume = GameManager.instance.database.impostazioni.effetti ? 1 : 0;
+            suonoCaricamento.volume = TemarioAudioManager.VolumeSFX;
                 
             timerPremuto = 0;
             premuto = true;
@@ -237,7 +250,7 @@ namespace CalveNor.TalviDex.Bombarda
         {
             if(isSparando || (poolPalle.canExpand == false && poolPalle.GetNumeroOggettiAttivi() >= poolPalle.oggettiPool.Length)) return;
             
-            if(controller.stato != ControllerLivello.Stato.Gioco) return;
+            if(controller.stato != ControllerBombarda.Stato.PrimoTempo && controller.stato != ControllerBombarda.Stato.SecondoTempo) return;
             if(cpu) return;
             
             Rilascia();
@@ -253,7 +266,7 @@ namespace CalveNor.TalviDex.Bombarda
 
         public void PrendiDanno()
         {
-            if(tweenDanno != null) tweenDanno.End();
+            if(tweenDanno != null) { LeanTween.cancel(tweenDanno.id); sfondoCastello.color = coloreSfondoCastelloIniziale; }
             if (sfondoCastello)
             {
                 if (vitaIniziale != 0)
@@ -289,6 +302,7 @@ namespace CalveNor.TalviDex.Bombarda
 
         public void Spara()
         {
+            if(controller.stato == ControllerBombarda.Stato.Fine) return;
             if(isSparando || (poolPalle.canExpand == false && poolPalle.GetNumeroOggettiAttivi() >= poolPalle.oggettiPool.Length)) return;
             
             StartCoroutine(SparaCoroutine());
@@ -303,7 +317,7 @@ namespace CalveNor.TalviDex.Bombarda
             Vector3 posizioneDestinazione = CalcolaPuntoDiArrivo();
             
             GameObject spawnata = poolPalle.Istanzia(boccaCannone.position);
-            spawnata.GetComponentInChildren<Pallina>().giocatoreCorrente = giocatore;
+            spawnata.GetComponentInChildren<PallaBombarda>().Lancia(boccaCannone.position, posizioneDestinazione, velocitaPalla, this);
             Transform spawnataT = spawnata.transform;
             
             Vector3 posizioneIniziale = spawnataT.position;
@@ -311,25 +325,15 @@ namespace CalveNor.TalviDex.Bombarda
             AudioSource audioSource = GetComponent<AudioSource>();
             
             audioSource.Stop();
-            audioSource.volume = GameManager.instance.database.impostazioni.effetti ? 1 : 0;
+            audioSource.volume = TemarioAudioManager.VolumeSFX;
             audioSource.pitch = 1;
             audioSource.clip = suonoCannone;
             audioSource.Play();
             
             shakerCannone.OneShot(intervalloShake.x, intervalloShake.y);
 
-            Vector3 destinazione;
-            for (float i = 0; i < 1; i += Time.deltaTime*velocitaPalla / Vector3.Distance(spawnataT.position, posizioneDestinazione))
-            {
-                destinazione = Vector3.Lerp(posizioneIniziale, posizioneDestinazione, i);
-
-                spawnataT.position = destinazione;
-                if (spawnataT.position == posizioneDestinazione)
-                {
-                    break;
-                }
-                yield return null;
-            }
+            // la palla vola da sé (PallaBombarda.Lancia): si aspetta che arrivi
+            yield return new WaitForSeconds(Vector3.Distance(posizioneIniziale, posizioneDestinazione) / velocitaPalla);
             
             spawnataT.position = posizioneDestinazione;
 

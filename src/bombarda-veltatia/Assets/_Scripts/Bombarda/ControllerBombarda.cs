@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using UnityEngine;
 
 namespace CalveNor.TalviDex.Bombarda
@@ -25,6 +26,18 @@ namespace CalveNor.TalviDex.Bombarda
         public Bombarda giocatoreBlu;
 
         public Shaker shaker;
+
+        [Header("Partita")]
+        public ImpostazioniPartita cur;
+        [Tooltip("Secondi tra la fine del secondo tempo e la vittoria: le ultime esplosioni danno i loro punti")]
+        public float attesaFinePartita;
+        public LayerMask layerMaskCampo;
+        [ReadOnly]
+        public Stato stato;
+        [ReadOnly]
+        public float tempoRimasto;
+        [ReadOnly]
+        public float velocitaGlobalePendoli;
         
         [Header("Debug")]
         [ReadOnly]
@@ -45,6 +58,12 @@ namespace CalveNor.TalviDex.Bombarda
         override public void Start()
         {
             base.Start();
+            foreach (Bombarda bombarda in GetComponentsInChildren<Bombarda>())
+            {
+                bombarda.cpu = CPU && bombarda.giocatore == Giocatore.Blu;
+                bombarda.Inizializza();
+            }
+            StartCoroutine(Partita());
             velocitaSoldati = velocitaSoldatiMinima;
             timerSpawn = intervalloTempoSpawn.x;
         }
@@ -80,11 +99,40 @@ namespace CalveNor.TalviDex.Bombarda
             giocatoreBlu.SpawnaSoldato(Vector3.Lerp(puntoCampoAltoSinistra.position, puntoCampoBassoDestra.position, UnityEngine.Random.Range(0, 1f)));
         }
         
+        /// <summary>
+        /// La partita: due tempi di metà durataPartita ciascuno; finito il secondo non si spara più e, contati i punti
+        /// delle ultime esplosioni, vince chi ne ha di più
+        /// </summary>
+        IEnumerator Partita()
+        {
+            for (stato = Stato.PrimoTempo; stato != Stato.Fine; stato++)
+            {
+                for (tempoRimasto = cur.durataPartita / 2; tempoRimasto > 0; tempoRimasto -= Time.deltaTime)
+                    yield return null;
+            }
+            yield return new WaitForSeconds(attesaFinePartita);
+            Vittoria(punteggioRosso == punteggioBlu ? null : GetGiocatoreConPunteggioMaggiore());
+        }
+
         public Bombarda PrendiGiocatoreInverso(Bombarda bombarda)
         {
             if (bombarda == giocatoreRosso)
                 return giocatoreBlu;
             return giocatoreRosso;
+        }
+
+        public enum Stato
+        {
+            PrimoTempo,
+            SecondoTempo,
+            Fine
+        }
+
+        [Serializable]
+        public class ImpostazioniPartita
+        {
+            [Tooltip("Durata dei due tempi insieme, in secondi")]
+            public float durataPartita;
         }
     }
 }
