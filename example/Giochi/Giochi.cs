@@ -19,6 +19,7 @@ namespace Host
             ("Archery", "archery", 2, Archery),
             ("Basket", "basket", 2, Basket),
             ("Bombarda", "bombarda", 2, Bombarda),
+            ("BallHit", "ballhit", 2, BallHit),
         };
 
         private static List<Gioco> tutti;

@@ -479,6 +479,7 @@ namespace CalveNor.TalviDex.BallHit
     {
         public enum StateName
         {
+            Idle,
             ShootOffAngle,
             Missing,
             ShootStraight

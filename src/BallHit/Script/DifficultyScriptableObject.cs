@@ -27,7 +27,7 @@ namespace CalveNor.TalviDex.BallHit
             float sum = 0;
             foreach (StateProbability stateProb in states)
             {
-                sum += stateProb.probability;
+                sum += stateProb.probabilityRange;
                 if (sum >= value)
                 {
                     state =  stateProb.state;

@@ -42,8 +42,26 @@ namespace CalveNor.TalviDex.BallHit
             else
                 Destroy(gameObject);
         }
+        /// <summary>
+        /// Goal: the beach ball is past a goal line (interval.x the red one, below; interval.y the blue one, above). It stops
+        /// in the net, the other player scores and, unless the match is won, the match restarts.
+        /// </summary>
         private void Update()
         {
+            if (!inizializzato || vinto || !canRoll) return;
+            var ballHeight = beachBall.transform.position.y;
+            if (ballHeight > interval.x && ballHeight < interval.y) return;
+
+            canRoll = false;
+            var isRedGoal = ballHeight <= interval.x;
+            beachBallHandler.beachBallRigidbody.velocity = Vector2.zero;
+            beachBallHandler.beachBallRigidbody.isKinematic = true;
+            PlayGoalEffect(isRedGoal);
+            PlayBallEffect();
+            if (AumentaPunteggioGiocatore(isRedGoal ? Giocatore.Blu : Giocatore.Rosso, 1, true, null, winScreenCallbackTime)) return;
+            cannonMovementHandler.RestartMatch(timeToRestartMatch);
+            StartCoroutine(RestartMatchCoroutine());
+            StartCoroutine(ResetRollTimer());
         }
 
         private void OnDestroy()
@@ -65,8 +83,8 @@ namespace CalveNor.TalviDex.BallHit
         {
             LeanTween.delayedCall(0.25f, () =>
             {
-                redCannon.GetComponent<RedCannon>().RefreshMatch();
-                blueCannon.GetComponent<BlueCannon>().RefreshMatch();
+                redCannon.GetComponent<CannonSettings>().RefreshMatch();
+                blueCannon.GetComponent<CannonSettings>().RefreshMatch();
             });
         }
 
@@ -105,9 +123,9 @@ namespace CalveNor.TalviDex.BallHit
         public void cpuConfig(bool offAngle, bool missing, float _delay)
         {
             if (offAngle)
-                cpuPlayer.ShootBulletReceiver();
+                cpuPlayer.BotShootingCall();
             else if (!missing)
-                cpuPlayer.ShootBullet();
+                cpuPlayer.Shoot();
             else {
                 StartCoroutine(MissingShotDelay(_delay));
             }
@@ -116,7 +134,7 @@ namespace CalveNor.TalviDex.BallHit
         private IEnumerator MissingShotDelay(float delayTime)
         {
             yield return new WaitForSeconds(delayTime);
-            redCannon.GetComponent<RedCannon>().ShootInvalidBullet();
+            cpuPlayer.BotShootingCall();
         }
         
         #endregion

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Events.UnityEvent family (Unity engine): lists of runtime listeners invoked in order; no persistent (inspector) listeners.
+// Stand-in for Unity's UnityEngine.Events.UnityEvent family (Unity engine): the inspector's (persistent) listeners, then the runtime ones, invoked in order.
 using System;
 using System.Collections.Generic;
 
@@ -24,6 +24,12 @@ namespace UnityEngine.Events
             Calls.Add(call);
         }
 
+        // The inspector's links (an object's method, set by the host's builders through UnityEventTools): serialized, so a
+        // clone keeps them, pointed at the cloned objects.
+        [SerializeField] private List<Delegate> m_PersistentCalls;
+
+        internal void AddPersistentCall(Delegate call) => (m_PersistentCalls ??= new List<Delegate>()).Add(call);
+
         internal void RemoveCall(Delegate call)
         {
             // Unity removes every registration of the same method on the same target.
@@ -31,9 +37,9 @@ namespace UnityEngine.Events
         }
 
         // A copy of the current listeners: those added while invoking run from the next Invoke.
-        internal Delegate[] PrepareInvoke() => m_Calls == null ? Array.Empty<Delegate>() : m_Calls.ToArray();
+        internal Delegate[] PrepareInvoke() => [.. m_PersistentCalls ?? [], .. m_Calls ?? []];
 
-        public int GetPersistentEventCount() => 0;
+        public int GetPersistentEventCount() => m_PersistentCalls?.Count ?? 0;
 
         public void RemoveAllListeners() => m_Calls?.Clear();
     }

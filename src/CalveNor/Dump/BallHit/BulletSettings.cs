@@ -7,24 +7,51 @@ namespace CalveNor.TalviDex.BallHit
 	{
 		private void OnEnable()
 		{
+			(bulletColor == Giocatore.Rosso ? redBulletFX : blueBulletFX).Play();
+			StartCoroutine(KillBulletAfterTime(bulletLifeTime));
 		}
 
 		private void OnBecameInvisible()
 		{
+			Destroy(gameObject);
 		}
 
 		private IEnumerator KillBulletAfterTime(float _time)
 		{
-			return null;
+			yield return new WaitForSeconds(_time);
+			Destroy(gameObject);
 		}
 
+		// A wall sends the bullet back mirrored (turned toward its new way); the beach ball stops it
 		private void OnCollisionEnter2D(Collision2D other)
 		{
+			if (other.gameObject.CompareTag("Wall"))
+			{
+				var body = GetComponent<Rigidbody2D>();
+				oldDir = body.velocity;
+				body.velocity = Vector2.Reflect(oldDir, other.contacts[0].normal);
+				transform.up = body.velocity;
+				bounceCount++;
+				BallHitController.Instance?.PlayBulletEffects(true);
+			}
+			else if (BallHitController.Instance != null && other.gameObject == BallHitController.Instance.beachBall)
+			{
+				BulletHitSoftPadding(other.contacts[0].point);
+			}
 		}
 
+		// The bullet, that has pushed the ball through its soft padding, splashes on it
 		public void BulletHitSoftPadding(Vector2 _contactPoint)
 		{
+			contactPoint = _contactPoint;
+			Instantiate(splashFX, contactPoint, splashFX.transform.rotation);
+			BallHitController.Instance.PlayBulletEffects(false);
+			Destroy(gameObject);
 		}
+
+		[Tooltip("How much a hit of this bullet pushes and spins the beach ball, 0 to 1")]
+		[Range(0f, 1f)]
+		public float SpinValue;
 
 		[SerializeField]
 		private float bulletLifeTime;

@@ -7,18 +7,36 @@ namespace CalveNor.TalviDex.BallHit
 	{
 		private void Update()
 		{
+			RotateShip();
 		}
 
 		public void Start()
 		{
+			redInput = cannonRed.GetComponent<InputValidation>();
+			blueInput = cannonBlue.GetComponent<InputValidation>();
+			multiplier = 1f;
+			canRotate = canRedSpin = canBlueSpin = true;
 		}
 
+		// Turns each cannon that may spin by spinSpeed degrees a second; the ducks' shadows turn with them
 		public void RotateShip()
 		{
+			if (!canRotate)
+				return;
+			var spin = spinSpeed * multiplier * Time.deltaTime;
+			if (canRedSpin && redInput.RotateValidation())
+				cannonRed.transform.Rotate(0f, 0f, spin);
+			if (canBlueSpin && blueInput.RotateValidation())
+				cannonBlue.transform.Rotate(0f, 0f, spin);
+			redShadowDuck.transform.rotation = cannonRed.transform.rotation;
+			blueShadowDuck.transform.rotation = cannonBlue.transform.rotation;
 		}
 
+		// After a goal the cannons stop, and get back to full speed in time seconds along the smoothSetUp curve
 		public void RestartMatch(float time)
 		{
+			multiplier = 0f;
+			LeanTween.value(gameObject, value => multiplier = value, 0f, 1f, time).setEase(CurvaAnimazione.TipoCurva(smoothSetUp));
 		}
 
 		[Range(0f, 100f)]

@@ -6,14 +6,20 @@ namespace CalveNor.TalviDex.BallHit
 	{
 		private void Start()
 		{
+			particleEffect.Play();
 		}
 
+		// When the effect is over its object goes
 		private void Update()
 		{
+			if (!isOver && !particleEffect.isPlaying)
+				DestroyParticleObject();
 		}
 
 		public void DestroyParticleObject()
 		{
+			isOver = true;
+			Destroy(gameObject);
 		}
 
 		[SerializeField]

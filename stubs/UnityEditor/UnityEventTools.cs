@@ -1,0 +1,10 @@
+// Stand-in for Unity's UnityEditor.Events.UnityEventTools (Unity editor): links an event to an object's method as the inspector does.
+using UnityEngine.Events;
+
+namespace UnityEditor.Events
+{
+    public static class UnityEventTools
+    {
+        public static void AddPersistentListener(UnityEvent unityEvent, UnityAction call) => unityEvent.AddPersistentCall(call);
+    }
+}
