@@ -51,10 +51,10 @@ namespace Host
             return trottola;
         }
 
-        private static void Joystick<T>(string nome, Canvas canvas, float y) where T : JoystickMobile
+        private static T Joystick<T>(string nome, Canvas canvas, float y, float x = 0) where T : JoystickMobile
         {
             var oggetto = OggettoUI(nome, canvas.transform);
-            ((RectTransform)oggetto.transform).anchoredPosition = new Vector2(0, y);
+            ((RectTransform)oggetto.transform).anchoredPosition = new Vector2(x, y);
             ((RectTransform)oggetto.transform).sizeDelta = new Vector2(300, 300);
             var joystick = oggetto.AddComponent<T>();
             joystick.tipoJoystick = JoystickMobile.TipoJoystick.Statico;
@@ -63,6 +63,7 @@ namespace Host
             joystick.triggerJoystick = OggettoUI("Trigger", oggetto.transform);
             joystick.limitatoreDistanzaMassima = (RectTransform)OggettoUI("Limitatore", oggetto.transform).transform;
             joystick.manopola = (RectTransform)OggettoUI("Manopola", oggetto.transform).transform;
+            return joystick;
         }
     }
 }

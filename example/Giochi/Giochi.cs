@@ -20,6 +20,7 @@ namespace Host
             ("Basket", "basket", 2, Basket),
             ("Bombarda", "bombarda", 2, Bombarda),
             ("BallHit", "ballhit", 2, BallHit),
+            ("Calcio", "calcio", 2, Calcio),
         };
 
         private static List<Gioco> tutti;

@@ -112,6 +112,16 @@ public class Box
 		zMassima = Mathf.Max(verticeAngoloUno.z, verticeAngoloDue.z);
 	}
 
+	/// <summary>
+	/// Il box prende i limiti nel mondo del collider 2D
+	/// </summary>
+	public void SetCollider2DBox(BoxCollider2D collider)
+	{
+		tipoBox = Box.TipoBox.Vertici;
+		verticeAngoloUno = collider.bounds.min;
+		verticeAngoloDue = collider.bounds.max;
+	}
+
 	public bool IsPositionInside(Vector3 position)
 	{
 		Aggiorna();

@@ -24,6 +24,9 @@ namespace CalveNor.TalviDex.Calcio{
         private float timerAggiornamento;
         private bool matchInCorso; //Serve per capire se la partita è in corso oppure no
         private bool finished; // Se è vero vuol dire che un giocatore ha fatto vittoria
+        public GameObject tempoMobileFoot; //La scritta del tempo regolamentare
+        public GameObject supplementareMobileFoot; //La scritta dei tempi supplementari
+        private PartitaSaveData datiSalvataggio => PartitaSaveData.current; //I dati salvati delle partite
 	
         public override void Start() {
             base.Start();
@@ -31,6 +34,7 @@ namespace CalveNor.TalviDex.Calcio{
         }
         
         public override void Inizializza(){
+            base.Inizializza();
             pallaRigid = palla.GetComponent<Rigidbody2D>();
             for(int i=0; i<squadre.Length; i++){
                 if(datiSalvataggio.HasKey("players_"+(i+1))){
@@ -55,19 +59,20 @@ namespace CalveNor.TalviDex.Calcio{
 			FermaPalla();
             PartitaSaveData datiSalvataggio = PartitaSaveData.current;
             datiSalvataggio.goal++;
-			giocatore.GiocatoreOttieniPunti(datiSalvataggio.puntiGoal);
-            audioManager.SuonaClip(suonoOvazione);
+			AumentaPunteggioGiocatore(giocatore, datiSalvataggio.puntiGoal, false);
+            AudioManager.Instance.Play(suonoOvazione);
 			yield return new WaitForSeconds(0.32f);
             foreach (SquadraCalcio squadra in squadre){
                 GiocatoreCalcio[] giocatori = squadra.giocatoriSquadra;
                 for(int i=0; i<giocatori.Length; i++){
-                    giocatori[i].transform.position = giocatori[i].transform.position;
+                    giocatori[i].Resetta();
                 }
             }
             datiSalvataggio.Save();
 			AttivaPalla();
             matchInCorso=false;
 			yield return new WaitForSeconds(0.32f);
+			matchInCorso = !finished; //Il tempo riprende a scorrere
 			this.isScoringGoal = false;
 			yield break;
 		}
@@ -98,10 +103,10 @@ namespace CalveNor.TalviDex.Calcio{
                     if(timerMatch <= 0){
                         matchInCorso=false;
                         scrittaSecondi.SetText("TIME");
-                        if(squadre[0].controller.punteggio[0] > squadre[0].controller.punteggio[1])
-                            squadre[0].controller.Vittoria();
-                        else if(squadre[0].controller.punteggio[0] < squadre[0].controller.punteggio[1])
-                            squadre[1].controller.Vittoria();
+                        if(GetPunteggioGiocatore(squadre[0].giocatore) > GetPunteggioGiocatore(squadre[1].giocatore))
+                            squadre[0].controller.Vittoria(squadre[0].giocatore);
+                        else if(GetPunteggioGiocatore(squadre[0].giocatore) < GetPunteggioGiocatore(squadre[1].giocatore))
+                            squadre[1].controller.Vittoria(squadre[1].giocatore);
                         else{
                             tempoMobileFoot.SetActive(false);
                             supplementareMobileFoot.SetActive(true);
@@ -122,17 +127,23 @@ namespace CalveNor.TalviDex.Calcio{
             scrittaSecondi.SetText(timerMatch<=0? "TIME" : timerMatch+"");
 		}
 
-        public void Vittoria(){
+        public void Resume(){//Riprende il gioco: la palla riparte dal centro
+            this.isScoringGoal = false;
+            AttivaPalla();
+        }
+
+        public override void Vittoria(Giocatore? giocatore, float tempoAttesa = 0){
             if(!finished){
                 matchInCorso=false;
                 finished = true;
                 scrittaSecondi.SetText("WIN");
-                audioManager.SuonaClip(suonoTriploFischio);
+                AudioManager.Instance.Play(suonoTriploFischio);
                 FermaPalla();
                 squadre[0].ResettaGiocatori();
                 squadre[1].ResettaGiocatori();
                 squadre[1].enabled = false;
                 squadre[0].enabled = false;
+                base.Vittoria(giocatore, tempoAttesa);
             }
         }
     }

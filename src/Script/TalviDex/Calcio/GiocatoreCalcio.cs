@@ -39,7 +39,7 @@ namespace CalveNor.TalviDex.Calcio{
         private bool isRunning; //bool per sapere se il player è fermo o se sta correndo
         private Vector3 posizioneIniziale;
         private string nomeAnimazione;
-        private Box areaPortiere;
+        private Box areaPortiere = new Box();
         private string nomeAnimazioneCorsa;
             
         // Start is called before the first frame update
@@ -63,6 +63,15 @@ namespace CalveNor.TalviDex.Calcio{
 
         // Update is called once per frame
         void Update(){
+            //Corre nella direzione del joystick: la velocità del rigidbody raggiunge quella target, o zero se è fermo
+            isRunning = direzione != Vector2.zero;
+            Vector2 velocitaTarget = Vector2.ClampMagnitude(direzione, 1f) * velocitaMassima;
+            myRigid.velocity = Vector2.Lerp(myRigid.velocity, velocitaTarget, velocitaCorsa * Time.deltaTime);
+            velocitaAttuale = myRigid.velocity.magnitude;
+            if(ruolo == Ruolo.Portiere)//Il portiere non esce dalla sua area
+                myRigid.position = areaPortiere.Clampa(myRigid.position);
+            if(direzione.x != 0f)//Il mesh si gira verso destra o sinistra
+                mesh.localRotation = Quaternion.Lerp(mesh.localRotation, Quaternion.Euler(0f, direzione.x < 0f ? 180f : 0f, 0f), lerpRotazione * Time.deltaTime);
         }
         
         float DistanzaPalla(){

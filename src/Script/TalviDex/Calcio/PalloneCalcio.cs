@@ -24,6 +24,8 @@ namespace CalveNor.TalviDex.Calcio{
 
         // Update is called once per frame
         void Update() {
+            //Il mesh del pallone rotola nella direzione in cui corre, tanto più veloce quanto più corre
+            mesh.Rotate(new Vector3(myRigid.velocity.y, -myRigid.velocity.x, 0f) * velocitaRotazione * Time.deltaTime, Space.World);
         }
 
         void OnCollisionEnter2D(Collision2D collisione){//Serve per rendere le collisioni corrette e trovare angoli di uscita erronei
@@ -43,9 +45,9 @@ namespace CalveNor.TalviDex.Calcio{
 
         void OnTriggerEnter2D(Collider2D collider){
             if(collider.tag == "Portiere"){
-                controller.audioManager.SuonaClip(suonoPalo);
+                AudioManager.Instance.Play(suonoPalo);
             }else{
-                controller.audioManager.SuonaClip(suonoImpatto[UnityEngine.Random.Range(0, suonoImpatto.Length)]);
+                AudioManager.Instance.Play(suonoImpatto[UnityEngine.Random.Range(0, suonoImpatto.Length)]);
             }
         }
     }

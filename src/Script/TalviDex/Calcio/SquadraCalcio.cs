@@ -26,7 +26,16 @@ namespace CalveNor.TalviDex.Calcio{
         }
 
         void Update(){
-            
+            //Ogni giocatore calcia con la potenza del suo modificatore
+            for(int i = 0; i<giocatoriSquadra.Length; i++){
+                giocatoriSquadra[i].modificatorePotenzaGiocatore = modificatoriGiocatori[i];
+            }
+        }
+
+        public void AggiornaGiocatori(){//I giocatori della squadra prendono il giocatore che la controlla
+            for(int i = 0; i<giocatoriSquadra.Length; i++){
+                giocatoriSquadra[i].giocatore = giocatore;
+            }
         }
 
         public void ResettaGiocatori(){

@@ -1,0 +1,34 @@
+using System;
+using UnityEngine;
+
+namespace CalveNor.TalviDex.Calcio{
+
+    /// <summary>
+    /// I dati salvati delle partite di calcio (i goal segnati e i punti che vale un goal) e i valori salvati per chiave,
+    /// come il giocatore di una squadra ("players_1", "players_2"): tutto nei PlayerPrefs.
+    /// </summary>
+    [Serializable]
+    public class PartitaSaveData{
+
+        private const string CHIAVE = "PartitaSaveData";
+
+        public int goal; //I goal segnati in tutte le partite
+        public int puntiGoal = 1; //I punti che vale un goal
+
+        //I dati salvati, o quelli nuovi se non c'è ancora un salvataggio
+        public static PartitaSaveData current => PlayerPrefs.HasKey(CHIAVE) ? JsonUtility.FromJson<PartitaSaveData>(PlayerPrefs.GetString(CHIAVE)) : new PartitaSaveData();
+
+        public void Save(){
+            PlayerPrefs.SetString(CHIAVE, JsonUtility.ToJson(this, false));
+            PlayerPrefs.Save();
+        }
+
+        public bool HasKey(string chiave){
+            return PlayerPrefs.HasKey(chiave);
+        }
+
+        public T GetValue<T>(string chiave){//Il valore salvato col pacchetto di LorrariaFramework.ConvertiInStringa
+            return LorrariaFramework.ConvertiInOggetto<T>(PlayerPrefs.GetString(chiave));
+        }
+    }
+}
