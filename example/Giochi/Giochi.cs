@@ -21,6 +21,7 @@ namespace Host
             ("Bombarda", "bombarda", 2, Bombarda),
             ("BallHit", "ballhit", 2, BallHit),
             ("Calcio", "calcio", 2, Calcio),
+            ("Camaleonti", "camaleonti", 2, Camaleonti),
         };
 
         private static List<Gioco> tutti;

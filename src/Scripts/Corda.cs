@@ -65,6 +65,7 @@ public partial class Corda : MonoBehaviour {
     }
 	
 	void Update () {
+		MuoviFine();
 		InizializzaCorda();
 
 

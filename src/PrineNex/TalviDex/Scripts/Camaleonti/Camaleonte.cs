@@ -41,6 +41,7 @@ namespace CalveNor.TalviDex.Camaleonti
         {
             posizioneInizialeLingua.transform.position = posizioneFinaleLingua.transform.position;
             posizioneDentro = posizioneFinaleLingua.transform.position;
+            triggerTouchable.actionDown += OnPress;
         }
 
         // Update is called once per frame
@@ -49,8 +50,41 @@ namespace CalveNor.TalviDex.Camaleonti
             if (isLinguaFuori) //Orienta la lingua verso la sua estremità
             {
                 lingua.transform.rotation = Quaternion.AngleAxis
-                            (Mathf.Atan2(lingua.fine.transform.position.x - lingua.inizio.transform.position.x, lingua.fine.transform.position.z - lingua.inizio.transform.position.z)
+                            (Mathf.Atan2(lingua.puntoFinale.transform.position.x - lingua.puntoIniziale.transform.position.x, lingua.puntoFinale.transform.position.z - lingua.puntoIniziale.transform.position.z)
                             , Vector3.up);
+
+                //La punta della lingua arriva sulla libellula: è presa
+                if (libellula.isAttiva && Vector3.Distance(lingua.puntoFinale.position, libellula.transform.position) <= libellula.raggio)
+                {
+                    libellula.isAttiva = false;
+                    lingua.OnPoint -= Esci;
+                    Colpisci(libellula.transform.position);
+                }
+            }
+
+            //La libellula è in bocca: finito di ingoiarla la bocca schiocca ed è presa
+            if (controller.isColpito)
+            {
+                controller.delaySchiocciata += Time.deltaTime;
+                if (controller.delaySchiocciata >= controller.timerIngoio)
+                {
+                    controller.isColpito = false;
+                    AudioManager.instance.Play(suonoSchiocco);
+                    controller.PrendiLibellula();
+                }
+            }
+
+            //La CPU fa il camaleonte: tira la lingua a intervalli, mirando alla libellula con la sua precisione
+            if (canLick && controller.CPU && controller.turnoCamaleonte == Giocatore.Blu)
+            {
+                timerFrequenzaCPU += Time.deltaTime;
+                if (timerFrequenzaCPU >= Mathf.Lerp(controller.intervalloFrequenzaCPU.y, controller.intervalloFrequenzaCPU.x, controller.difficoltaCalcolata))
+                {
+                    timerFrequenzaCPU = 0f;
+                    float precisione = Mathf.Lerp(controller.intervalloPrecisioneCPU.x, controller.intervalloPrecisioneCPU.y, controller.difficoltaCalcolata);
+                    Vector3 mira = libellula.transform.position + (Vector3)(UnityEngine.Random.insideUnitCircle * libellula.raggio * 2f * (1f - precisione));
+                    OnPress(new Tocco(Camera.main.WorldToScreenPoint(mira), 0f));
+                }
             }
         }
 
@@ -59,16 +93,17 @@ namespace CalveNor.TalviDex.Camaleonti
         /// </summary>
         public void Entra()
         {
-            controller.controllerLivello.isBloccato = true;
+            controller.canTap = false;
 
             //Settaggi lingua
             lingua.duration = (
                 tentativi == 1 ? controller.tempoLingua :
-                tentativi == 2 ? controller.tempoRidotto.X:
-                controller.tempoRidotto.Y
+                tentativi == 2 ? controller.tempoRidotto.x:
+                controller.tempoRidotto.y
                 );
             lingua.lerpPoint = posizioneFinaleLingua;
             lingua.LinkToVelocity = false;
+            lingua.forwardMode = true;
 
             //Settaggi testa
             testa.LookAt(controller.transform.position);
@@ -79,18 +114,8 @@ namespace CalveNor.TalviDex.Camaleonti
 
         public void Esci()
         {
-            if (VariableManager.fondamentale == "Realtà aumentata" &&
-                VariableManager.secondario != "Difficoltà facile" &&
-                VariableManager.secondario != "Difficoltà media" &&
-                VariableManager.secondario != "Difficoltà difficile" && (GestoreTutorial.Instance == null || GestoreTutorial.Instance.varGenerali.isTutorialEnd) 
-                && timerFrequenzaCPU <= controller.frequenzaMassima.X && 
-                controller.controllerLivello.statoCorrente.Equals(ControllerCamaleonti.STATO_GIOCO.Inizio) && 
-                controller.controllerLivello.isCPU && controller.controllerLivello.turno == ControllerCamaleonti.PLAYER_TURNO.TWO)
-            {
-                controller.controllerLivello.TelecameraTime(3f);
-            }
-
-            controller.controllerLivello.isBloccato = false;
+            lingua.OnPoint -= Esci;
+            controller.canTap = true;
             controller.cowritingSbagliato = StartCoroutine(controller.ChiudeQuandoNonCattura());
             lingua.lerpPoint = posizioneInizialeLingua;
             isLinguaFuori = false;
@@ -113,22 +138,27 @@ namespace CalveNor.TalviDex.Camaleonti
 
         public void OnPress(Tocco tocco)
         {
-            if (tocco.isFromScript || !GameState.Instance.IsPaused() || !(GameState.Instance.gameMode.Equals(GAMEMODES.Battle) || GameState.Instance.gameMode.Equals(GAMEMODES.Tutorial)) ||
-                !ControllerCamaleonti.Instance.blockInput)
+            //Tira chi fa il camaleonte: il dito, o la CPU da script quando il camaleonte è suo
+            if (canLick && controller.canTap && (tocco.isFromScript || !controller.CPU || controller.turnoCamaleonte == Giocatore.Rosso))
             {
-                if (VariableManager.fondamentale == "Realtà aumentata")
-                {
-                    ControllerCamaleonti.Instance.controllerLivello.tintoDiEsterno.isBlocked = true;
-                    ControllerCamaleonti.Instance.controllerLivello.livello.colourWhiteScreenInstance.isBlocked = true;
-                }
+                //La lingua parte verso il punto toccato, sul piano della libellula
+                canLick = false;
+                tentativi++;
+                Ray raggio = Camera.main.ScreenPointToRay(tocco.posizione);
+                new Plane(-raggio.direction, libellula.transform.position).Raycast(raggio, out float distanza);
+                posizioneFinaleLingua.position = raggio.GetPoint(distanza);
+                Entra();
+                lingua.OnPoint -= Esci;
+                lingua.OnPoint += Esci;
             }
         }
 
         void Ingoia()
         {
+            lingua.OnPoint -= Ingoia;
             isLinguaFuori = false;
             lingua.transform.rotation = Quaternion.AngleAxis
-                            (Mathf.Atan2(lingua.fine.transform.position.x - lingua.inizio.transform.position.x, lingua.fine.transform.position.z - lingua.inizio.transform.position.z)
+                            (Mathf.Atan2(lingua.puntoFinale.transform.position.x - lingua.puntoIniziale.transform.position.x, lingua.puntoFinale.transform.position.z - lingua.puntoIniziale.transform.position.z)
                             , Vector3.up);
 
             lingua.duration = controller.timerIngoio;
