@@ -22,6 +22,7 @@ namespace Host
             ("BallHit", "ballhit", 2, BallHit),
             ("Calcio", "calcio", 2, Calcio),
             ("Camaleonti", "camaleonti", 2, Camaleonti),
+            ("Diamante", "diamante", 2, Diamante),
         };
 
         private static List<Gioco> tutti;

@@ -35,6 +35,17 @@ namespace CalveNor.TalviDex.Diamante
         public bool isRitornando = false;
         private bool diamantePreso = false;
 
+        [Header("Presa")]
+        [Tooltip("La mano è arrivata alla teca e la tiene")]
+        public bool isDestra;
+        [Tooltip("Quanto stringe la mano: sale a ogni frame in cui il dito la tiene a teca alzata")]
+        public int pressione;
+
+        /// <summary>
+        /// La presa è chiusa: la mano stringe o tiene il diamante
+        /// </summary>
+        public bool presaBlocca => pressione > 0 || diamantePreso;
+
         private Vector3 posizioneManoIniziale;
 
         // Start is called before the first frame update
@@ -46,6 +57,33 @@ namespace CalveNor.TalviDex.Diamante
         public void OnPress(Tocco tocco)
         {
             Prendi();
+        }
+
+        /// <summary>
+        /// A teca alzata la mano che la tiene stringe e segue il dito: tirandola indietro si porta via il diamante
+        /// </summary>
+        public void OnKeep(Tocco tocco)
+        {
+            if (!isDestra || !controllerDiamante.isTecaAlzata)
+                return;
+
+            pressione++;
+            transform.position = new Vector3(tocco.pointOnClipPlane.x, transform.position.y, transform.position.z);
+        }
+
+        public void OnRelease(Tocco tocco)
+        {
+            pressione = 0;
+        }
+
+        /// <summary>
+        /// La mano stringe il diamante e lo porta con sé, o lo lascia dove va riportato
+        /// </summary>
+        public void Diamante(bool preso)
+        {
+            diamantePreso = preso;
+            controllerDiamante.diamante.SetParent(preso ? posizioneDiamante : posizioneRiportoDiamante, false);
+            controllerDiamante.diamante.localPosition = Vector3.zero;
         }
 
         public void Prendi()
@@ -60,7 +98,7 @@ namespace CalveNor.TalviDex.Diamante
         private IEnumerator CoroutinePrendi()
         {
             controllerDiamante.PrendiLeTeche();
-            GameManagerDiamante.instance.PrendeTecheDaiGiocatori();
+            controllerDiamante.PrendeTecheDaiGiocatori();
 
             float tempo = 0;
             float durataAnimazione = curvaAnimazionePrendi[curvaAnimazionePrendi.length - 1].time;
@@ -84,7 +122,7 @@ namespace CalveNor.TalviDex.Diamante
                 AudioManager.Instance.Play(suonoTeca[Random.Range(0, suonoTeca.Length)]);
             }
 
-            GameManagerDiamante.instance.PrendiTeca(giocatore, !controllerDiamante.isVuoto);
+            controllerDiamante.PrendiTeca(giocatore, !controllerDiamante.isVuoto);
         }
 
         public void Ritorna(bool piano = false)

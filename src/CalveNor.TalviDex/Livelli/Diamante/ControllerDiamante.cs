@@ -27,6 +27,8 @@ namespace CalveNor.TalviDex.Diamante
         [SerializeField] public Transform diamante;
         [SerializeField] public Transform[] raggi;
         [SerializeField] public AudioClip suonoDiamantePreso;
+        [SerializeField] public ParticleSystem monete;
+        [SerializeField] public ParticleSystem migliaiaDiDiamanti;
 
 
         [SerializeField][ButtonInspector] private bool inspector_bottone_13;
@@ -45,6 +47,7 @@ namespace CalveNor.TalviDex.Diamante
         private Vector3 posizioneDiamanteIniziale;
         private float scalaDiamanteIniziale;
         private float scalaRaggiIniziale;
+        [ReadOnly] public int playerCount;
 
         //  ███████╗████████╗ █████╗ ██████╗ ████████╗
         //  ██╔════╝╚══██╔══╝██╔══██╗██╔══██╗╚══██╔══╝██
@@ -64,6 +67,8 @@ namespace CalveNor.TalviDex.Diamante
             scalaDiamanteIniziale = diamante.localScale.x;
             scalaRaggiIniziale = raggi[1].localScale.x; // Lo 0 è la freccia degli obbiettivi, quindi prendiamo dal raggio 1
 
+            // Il diamante si stacca quando le mani tornano alla distanza da cui partono (la soglia minima resta zero)
+            sogliaMassimaAlzaTeca = Mathf.Abs(manoBlu.transform.position.x - manoRossa.transform.position.x);
             sogliaAlzaTeca = Mathf.Abs(sogliaMassimaAlzaTeca - sogliaMinimaAlzaTeca);
         }
 
@@ -86,7 +91,7 @@ namespace CalveNor.TalviDex.Diamante
             {
                 // Mentre la teca è alzata, vediamo se giocatore CPU sinistro vuole prendere il diamante
                 // L'idea alla base è che la sua velocità aumenti in modo proporzionale rispetto al suo distaccarsi dalla teca di partenza
-                if (timerAlzaTeca <= sogliaAlzaTeca && gameManager.impostazioni.numeroGiocatori == 1)
+                if (timerAlzaTeca <= sogliaAlzaTeca && CPU)
                 {
                     if (!manoRossa.presaBlocca)
                     {
@@ -109,11 +114,11 @@ namespace CalveNor.TalviDex.Diamante
                     {
                         if (!manoBlu.presaBlocca)
                         {
-                            Vittoria(gameManager.giocatoreRosso);
+                            Vittoria(Giocatore.Rosso);
                         }
                         else
                         {
-                            Vittoria(gameManager.giocatoreBlu);
+                            Vittoria(Giocatore.Blu);
                         }
                     }
 
@@ -235,7 +240,7 @@ namespace CalveNor.TalviDex.Diamante
 
             float time = 0;
             float teca_x = teca.transform.position.x;
-            float teca_y = teca.transform.position.y;
+            float teca_y = posizioneTecaIniziale.y;
             float teca_z = teca.transform.position.z;
 
             while (time < 1f)
@@ -272,7 +277,7 @@ namespace CalveNor.TalviDex.Diamante
 
             mano.Diamante(true);
             GenerazioneMonete(mano.transform.position);
-            gameManager.controller.playSound(suonoDiamantePreso);
+            AudioManager.Instance.Play(suonoDiamantePreso);
         }
 
         public void DiamanteScompari(ManoDiamante mano)
@@ -299,7 +304,7 @@ namespace CalveNor.TalviDex.Diamante
         {
             GenerazioneMonete(manoRossa.transform.position);
 
-            gameManager.InizializzaVittoria(giocatore);
+            InizializzaVittoria(giocatore);
         }
 
 
@@ -313,7 +318,95 @@ namespace CalveNor.TalviDex.Diamante
         {
             yield return new WaitForSeconds(0.5f);
 
-            gameManager.Resetta();
+            Resetta();
+        }
+
+
+
+
+
+
+
+
+        /// <summary>
+        /// Il diamante è già stato preso: la teca è vuota
+        /// </summary>
+        public bool isVuoto => diamantePreso;
+
+        /// <summary>
+        /// Una mano parte verso la teca: contro la CPU parte anche la sua mano
+        /// </summary>
+        public void PrendiLeTeche()
+        {
+            if (CPU) manoRossa.Prendi();
+        }
+
+        /// <summary>
+        /// Le mani ripartono verso la teca con la presa aperta
+        /// </summary>
+        public void PrendeTecheDaiGiocatori()
+        {
+            manoRossa.pressione = manoBlu.pressione = 0;
+        }
+
+        /// <summary>
+        /// La mano del giocatore è arrivata alla teca: la tiene se sotto c'è il diamante
+        /// </summary>
+        public void PrendiTeca(Giocatore giocatore, bool piena)
+        {
+            (giocatore == Giocatore.Rosso ? manoRossa : manoBlu).isDestra = piena;
+        }
+
+        public void AttivaMigliaiaDiDiamanti()
+        {
+            migliaiaDiDiamanti.Play();
+        }
+
+        public void SpegniMigliaiaDiDiamanti()
+        {
+            migliaiaDiDiamanti.Stop();
+        }
+
+        private void GenerazioneMonete(Vector3 posizione)
+        {
+            monete.transform.position = posizione;
+            monete.Play();
+        }
+
+        /// <summary>
+        /// Chi ha portato via il diamante prende il punto: le mani lasciano la teca, che torna giù, e la manche riparte
+        /// </summary>
+        public void InizializzaVittoria(Giocatore giocatore)
+        {
+            manoRossa.isDestra = manoBlu.isDestra = false;
+            MettiTeca();
+            StartCoroutine(CoroutineResetta());
+            AumentaPunteggioGiocatore(giocatore);
+        }
+
+        /// <summary>
+        /// Rimette la manche al via (una volta sola, anche se chiamata più volte): il diamante torna sotto la teca,
+        /// la teca si riabbassa e le mani tornano indietro con la presa aperta
+        /// </summary>
+        public void Resetta()
+        {
+            if (!isTecaAlzata && !diamantePreso && !manoRossa.isDestra && !manoBlu.isDestra)
+                return;
+
+            DiamanteScompari(manoRossa);
+            DiamanteScompari(manoBlu);
+            diamante.position = posizioneDiamanteIniziale;
+            diamante.localScale = Vector3.one * scalaDiamanteIniziale;
+            for (int i = 1; i < raggi.Length; i++)
+                raggi[i].localScale = Vector3.one * scalaRaggiIniziale;
+
+            if (isTecaAlzata)
+                MettiTeca();
+            timerAlzaTeca = 0;
+            PrendeTecheDaiGiocatori();
+            manoRossa.isDestra = manoBlu.isDestra = false;
+            manoRossa.Ritorna();
+            manoBlu.Ritorna();
         }
     }
 }
