@@ -71,6 +71,9 @@ namespace Host
         /// </summary>
         public static void ScegliGioco(string titolo, Difficolta? difficolta)
         {
+            // Unity semina il suo generatore all'avvio; l'host lo semina alla scelta del gioco, così gli stessi passi
+            // trovano le stesse scelte a caso (i pezzi del Block Puzzle)
+            UnityEngine.Random.InitState(0);
             Passi.Tap(Passi.Trova(titolo));
             Frames.Run(0.5f);
             if (Controller.Instance.giocoSelezionato.numeroGiocatori == 1) Passi.Tap(Passi.Trova("Gioca"));
@@ -93,7 +96,7 @@ namespace Host
         }
 
         /// <summary>
-        /// I punti della partita, le vittorie e il vincitore come li tiene il Controller
+        /// I punti della partita, le vittorie e il vincitore come li tiene il Controller (a un giocatore: i punti e la fine)
         /// </summary>
         public static string Risultato()
         {
@@ -102,6 +105,8 @@ namespace Host
             var vincitore = controller.vittoriaRossa.activeSelf ? "Rosso"
                 : controller.vittoriaBlu.activeSelf ? "Blu"
                 : controller.vittoriaNone.activeSelf ? "pareggio" : "nessuno";
+            if (controller.giocoSelezionato != null && controller.giocoSelezionato.numeroGiocatori == 1)
+                return $"Punti: {controller.scrittaPuntiSingle.text} | Partita finita: {(livello != null && livello.vinto ? "sì" : "no")}";
             var punti = livello != null ? $"Punti: Rosso {livello.punteggioRosso} - Blu {livello.punteggioBlu} | " : "";
             return $"{punti}Vittorie: Rosso {controller.redWinsCount} - Blu {controller.blueWinsCount} | Vincitore: {vincitore}";
         }

@@ -23,6 +23,7 @@ namespace Host
             ("Calcio", "calcio", 2, Calcio),
             ("Camaleonti", "camaleonti", 2, Camaleonti),
             ("Diamante", "diamante", 2, Diamante),
+            ("BlockPuzzle", "blockpuzzle", 1, BlockPuzzle),
         };
 
         private static List<Gioco> tutti;

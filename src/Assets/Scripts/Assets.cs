@@ -508,9 +508,33 @@ namespace CalveNor.TalviDex.BlockPuzzle
     [Serializable]
     public class PieceInfo
     {
-        public List<UnityEngine.Vector2Int> shape;
+        // Le caselle del pezzo: spostamenti dalla casella perno (0, 0) lungo le colonne (x) e le righe (y) della griglia
+        public List<UnityEngine.Vector2Int> cells;
         public Difficolta difficulty;
         [UnityEngine.TextArea] public string format;
+
+        public int size => cells.Count;
+
+        // La forma come la legge il controller: la casella (x, y) è shape[y - yMin, xMax - x], il perno è in pivot
+        public bool[,] shape
+        {
+            get
+            {
+                var (min, max) = Estremi();
+                var forma = new bool[max.y - min.y + 1, max.x - min.x + 1];
+                foreach (var cella in cells) forma[cella.y - min.y, max.x - cella.x] = true;
+                return forma;
+            }
+        }
+
+        public UnityEngine.Vector2Int pivot => -Estremi().min;
+
+        private (UnityEngine.Vector2Int min, UnityEngine.Vector2Int max) Estremi()
+        {
+            var (min, max) = (cells[0], cells[0]);
+            foreach (var cella in cells) (min, max) = (UnityEngine.Vector2Int.Min(min, cella), UnityEngine.Vector2Int.Max(max, cella));
+            return (min, max);
+        }
     }
 }
 #endregion Grid.cs

@@ -40,5 +40,10 @@ namespace CalveNor.TalviDex.BlockPuzzle
         private Color colorBig;
 
         public bool isHighlighted;
+
+        public void SetAvailable(bool available)
+        {
+            spriteRenderer.color = available ? originalColor : unavailableColor;
+        }
     }
 }

@@ -36,5 +36,8 @@ namespace UnityEngine.Rendering.Universal
             get { return m_MsaaSampleCount; }
             set { m_MsaaSampleCount = value >= 8 ? 8 : value >= 4 ? 4 : value >= 2 ? 2 : 1; }
         }
+
+        // The color grading lookup texture.
+        public Texture colorGradingLut { get; set; }
     }
 }

@@ -15,6 +15,15 @@ namespace CalveNor.TalviDex.BlockPuzzle
     {
         public static BlockPuzzleController instance;
 
+        // Il gioco del gestore, il punteggio della partita e il record, il messaggio della serie
+        private BloccoGioco livello;
+        private HighscoreDataBlock score;
+        private int maxScore;
+        private int difficolta;
+        private float scorePieceLeft;
+        private int popping;
+        public TMP_Text scoreMessage;
+
         public Camera myCamera;
 
         public GameObject tile;
@@ -132,7 +141,7 @@ namespace CalveNor.TalviDex.BlockPuzzle
         public override void Start()
         {
             base.Start();
-            checkTutorial();
+            TutorialHandler.TryHandleCurrent(TutorialHandler.Mode.Standard);
 
             //MigrateOldData
             MigrateOldData();
@@ -154,6 +163,8 @@ namespace CalveNor.TalviDex.BlockPuzzle
             right.localPosition = new Vector3(SKScreen.getScreenWorldBounds().tr.x / 2, middle.localPosition.y, 11);
             (right.position, right.eulerAngles) = (left.position, left.eulerAngles);
             right.localScale = new Vector3(-1, 1, 1);
+            // Finché non c'è la griglia, lo spazio per lei è lo schermo
+            (bottomLeft, topRight) = SKScreen.getScreenWorldBounds();
         }
 
         public override void Inizializza()
@@ -196,6 +207,7 @@ namespace CalveNor.TalviDex.BlockPuzzle
             textRectTransform.localScale = new Vector3(scoreBackgroundLocalScaleY, scoreBackgroundLocalScaleY, scoreBackgroundLocalScaleY);
             textRectTransform.position = scoreRectTransform.position + new Vector3(0, textRectTransform.rect.height * scoreBackgroundLocalScaleY / 2, 0);
             (bottomLeft, topRight) = GridCell.CreateGrid(gridParent, difficultyInfo, scale, color1, color2, gridDistance);
+            slots = GridCell.Slots(gridParent, (int)difficultyInfo);
             if (GestoreNew.GetDifficoltaBlockPuzzle() == 0) elementScale = (elementScale - scale) / topRight.y - (margin);
             else
             {
@@ -302,6 +314,10 @@ namespace CalveNor.TalviDex.BlockPuzzle
 
         public void TryGameOver()
         {
+            // Finita solo quando nessun pezzo entra più nella griglia, a caselle scoppiate
+            UpdatePiecesAvailability();
+            if (!canTap || popping > 0 || alivePieces.Count == 0 || alivePieces.Any(it => it.isAvailable)) return;
+            canTap = false;
             if (Application.isPlaying && isActiveAndEnabled)
                 StartCoroutine(TryGameOverRoutine());
             else
@@ -405,11 +421,19 @@ namespace CalveNor.TalviDex.BlockPuzzle
             StartCoroutine(SKUnityToolkit.LeanTween.scale3D(frame, frame.transform.localScale, fadeOutDuration, (x, t) => x.localScale = t, fadeOutCurve));
             solveParticle.SetActive(true);
             yield return new WaitForSeconds(2);
-            SoundController.Instance.PlayPuntata(gameOverSound, 1);
+            AudioManager.Instance.Play(gameOverSound, 1);
             gameOver.SetActive(true);
 
             scoreCanvas.gameObject.SetActive(false);
             myCamera.enabled = true;
+            GameFinishedSingle(Models.GameFinishedState.SINGLE_GAME_OVER, false);
+        }
+
+        // Fuori dal ciclo dei frame la fine della partita avviene tutta subito
+        private void TryGameOverCall()
+        {
+            var routine = TryGameOverRoutine();
+            while (routine.MoveNext()) { }
         }
 
         public void CheckPiece(Slot slot, Piece piece)
@@ -418,8 +442,8 @@ namespace CalveNor.TalviDex.BlockPuzzle
 
             if (Place(slot, piece))
             {
-                SoundController.Instance.PlayPuntata(dropPieceSound, 1);
-                Vibrations.vibrate();
+                AudioManager.Instance.Play(dropPieceSound, 1);
+                Handheld.Vibrate();
                 scorePieceLeft
                     = GestoreNew.GetDifficoltaBlockPuzzle() == 0 ?
                           slots.Cast<Slot>().Count(it => it.isTaken()) :
@@ -429,7 +453,7 @@ namespace CalveNor.TalviDex.BlockPuzzle
                               difficulty[GestoreNew.GetDifficoltaBlockPuzzle()] * difficulty[GestoreNew.GetDifficoltaBlockPuzzle()] - slots.Cast<Slot>().Count(it => it.isTaken())
                           - (alivePieces.Count > 0 ? alivePieces.Sum(it => it.pieceInfo.size) : 1);
             }
-            else SoundController.Instance.PlayPuntata(returnPieceSound, 0.8F);
+            else AudioManager.Instance.Play(returnPieceSound, 0.8F);
         }
 
         public void CheckScore()
@@ -479,7 +503,6 @@ namespace CalveNor.TalviDex.BlockPuzzle
             var slotsToPop = new HashSet<Slot>();
             slotsToPop.UnionWith(rowDrops);
             slotsToPop.UnionWith(columnDrops);
-            slotsToPop.UnionWith(alivePieces.First(it => it.isSelected).slotsToPop.ToArray());
 
             var pivotSlot = alivePieces.First(it => it.isSelected).slotsToPop.ToList()[0];
 
@@ -500,6 +523,7 @@ namespace CalveNor.TalviDex.BlockPuzzle
                 CreatePieces();
             }
             else Streak(pivotSlot.transform.position, turns <= difficulty[GestoreNew.GetDifficoltaBlockPuzzle()]);
+            controller.PuntoSingle(score.total);
             UpdatePiecesAvailability();
             StartCoroutine(TryGameOverDelayed(delayBeforeAnimation + slotsToPop.Count * delayBetweenPops));
         }
@@ -524,7 +548,7 @@ namespace CalveNor.TalviDex.BlockPuzzle
 
         public bool Place(Slot slot, Piece piece)
         {
-            if (!piece.availability)
+            if (!piece.isAvailable)
                 return false;
             var pivotSlot = slots.Cast<Slot>().First(it => it == slot);
             var slotsToTop = new Slot[piece.pieceInfo.shape.GetLength(0), piece.pieceInfo.shape.GetLength(1)];
@@ -532,7 +556,7 @@ namespace CalveNor.TalviDex.BlockPuzzle
                 return false;
             var pivotX = -1;
             var pivotY = -1;
-            for (var y = piece.pieceInfo.shape.GetLength(1) - 1, sy = 0; y >= 0; y--, sy++)
+            for (int y = piece.pieceInfo.shape.GetLength(1) - 1, sy = 0; y >= 0; y--, sy++)
             {
                 for (var x = 0; x < piece.pieceInfo.shape.GetLength(0); x++)
                 {
@@ -566,7 +590,7 @@ namespace CalveNor.TalviDex.BlockPuzzle
             ScoreInformation scoreInformation = GetScoreMessageColorSound(turns + 1 < difficulty[GestoreNew.GetDifficoltaBlockPuzzle()]);
             scoreMessage.text = scoreInformation.text;
             scoreMessage.color = scoreInformation.color;
-            SoundController.Instance.PlayPuntata(scoreInformation.audioClip, 1);
+            AudioManager.Instance.Play(scoreInformation.audioClip, 1);
             return true;
         }
 
@@ -574,10 +598,10 @@ namespace CalveNor.TalviDex.BlockPuzzle
         {
             int threshold = (int)PlayerPrefs.GetFloat("LastStreakReached", 0) + 1;
             int limitNoStreak = 20 / (int)difficulty[GestoreNew.GetDifficoltaBlockPuzzle()];
-            return turns >= limitNoStreak ? new ScoreInformation(comboString.Stringa, comboColor, comboScoreSound)
-                   : streak < threshold                ? new ScoreInformation(streakString.Stringa + (threshold - streak), streakColors[streakColors.Length - 1], streakScoreSound)
-                   : streak - threshold < streakSizes.Length ? new ScoreInformation(streakString.Stringa + (streak - threshold), streakColors[streak - threshold], streakScoreSound)
-                   : new ScoreInformation(streakString.Stringa, streakColors[streakColors.Length - 1], streakScoreSound);
+            return turns >= limitNoStreak ? new ScoreInformation(comboString.GetStringaTradotta(), comboColor, comboScoreSound)
+                   : streak < threshold                ? new ScoreInformation(streakString.GetStringaTradotta() + (threshold - streak), streakColors[streakColors.Length - 1], streakScoreSound)
+                   : streak - threshold < streakSizes.Length ? new ScoreInformation(streakString.GetStringaTradotta() + (streak - threshold), streakColors[streak - threshold], streakScoreSound)
+                   : new ScoreInformation(streakString.GetStringaTradotta(), streakColors[streakColors.Length - 1], streakScoreSound);
         }
 
         public void Streak(Vector2 piecePosition, bool combo)
@@ -599,7 +623,7 @@ namespace CalveNor.TalviDex.BlockPuzzle
                 streakText.color = comboColor;
                 streakText.gameObject.GetComponents<QualityColore>().ForEach(it => it.setImpostazioniQualita());
                 streakText.text = "";
-                SoundController.Instance.PlayPuntata(comboScoreSound, 1);
+                AudioManager.Instance.Play(comboScoreSound, 1);
                 yield return new WaitForSeconds(streakFadeDuration);
             }
             else
@@ -610,7 +634,7 @@ namespace CalveNor.TalviDex.BlockPuzzle
                     streakObject.transform.position = new Vector3(topRight.x + scale * (31F / 32F), scoreRectTransform.position.y, 0);
                     streakText.color = streakColors[streakColors.Length - 1];
                     streakText.gameObject.GetComponents<QualityColore>().ForEach(it => it.setImpostazioniQualita());
-                    streakText.text = $"{streakString.Stringa}{(threshold - streak)}";
+                    streakText.text = $"{streakString.GetStringaTradotta()}{(threshold - streak)}";
                     StartCoroutine(SKUnityToolkit.LeanTween.scale3D(streakObject, new Vector3(streakSizes[streakSizes.Length - 1], streakSizes[streakSizes.Length - 1]), streakScaleDuration, (x, t) => x.localScale = t, streakScaleCurve));
                     yield return new WaitForSeconds(streakScaleDuration);
                     yield return new WaitForSeconds(streakStayDuration);
@@ -625,7 +649,7 @@ namespace CalveNor.TalviDex.BlockPuzzle
                         streakObject.transform.position = new Vector3(topRight.x + scale * (31F / 32F), scoreRectTransform.position.y, 0);
                         streakText.color = streakColors[streak - threshold];
                         streakText.gameObject.GetComponents<QualityColore>().ForEach(it => it.setImpostazioniQualita());
-                        streakText.text = $"{streakString.Stringa}{(streak - threshold)}";
+                        streakText.text = $"{streakString.GetStringaTradotta()}{(streak - threshold)}";
                         StartCoroutine(SKUnityToolkit.LeanTween.scale3D(streakObject, new Vector3(streakSizes[streak - threshold], streakSizes[streak - threshold]), streakScaleDuration, (x, t) => x.localScale = t, streakScaleCurve));
                         yield return new WaitForSeconds(streakScaleDuration);
                         yield return new WaitForSeconds(streakStayDuration);
@@ -638,7 +662,7 @@ namespace CalveNor.TalviDex.BlockPuzzle
                         streakObject.transform.position = new Vector3(topRight.x + scale * (31F / 32F), scoreRectTransform.position.y, 0);
                         streakText.color = streakColors[streakColors.Length - 1];
                         streakText.gameObject.GetComponents<QualityColore>().ForEach(it => it.setImpostazioniQualita());
-                        streakText.text = $"{streakString.Stringa}";
+                        streakText.text = $"{streakString.GetStringaTradotta()}";
                         StartCoroutine(SKUnityToolkit.LeanTween.scale3D(streakObject, new Vector3(streakSizes[streakSizes.Length - 1], streakSizes[streakSizes.Length - 1]), streakScaleDuration, (x, t) => x.localScale = t, streakScaleCurve));
                         yield return new WaitForSeconds(streakScaleDuration);
                         yield return new WaitForSeconds(streakStayDuration);
@@ -647,9 +671,9 @@ namespace CalveNor.TalviDex.BlockPuzzle
                     }
                 }
             }
-            if (streak >= threshold && streak - threshold == streakSizes.Length / 2) SoundController.Instance.PlayPuntata(streakScoreSound, 1);
+            if (streak >= threshold && streak - threshold == streakSizes.Length / 2) AudioManager.Instance.Play(streakScoreSound, 1);
             else if (streak < threshold)
-                SoundController.Instance.PlayPuntata(streakScoreSound, (float)(new List<float> { 0.75F, 0.875F, 1 }[(int)(difficultyInfo - 2)] * Math.Pow(2, streak / 12F)));
+                AudioManager.Instance.Play(streakScoreSound, (float)(new List<float> { 0.75F, 0.875F, 1 }[GestoreNew.GetDifficoltaBlockPuzzle()] * Math.Pow(2, streak / 12F)));
         }
 
         public List<Slot> CheckCombo(Vector2Int min, Vector2Int max)
@@ -693,6 +717,7 @@ namespace CalveNor.TalviDex.BlockPuzzle
         private IEnumerator ScoreAnimationRoutine(Dictionary<int, List<Slot>> distSlot)
         {
             int[] keys = distSlot.Keys.OrderBy(it => it).ToArray();
+            popping++;
             yield return new WaitForSeconds(delayBeforeAnimation);
             foreach (int key in keys)
             {
@@ -716,6 +741,7 @@ namespace CalveNor.TalviDex.BlockPuzzle
                     slot.setIsTaken(false);
                 }
             }
+            if (--popping == 0) TryGameOver();
         }
 
         public void SetTiles(Piece piece, Slot slot)
@@ -737,7 +763,7 @@ namespace CalveNor.TalviDex.BlockPuzzle
                 {
                     if (piece.pieceInfo.shape[x, y])
                     {
-                        var xIndex = slot.index.x + y - piece.pieceInfo.pivot.x;
+                        var xIndex = slot.index.x + (piece.pieceInfo.shape.GetLength(1) - 1 - y) - piece.pieceInfo.pivot.x;
                         var yIndex = slot.index.y + x - piece.pieceInfo.pivot.y;
                         var outOfBounds = xIndex < 0 || yIndex < 0 || xIndex >= slots.GetLength(0) || yIndex >= slots.GetLength(1);
                         if (outOfBounds)
@@ -816,6 +842,13 @@ namespace CalveNor.TalviDex.BlockPuzzle
         public void ReturnToMenu()
         {
             StartCoroutine(returnMenu());
+        }
+
+        // Torna al menu principale: il Controller chiude il gioco
+        private IEnumerator returnMenu()
+        {
+            yield return null;
+            controller.ChiudiScena();
         }
 
         private void MigrateOldData()
