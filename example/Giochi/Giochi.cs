@@ -24,6 +24,7 @@ namespace Host
             ("Camaleonti", "camaleonti", 2, Camaleonti),
             ("Diamante", "diamante", 2, Diamante),
             ("BlockPuzzle", "blockpuzzle", 1, BlockPuzzle),
+            ("Bowling", "bowling", 2, Bowling),
         };
 
         private static List<Gioco> tutti;

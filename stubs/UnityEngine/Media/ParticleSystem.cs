@@ -194,6 +194,13 @@ namespace UnityEngine
 
         public MainModule main => new MainModule { m_ParticleSystem = this };
 
+        /// <summary>The older shortcut for main.startColor (a plain colour).</summary>
+        public Color startColor
+        {
+            get { return m_StartColor.color; }
+            set { m_StartColor = value; }
+        }
+
         public EmissionModule emission => new EmissionModule { m_ParticleSystem = this };
 
         public TrailModule trails => new TrailModule { m_ParticleSystem = this };

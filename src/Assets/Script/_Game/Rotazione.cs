@@ -19,6 +19,14 @@ public class Rotazione : MonoBehaviour
     [EnableIf(nameof(IsRotazioneCurva))]
     public float velocita;
 
+    [Tooltip("La velocità viene cambiata da fuori mentre l'oggetto ruota (non è fissa)")]
+    public bool velocitaVariabile;
+    [Tooltip("La velocità sotto cui una velocità variabile non scende")]
+    public float minimoVelocita;
+    [Tooltip("La rotazione segue le pendenze del terreno")]
+    public bool leggerePendenze;
+    [Tooltip("La rotazione è una sferzata: parte di colpo")]
+    public bool sferzata;
     [Tooltip("L'asse di rotazione")]
     [SerializeField][EnableIf(nameof(IsRotazioneCurva))][OnValueChanged(nameof(SetAsseRotazione))] private Asse asseRotazione;
     [Tooltip("Una curva per muovere lerp-are in avanti e indietro la l'oggetto tra lo 0 e il 360.")]

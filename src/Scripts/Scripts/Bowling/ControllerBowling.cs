@@ -57,6 +57,31 @@ namespace CalveNor.TalviDex.Bowling{
 
         public Transform[] birilli;
         public OmbraDeformabile[] ombreBirilli;
+        [Header("PARTITA")]
+        [ReadOnly] public ControllerGioco gioco;
+        [ReadOnly] public bool rimostraVaibratore;
+        [ReadOnly] public bool spostaVaibratore;
+
+        [Header("EFFETTI E SUONI")]
+        public ControllerOmbre controllerOmbre;
+        public Material ombraDeformabileMateriale;
+        public ParticleSystem handFx;
+        public ParticleSystem guideFx;
+        public ParticleSystem touchFx;
+        public ParticleSystem cambioTiroIconaComparsa;
+        public GameObject fanfaDito;
+        public Vibratore vibratore;
+        public Vibratore vibratore2;
+        public CambioRoundAnimator cambioRoundAnimator;
+        public AudioSource audioSource;
+        public AudioClip suoneNuovoTiro;
+        public AudioClip audioStrike;
+        public AudioClip audioSpare;
+        public AudioClip[] audioFreestyle;
+        public AudioClip audioBirilliCadutiInFallo;
+        public AudioClip audioBirilliCadutiUno;
+        public AudioClip audioBirilliCadutiDue;
+        public AudioClip audioBirilliCadutiTre;
 
         [SerializeField]
         [ButtonInspector("PrendiBirilli")]
@@ -108,6 +133,13 @@ namespace CalveNor.TalviDex.Bowling{
             rotazioneBuchi.velocita = 0f;
             NuovoTiro();
         }
+        /// <summary>
+        /// La partita comincia con i suoi due giocatori (contro la CPU il Blu è la CPU)
+        /// </summary>
+        public override void Inizializza(){
+            gioco = new ControllerGioco(this);
+            base.Inizializza();
+        }
 
         private void PrendiBirilli(){
             birilliRigid = new Rigidbody[birilli.Length];
@@ -136,7 +168,7 @@ namespace CalveNor.TalviDex.Bowling{
                     Color colorePalla = Color.Lerp(Color.white, turno.colore, ampiezza);
                     if(!pallaPresa) pallaRigid.transform.position = Vector3.Lerp(pallaRigid.transform.position, posizionePallaIniziale.transform.position, Time.deltaTime * velocitaLerpPalla);
                     pallaRigid.GetComponent<MeshRenderer>().materials[0].color = colorePalla; 
-                }else if(!turno.giocatoreControllato){
+                }else if(!turno.giocatoreControllato && !pallaLanciata){
                     pallaRigid.transform.position = Vector3.Lerp(pallaRigid.transform.position, posizionePallaIniziale.transform.position, Time.deltaTime * velocitaLerpPalla);
                 }   
             }
@@ -164,11 +196,78 @@ namespace CalveNor.TalviDex.Bowling{
             if(suoneNuovoTiro != null) audioSource.PlayOneShot(suoneNuovoTiro);
             yield return new WaitForSeconds(1.2f);
             if(round < 3){
-                tiro = 2;
+                tiro++;
                 NuovoTiro();
             }else{
                 CambiaRound();
             }
+        }
+        /// <summary>
+        /// Prepara il tiro di chi è di turno; fatti i due tiri il frame è finito (CambiaRound) e tocca all'altro. Al primo tiro
+        /// del frame i birilli tornano tutti in piedi al loro posto, al secondo si tolgono quelli caduti; la palla torna ferma
+        /// al suo posto. A chi tira con il dito la mano e la guida mostrano il lancio; la CPU lancia da sola.
+        /// </summary>
+        private void NuovoTiro(){
+            if(tiro > 2){
+                CambiaRound();
+                tiro = 1;
+            }
+            if(round >= 3) return;
+            if(tiro == 1){
+                for(int i = 0; i < birilli.Length; i++){
+                    birilli[i].gameObject.SetActive(true);
+                    ombreBirilli[i].gameObject.SetActive(true);
+                    birilli[i].localPosition = posizioniInizialiBirilli[i];
+                    birilli[i].localRotation = Quaternion.identity;
+                    birilliRigid[i].velocity = birilliRigid[i].angularVelocity = Vector3.zero;
+                    birilliRigid[i].isKinematic = false;
+                    birilli[i].GetComponent<Tottorella>().fallito = false;
+                }
+            }else{
+                RimuoviBirilliCaduti();
+            }
+            pallaRigid.isKinematic = true;
+            pallaRigid.velocity = Vector3.zero;
+            pallaRigid.transform.position = posizionePallaIniziale.position;
+            controller.Turno(turno.Squadra);
+            if(turno.giocatoreControllato){
+                handFx.Play();
+                guideFx.Play();
+                fanfaDito.GetComponent<FanfaDito>().becchiettivo.gameObject.SetActive(true);
+            }else{
+                StartCoroutine(TiroCPU());
+            }
+        }
+
+        /// <summary>
+        /// Il tiro della CPU: dopo un attimo decide se sbagliare (la probabilità viene dalla curva della difficoltà scelta,
+        /// sulla difficoltà calcolata) e con quale mano tirare, e lancia
+        /// </summary>
+        private IEnumerator TiroCPU(){
+            yield return new WaitForSeconds(1f);
+            CPU cpu = (CPU)turno;
+            cpu.sbaglia = Random.value;
+            cpu.percentualeSbaglio = PrendiCurvaDifficolta().Evaluate(difficoltaCalcolataInversa);
+            cpu.puntiManiScelta = Random.Range(0, miraCorrettaCPU.GetComponents<MiraPuntoCPU>().Length);
+            LanciaCPU(lineaLancio.position);
+        }
+
+        /// <summary>
+        /// Fine del frame di chi è di turno: un punto per ogni birillo caduto nei suoi tiri, più punteggioStrike se li ha
+        /// buttati giù tutti al primo tiro o punteggioSpare se al secondo. Il turno passa all'altro (il suo tiro lo prepara
+        /// NuovoTiro); quando hanno tirato tutti e due comincia il round dopo. Finiti i due round vince chi ha più punti.
+        /// </summary>
+        private void CambiaRound(){
+            if(round >= 3) return;
+            int caduti = birilli.Count(x => x.GetComponent<Tottorella>().fallito);
+            int bonus = caduti < birilli.Length ? 0 : tiro == 1 ? punteggioStrike : punteggioSpare;
+            AumentaPunteggioGiocatore(turno.Squadra, caduti + bonus, false);
+            turno = gioco.Giocatore[1 - turno.id];
+            tiro = 0;
+            if(turno != gioco.giocatoreSceltoPrima) return;
+            round++;
+            if(round < 3) StartCoroutine(CambiaRoundCoroutine());
+            else Vittoria(punteggioRosso == punteggioBlu ? null : GetGiocatoreConPunteggioMaggiore(), 1f);
         }
 
         private IEnumerator CambiaRoundCoroutine(){
@@ -219,17 +318,17 @@ namespace CalveNor.TalviDex.Bowling{
         }
 
         public AnimationCurve PrendiCurvaDifficolta(){
-            switch(gioco.difficolta){
-                case "Easy": return curvaEasy;
-                case "Medium": return curvaMedium;
-                case "Hard": default: return curvaHard;
+            switch(impostazioneDifficolta){
+                case Difficolta.Facile: return curvaEasy;
+                case Difficolta.Medio: return curvaMedium;
+                case Difficolta.Difficile: default: return curvaHard;
             }
         }
 
         public IEnumerator RimettiTuttiBirilli(){
             List<Transform> birilliCaduti = birilli.Where(x => IsCaduto(x)).ToList();
             while(birilliCaduti.Count > 0){
-                mandaAudio(audioBirilliCadutiInFallo, new Vector2(0.95f, 1.05f), 1f, 1f, true, true, 0f);
+                AudioManager.Instance.Play(audioBirilliCadutiInFallo, 1f, 0.05f);
                 foreach (Transform birillo in birilliCaduti){
                     int indice = PrendiIndiceBirillo(birillo);
                     if(birillo.localPosition != posizioniInizialiBirilli[indice]){
@@ -253,6 +352,7 @@ namespace CalveNor.TalviDex.Bowling{
             List<Transform> birilliCaduti = birilli.Where(x => IsCaduto(x)).ToList<Transform>();
             foreach (Transform birillotto in birilliCaduti){
                 birillotto.gameObject.SetActive(false);
+                ombreBirilli[PrendiIndiceBirillo(birillotto)].gameObject.SetActive(false);
             }
             return birilliCaduti;
         }
@@ -279,29 +379,29 @@ namespace CalveNor.TalviDex.Bowling{
         }
 
         private IEnumerator CoroutinePostLancio(){
-            yield return new WaitForEndOfFrame();
+            yield return new WaitWhile(() => pallaLanciata);
             // Prendo birilli caduti
             List<Transform> birilliCaduti = birilli.Where(x => IsCaduto(x)).ToList();
             foreach (Transform birillo in birilliCaduti){
                 birillo.GetComponent<Tottorella>().fallito = true;
             }
-            if(birilliCaduti.Count == birilli.Length && round == 1){
-                mandaAudio(audioStrike);
+            if(birilliCaduti.Count == birilli.Length && tiro == 1){
+                AudioManager.Instance.Play(audioStrike);
                 CambiaRound();
             }
-            else if(NumeroBirilliInPiedi() == 0 && round == 2){
-                if(tiro == 1){
-                    mandaAudio(audioSpare);
+            else if(NumeroBirilliInPiedi() == 0 && tiro == 2){
+                if(round == 1){
+                    AudioManager.Instance.Play(audioSpare);
                     CambiaRound();
-                }else if(tiro == 2){
-                    mandaAudioCasuale(audioFreestyle);
+                }else if(round == 2){
+                    AudioManager.Instance.Play(audioFreestyle);
                 }
                 yield return StartCoroutine(RimettiTuttiBirilli());
                 foreach (Transform t in birilli)
                     if (!t.gameObject.activeSelf) t.gameObject.SetActive(true);
             }
             else if(birilliCaduti.Count > 0 && match == 0){
-                mandaAudio(birilliCaduti.Count == 3 ? audioBirilliCadutiTre : 
+                AudioManager.Instance.Play(birilliCaduti.Count == 3 ? audioBirilliCadutiTre :
                 (birilliCaduti.Count == 2 ? audioBirilliCadutiDue : audioBirilliCadutiUno));
             }
         }
@@ -396,6 +496,20 @@ namespace CalveNor.TalviDex.Bowling{
                     spostaVaibratore = false; 
                 }
             }
+        }
+        /// <summary>
+        /// La palla è partita: l'effetto del dito sullo schermo si ferma
+        /// </summary>
+        private void StopSchermo(){
+            touchFx.Stop();
+        }
+
+        /// <summary>
+        /// Presa la palla, dopo un attimo la vibrazione segue quanto la si tira di lato (se la si tiene ancora)
+        /// </summary>
+        private IEnumerator Timets(){
+            yield return new WaitForSeconds(0.2f);
+            spostaVaibratore = rimostraVaibratore;
         }
 
         public void OnExit(Tocco tocco){

@@ -6,6 +6,16 @@ public class ControllerLivello : MonoBehaviour
 {
     public static readonly string REWARDED_AD_PLACEMENT_STRING;
 
+    /// <summary>
+    /// Quanto dura di norma un round, in secondi
+    /// </summary>
+    public const float DURATA_IN_SECONDI_DEL_ROUND = 60f;
+
+    /// <summary>
+    /// Chi controlla i giocatori di un livello: due giocatori, la CPU contro un giocatore, o a caso
+    /// </summary>
+    public enum ControlloGiocatore { Giocatori, CPU, Randomico }
+
     [SerializeField, HeaderStackable("HeaderStackable")]
     private bool inspector_header_8;
 
@@ -201,6 +211,14 @@ public class ControllerLivello : MonoBehaviour
 
         if (delay > 0) LeanTween.delayedCall(gameObject, delay, () => controller.GameFinishedSingle(gameFinishedState, canShowRatePopup, showAnimation));
         else controller.GameFinishedSingle(gameFinishedState, canShowRatePopup, showAnimation);
+    }
+
+    /// <summary>
+    /// Il collider su cui si è rilasciato il tocco diventa un trigger: ciò che vi si lancia sopra lo attraversa
+    /// </summary>
+    public static void MettiTriggerExtra(RaycastHit hit)
+    {
+        hit.collider.isTrigger = true;
     }
 
     public int GetPunteggioGiocatore(Giocatore giocatore) => giocatore == Giocatore.Rosso ? punteggioRosso : punteggioBlu;
