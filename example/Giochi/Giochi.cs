@@ -25,6 +25,7 @@ namespace Host
             ("Diamante", "diamante", 2, Diamante),
             ("BlockPuzzle", "blockpuzzle", 1, BlockPuzzle),
             ("Bowling", "bowling", 2, Bowling),
+            ("DotsBoxes", "dotsboxes", 2, DotsBoxes),
         };
 
         private static List<Gioco> tutti;

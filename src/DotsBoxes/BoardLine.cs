@@ -38,6 +38,8 @@ public class BoardLine : BoardComponent {
     public void LineIsCompleted(Color lineColor) {
         LorrariaTween.Colore(_spriteAnimation.gameObject, lineColor, 0f);
         _spriteAnimation.Appari();
+        _isCompleted = true;
+        OnLineCompleted?.Invoke(this);
     }
     
     public void LineIsStatic(Color lineColor) {

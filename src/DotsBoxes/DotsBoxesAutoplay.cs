@@ -34,9 +34,10 @@ public class DotsBoxesAutoplay : MonoBehaviour {
     }
 
     private IEnumerator ExecuteAutoplayRoutine() {
+        yield return null; // the queues are filled in the frame the autoplay starts
         foreach (BoardBox box in _boxQueueForAutoplay) {
             StartCoroutine(CalveNor.Common.Utilities.FrameDelay(1, () => {
-                box.BoxIsCompleted(_currentLineColor);                
+                box.SetIsCompleted(_currentLineColor);                
             }));
             
             yield return new WaitForSeconds(_delayBetweenPlays);

@@ -100,7 +100,7 @@ public class DotsBoxesCPU : MonoBehaviour
 
     private bool FindBoxWithNumberOfLinesCompleted(int numberOfLines)
     {
-        BoardBox validBox = _boardBoxes.FirstOrDefault((box) => box.GetCompletedLineCount() == numberOfLines && !box.IsCompleted);
+        BoardBox validBox = _boardBoxes.FirstOrDefault((box) => box.NumberOfLinesCompleted == numberOfLines && !box.IsCompleted);
         
         if (validBox != null) 
         { 
@@ -133,7 +133,7 @@ public class DotsBoxesCPU : MonoBehaviour
             return;
         }
         
-        BoardLine validLine = box.Linee.FirstOrDefault(line => !line.IsCompleted);
+        BoardLine validLine = box.LineConnections.FirstOrDefault(line => !line.IsCompleted);
         
         if (validLine != null) {
             validLine.LineIsTouched();

@@ -10,14 +10,26 @@ namespace CalveNor.TalviDex.DotsBoxes
 
 		private void Update()
 		{
+			if (!_inputIsActive || Input.touchCount == 0 || Input.GetTouch(0).phase != TouchPhase.Began)
+			{
+				return;
+			}
+			Ray ray = _camera.ScreenPointToRay(Input.GetTouch(0).position);
+			RaycastHit2D hit = Physics2D.Raycast(ray.origin, ray.direction);
+			if (hit.collider != null && hit.collider.TryGetComponent(out ITouchable touchable))
+			{
+				touchable.OnTouchBegin();
+			}
 		}
 
 		public void SetInputActive(bool active)
 		{
+			_inputIsActive = active;
 		}
 
 		public void SetInputActive(bool active, float delay)
 		{
+			LeanTween.delayedCall(gameObject, delay, () => SetInputActive(active));
 		}
 	}
 }

@@ -25,45 +25,49 @@ namespace CalveNor.TalviDex.DotsBoxes
 		{
 			get
 			{
-				return default(int);
+				return _rowID;
 			}
 		}
 		public int ColumnID
 		{
 			get
 			{
-				return default(int);
+				return _columnID;
 			}
 		}
 		public bool IsCompleted
 		{
 			get
 			{
-				return default(bool);
+				return _isCompleted;
 			}
 		}
 		public List<BoardLine> LineConnections
 		{
 			get
 			{
-				return null;
+				return _lineConnections;
 			}
 		}
 		public List<BoardBox> BoxConnections
 		{
 			get
 			{
-				return null;
+				return _boxConnections;
 			}
 		}
 		public void SetBoardID(int rowID, int columnID)
 		{
+			_rowID = rowID;
+			_columnID = columnID;
 		}
 		public virtual void AddLineConnection(BoardLine line)
 		{
+			_lineConnections.Add(line);
 		}
 		public virtual void AddBoxConnection(BoardBox box)
 		{
+			_boxConnections.Add(box);
 		}
 	}
 }
