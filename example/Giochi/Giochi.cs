@@ -26,6 +26,7 @@ namespace Host
             ("BlockPuzzle", "blockpuzzle", 1, BlockPuzzle),
             ("Bowling", "bowling", 2, Bowling),
             ("DotsBoxes", "dotsboxes", 2, DotsBoxes),
+            ("DiscoDance", "discodance", 2, DiscoDance),
         };
 
         private static List<Gioco> tutti;

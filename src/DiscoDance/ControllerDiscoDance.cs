@@ -25,6 +25,17 @@ namespace CalveNor.TalviDex.DiscoDance
 		public GiocatoreDiscoDance giocatoreBlu;
 		public Altoparlante altoparlanteDestra;
 		public Altoparlante altoparlanteSinistra;
+		[Tooltip("Le schegge del pomodoro che colpisce un ballerino")]
+		public GameObject[] partiShockFurtivo;
+
+		[Header("Note verso il centro degli altoparlanti")]
+		[Tooltip("Quante note può avere in scena insieme l'altoparlante di ogni direzione")]
+		public int[] maxNoteAtIstant;
+		public Color coloreStandardNota = Color.white;
+
+		[HideInInspector] public int guida;
+		[Tooltip("La guida del gioco")]
+		public int idGuida;
 
 		[ButtonInspector, SerializeField] private bool inspector_bottone_18 = false;
 
@@ -44,8 +55,8 @@ namespace CalveNor.TalviDex.DiscoDance
 		public override void Start()
 		{
 			guida = idGuida;
-			deltaTime = Avvio.tempoInizialeDeltaTime;
-			Inizializza();
+			deltaTime = Time.deltaTime;
+			base.Start();
 		}
 
 		public void PoolInizializzato()
@@ -60,7 +71,10 @@ namespace CalveNor.TalviDex.DiscoDance
 		public override void Inizializza()
 		{
 			InformazioniCanzoni informazioniCanzone = InformazioniCanzoni.Instance();
-			ritmo = informazioniCanzone.ridmoBalloDiscoDance[modo];
+			ritmo = informazioniCanzone.ridmoBalloDiscoDance[(int)impostazioneDifficolta];
+			base.Inizializza();
+
+			giocatoreRosso.controller = giocatoreBlu.controller = this;
 
 			giocatoreRosso.Inizializza();
 			giocatoreBlu.Inizializza();
@@ -73,7 +87,14 @@ namespace CalveNor.TalviDex.DiscoDance
 			if (!tuttiPoolInizializzati)
 				return;
 
-			deltaTime = Avvio.deltaTime;
+			deltaTime = Time.deltaTime;
+			if (!vinto)
+			{
+				// Il ritmo accelera finché la canzone non finisce
+				ritmo += velocitaAumentoRitmo * deltaTime;
+				ImpostaRitmo(ritmo);
+				AggiornaRitmo();
+			}
 			timerSpawnNote += deltaTime;
 
 			if (timerSpawnNote >= intervalloSpawnNote)
@@ -93,13 +114,13 @@ namespace CalveNor.TalviDex.DiscoDance
 			{
 				if (isCanzoneFinita)
 				{
-					tempoLuccichio = UtilityUnity.Random(limitiTempoLuccichio.x * 0.1f, limitiTempoLuccichio.y * 0.25f);
-					modificatoreLuccichio = UtilityUnity.Random(0.8f, 0.9f);
+					tempoLuccichio = Random.Range(limitiTempoLuccichio.x * 0.1f, limitiTempoLuccichio.y * 0.25f);
+					modificatoreLuccichio = Random.Range(0.8f, 0.9f);
 				}
 				else
 				{
-					tempoLuccichio = tempoLuccichio = UtilityUnity.Random(limitiTempoLuccichio.x, limitiTempoLuccichio.y);
-					modificatoreLuccichio = UtilityUnity.Random(0.6f, 1.0f);
+					tempoLuccichio = tempoLuccichio = Random.Range(limitiTempoLuccichio.x, limitiTempoLuccichio.y);
+					modificatoreLuccichio = Random.Range(0.6f, 1.0f);
 				}
 			}
 
@@ -109,21 +130,21 @@ namespace CalveNor.TalviDex.DiscoDance
 
 		public void CreaNota()
 		{
-			int direzione = UtilityUnity.Random(0, 2);
+			int direzione = Random.Range(0, 2);
 			NotaDiscoDance nota;
 			float tempoPartenza;
 			if (direzione == 0)
 			{
 				tempoPartenza = coordinataNotaPersa * 0.5f / velocitaNote;
-				nota = altoparlanteSinistra.pool.Create(altoparlanteSinistra.puntoSorgenteNote.position + Vector3.left * tempoPartenza, transform.rotation).GetComponent<NotaDiscoDance>();
+				nota = altoparlanteSinistra.pool.Instantiate(altoparlanteSinistra.puntoSorgenteNote.position + Vector3.left * tempoPartenza, transform.rotation).GetComponent<NotaDiscoDance>();
 			}
 			else
 			{
 				tempoPartenza = coordinataNotaPersa * 0.5f / velocitaNote / 2;
-				nota = altoparlanteDestra.pool.Create(altoparlanteDestra.puntoSorgenteNote.position - Vector3.left * tempoPartenza, transform.rotation).GetComponent<NotaDiscoDance>();
+				nota = altoparlanteDestra.pool.Instantiate(altoparlanteDestra.puntoSorgenteNote.position - Vector3.left * tempoPartenza, transform.rotation).GetComponent<NotaDiscoDance>();
 			}
 
-			nota.transizione = Transizione.Presenta(this, velocitaNote, tempoPartenza);
+			nota.transizione = Transizione.Presenta(nota, velocitaNote, tempoPartenza);
 			nota.centro.color = Color.clear;
 			nota.centro.gameObject.LeanColor(Color.white, tempoPartenza).setEaseOutExpo().delay = tempoPartenza / 2;
 		}
@@ -142,6 +163,28 @@ namespace CalveNor.TalviDex.DiscoDance
 			velocitaScalaAltoparlanti = UtilityMath.RangeZoomDeadZone(velocitaNote, limitiVelocitaNote, limitiScalaAltoparlante, 1, 2);
 			giocatoreRosso.animatorBallerino.speed = Mathf.Abs(UtilityMath.RangeZoomDeadZone(velocitaNote, limitiVelocitaNote, limitiVelocitaBallerino));
 			giocatoreBlu.animatorBallerino.speed = Mathf.Abs(UtilityMath.RangeZoomDeadZone(velocitaNote, limitiVelocitaNote, limitiVelocitaBallerino));
+		}
+
+		/// <summary>
+		/// La nota arriva al centro dell'altoparlante: pulsa la pedana, da quel lato, del giocatore della musica facile
+		/// </summary>
+		public void PulsazioneCentroMusicaFacile(Giocatore giocatore, int direzione)
+		{
+			PulsazionePedana(giocatore, direzione);
+		}
+
+		/// <summary>
+		/// La nota arriva al centro dell'altoparlante: pulsa la pedana, da quel lato, del giocatore della musica media
+		/// </summary>
+		public void PulsazioneCentroMusicaMedia(Giocatore giocatore, int direzione)
+		{
+			PulsazionePedana(giocatore, direzione);
+		}
+
+		private void PulsazionePedana(Giocatore giocatore, int direzione)
+		{
+			GiocatoreDiscoDance ballerino = giocatore == Giocatore.Rosso ? giocatoreRosso : giocatoreBlu;
+			(direzione == (int)Direzione.Destra ? ballerino.pedanaDestra : ballerino.pedanaSinistra).scala.PlayOneShot();
 		}
 
 		private void FineCanzone()
@@ -180,18 +223,26 @@ namespace CalveNor.TalviDex.DiscoDance
 
 		public void Punto(Giocatore giocatore)
 		{
-			PopupPunto.Apri(modo, 42);
+			if (vinto)
+				return;
+			AumentaPunteggioGiocatore(giocatore, 1, true, Vittoria);
 		}
 
+		/// <summary>
+		/// Una pedana premuta fuori tempo: il pubblico tira un pomodoro al ballerino e il punto va all'avversario
+		/// </summary>
 		public void Errore(Giocatore giocatore)
 		{
+			GiocatoreDiscoDance ballerino = giocatore == Giocatore.Rosso ? giocatoreRosso : giocatoreBlu;
+			ballerino.PrendiDanno(Random.Range(0, 2) == 0 ? Direzione.Destra : Direzione.Sinistra);
+			Punto(giocatore == Giocatore.Rosso ? Giocatore.Blu : Giocatore.Rosso);
 		}
 
 		public void Vittoria(Giocatore giocatore)
 		{
 			FineCanzone();
 
-			GenericTools.SetMinigamePlayed(Avvio.minigioco);
+			Vittoria(giocatore, 2.0f + PopupFineDiscoVinciRitmo.tempo);
 		}
 	}
 }

@@ -81,6 +81,8 @@ namespace CalveNor.TalviDex.DiscoDance
 		{
 			poolPomodori.Inizializza();
 			controller.PoolInizializzato();
+			pedanaDestra.Inizializza();
+			pedanaSinistra.Inizializza();
 		}
 
 		public void PrendiDanno(Direzione direzione)
@@ -109,19 +111,21 @@ namespace CalveNor.TalviDex.DiscoDance
 
 		private System.Collections.IEnumerator LanciaPomodoroCoroutine(GameObject verdura)
 		{
+			verdura.SetActive(true);
 			Vector3 posizionePartenza = verdura.transform.position;
 			float timer = 0.0f;
 			float rapporto;
 			while (timer < 1.0f)
 			{
 				timer += Time.deltaTime * velocitaPomodoro;
-				rapporto = UtilityMath.RangeZoom(timer, 0, 1, 1, 0);
+				rapporto = LorrariaFramework.Remap(timer, 0, 1, 1, 0);
 				verdura.transform.position = puntoArrivoPomodoro.position * timer + posizionePartenza * rapporto;
 				yield return null;
 			}
 
-			Avvio.Instance.soundEffects.Play(Avvio.Instance.audioMinigiochiSchermoIntero[0]);
+			AudioManager.Instance.Play(suonoSberla);
 			GenericTools.InstantiateFromList(controller.partiShockFurtivo, puntoArrivoPomodoro, -1.0f);
+			poolPomodori.Ricicla(verdura);
 			yield return null;
 		}
 	}

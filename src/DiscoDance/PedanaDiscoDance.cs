@@ -18,7 +18,7 @@ namespace CalveNor.TalviDex.DiscoDance
 
 		public void Inizializza()
 		{
-			CPU = PlayerPrefs.GetInt("solo_player_1") == 1 && giocatore.giocatore == Giocatore.Rosso;
+			CPU = giocatore.controller.CPU && giocatore.giocatore == Giocatore.Blu;
 			inizializzato = true;
 
 			switch (direzione)
@@ -45,7 +45,7 @@ namespace CalveNor.TalviDex.DiscoDance
 				{
 					if (CPU)
 					{
-						if (UtilityMath.Random(0f, 1f) > giocatore.controller.difficoltaComeMoltiplicatore)
+						if (Random.Range(0f, 1f) > giocatore.controller.difficoltaCalcolataInversa)
 						{
 							Premi();
 							nota.Presa();
@@ -83,14 +83,15 @@ namespace CalveNor.TalviDex.DiscoDance
 
 		private void Premi()
 		{
-			Avvio.Instance.soundEffects.Play(suonoPreso);
+			AudioManager.Instance.Play(suonoPreso);
 			altoparlanteCorrelato.Premi();
+			giocatore.controller.Punto(giocatore.giocatore);
 			Preso();
 		}
 
 		private bool IsNotaInRange(NotaDiscoDance nota)
 		{
-			return UtilityMath.DistanzaDaZero(nota.transform.position - transform.position) <= raggioPedana;
+			return (nota.transform.position - transform.position).magnitude <= raggioPedana;
 		}
 
 		private void Mancato()

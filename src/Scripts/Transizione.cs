@@ -470,6 +470,30 @@ public class Transizione : MonoBehaviour
     }
     #endregion SALVATAGGIO
 
+    #region PRESENTAZIONE DA UNA POOL
+    [Tooltip("La pool da cui viene l'oggetto: ci torna quando ha finito")]
+    public PoolSystem pool;
+    [HideInInspector] public float velocita;
+    float tempoPartenza;
+
+    /// <summary>
+    /// La transizione è in corso: l'oggetto è in scena ed è partito
+    /// </summary>
+    public bool isAttiva => gameObject.activeInHierarchy && Time.time >= tempoPartenza;
+
+    /// <summary>
+    /// Presenta un oggetto preso da una pool: compare subito (Appari) e parte dopo tempo secondi, alla velocità data
+    /// </summary>
+    public static Transizione Presenta(Component oggetto, float velocita, float tempo)
+    {
+        Transizione transizione = oggetto.GetComponent<Transizione>();
+        transizione.velocita = velocita;
+        transizione.tempoPartenza = Time.time + tempo;
+        transizione.Appari();
+        return transizione;
+    }
+    #endregion PRESENTAZIONE DA UNA POOL
+
     #region DATA
     #region ANIMAZIONE
 

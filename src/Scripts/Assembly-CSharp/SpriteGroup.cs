@@ -89,6 +89,9 @@ public class SpriteGroup : MonoBehaviour
 	[OnValueChanged("SetColoreEditor")]
 	public Color colore = Color.white;
 
+	[Tooltip("Il colore a cui il gruppo torna")]
+	public Color colorePartenza = Color.white;
+
 	[ReadOnly]
 	public SpriteRenderer[] listaSpriteRenderer;
 
