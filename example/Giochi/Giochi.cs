@@ -27,6 +27,7 @@ namespace Host
             ("Bowling", "bowling", 2, Bowling),
             ("DotsBoxes", "dotsboxes", 2, DotsBoxes),
             ("DiscoDance", "discodance", 2, DiscoDance),
+            ("Duell", "duell", 2, Duell),
         };
 
         private static List<Gioco> tutti;

@@ -638,7 +638,8 @@ namespace CalveNor.TalviDex.Duell
     {
         Orange, 
         Watermelon,
-        Pomegrenate
+        Pomegrenate,
+        ICE_BOMB
     }
 }
 #endregion FruitSplashColor.cs

@@ -53,6 +53,10 @@ namespace CalveNor.TalviDex.Duell
             _blueSaberCPU.OnCutTriggeredEvent += OnBlueSaberCutTriggered;
 
             _itemsController.OnCreatedNewItemEvent += OnCreatedNewItem;
+
+            // The level's start (the Controller, the CPU's controls, the first item) and its points at zero
+            base.Start();
+            base.Inizializza();
         }
         public override void Inizializza()
         {
@@ -78,14 +82,18 @@ namespace CalveNor.TalviDex.Duell
             _itemsController.IncreaseMaxSpeedIfNeeded();
             _itemsController.IncreaseMaxSpawnRateIfNeeded();
             _itemsController.IncreaseMaxItemToSpawnIfNeeded();
-            _scoreManager.IncreaseScoreRedPlayer();
+            _itemsController.GetCurrentItem().CutByBladeFromLeftDirection();
+            if (!AumentaPunteggioGiocatore(Giocatore.Rosso, 1, true, OnVictoryAchieved))
+                ResetTurn();
         }
         private void IncreaseScoreBluePlayer()
         {
             _itemsController.IncreaseMaxSpeedIfNeeded();
             _itemsController.IncreaseMaxSpawnRateIfNeeded();
             _itemsController.IncreaseMaxItemToSpawnIfNeeded();
-            _scoreManager.IncreaseScoreBluePlayer();
+            _itemsController.GetCurrentItem().CutByBladeFromRightDirection();
+            if (!AumentaPunteggioGiocatore(Giocatore.Blu, 1, true, OnVictoryAchieved))
+                ResetTurn();
         }
         private void OnRedSaberPressed()
         {
@@ -93,7 +101,7 @@ namespace CalveNor.TalviDex.Duell
                 return;
 
             if (_firstSaberInteraction == SaberType.None)
-                _firstSaberInteraction = SaberType.Red;
+                _firstSaberInteraction = SaberType.RedSaber;
 
             StartCoroutine(_redSaber.Swing());
 
@@ -113,19 +121,17 @@ namespace CalveNor.TalviDex.Duell
             FruitController currentItemSpawned = _itemsController.GetCurrentItem();
             if (!currentItemSpawned)
             {
-                _scoreManager.UpdateMultiplyerRedPlayer(0);
                 ResetTurn();
                 return;
             }
 
-            if (_firstSaberInteraction == SaberType.Red)
+            if (_firstSaberInteraction == SaberType.RedSaber)
             {
                 BallType currentItemType = currentItemSpawned.GetFruitType() == FruitType.ICE_BOMB ? BallType.BALL_BLUE : BallType.BALL_RED;
                 if (currentItemType == BallType.BALL_RED)
                     IncreaseScoreRedPlayer();
                 else
                 {
-                    _scoreManager.UpdateMultiplyerRedPlayer(0);
                     currentItemSpawned.CutByBladeFromLeftDirection();
                     _blueSaberCPU.DestroyInteractingItem();
                     ResetTurn();
@@ -141,12 +147,10 @@ namespace CalveNor.TalviDex.Duell
             FruitController currentItemSpawned = _itemsController.GetCurrentItem();
             if (!currentItemSpawned)
             {
-                _scoreManager.UpdateMultiplyerRedPlayer(0);
                 ResetTurn();
             }
-            else if (_firstSaberInteraction == SaberType.Red)
+            else if (_firstSaberInteraction == SaberType.RedSaber)
             {
-                _scoreManager.UpdateMultiplyerRedPlayer(0);
                 ResetTurn();
             }
         }
@@ -161,7 +165,7 @@ namespace CalveNor.TalviDex.Duell
                 return;
 
             if (_firstSaberInteraction == SaberType.None)
-                _firstSaberInteraction = SaberType.Blue;
+                _firstSaberInteraction = SaberType.BlueSaber;
 
             StartCoroutine(_blueSaber.Swing());
         }
@@ -179,19 +183,17 @@ namespace CalveNor.TalviDex.Duell
             FruitController currentItemSpawned = _itemsController.GetCurrentItem();
             if (!currentItemSpawned)
             {
-                _scoreManager.UpdateMultiplyerBluePlayer(0);
                 ResetTurn();
                 return;
             }
 
-            if (_firstSaberInteraction == SaberType.Blue)
+            if (_firstSaberInteraction == SaberType.BlueSaber)
             {
                 BallType currentItemType = currentItemSpawned.GetFruitType() == FruitType.ICE_BOMB ? BallType.BALL_BLUE : BallType.BALL_RED;
                 if (currentItemType == BallType.BALL_BLUE)
                     IncreaseScoreBluePlayer();
                 else
                 {
-                    _scoreManager.UpdateMultiplyerBluePlayer(0);
                     currentItemSpawned.CutByBladeFromRightDirection();
                     _blueSaberCPU.DestroyInteractingItem();
                     ResetTurn();
@@ -207,12 +209,10 @@ namespace CalveNor.TalviDex.Duell
             FruitController currentItemSpawned = _itemsController.GetCurrentItem();
             if (!currentItemSpawned)
             {
-                _scoreManager.UpdateMultiplyerBluePlayer(0);
                 ResetTurn();
             }
-            else if (_firstSaberInteraction == SaberType.Blue)
+            else if (_firstSaberInteraction == SaberType.BlueSaber)
             {
-                _scoreManager.UpdateMultiplyerBluePlayer(0);
                 ResetTurn();
             }
         }
@@ -231,6 +231,7 @@ namespace CalveNor.TalviDex.Duell
         private void OnVictoryAchieved(Giocatore player)
         {
             _victoryAchieved = true;
+            Vittoria(player);
         }
         private IEnumerator ReinitializeAfterDelay()
         {

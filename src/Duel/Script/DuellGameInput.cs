@@ -23,7 +23,7 @@ namespace CalveNor.TalviDex.Duell
 
         private void Update()
         {
-            if (Input.GetKeyDown(KeyCode.UpArrow))
+            if (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began)
             {
                 Ray ray = _camera.ScreenPointToRay(new Vector2(Input.mousePosition.x, Input.mousePosition.y));
                 RaycastHit2D raycastHit2D = Physics2D.Raycast(ray.origin, ray.direction);

@@ -34,20 +34,42 @@ namespace CalveNor.TalviDex.Duell
 
         public void PlaySaberSwoosh()
         {
+            _saberSwooshSFX.Play();
         }
         public void PlaySaberRedEffect(bool saberCut)
         {
+            PlaySaberEffect(saberCut ? _saberRedCutVFX : _saberRedFailVFX, saberCut);
         }
 
         public void PlaySaberBlueEffect(bool saberCut)
         {
+            PlaySaberEffect(saberCut ? _saberBlueCutVFX : _saberBlueFailVFX, saberCut);
         }
         public void SetFruitSplashColor(FruitType fruitType)
         {
-            FruitSplashColor fruitSplashColor = _fruitSplashColors.Find(fruit => fruit.fruitType == fruitType);
+            FruitSplashColor fruitSplashColor = _fruitSplashColors.Find(fruit => fruit.FruitKey == fruitType);
             var main = _fruitSplashVFX.main;
-            main.startColor = new ParticleSystem.MinMaxGradient(fruitSplashColor.colorMin, fruitSplashColor.colorMax);
+            main.startColor = new ParticleSystem.MinMaxGradient(fruitSplashColor.ColorValue);
         }
+        #endregion
+
+        #region Private methods
+
+        /// <summary>
+        /// The blade's effect: the cut one with the fruit's splash and the cut sound, or the fail one with its sound
+        /// </summary>
+        private void PlaySaberEffect(ParticleSystem saberVFX, bool saberCut)
+        {
+            saberVFX.Play();
+            if (saberCut)
+            {
+                _fruitSplashVFX.Play();
+                _saberCutSFX.Play();
+            }
+            else
+                _saberFailSFX.Play();
+        }
+
         #endregion
     }
 }

@@ -50,7 +50,7 @@ namespace CalveNor.TalviDex.Duell
             var currentDistance = Vector3.Distance(_saberTransform.position, _saberInitialPivot.position);
             var fullDistance = Vector3.Distance(_saberCurrentPosition, _saberInitialPivot.position);
 
-            _movementStep = Mathf.Clamp01(1f - (currentDistance / fullDistance));
+            _movementStep = Mathf.Clamp01(_movementAccelerationCurve.Evaluate(_accelerationStep));
             _accelerationStep += Time.deltaTime * _saberMovementSpeed;
 
             _saberTransform.position = Vector3.Lerp(_saberCurrentPosition,
