@@ -97,17 +97,17 @@ namespace Tests
         public void LaCPUColpisceLeBombeDiGhiaccioENonIFrutti()
         {
             var duell = Avvia(Difficolta.Difficile);
+            Random.InitState(1);
             duell.ImpostaDifficolta(1f);
+
+            Aspetta(FruitType.Orange);
+            Frames.Run(0.4f);
+            Assert.Equal((0, 0), (duell.punteggioRosso, duell.punteggioBlu));
+            Assert.InRange(DallaGuardia("SaberBlu"), 0f, 1f);
 
             Aspetta(FruitType.ICE_BOMB);
             Frames.Run(0.5f);
             Assert.Equal((0, 1), (duell.punteggioRosso, duell.punteggioBlu));
-
-            duell.ImpostaDifficolta(1f);
-            Aspetta(FruitType.Orange);
-            Frames.Run(0.4f);
-            Assert.Equal((0, 1), (duell.punteggioRosso, duell.punteggioBlu));
-            Assert.InRange(DallaGuardia("SaberBlu"), 0f, 1f);
         }
     }
 }
