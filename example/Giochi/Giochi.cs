@@ -28,6 +28,7 @@ namespace Host
             ("DotsBoxes", "dotsboxes", 2, DotsBoxes),
             ("DiscoDance", "discodance", 2, DiscoDance),
             ("Duell", "duell", 2, Duell),
+            ("GuardieLadri", "guardieladri", 2, GuardieLadri),
         };
 
         private static List<Gioco> tutti;

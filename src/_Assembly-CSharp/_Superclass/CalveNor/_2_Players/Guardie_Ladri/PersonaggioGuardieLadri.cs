@@ -83,7 +83,7 @@ namespace CalveNor.TalviDex.GuardieLadri
         private Vector3 scalaInizialeFascioLuce;
         private Vector3 posizioneInizialeFascioLuce;
 
-        private Tween tweenTremolio;
+        private LTDescr tweenTremolio;
 
         private Vector3 posizioneIniziale;
         private Quaternion rotazioneIniziale;
@@ -128,6 +128,7 @@ namespace CalveNor.TalviDex.GuardieLadri
             rotazioneIniziale = transform.rotation;
 
             sogliaTimerRandom = UnityEngine.Random.Range(0.5f, 2f);
+            tempoMassimoPerRaccogliereMoneta = 3f;
         }
 
         private void ImpostaPersonaggioGuardia() => ImpostaPersonaggio(TipoGuardieLadri.Guardia);
@@ -146,7 +147,7 @@ namespace CalveNor.TalviDex.GuardieLadri
             braccio.SetAsFirstSibling();
 
             fascioLuce.SetActive(IsGuardia());
-            scriptCopiaAttributi.copia = IsLadro();
+            scriptCopiaAttributi.enabled = IsLadro();
 
             GetComponent<BoxCollider2D>().enabled = IsLadro();
             GetComponent<CircleCollider2D>().enabled = IsGuardia();
@@ -290,7 +291,7 @@ namespace CalveNor.TalviDex.GuardieLadri
 
             if (isColpitoDalFascio)
             {
-                if (tweenTremolio == null || !tweenTremolio.isActive)
+                if (tweenTremolio == null || !LeanTween.isTweening(gameObject))
                 {
                     tremolio.Play();
 
@@ -319,7 +320,7 @@ namespace CalveNor.TalviDex.GuardieLadri
 
                 FindFirstObjectByType<ManagerGuardieLadri>().MoneteTotali--;
 
-                SoundManager.Play(suonoMonetaPresa);
+                AudioManager.Instance.Play(suonoMonetaPresa);
             }
         }
 
