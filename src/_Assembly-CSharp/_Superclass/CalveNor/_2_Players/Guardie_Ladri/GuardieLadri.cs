@@ -22,7 +22,7 @@ namespace CalveNor.TalviDex.GuardieLadri
     }
 
     /// <summary>
-    /// Se il giocatore può toccare i comandi: i personaggi lo tolgono quando la luce li ha presi
+    /// Se i comandi accettano i tocchi: ogni personaggio lo imposta, e lo toglie quando la luce lo prende
     /// </summary>
     public static class Gamepad
     {

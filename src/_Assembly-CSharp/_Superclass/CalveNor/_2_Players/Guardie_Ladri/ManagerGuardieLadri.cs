@@ -22,7 +22,7 @@ namespace CalveNor.TalviDex.GuardieLadri
         public float tempoAttesa;
 
         [ReadOnly] public int MoneteTotali;
-        [ReadOnly] public bool roundFinito;
+        private bool roundFinito;
 
         private readonly List<GameObject> monete = new List<GameObject>();
 
