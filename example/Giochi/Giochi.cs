@@ -29,6 +29,7 @@ namespace Host
             ("DiscoDance", "discodance", 2, DiscoDance),
             ("Duell", "duell", 2, Duell),
             ("GuardieLadri", "guardieladri", 2, GuardieLadri),
+            ("Fireworks", "fireworks", 2, Fireworks),
         };
 
         private static List<Gioco> tutti;

@@ -8,7 +8,7 @@ namespace CalveNor.TalviDex.Fireworks
 {
     public partial class DragoCinese : MonoBehaviour
     {
-        [@Header(@"Giocatore")]
+        [Header(@"Giocatore")]
         public Giocatore giocatore;
         public float velocitaVerticale;
         public float movimentoVerticale;
@@ -17,7 +17,7 @@ namespace CalveNor.TalviDex.Fireworks
         public int numeroSegmenti;
         public float velocitaDrago;
 
-        [@Header(@"Rigidbody")]
+        [Header(@"Rigidbody")]
         public Transform testa;
         public Transform mandibola;
 
@@ -45,6 +45,11 @@ namespace CalveNor.TalviDex.Fireworks
 
         bool isRidendo;
 
+        void InizializzaManuale()
+        {
+            Spawna(giocatore);
+        }
+
         public void Inizializza(GirandolaRazzi girandola)
         {
 
@@ -65,7 +70,7 @@ namespace CalveNor.TalviDex.Fireworks
 
 
                 Material mat = new Material(pezzoCorpo.material);
-                mat.SetColor(@"_Color", giocatore.coloreGiocatore);
+                mat.SetColor(@"_Color", Controller.Instance.PrendiColoreGiocatore(giocatore));
                 pezzoCorpo.material = mat;
 
                 segmentiCorpo[i] = segmentocorpo;
@@ -79,13 +84,13 @@ namespace CalveNor.TalviDex.Fireworks
         {
             this.giocatore = giocatore;
 
-            Colora(giocatore.coloreGiocatore);
+            Colora(Controller.Instance.PrendiColoreGiocatore(giocatore));
 
             testa.parent = transform;
             mandibola.parent = transform;
 
-            mandibola.transform.localScale = new Vector3(mandibola.transform.localScale.x, mandibola.transform.localScale.y, giocatore.ordineSpriteGiocatore + 1);
-            testa.transform.localScale = new Vector3(testa.transform.localScale.x, testa.transform.localScale.y, giocatore.ordineSpriteGiocatore + 1);
+            mandibola.transform.localScale = new Vector3(mandibola.transform.localScale.x, mandibola.transform.localScale.y, (int)giocatore + 1);
+            testa.transform.localScale = new Vector3(testa.transform.localScale.x, testa.transform.localScale.y, (int)giocatore + 1);
 
             transform.parent = GameObject.FindGameObjectWithTag(FireworksInfo.TAGObjectChinese).transform;
 
@@ -171,13 +176,14 @@ namespace CalveNor.TalviDex.Fireworks
                 }
             }
 
-            for (int i = 0; i < giocatore.viaggiatori.Count; i++)
+            // Il viaggio: attraversa il campo fino alla posizione in cui si disattiva, ondeggiando in verticale
+            Vector3 arrivo = girandola.posizioneDragoDisattivato.position;
+            float x = Mathf.MoveTowards(transform.position.x, arrivo.x, velocitaDrago * Time.deltaTime);
+            transform.position = new Vector3(x, arrivo.y + Mathf.Sin(Time.time * velocitaVerticale) * movimentoVerticale, transform.position.z);
+            if (x == arrivo.x)
             {
-                int ordineViaggiatore = giocatore.viaggiatori[i];
-                if (girandola.lanciatore.viaggiatori.ElementAt(ordineViaggiatore) > -1)
-                {
-                    girandola.lanciatore.viaggiatori[ordineViaggiatore] = (int)Mathf.Lerp(girandola.lanciatore.viaggiatori[ordineViaggiatore], girandola.viaggiatori.Count, velocitaDrago);
-                }
+                ViaggioCompletato();
+                girandola.DragoScomparso();
             }
         }
 

@@ -40,9 +40,13 @@ namespace CalveNor.TalviDex.Fireworks
             float tempoAttesa = 0.7f;
             isAnimando = true;
             float elapsed = 0f;
+            Disattiva();
+            AudioManager.Instance.Play(suonoPreso);
+            Vector3 scala = transform.localScale;
 
             while (elapsed <= tempoAttesa)
             {
+                transform.localScale = scala * (1f - elapsed / tempoAttesa);
 
 
                 elapsed += Time.deltaTime;
@@ -50,11 +54,23 @@ namespace CalveNor.TalviDex.Fireworks
             }
 
             isAnimando = false;
+            gameObject.SetActive(false);
+            transform.localScale = scala;
         }
 
 
 
 
+
+        void DisattivaManuale()
+        {
+            Disattiva();
+        }
+
+        void AttivaManuale()
+        {
+            Attiva();
+        }
 
         public void Disattiva()
         {
