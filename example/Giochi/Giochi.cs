@@ -30,6 +30,7 @@ namespace Host
             ("Duell", "duell", 2, Duell),
             ("GuardieLadri", "guardieladri", 2, GuardieLadri),
             ("Fireworks", "fireworks", 2, Fireworks),
+            ("Macchinina", "macchinina", 2, Macchinina),
         };
 
         private static List<Gioco> tutti;
