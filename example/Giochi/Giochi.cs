@@ -31,6 +31,7 @@ namespace Host
             ("GuardieLadri", "guardieladri", 2, GuardieLadri),
             ("Fireworks", "fireworks", 2, Fireworks),
             ("Macchinina", "macchinina", 2, Macchinina),
+            ("HotPotato", "hotpotato", 2, HotPotato),
         };
 
         private static List<Gioco> tutti;

@@ -10,18 +10,22 @@ namespace CalveNor.TalviDex.HotPotato
 		[Address(RVA = "0x800B80", Offset = "0x800B80", VA = "0x800B80")]
 		private void Start()
 		{
+			myTransform = transform;
 		}
 
 		[Token(Token = "0x6001359")]
 		[Address(RVA = "0x800BA8", Offset = "0x800BA8", VA = "0x800BA8")]
 		private void Update()
 		{
+			// L'ombra sta sotto la patata, tanto più lontana quanto più la patata è in alto (e l'ombra piccola)
+			shadow.position = myTransform.position + Vector3.down * (1f - shadow.localScale.x) * distanceMultiplier;
 		}
 
 		[Token(Token = "0x600135A")]
 		[Address(RVA = "0x800BF8", Offset = "0x800BF8", VA = "0x800BF8")]
 		public void SetShadowScale(float scale)
 		{
+			shadow.localScale = Vector3.one * scale;
 		}
 
 		[Token(Token = "0x4001119")]

@@ -1,4 +1,5 @@
 using System.Collections;
+using OptionalAttribute = System.Runtime.InteropServices.OptionalAttribute;
 using Il2CppDummyDll;
 using UnityEngine;
 using UnityEngine.UI;
@@ -12,147 +13,229 @@ namespace CalveNor.TalviDex.HotPotato
 		[Address(RVA = "0xAC63B0", Offset = "0xAC63B0", VA = "0xAC63B0")]
 		private void Awake()
 		{
+			instance = this;
+			ballRigidbody2D = ball.GetComponent<Rigidbody2D>();
+			SetPositions();
 		}
 
 		[Token(Token = "0x6001367")]
 		[Address(RVA = "0xAC6468", Offset = "0xAC6468", VA = "0xAC6468")]
 		private void OnDestroy()
 		{
+			if (instance == this) instance = null;
 		}
 
 		[Token(Token = "0x6001368")]
 		[Address(RVA = "0xAC6400", Offset = "0xAC6400", VA = "0xAC6400")]
 		private void SetPositions()
 		{
+			// I personaggi sui lati corti dello schermo, qualunque sia il suo formato: il Rosso in basso, il Blu in alto
+			foreach (Character personaggio in characters)
+			{
+				Vector3 posizione = Camera.main.WorldToViewportPoint(personaggio.transform.position);
+				posizione.y = personaggio.GetColor() == Giocatore.Rosso ? 0.2f : 0.8f;
+				personaggio.transform.position = Camera.main.ViewportToWorldPoint(posizione);
+			}
 		}
 
 		[Token(Token = "0x6001369")]
 		[Address(RVA = "0xAC650C", Offset = "0xAC650C", VA = "0xAC650C", Slot = "4")]
 		public override void Start()
 		{
+			base.Start();
+			BeginGame(true);
 		}
 
 		[Token(Token = "0x600136A")]
 		[Address(RVA = "0xAC6778", Offset = "0xAC6778", VA = "0xAC6778")]
 		private void Update()
 		{
+			if (!inizializzato || vinto || !canTap) return;
+			// La patata si scalda col tempo del round; in volo la sua ombra segue l'arco del lancio, che tocca terra a maxThrowDistance
+			float tempo = (Time.time - roundStartTime) / DURATA_IN_SECONDI_DEL_ROUND;
+			ballSpriteRenderer.color = Color.Lerp(ballOriginalColor, Color.red, tempo);
+			bool inVolo = ballRigidbody2D.velocity != Vector2.zero;
+			float distanza = Vector2.Distance(GetBallPosition(), lastThrowPosition);
+			ballCode.SetShadowScale(inVolo ? 1f - Mathf.Sin(Mathf.PI * Mathf.Clamp01(distanza / maxThrowDistance)) / 2f : 1f);
+			// Una patata caduta o il tempo del round finito: il round è perso da chi la teneva
+			if (tempo >= 1f || inVolo && distanza >= maxThrowDistance) EndRound();
 		}
 
 		[Token(Token = "0x600136B")]
 		[Address(RVA = "0xAC657C", Offset = "0xAC657C", VA = "0xAC657C")]
 		public void BeginGame(bool canTap = false)
 		{
+			// La patata, fredda, in mano al personaggio di chi ha il turno
+			this.canTap = canTap;
+			ResetRoundTime();
+			ballRigidbody2D.velocity = Vector2.zero;
+			ballSpriteRenderer.color = ballOriginalColor;
+			foreach (Character personaggio in characters) personaggio.LoseBall();
+			System.Array.Find(characters, personaggio => personaggio.GetColor() == turn).CatchBall(ball, true);
+			SetLastThrowPosition(GetBallPosition());
 		}
 
 		[Token(Token = "0x600136C")]
 		[Address(RVA = "0xAC6838", Offset = "0xAC6838", VA = "0xAC6838")]
 		public void ResetRoundTime()
 		{
+			roundStartTime = Time.time;
 		}
 
 		[Token(Token = "0x600136D")]
 		[Address(RVA = "0xAC6860", Offset = "0xAC6860", VA = "0xAC6860")]
 		public Rigidbody2D GetBallRigidbody2D()
 		{
-			return null;
+			return ballRigidbody2D;
 		}
 
 		[Token(Token = "0x600136E")]
 		[Address(RVA = "0xAC6868", Offset = "0xAC6868", VA = "0xAC6868")]
 		public float GetRotationSpeed()
 		{
-			return 0f;
+			// Il braccio gira sempre più svelto man mano che il round va avanti, dal minimo al massimo della difficoltà
+			Vector2 velocita = GetDifficultySettings(out _);
+			return Mathf.Lerp(velocita.x, velocita.y, (Time.time - roundStartTime) / DURATA_IN_SECONDI_DEL_ROUND);
 		}
 
 		[Token(Token = "0x600136F")]
 		[Address(RVA = "0xAC68D0", Offset = "0xAC68D0", VA = "0xAC68D0")]
 		public float GetBotScoreChance(ref float rotationSpeed)
 		{
-			return 0f;
+			// La CPU gira il braccio come un giocatore; la probabilità che il suo lancio vada a segno cala con la velocità, lungo la curva della difficoltà
+			Vector2 velocita = GetDifficultySettings(out AnimationCurve curva);
+			rotationSpeed = GetRotationSpeed();
+			return curva.Evaluate(Mathf.InverseLerp(velocita.x, velocita.y, rotationSpeed));
 		}
 
 		[Token(Token = "0x6001370")]
 		[Address(RVA = "0xAC69F0", Offset = "0xAC69F0", VA = "0xAC69F0")]
 		public float GetMaxAngle()
 		{
-			return 0f;
+			return maxAngle;
 		}
 
 		[Token(Token = "0x6001371")]
 		[Address(RVA = "0xAC69F8", Offset = "0xAC69F8", VA = "0xAC69F8")]
 		public float GetThrowSpeed()
 		{
-			return 0f;
+			return throwSpeed;
 		}
 
 		[Token(Token = "0x6001372")]
 		[Address(RVA = "0xAC6A00", Offset = "0xAC6A00", VA = "0xAC6A00")]
 		public Vector2 GetBallPosition()
 		{
-			return default(Vector2);
+			return ball.position;
 		}
 
 		[Token(Token = "0x6001373")]
 		[Address(RVA = "0xAC6A1C", Offset = "0xAC6A1C", VA = "0xAC6A1C")]
 		public void SetLastThrowPosition(Vector2 throwPosition)
 		{
+			lastThrowPosition = throwPosition;
 		}
 
 		[Token(Token = "0x6001374")]
 		[Address(RVA = "0xAC6A24", Offset = "0xAC6A24", VA = "0xAC6A24")]
 		public void SetBallParent([Optional] Transform newParent)
 		{
+			// Senza una mano la patata torna nel livello
+			ball.SetParent(newParent != null ? newParent : transform);
 		}
 
 		[Token(Token = "0x6001375")]
 		[Address(RVA = "0xAC6A40", Offset = "0xAC6A40", VA = "0xAC6A40")]
 		public float GetAngleSnap()
 		{
-			return 0f;
+			switch (impostazioneDifficolta)
+			{
+				case Difficolta.Facile:
+					return easyAngleSnap;
+				case Difficolta.Difficile:
+					return hardAngleSnap;
+				default:
+					return mediumAngleSnap;
+			}
 		}
 
 		[Token(Token = "0x6001376")]
 		[Address(RVA = "0xAC6A74", Offset = "0xAC6A74", VA = "0xAC6A74")]
 		public Character GetNextCharacter(Character previousCharacter)
 		{
-			return null;
+			return characters[(System.Array.IndexOf(characters, previousCharacter) + 1) % characters.Length];
 		}
 
 		[Token(Token = "0x6001377")]
 		[Address(RVA = "0xAC6B6C", Offset = "0xAC6B6C", VA = "0xAC6B6C")]
 		public void UpdateColliders(Character currentCharacter)
 		{
+			// Solo chi deve prendere la patata può prenderla
+			foreach (Character personaggio in characters) personaggio.SetColliderState(personaggio == currentCharacter);
 		}
 
 		[Token(Token = "0x6001378")]
 		[Address(RVA = "0xAC67F4", Offset = "0xAC67F4", VA = "0xAC67F4")]
 		public void EndRound()
 		{
+			canTap = false;
+			StartCoroutine(EndRoundRoutine());
 		}
 
 		[Token(Token = "0x6001379")]
 		[Address(RVA = "0xAC6C98", Offset = "0xAC6C98", VA = "0xAC6C98")]
 		private IEnumerator EndRoundRoutine()
 		{
-			return null;
+			// La patata cade: il punto all'altro giocatore, e chi l'ha persa comincia il prossimo round
+			ballRigidbody2D.velocity = Vector2.zero;
+			potatoFallEffect.transform.position = ball.position;
+			potatoFallEffect.Play();
+			PlayFallSound();
+			foreach (Character personaggio in characters) personaggio.LoseBall();
+			turn = holder;
+			if (AumentaPunteggioGiocatore(holder == Giocatore.Rosso ? Giocatore.Blu : Giocatore.Rosso, 1, true, null, 1f)) yield break;
+			yield return new WaitForSeconds(1f);
+			BeginGame(true);
 		}
 
 		[Token(Token = "0x600137A")]
 		[Address(RVA = "0xAC6D04", Offset = "0xAC6D04", VA = "0xAC6D04")]
 		public void PlayCatchSound()
 		{
+			AudioManager.Instance.Play(catchClip);
 		}
 
 		[Token(Token = "0x600137B")]
 		[Address(RVA = "0xAC6C3C", Offset = "0xAC6C3C", VA = "0xAC6C3C")]
 		public void PlayFallSound()
 		{
+			AudioManager.Instance.Play(potatoFallClip);
 		}
 
 		[Token(Token = "0x600137C")]
 		[Address(RVA = "0xAC6D60", Offset = "0xAC6D60", VA = "0xAC6D60")]
 		public void PlayThrowSound()
 		{
+			AudioManager.Instance.Play(throwingClip);
+		}
+
+		/// <summary>
+		/// Le velocità del braccio (minima e massima) e la curva dei lanci a segno della CPU della difficoltà scelta
+		/// </summary>
+		private Vector2 GetDifficultySettings(out AnimationCurve curve)
+		{
+			switch (impostazioneDifficolta)
+			{
+				case Difficolta.Facile:
+					curve = easyCurve;
+					return speedEasyMinMax;
+				case Difficolta.Difficile:
+					curve = hardCurve;
+					return speedHardMinMax;
+				default:
+					curve = mediumCurve;
+					return speedMediumMinMax;
+			}
 		}
 
 		[Token(Token = "0x400112A")]
