@@ -6,7 +6,8 @@ using UnityEngine.Events;
 /// <summary>
 /// Riceve i tocchi sul collider del suo oggetto (Input.touches, o il mouse come tocco 0 quando non ci sono tocchi)
 /// e li consegna a chi ascolta:
-/// - agli script dello stesso oggetto i messaggi OnPress, OnKeep (ogni frame in cui è tenuto), OnRelease, OnTap e OnDoubleTap con il Tocco;
+/// - agli script dello stesso oggetto i messaggi OnPress, OnKeep (ogni frame in cui è tenuto), OnRelease, OnSwipe (un rilascio
+///   lontano dalla pressione), OnTap e OnDoubleTap con il Tocco;
 /// - a chi si iscrive da codice gli eventi actionDown, actionMove e actionUp con il Tocco;
 /// - a chi è collegato dall'inspector gli eventi OnPress, OnCountinuosClick (ogni frame in cui è tenuto), OnRelease, OnTap e OnDoubleTap.
 /// Il collider può essere 2D (punto del mondo sotto il dito) o 3D (raggio dalla telecamera principale).
@@ -19,6 +20,8 @@ public class Touchable : MonoBehaviour
     public float durataMassimaTap = 0.3f;
     [Tooltip("Tempo massimo in secondi tra due tap perché siano un doppio tap")]
     public float intervalloDoppioTap = 0.3f;
+    [Tooltip("Distanza minima in pixel tra la pressione e il rilascio perché il tocco sia uno swipe")]
+    public float distanzaMinimaSwipe = 50f;
 
     [Header("Stato")]
     [ReadOnly] public bool isActive;
@@ -174,6 +177,9 @@ public class Touchable : MonoBehaviour
         gameObject.SendMessage("OnRelease", tocco, SendMessageOptions.DontRequireReceiver);
         actionUp?.Invoke(tocco);
         OnRelease.Invoke();
+
+        if (tocco.fase == TouchPhase.Ended && Vector3.Distance(tocco.posizione, tocco.posizioneIniziale) >= distanzaMinimaSwipe)
+            gameObject.SendMessage("OnSwipe", tocco, SendMessageOptions.DontRequireReceiver);
 
         cliccato = tocco.fase == TouchPhase.Ended && tocco.durata <= durataMassimaTap;
         if (!cliccato) return;

@@ -32,6 +32,7 @@ namespace Host
             ("Fireworks", "fireworks", 2, Fireworks),
             ("Macchinina", "macchinina", 2, Macchinina),
             ("HotPotato", "hotpotato", 2, HotPotato),
+            ("Fishing", "fishing", 2, Fishing),
         };
 
         private static List<Gioco> tutti;

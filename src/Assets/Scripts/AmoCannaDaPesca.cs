@@ -30,6 +30,10 @@ namespace CalveNor.TalviDex.Fishing
             if (immune)
                 return;
 
+            // La medusa fulmina la canna di quest'amo
+            if (other.GetComponentInParent<Medusa>() != null)
+                canna.Scossa();
+
             CannaDaPesca other_canna = other.GetComponentInParent<CannaDaPesca>();
 
             if (other_canna != null && other_canna.amo != transform)

@@ -65,6 +65,9 @@ namespace CalveNor.TalviDex.Fishing
         }
         void Update()
         {
+            curvaFilo.Aggiorna();
+            curvaFilo.Disegna(lineRenderer);
+
             if (isRitirando)
                 return;
 
@@ -143,7 +146,7 @@ namespace CalveNor.TalviDex.Fishing
             sogliaCPU = Random.Range(0.75f * controller.profonditaOceano.y, 0.95f * controller.profonditaOceano.y);
 
             posizioneRitiro.y = 7f;
-            StartCoroutine(MoveAmo.Do(amo.gameObject, amo.transform.position, posizioneRitiro, curvaAnimazioneLancio, velocitaRitiro / 10f, "RitiraAmo"));
+            StartCoroutine(MoveAmo.Do(amo.gameObject, amo.transform.position, posizioneRitiro, curvaAnimazioneLancio, velocitaRitiro / 10f, "RitiraAmo", () => isRitirando = false));
         }
         public void Scossa()
         {
@@ -155,6 +158,19 @@ namespace CalveNor.TalviDex.Fishing
             AudioManager.instance.Play(suonoShock);
             GetComponent<LineRenderer>().enabled = false;
             amo.localScale = new Vector3(0f, 0f, 0f);
+            isLanciando = false;
+            amo.GetComponent<AmoCannaDaPesca>().Scossa();
+            Invoke(nameof(FineScossa), controller.durataImmunita);
+        }
+        /// <summary>
+        /// Passata la scossa l'amo torna alla canna, col suo filo
+        /// </summary>
+        void FineScossa()
+        {
+            isShocking = false;
+            GetComponent<LineRenderer>().enabled = true;
+            amo.localScale = Vector3.one;
+            amo.localPosition = posizioneAmoIniziale;
         }
         void OnDrawGizmos()
         {

@@ -21,6 +21,12 @@ namespace CalveNor.TalviDex.Fishing
         public Transform spawnPesciSinistra;
         public PoolSystem poolPesci;
         public Medusa medusa;
+        [Tooltip("Dove la CPU lancia l'amo, sulla rotta dei pesci")]
+        public Transform destinazioneFinePesceDestra;
+        [Tooltip("Le quote dell'oceano: y è il fondo")]
+        public Vector2 profonditaOceano;
+        [Tooltip("Secondi in cui una canna resta fulminata e il suo amo non dà la scossa")]
+        public float durataImmunita;
 
         float timerSpawnPesce;
         float timerSpawnMedusa;
@@ -34,6 +40,7 @@ namespace CalveNor.TalviDex.Fishing
 
         public override void Start() {
             base.Start();
+            cannaBlu.CPU = CPU;
 
             sogliaTimerPesce = Random.Range(sogliaTimerPesceLimiti.x, sogliaTimerPesceLimiti.y);
             sogliaTimerMedusa = Random.Range(sogliaTimerMedusaLimiti.x, sogliaTimerMedusaLimiti.y);
@@ -61,7 +68,7 @@ namespace CalveNor.TalviDex.Fishing
         }
         public void Punto(Giocatore giocatore)
         {
-            punteggio[giocatore] += 1;
+            if (stato == StatoLivello.PARTITA) AumentaPunteggioGiocatore(giocatore);
         }
         public void SpawnaPesce()
         {
@@ -88,11 +95,13 @@ namespace CalveNor.TalviDex.Fishing
 
             Pesce script_pesce = pesce.GetComponent<Pesce>();
 
-            script_pesce.InizializzaPesce(sceltaLato == 1, giocatore);
+            script_pesce.Resetta(sceltaLato == 1 ? Vector3.left : Vector3.right, (sceltaLato == 1 ? spawnPesciSinistra : spawnPesciDestra).position);
         }
         public void SpawnaMedusa()
         {
-            medusa.InizializzaMedusa();
+            Vector3 posizioneMedusa = limitiCampo.Random();
+            posizioneMedusa.y = limitiCampo.yMinima;
+            medusa.Spawna(posizioneMedusa, Vector3.up, new Vector3(posizioneMedusa.x, limitiCampo.yMassima, 0f));
         }
         void OnDrawGizmos()
         {

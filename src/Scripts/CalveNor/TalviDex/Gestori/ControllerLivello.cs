@@ -38,6 +38,17 @@ public class ControllerLivello : MonoBehaviour
 
     [ReadOnly] public bool inizializzato, vinto;
 
+    /// <summary>
+    /// Lo stato del livello: in PARTITA da Inizializza, FINE dalla Vittoria
+    /// </summary>
+    public enum StatoLivello
+    {
+        PARTITA,
+        FINE
+    }
+
+    [ReadOnly] public StatoLivello stato;
+
     [Tooltip("La differenza di punteggio necessaria per calcolare la difficoltà del livello\r\n" + 
              "e avere uno dei due estremi (fase per cpu o scelta playeri)"), Header("HeaderAttribute")]
     public int differenzaDiPunteggioPerEstremiDifficolta;
@@ -127,6 +138,7 @@ public class ControllerLivello : MonoBehaviour
 
         CalcolaDifficolta();
         inizializzato = true;
+        stato = StatoLivello.PARTITA;
     }
 
     /// <summary>
@@ -198,6 +210,7 @@ public class ControllerLivello : MonoBehaviour
     {
         vinto = true;
         canTap = false;
+        stato = StatoLivello.FINE;
 
         if (tempoAttesa > 0) LeanTween.delayedCall(gameObject, tempoAttesa, () => controller.Vittoria(giocatore));
         else controller.Vittoria(giocatore);
