@@ -33,6 +33,7 @@ namespace Host
             ("Macchinina", "macchinina", 2, Macchinina),
             ("HotPotato", "hotpotato", 2, HotPotato),
             ("Fishing", "fishing", 2, Fishing),
+            ("HappyBirds", "happybirds", 2, HappyBirds),
         };
 
         private static List<Gioco> tutti;

@@ -42,6 +42,10 @@ namespace CalveNor.TalviDex.HappyBirds
 
         private bool jumping;
 
+        [HideInInspector] public float startY;
+        private float touchX;
+        private Color startColor;
+
         private void Awake()
         {
             myTransform = transform;
@@ -51,6 +55,32 @@ namespace CalveNor.TalviDex.HappyBirds
             beginEuler = myTransform.eulerAngles;
             beginScale = myTransform.localScale;
             Die();
+        }
+
+        /// <summary>
+        /// Prepara l'uccello: la x (nella viewport) della metà dello schermo che lo fa saltare, il suo colore e l'altezza di partenza
+        /// </summary>
+        public void Setup(float x, Color colore)
+        {
+            touchX = x;
+            startColor = colore;
+            startY = transform.position.y;
+        }
+
+        public void ResetRigidBody()
+        {
+            rigidbody2d.velocity = Vector2.zero;
+            rigidbody2d.angularVelocity = 0f;
+        }
+
+        public void ResetColor()
+        {
+            foreach (SpriteRenderer sprite in GetComponentsInChildren<SpriteRenderer>(true)) sprite.color = startColor;
+        }
+
+        public void ActivateCollider(bool active)
+        {
+            GetComponent<Collider2D>().enabled = active;
         }
 
         public void SetTarget(Vector3 newTarget)
@@ -72,11 +102,17 @@ namespace CalveNor.TalviDex.HappyBirds
 
         private void Update()
         {
+            // Il giocatore fa saltare il suo uccello toccando la sua metà dello schermo
+            for (int i = 0; i < Input.touchCount && !bot; i++)
+                if (Input.GetTouch(i).phase == TouchPhase.Began && Mathf.Abs(Input.GetTouch(i).position.x / Screen.width - touchX) < .25f)
+                    happpyBirdsController.Jump(this);
+
             if (!bot || isDead) return;
 
-            if(ShouldJump())
+            if(ShouldJump() && Time.time - lastJumpTime >= jumpDelay)
             {
                 target = transform.position + new Vector3(0f, 5f, 0f);
+                lastJumpTime = Time.time;
             }
 
             yOffset = myTransform.position.y - target.y;
@@ -99,8 +135,8 @@ namespace CalveNor.TalviDex.HappyBirds
                 happpyBirdsController.UpdateScore(Giocatore.Blu, false);
                 if (isBot)
                 {
-                    HappyBirdsController.Instance.bird[1].jumpingBird.SetActive(true);
-                    HappyBirdsController.Instance.bird[1].normalBird.SetActive(false);
+                    happpyBirdsController.GetBlueBird().jumpingBird.SetActive(true);
+                    happpyBirdsController.GetBlueBird().normalBird.SetActive(false);
                 }
                 else
                 {
@@ -113,8 +149,8 @@ namespace CalveNor.TalviDex.HappyBirds
                 happpyBirdsController.UpdateScore(Giocatore.Rosso, true);
                 if (isBot)
                 {
-                    HappyBirdsController.Instance.bird[0].jumpingBird.SetActive(true);
-                    HappyBirdsController.Instance.bird[0].normalBird.SetActive(false);
+                    happpyBirdsController.GetRedBird().jumpingBird.SetActive(true);
+                    happpyBirdsController.GetRedBird().normalBird.SetActive(false);
                 }
                 else
                 {
@@ -122,10 +158,37 @@ namespace CalveNor.TalviDex.HappyBirds
                     jumpingBird.SetActive(true);
                 }
             }
+            StartCoroutine(DelayedReturnFromJump());
+        }
+
+        /// <summary>
+        /// Al muro l'uccello si volta (e tutti e due tornano indietro) e le spine cambiano; le spine, il pavimento
+        /// e il soffitto lo uccidono: vince l'altro
+        /// </summary>
+        private void OnTriggerEnter2D(Collider2D other)
+        {
+            HappyBirdsController controller = happpyBirdsController;
+            if (isDead || controller.roundOver || other.GetComponentInParent<Bird>() != null) return;
+            if (other.transform == controller.leftCollideWall || other.transform == controller.rightCollideWall)
+            {
+                controller.currSpeed = -controller.currSpeed;
+                (other.transform == controller.leftCollideWall ? controller.leftHit : controller.rightHit).Play();
+                AudioManager.Instance.Play(controller.hitWallSound);
+                Flip();
+                spikeController.TurnOn();
+                return;
+            }
+            Die();
+            ActivateCollider(false);
+            angle = Random.Range(controller.rotationOnDeath.x, controller.rotationOnDeath.y);
+            AudioManager.Instance.Play(controller.dieSound);
+            controller.FinishRound(color == Giocatore.Blu);
         }
 
         private void FixedUpdate()
         {
+            // La gravità abbassa il punto a cui l'uccello vola
+            target.y -= (isDead ? happpyBirdsController.gravityAfterDead : happpyBirdsController.gravity) * Time.deltaTime;
             rigidbody2d.velocity = Vector3.zero;
 
             target.y = Mathf.Min(15.5f, target.y);
@@ -145,7 +208,7 @@ namespace CalveNor.TalviDex.HappyBirds
                 }
             }
 
-            Vector3 euler = Vector3.SmoothDamp(new Vector3(0, 0, myTransform.eulerAngles.z), new Vector3(0, 0, angle), ref HappyBirdsController.Instance.eulerDumping, 0.05f);
+            Vector3 euler = Vector3.SmoothDamp(new Vector3(0, 0, myTransform.eulerAngles.z), new Vector3(0, 0, angle), ref happpyBirdsController.eulerDumping, 0.05f);
 
             euler.x = 0;
             euler.y = 0;
@@ -212,13 +275,13 @@ namespace CalveNor.TalviDex.HappyBirds
         private bool ShouldJump()
         {
             var botTransform = this.transform;
-            var myTransform = HappyBirdsController.Instance.bird[0].transform;
+            var myTransform = happpyBirdsController.GetRedBird().transform;
             
             var botPos = botTransform.position;
             var myPos = myTransform.position;
             var dist = botPos - myPos;
 
-            var speed = HappyBirdsController.Instance.bird[0].rigidbody2d.velocity.y;
+            var speed = happpyBirdsController.GetRedBird().rigidbody2d.velocity.y;
             var jumpPos = myPos.y + dist.sqrMagnitude * speed;
 
             return botPos.y < -5 || jumpPos < botPos.y;

@@ -61,6 +61,10 @@ namespace CalveNor.TalviDex.HappyBirds
         public ParticleSystem rightHit;
 
         [HideInInspector] public bool roundOver;
+
+        public Color[] powerUpColors;
+        [HideInInspector] public Vector3 eulerDumping;
+        public List<Vector3> iphoneBounds = new List<Vector3>();
         
         void Awake()
         {
@@ -86,14 +90,14 @@ namespace CalveNor.TalviDex.HappyBirds
 
         public Vector2Int GetSpikes()
         {
-            switch (Globals.matchType)
+            switch (CPU)
             {
-                case MatchType.SOCIAL:
-                    if (Globals.level == Level.EASY) return easySpikeInterval;
-                    else if (Globals.level == Level.MEDIUM) return mediumSpikeInterval;
-                    else if (Globals.level == Level.HARD) return hardSpikeInterval;
+                case true:
+                    if (impostazioneDifficolta == Difficolta.Facile) return easySpikeInterval;
+                    else if (impostazioneDifficolta == Difficolta.Medio) return mediumSpikeInterval;
+                    else if (impostazioneDifficolta == Difficolta.Difficile) return hardSpikeInterval;
                     break;
-                case MatchType.PVP:
+                case false:
                     return PVPSpikeInterval;
             }
 
@@ -111,17 +115,17 @@ namespace CalveNor.TalviDex.HappyBirds
         private void ResetPositions()
         {
             redBird.transform.position = new Vector3(-1.5f, redBird.startY, 0f);
-            redBird.SetAngle(0f);
+            redBird.angle = 0f;
             redBird.ResetRigidBody();
             redBird.ResetColor();
             redBird.ActivateCollider(true);
-            redBird.ResetBird();
+            redBird.Init();
             blueBird.transform.position = new Vector3(1.5f, blueBird.startY, 0f);
-            blueBird.SetAngle(0f);
+            blueBird.angle = 0f;
             blueBird.ResetRigidBody();
             blueBird.ResetColor();
             blueBird.ActivateCollider(true);
-            blueBird.ResetBird();
+            blueBird.Init();
             SetPositions();
         }
 
@@ -146,13 +150,18 @@ namespace CalveNor.TalviDex.HappyBirds
         public override void Start()
         {
             base.Start();
+            blueBird.bot = CPU;
             ResetPositions();
             spikeController.Setup();
         }
 
         private void Update()
         {
+            if (roundOver) return;
             currX += currSpeed * Time.deltaTime;
+            // Gli uccelli volano insieme da un muro all'altro, ognuno nella sua metà del campo
+            redBird.transform.position = new Vector3(currX - 1.5f, redBird.transform.position.y, 0f);
+            blueBird.transform.position = new Vector3(currX + 1.5f, blueBird.transform.position.y, 0f);
             foreach (Vector3 pos in iphoneBounds)
             {
                 Vector3 adjustedPos = new Vector3(pos.x, 0f, pos.z) + new Vector3(currX, 0f, 0.1f);
@@ -160,51 +169,36 @@ namespace CalveNor.TalviDex.HappyBirds
             }
         }
 
+        /// <summary>
+        /// Il salto: l'uccello punta più in alto di jumpForce
+        /// </summary>
+        public void Jump(Bird bird)
+        {
+            if (roundOver || bird.isDead) return;
+            bird.SetTarget(bird.GetPosition() + Vector3.up * jumpForce);
+            (bird == redBird ? redJump : blueJump).Play();
+            AudioManager.Instance.Play(jumpSound);
+        }
+
+        /// <summary>
+        /// Un punto al giocatore; arrivato ai punti per vincere, la partita finisce con la sua vittoria
+        /// </summary>
+        public void UpdateScore(Giocatore giocatore, bool redWins)
+        {
+            if (!roundOver && AumentaPunteggioGiocatore(giocatore, 1, false)) FinishRound(redWins);
+        }
+
         public void FinishRound(bool redWins)
         {
+            if (roundOver) return;
+            roundOver = true;
             StartCoroutine(FinishRoundRoutine(redWins));
         }
 
         private IEnumerator FinishRoundRoutine(bool redWins)
         {
             yield return new WaitForSeconds(delayBeforeNextRound);
-            Globals.ESITO_TENTATIVO = "S";
-            StartCoroutine(TentativoEseguitoFB(Globals.RISULTATO_TENTATIVO == "TENTATIVO ERRATO" ? "MR" : "M", null, () =>
-            {
-                if (Globals.RISULTATO_TENTATIVO == "TENTATIVO ERRATO")
-                {
-                    if (!redWins)
-                    {
-                        ControllerScenaUI.GetInstance().AbilitaMessaggio("CONGRATS!", () => {
-                            Schermo schermo = SchermataVittoria.Create();
-                            schermo.preferredRendering = ePreferredRendering.ReloadPrefab;
-                            schermo.Inizializza();
-                            schermo.Load();
-                            ControllerScenaUI.GetInstance().SwitchTo(schermo, "Vittoria");
-                        });
-                    }
-                    else
-                    {
-                        ControllerScenaUI.GetInstance().AbilitaMessaggio("GAME OVER", () => {
-                            Globals.SHOULD_BACK_TO_LEVELS = true;
-                            Schermo schermo = Schermo.Create<SchermataCaricamentoGiocatoreSingolo>();
-                            schermo.preferredRendering = ePreferredRendering.ReloadPrefab;
-                            schermo.Inizializza();
-                            schermo.Load();
-                            ControllerScenaUI.GetInstance().SwitchTo(schermo, "CaricamentoGiocatoreSingolo");
-                        });
-                    }
-                }
-                else StartCoroutine(TentativoEseguitoFB("M", null, () =>
-                                        {
-                                            Globals.SHOULD_BACK_TO_LEVELS = true;
-                                            Schermo schermo = Schermo.Create<SchermataCaricamentoGiocatoreSingolo>();
-                                            schermo.preferredRendering = ePreferredRendering.ReloadPrefab;
-                                            schermo.Inizializza();
-                                            schermo.Load();
-                                            ControllerScenaUI.GetInstance().SwitchTo(schermo, "CaricamentoGiocatoreSingolo");
-                                        }));
-            }));
+            Vittoria(redWins ? Giocatore.Rosso : Giocatore.Blu);
         }
     }
 }

@@ -80,7 +80,8 @@ namespace CalveNor.TalviDex.HappyBirds
 
             leftXf = Random.Range(numberOfSpikes.x, numberOfSpikes.y + 1) * .1f;
             rightXf = Random.Range(numberOfSpikes.x, numberOfSpikes.y + 1) * .1f;
-            appearing.ForEach(s => s = false);
+            for (int i = 0; i < appearing.Count; i++) appearing[i] = false;
+            indexes = Enumerable.Range(0, appearing.Count).ToList();
 
             Vector3 leftPos = Vector3.zero;
             Vector3 rightPos = Vector3.zero;
