@@ -34,6 +34,7 @@ namespace Host
             ("HotPotato", "hotpotato", 2, HotPotato),
             ("Fishing", "fishing", 2, Fishing),
             ("HappyBirds", "happybirds", 2, HappyBirds),
+            ("MathGame", "mathgame", 2, MathGame),
         };
 
         private static List<Gioco> tutti;

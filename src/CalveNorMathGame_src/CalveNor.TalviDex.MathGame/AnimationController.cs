@@ -8,7 +8,10 @@ namespace CalveNor.TalviDex.MathGame
 {
     public class AnimationController : MonoBehaviour
     {
-        [SerializeField] private MathController mathController;
+        [SerializeField] public MathController mathController;
+        [Tooltip("Seconds (min, max) before the first question comes in")]
+        public Vector2 minMaxCooldownAnimation;
+        [HideInInspector] public MathLevel currentLevel;
 
         [Range(0, 1)]
         [Tooltip("Change the alpha value of buttons when pressed, which means they are locked until round end,expected 0-1")]
@@ -305,6 +308,16 @@ namespace CalveNor.TalviDex.MathGame
             mathController.AreAnswersAreadyAnimating = false;
 
             yield return null;
+        }
+
+        /// <summary>
+        /// Finita l'attesa iniziale: i bottoni si attivano e arriva la prima domanda
+        /// </summary>
+        public void PlayOutAnimation()
+        {
+            canAnswer = true;
+            StartCoroutine(ActivateButtonInteractionCoroutine());
+            mathController.RestartLevel(0f);
         }
 
         public bool AreAnswersInPlace()

@@ -55,8 +55,8 @@ namespace CalveNor.TalviDex.MathGame
 
     private void Start()
     {
-        delayBeforeAnimationStart = mathGameLogicController.delayBeforeAnimationStart;
-        nextAnswerTime = mathGameLogicController.nextAnswerTime;
+        delayBeforeAnimationStart = mathController.delayBeforeAnimationStart;
+        nextAnswerTime = mathController.nextAnswerTime;
     }
 
     public void CorrectSelectedAnswer()
@@ -176,22 +176,22 @@ namespace CalveNor.TalviDex.MathGame
         {
             if (GameObject.FindGameObjectWithTag(CONSTS.GENERAL_TAG_FIRST_PLAYER) && gameObject.CompareTag(CONSTS.ANSWER_CORRECT) && mathController.IsRedQuestion)
             {
-                player = FindObjectOfType<GameManager>().playersList[0];
+                player = Giocatore.Rosso;
                 VerifyAnswer();
             }
             else if (GameObject.FindGameObjectWithTag(CONSTS.GENERAL_TAG_FIRST_PLAYER) && gameObject.CompareTag(CONSTS.ANSWER_WRONG) && !mathController.IsRedQuestion)
             {
-                player = FindObjectOfType<GameManager>().playersList[0];
+                player = Giocatore.Rosso;
                 VerifyAnswer();
             }
             else if (GameObject.FindGameObjectWithTag(CONSTS.GENERAL_TAG_SECOND_PLAYER) && gameObject.CompareTag(CONSTS.ANSWER_CORRECT) && !mathController.IsRedQuestion)
             {
-                player = FindObjectOfType<GameManager>().playersList[1];
+                player = Giocatore.Blu;
                 VerifyAnswer();
             }
             else if (GameObject.FindGameObjectWithTag(CONSTS.GENERAL_TAG_SECOND_PLAYER) && gameObject.CompareTag(CONSTS.ANSWER_WRONG) && mathController.IsRedQuestion)
             {
-                player = FindObjectOfType<GameManager>().playersList[1];
+                player = Giocatore.Blu;
                 VerifyAnswer();
             }
 
@@ -292,8 +292,6 @@ namespace CalveNor.TalviDex.MathGame
                     stController.halo.GetComponent<Animator>().SetTrigger("Disable_n_Destroy");
                 }
             }
-
-            AddPlayerPoints(player);
         }
 
         mathController.RestartLevel(1.75f);
@@ -301,8 +299,7 @@ namespace CalveNor.TalviDex.MathGame
 
     public void AddPlayerPoints(Giocatore _player)
     {
-        _player.R.points++;
-        _player.R.pointsText.text = _player.R.points + CONSTS.SYMBOL_POINTS_TEXT;
+        mathController.AumentaPunteggioGiocatore(_player, 1, true, null, animationController.winScreenCallbackTime);
     }
 
     public void VerifyAnswer()

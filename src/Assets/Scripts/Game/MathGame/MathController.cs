@@ -35,6 +35,15 @@ namespace CalveNor.TalviDex.MathGame
         private float maxReactionTime;
         [SerializeField] private AudioClip correctAnswerSound;
         [SerializeField] private AudioClip wrongAnswerSound;
+        [SerializeField] private MinigameManager minigameManager;
+        [Tooltip("The object of the circle mechanic in play, if any")]
+        [SerializeField] private GameObject circleMechanic;
+        [HideInInspector] public bool rectMechanicActive;
+        [HideInInspector] public float remainingTime;
+        [HideInInspector] public bool IsRedQuestion;
+        [HideInInspector] public bool IsCorrectAnswer;
+        [HideInInspector] public bool CalledGenerateNewQuestionMethod;
+        [HideInInspector] public bool AreAnswersAreadyAnimating;
 
         private void Awake()
         {
@@ -49,21 +58,102 @@ namespace CalveNor.TalviDex.MathGame
         public override void Inizializza()
         {
             animationController.mathController = this;
+            base.Inizializza();
+            animationController.currentLevel = ByDifficulty(MathLevel.easy, MathLevel.medium, MathLevel.hard);
+            baseBotReaction = ByDifficulty(easyBotReaction, mediumBotReaction, hardBotReaction);
+            botPanel.SetActive(CPU);
+            remainingTime = DURATA_IN_SECONDI_DEL_ROUND;
+            mathGameLogic.DefineNextOperation();
+            mathGameLogic.DefineAndShuffleAnswer();
         }
         private void Update()
         {
+            // Finito il tempo della domanda senza risposte nessuno fa punto: si passa alla prossima
+            if (!animationController.canAnswer || CalledGenerateNewQuestionMethod || vinto)
+                return;
+            remainingTime -= Time.deltaTime;
+            if (remainingTime > 0)
+                return;
+            IsCorrectAnswer = false;
+            CalledGenerateNewQuestionMethod = true;
+            GenerateNewQuestion();
+            RestartLevel(nextAnswerTime);
+        }
+
+        /// <summary>
+        /// La domanda è chiusa (risposta o tempo finito): il suono della risposta, il bot si ferma, si definisce la prossima operazione
+        /// </summary>
+        public void GenerateNewQuestion()
+        {
+            if (IsCorrectAnswer)
+                PlayCorrectAnswerSound();
+            else
+                PlayWrongAnswerSound();
+            isBotBlocked = true;
+            StopBotFromAnswering();
+            mathGameLogic.DefineNextOperation();
+            mathGameLogic.DefineAndShuffleAnswer();
+        }
+
+        /// <summary>
+        /// Dopo delay la prossima domanda va ai due giocatori con il suo tempo, e si può rispondere (anche il bot)
+        /// </summary>
+        public void RestartLevel(float delay)
+        {
+            StartCoroutine(RestartLevelCoroutine(delay));
+        }
+
+        private IEnumerator RestartLevelCoroutine(float delay)
+        {
+            yield return new WaitForSeconds(delay);
+            if (vinto)
+                yield break;
+            mathGameLogic.ShowQuestion();
+            remainingTime = DURATA_IN_SECONDI_DEL_ROUND;
+            CalledGenerateNewQuestionMethod = false;
+            isBotBlocked = !CPU;
+            if (CPU)
+                BotActionThisRound();
+        }
+
+        public MinigameManager MinigameManager()
+        {
+            return minigameManager;
+        }
+
+        public GameObject CircleMechanicIteration()
+        {
+            return circleMechanic;
+        }
+
+        public void RevertRect()
+        {
+            rectMechanicActive = false;
+        }
+
+        public void GoBackToOriginalPosition()
+        {
+            rectMechanicActive = false;
+        }
+
+        /// <summary>
+        /// Il valore della difficoltà scelta nel menu
+        /// </summary>
+        private T ByDifficulty<T>(T easy, T medium, T hard)
+        {
+            return impostazioneDifficolta == Difficolta.Facile ? easy : impostazioneDifficolta == Difficolta.Medio ? medium : hard;
         }
 
         public void PlayCorrectAnswerSound()
         {
-            GenericFunctions.instance.PlayRandomSound(
-                correctAnswerSound, 0.9f, 1.1f, 1f);
+            AudioManager.Instance.Play(
+                correctAnswerSound, 1f, 0.1f, 1f);
         }
         
         public void PlayWrongAnswerSound()
         {
-            GenericFunctions.instance.PlayRandomSound(
-                wrongAnswerSound, 0.7f, 1f, 1f);
+            AudioManager.Instance.Play(
+                wrongAnswerSound, 0.85f, 0.15f, 1f);
         }
         
         public void BotActionThisRound()
@@ -106,7 +196,7 @@ namespace CalveNor.TalviDex.MathGame
         {
             botCorrectAnswer = CanBotAnswerCorrect();
             calculatedBotReaction = CalculateBotReaction();
-            while (calculatedBotReaction < maxReactionTime)
+            while (calculatedBotReaction > 0)
             {
                 if (isBotBlocked)
                     yield break;
@@ -128,7 +218,7 @@ namespace CalveNor.TalviDex.MathGame
         private bool CanBotAnswerCorrect()
         {
             definedCorrectAnswerChance = Random.Range(0, 100);
-            if (definedCorrectAnswerChance > chanceOfCorrectAnswerEasy)
+            if (definedCorrectAnswerChance > ByDifficulty(chanceOfCorrectAnswerEasy, chanceOfCorrectAnswerMedium, chanceOfCorrectAnswerHard))
                 return false;
             return true;
         }

@@ -26,6 +26,8 @@ namespace CalveNor.TalviDex.MathGame
 
         [HideInInspector] public int correctAnswer;
         [HideInInspector] public string mathQuestion;
+        [Tooltip("Both players answer the same question together")]
+        public bool isCooperative;
         [SerializeField] private MathController mathController;
         [SerializeField] private AnimationController animationController;
         [SerializeField] private TextMeshProUGUI[] mathQuestionText;
@@ -141,6 +143,7 @@ namespace CalveNor.TalviDex.MathGame
             {
                 definedRange = easyTaskRange;
                 definedDivisionRange = easyDivisionRange;
+                operators = Random.Range(0, 2) == 0 ? MathOperators.subtraction : MathOperators.addition;
             }
             else
             {
@@ -154,6 +157,8 @@ namespace CalveNor.TalviDex.MathGame
                 {
                     int choiceMath = Random.Range(0, 2);
                     operators = choiceMath == 0 ? MathOperators.subtraction : MathOperators.addition;
+                    if (Random.Range(0, 3) == 0)
+                        operators = MathOperators.multiplication;
                 }
                 if (animationController.currentLevel == MathLevel.medium)
                 {
@@ -185,6 +190,37 @@ namespace CalveNor.TalviDex.MathGame
                 yield return null;
             }
             animationController.PlayOutAnimation();
+        }
+
+        /// <summary>
+        /// Mostra ai due giocatori l'operazione definita, la risposta giusta su un bottone a caso (lo stesso per entrambi) e le
+        /// sbagliate sugli altri; i bottoni tornano attivi e segnati giusto o sbagliato
+        /// </summary>
+        public void ShowQuestion()
+        {
+            foreach (var container in containers)
+                container.ReleaseAndActivateButtons();
+            foreach (var questionText in mathQuestionText)
+                questionText.text = mathQuestion;
+            int correctIndex = Random.Range(0, redPlayerAnswersText.Length);
+            for (int i = 0; i < redPlayerAnswersText.Length; i++)
+            {
+                foreach (var answerText in new[] { redPlayerAnswersText[i], bluePlayerAnswersText[i] })
+                {
+                    answerText.text = (i == correctIndex ? correctAnswer : answersList[i < correctIndex ? i : i - 1]).ToString();
+                    var button = answerText.GetComponentInParent<ButtonAnswerHandler>();
+                    button.ReturnAnswersToDefault();
+                    button.tag = i == correctIndex ? CONSTS.ANSWER_CORRECT : CONSTS.ANSWER_WRONG;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Quante cifre ha il numero
+        /// </summary>
+        private static int positiveDigit(int value)
+        {
+            return Mathf.Abs(value).ToString().Length;
         }
     }
 }
