@@ -35,6 +35,7 @@ namespace Host
             ("Fishing", "fishing", 2, Fishing),
             ("HappyBirds", "happybirds", 2, HappyBirds),
             ("MathGame", "mathgame", 2, MathGame),
+            ("Memory", "memory", 2, Memory),
         };
 
         private static List<Gioco> tutti;

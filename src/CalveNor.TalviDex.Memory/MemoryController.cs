@@ -154,36 +154,144 @@ namespace CalveNor.TalviDex.Memory
 
         public void PlayCardFlipAudio()
         {
+            cardFlipAudio.Play();
         }
 
         private void Awake()
         {
+            instance = this;
+            MemoryCard.shadowOffset = shadowOffset;
+            MemoryCard.shadowOffsetAtFlipLimit = shadowOffsetAtFlipLimit;
         }
 
         public override void Inizializza()
         {
+            base.Inizializza();
+            // No taps while the cards are dealt; Red starts
+            canTap = false;
+            turn = Giocatore.Rosso;
+            chosenCards = new List<MemoryCard>();
+            bot = new MemoryBot(PrendiIntervalloDifficolta());
+            StartCoroutine(StartGameRoutine());
         }
 
         public override void Start()
         {
+            base.Start();
         }
 
         public void AddCard(MemoryCard card)
         {
+            // A card is face up: the bot remembers it; with two up, a pair goes to the player, who plays again
+            if (!cards.Contains(card) || chosenCards.Contains(card))
+                return;
+            if (chosenCards.Count == 2)
+            {
+                card.Hide();
+                return;
+            }
+            chosenCards.Add(card);
+            bot.AddCard(card);
+            if (chosenCards.Count < 2)
+                return;
+            canTap = false;
+            List<MemoryCard> pair = new List<MemoryCard>(chosenCards);
+            if (!pair[0].IsMatchingWith(pair[1]))
+            {
+                foreach (MemoryCard notMatched in pair)
+                    LeanTween.delayedCall(gameObject, timeLookingFlippedCards, () => { cardFlyAudio.Play(); notMatched.Hide(); });
+                return;
+            }
+
+            scoreAudio.Play();
+            bot.RemoveAll(pair);
+            cards.RemoveAll(pair.Contains);
+            if (turn == Giocatore.Rosso) punteggioRosso++;
+            else punteggioBlu++;
+            controller.Punto(turn, GetPunteggioGiocatore(turn));
+            foreach (MemoryCard matched in pair)
+                LeanTween.delayedCall(gameObject, timeBetweenFlipAndFly, () =>
+                {
+                    cardFlyAfterScoreAudio.Play();
+                    matched.LeaveTable(true, turn, Vector2.one * scaleAfterMatch, (turn == Giocatore.Rosso ? redLeavePoint : blueLeavePoint).localPosition);
+                    RemoveCard(matched);
+                });
+            // All pairs taken: who has more wins
+            if (cards.Count == 0)
+                Vittoria(punteggioRosso == punteggioBlu ? null : GetGiocatoreConPunteggioMaggiore(), timeBetweenFlipAndFly + cardFlipTime);
         }
 
         public void RemoveCard(MemoryCard card)
         {
+            // The two cards are off the table: turned back down the turn passes, a pair taken keeps it
+            if (!chosenCards.Remove(card) || chosenCards.Count > 0 || vinto)
+                return;
+            if (!card.IsRevealed())
+                turn = turn == Giocatore.Rosso ? Giocatore.Blu : Giocatore.Rosso;
+            NextTurn();
+        }
+
+        private void NextTurn()
+        {
+            controller.Turno(turn);
+            StartCoroutine(ChangeBackgroundColor());
+            if (CPU && turn == Giocatore.Blu)
+                StartCoroutine(BotTurnRoutine());
+            else
+                LeanTween.delayedCall(gameObject, timeToAllowTapAfterYourTurn, () => canTap = true);
+        }
+
+        private IEnumerator BotTurnRoutine()
+        {
+            // The bot turns the pair it recalls, else a card it remembers (or any) and one at random
+            yield return new WaitForSeconds(delayForBotToFlipCards);
+            List<MemoryCard> memorized = (bot.GetMemorizedPair() ?? new List<MemoryCard>()).Where(c => c != null).Distinct().ToList();
+            MemoryCard first = memorized.FirstOrDefault(c => memorized.Any(c.IsMatchingWith)) ?? memorized.FirstOrDefault() ?? RandomCard(null);
+            first.Show();
+            yield return new WaitForSeconds(delayForBotToFlipCards);
+            (memorized.FirstOrDefault(first.IsMatchingWith) ?? RandomCard(first)).Show();
+
+            MemoryCard RandomCard(MemoryCard other)
+            {
+                List<MemoryCard> hidden = cards.Where(c => c != other && !c.IsRevealed()).ToList();
+                return hidden[Random.Range(0, hidden.Count)];
+            }
         }
 
         private IEnumerator StartGameRoutine()
         {
-            return null;
+            // 3x3 on Easy, 4x4 else: pairs of random pictures, shuffled, the cards fly in one after the other
+            Vector2[] positions = impostazioneDifficolta == Difficolta.Facile ? easyPositions : mediumPositions;
+            int numCards = impostazioneDifficolta == Difficolta.Facile ? numCardsEasy
+                : impostazioneDifficolta == Difficolta.Medio ? numCardsMedium : numCardsHard;
+            List<int> ids = pictures.Select((_, id) => id).OrderBy(_ => Random.value).Take(numCards / 2)
+                .SelectMany(id => new[] { id, id }).OrderBy(_ => Random.value).ToList();
+            for (int i = numCards; i < cards.Count; i++)
+                cards[i].gameObject.SetActive(false);
+            cards.RemoveRange(numCards, cards.Count - numCards);
+            for (int i = 0; i < numCards; i++)
+            {
+                cards[i].ID = ids[i];
+                cards[i].SetPicture(pictures[ids[i]]);
+                cards[i].transform.localPosition = cardsStartInMiddle ? Vector2.zero : positions[i];
+                LeanTween.moveLocal(cards[i].gameObject, positions[i], cardTripTime);
+                cards[i].JoinTable(cardEnterCurve, cardTripTime, Random.Range(-maxCardAngle, maxCardAngle));
+                yield return new WaitForSeconds(timeBetweenCards);
+            }
+            yield return new WaitForSeconds(cardTripTime);
+            NextTurn();
         }
 
         private IEnumerator ChangeBackgroundColor()
         {
-            return null;
+            // The background goes to the color of the player in turn
+            Color start = cam.backgroundColor, end = controller.PrendiColoreGiocatore(turn);
+            for (float elapsed = 0; elapsed < backgroundChangeColorTime; elapsed += Time.deltaTime)
+            {
+                cam.backgroundColor = Color.Lerp(start, end, elapsed / backgroundChangeColorTime);
+                yield return null;
+            }
+            cam.backgroundColor = end;
         }
     }
 }

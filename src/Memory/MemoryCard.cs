@@ -6,7 +6,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using UnityEngine.Rendering;
 using System.Linq;
-using static CalveNor.TalviDex.Memory.MemoryCardManager;
 
 namespace CalveNor.TalviDex.Memory
 {
@@ -27,6 +26,8 @@ namespace CalveNor.TalviDex.Memory
         [HideInInspector] public bool movedOut;
         private int UILayer;
         private Vector2 originalPosition;
+        // The flip (and flight) time is the controller's
+        private static float cardTripTime => MemoryController.instance.cardFlipTime;
 
         private void Start()
         {
@@ -41,12 +42,10 @@ namespace CalveNor.TalviDex.Memory
 
         private void OnMouseDown()
         {
-            bool waitingCondition = MemoryCardManager.waiting && isActiveAndEnabled;
+            bool waitingCondition = !MemoryController.instance.canTap && isActiveAndEnabled;
             if ((Input.GetMouseButtonDown(0) && !waitingCondition && !IsPointerOverUIElement()) || movedOut)
             {
-                MyEventSystem.MyEvent(new CardFlippedEvent());
-                AudioManager.AudioManager.I.PlaySFX(Util.Enums.SFXType.Swipe1);
-                hud.instance.DisableTips(hud.Type.Circle);
+                MemoryController.instance.PlayCardFlipAudio();
 
                 Show();
             }
@@ -58,9 +57,6 @@ namespace CalveNor.TalviDex.Memory
             shadow.localPosition = shadowOffsetAtFlipLimit;
             tf.localPosition = originalPosition;
             sortingGroup.sortingOrder += 2;
-            CardAtTableManager cardAtTableManager = GetComponent<CardAtTableManager>();
-            if (cardAtTableManager)
-                cardAtTableManager.FixSortingOrder();
         }
 
         public void JoinTable(AnimationCurve curve, float cardTripTime, float angle)
@@ -96,12 +92,11 @@ namespace CalveNor.TalviDex.Memory
         {
             if (animating || !isActiveAndEnabled)
                 yield break;
-            if (Input.touchCount < 2 && MyDebugger.Get("MustLearnMode").value <= 0)
+            if (Input.touchCount < 2)
                 animating = true;
             else
             {
                 StopAllCoroutines();
-                PlayerSelectionManager.endTurn2 = true;
                 movedOut = false;
                 yield break;
             }
@@ -122,7 +117,7 @@ namespace CalveNor.TalviDex.Memory
 
             turnedBack = true;
             picture.sortingOrder = 6 + 3 * 8;
-            sortingGroup.sortingOrder += Mathf.Max(2, PhotoAlbum.instance.cards - 1);
+            sortingGroup.sortingOrder += Mathf.Max(2, MemoryController.instance.cards.Count - 1);
             shadow.localPosition = shadowOffsetAtFlipLimit;
 
             targetScale = Vector3.one;
@@ -137,10 +132,7 @@ namespace CalveNor.TalviDex.Memory
             }
 
             animating = false;
-            if (MyDebugger.Get("MustLearnMode").value <= 0)
-                MemoryCardManager.Flip(this, BotController.instance.IsBotPlayingInTurn3, chosenByBot);
-            else
-                MemoryCardManager.Flip(this, false, true);
+            MemoryController.instance.AddCard(this);
         }
 
         public void Hide()
@@ -152,14 +144,14 @@ namespace CalveNor.TalviDex.Memory
         {
             yield return new WaitForEndOfFrame();
             yield return new WaitForEndOfFrame();
-            while (MemoryCardManager.memoryCardAnimationsTime >= 0)
+            while (animating)
             {
                 yield return new WaitForEndOfFrame();
-                if (PhotoAlbum.instance.cards == 0)
+                if (MemoryController.instance.cards.Count == 0)
                     yield break;
             }
 
-            if (animating || turnedBack == false || MemoryCardManager.victory)
+            if (animating || turnedBack == false || MemoryController.instance.vinto)
                 yield break;
             animating = true;
             float time = Time.time;
@@ -176,7 +168,7 @@ namespace CalveNor.TalviDex.Memory
             }
 
             picture.sortingOrder = 6 + 3 * 7;
-            sortingGroup.sortingOrder -= Mathf.Max(2, PhotoAlbum.instance.cards);
+            sortingGroup.sortingOrder -= Mathf.Max(2, MemoryController.instance.cards.Count);
             turnedBack = false;
             shadow.localPosition = shadowOffset;
 
@@ -192,7 +184,27 @@ namespace CalveNor.TalviDex.Memory
             }
 
             animating = false;
-            MemoryCardManager.Flop(this);
+            MemoryController.instance.RemoveCard(this);
+        }
+
+        public int GetIndex()
+        {
+            return tf.GetSiblingIndex();
+        }
+
+        public float GroupDistance(MemoryCard card)
+        {
+            return Vector2.Distance(tf.localPosition, card.tf.localPosition);
+        }
+
+        public bool IsMatchingWith(MemoryCard card)
+        {
+            return card != this && card.ID == ID;
+        }
+
+        public bool IsRevealed()
+        {
+            return turnedBack;
         }
 
         public string GetIconName()
@@ -263,14 +275,12 @@ namespace CalveNor.TalviDex.Memory
                 }
 
                 shadow.localPosition = shadowOffset;
-                GameManager.instance.OnChoseCouple(this);
             }
-            PlayerSelectionManager.memoryCardAnimationsTime--;
         }
 
         public bool IsPointerOverUIElement()
         {
-            if (GameManager.gameState != GameManager.GameState.memoryGameStarted)
+            if (!MemoryController.instance.inizializzato)
                 return false;
             return IsPointerOverUIElement(GetEventSystemRaycastResults());
         }

@@ -98,8 +98,14 @@ namespace UnityEngine
                 if (index >= 0) s_Touches[index] = t;
                 else s_Touches.Add(t);
             }
-            // As Unity's simulateMouseWithTouches: the mouse position follows the first touch
+            // As Unity's simulateMouseWithTouches: the mouse position follows the first touch, which presses and releases the left button
             if (s_Touches.Count > 0) s_MousePosition = s_Touches[0].position;
+            if (s_Touches.Count > 0 && s_Touches[0].phase == TouchPhase.Began && !s_MouseHeld) s_MouseHeld = s_MousePendingDown = true;
+            if (s_Touches.Count > 0 && s_Touches[0].phase is TouchPhase.Ended or TouchPhase.Canceled && s_MouseHeld)
+            {
+                s_MouseHeld = false;
+                s_MousePendingUp = true;
+            }
             s_SetTouches.Clear();
             s_SetOrder.Clear();
 

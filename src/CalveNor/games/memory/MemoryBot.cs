@@ -5,12 +5,18 @@ namespace CalveNor.TalviDex.Memory
 {
     public class MemoryBot
     {
-        private Dictionary<int, MemoryCard> memorizedCards;
+        private Dictionary<int, MemoryCard> memorizedCards = new Dictionary<int, MemoryCard>();
         private Vector2 difficulty;
+
+        // x: chance to recall a true pair, y: up to here a false one, above it nothing
+        public MemoryBot(Vector2 difficulty)
+        {
+            this.difficulty = difficulty;
+        }
 
         public void AddCard(MemoryCard card)
         {
-            memorizedCards.Add(card.GetIndex(), card);
+            memorizedCards[card.GetIndex()] = card;
         }
 
         public void AddAllCards(List<MemoryCard> cards)
