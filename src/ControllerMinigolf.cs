@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using TMPro;
 using UnityEngine;
 
 namespace CalveNor.TalviDex.Minigolf{
@@ -47,6 +48,8 @@ namespace CalveNor.TalviDex.Minigolf{
 		private Tween tweenFrenata;
 		
 		private RandomizerNonRipete randomizzatorePiste;
+		private bool tutorialMostrato;
+		public TextMeshPro textDaFaireTutorial;
 		
 		public override void Start(){
 			base.Start();
@@ -90,26 +93,28 @@ namespace CalveNor.TalviDex.Minigolf{
 			
 			pallinaRigid.bodyType = RigidbodyType2D.Kinematic;
 			pallinaRigid.velocity = Vector2.zero;
-			pallinaRigid.position = posizioneDaRaggiungere.transform.position;
+			pallinaRigid.position = (turno == Giocatore.Blu) ? posizioneGiocatoreBlu.position : posizioneGiocatoreRosso.position;
 			pallinaRigid.bodyType = RigidbodyType2D.Dynamic;
 			
 			rimbalzi = 0;
 			numeroTurno++;
 			isCambiandoTurno = false;
+			Invoke(nameof(TiroCPU), 1f);
 		}
 		
 		private Vector3 VettoreDifficolta(){
-			Vector3 vettore = Vector3.zero;
+			Vector3 vettore = UnityEngine.Random.insideUnitCircle * difficoltaCalcolataInversa;
 			
 			return vettore;
 		}
 		
 		private void PosizionaBucaPalla(){
-			Vector3 direzioneTriangolino = (posizioneDaRaggiungere.transform.position - posizioneDaLanciare.position).normalized;
+			Vector3 direzioneTriangolino = (posizioneGiocatoreRosso.position - posizioneGiocatoreBlu.position).normalized;
 	
 			buca.transform.position = VettoreDifficolta() + new Vector3(0f, 0f, 0.1f);
-			pallinaRigid.position = (turno == Giocatore.Blu) ? posizioneDaLanciare.position : posizioneDaRaggiungere.transform.position;
+			pallinaRigid.position = (turno == Giocatore.Blu) ? posizioneGiocatoreBlu.position : posizioneGiocatoreRosso.position;
 			pallinaTrans.position = (Vector3)pallinaRigid.position + direzioneTriangolino * 0.15f;
+			Invoke(nameof(TiroCPU), 1f);
 		}
 		
 		public void PrendiPallina(Tocco tocco){
@@ -134,7 +139,7 @@ namespace CalveNor.TalviDex.Minigolf{
 					tweenFrenata.Cancella();
 			}
 			
-			Vector3 movimento = (pallinaTrans.position - posizioneDaLanciare.position).normalized;
+			Vector3 movimento = (pallinaTrans.position - posizioneGiocatoreBlu.position).normalized;
 			float angolo = (Mathf.Atan2(movimento.y, movimento.x) * (Mathf.Rad2Deg));
 			
 			lineaTraiettoria.transform.eulerAngles = new Vector3(0f, 0f, angolo);
@@ -149,7 +154,7 @@ namespace CalveNor.TalviDex.Minigolf{
 			
 			Rect rettangoloLimiteTap = new Rect(pallinaTrans.position.x - 2, pallinaTrans.position.y - 3, 4, 6);
 			
-			Vector2 direzione = tocco.posizione - LivelloController.mainCamera.WorldToScreenPoint(pallinaTrans.position);
+			Vector2 direzione = tocco.posizione - Camera.main.WorldToScreenPoint(pallinaTrans.position);
 			float angolo = (Mathf.Atan2(direzione.y, direzione.x) * (Mathf.Rad2Deg));
 			
 			lineaTraiettoria.transform.eulerAngles = new Vector3(0f, 0f, angolo);
@@ -157,7 +162,7 @@ namespace CalveNor.TalviDex.Minigolf{
 			float angoloInRad = angolo * Mathf.Deg2Rad;
 			direzione = new Vector2(Mathf.Cos(angoloInRad), Mathf.Sin(angoloInRad)).normalized;
 			
-			Ray ray = LivelloController.mainCamera.ScreenPointToRay(tocco.posizione);
+			Ray ray = Camera.main.ScreenPointToRay(tocco.posizione);
 			
 			if(!rettangoloLimiteTap.Contains(ray.origin))
 				return;
@@ -178,7 +183,7 @@ namespace CalveNor.TalviDex.Minigolf{
 			
 			pallinaPresa = false;
 			
-			Lancia(LivelloController.mainCamera.ScreenPointToRay(tocco.posizione).origin);
+			Lancia(Camera.main.ScreenPointToRay(tocco.posizione).origin);
 			lineaTraiettoria.gameObject.SetActive(false);
 		}
 		
@@ -192,6 +197,8 @@ namespace CalveNor.TalviDex.Minigolf{
 						potenza = potenzaMassima;
 					}	
 				}else{
+					if(CPU)
+						potenza = (impostazioneDifficolta == Difficolta.Facile) ? potenzaMassimaCPUEasy : (impostazioneDifficolta == Difficolta.Difficile) ? potenzaMassimaCPUHard : potenzaMassimaCPUMedium;
 					if(potenza != 0f){
 						potenza = (potenza > potenzaMassima) ? potenzaMassima : potenza;
 					}else{
@@ -210,7 +217,7 @@ namespace CalveNor.TalviDex.Minigolf{
 				finale = (finale > prefinale) ? prefinale : finale;
 				finale = (finale == 0f) ? prefinale : finale;
 				
-				Vector3 velocita = (posizione - posizioneDaLanciare.position).normalized;
+				Vector3 velocita = ((Vector2)(posizione - pallinaTrans.position)).normalized;
 				
 				velocita *= finale;
 				
@@ -220,22 +227,43 @@ namespace CalveNor.TalviDex.Minigolf{
 				
 				if(tweenFrenata != null)
 					tweenFrenata.Cancella();
+				
+				// La pallina frena fino a fermarsi in tempoFrenata: ferma, il turno (o la pista) passa
+				isFrenando = true;
+				float velocitaIniziale = finale / pallinaRigid.mass;
+				tweenFrenata = LorrariaTween.Valore(gameObject, 1f, 0f, tempoFrenata)
+					.SetOnUpdate((float frenata) => pallinaRigid.velocity = pallinaRigid.velocity.normalized * velocitaIniziale * frenata)
+					.SetOnComplete(() => { isFrenando = false; Invoke((numeroTurno == 0) ? nameof(CambiaTurno) : nameof(CambiaPista), 1f); });
 			}
+		}
+		
+		/// <summary>
+		/// La CPU (il Blu) tira verso il punto perfetto della pista, con la potenza della sua difficoltà
+		/// </summary>
+		private void TiroCPU(){
+			if(CPU && turno == Giocatore.Blu && !vinto)
+				Lancia(listaPiste[pistaCorrente].posizioneLancioCpuPerfetto.position);
 		}
 		
 		public void Collisione(){
 			rimbalzi += 1;
+			if(rimbalzi >= rimbalziPrimaDiFermarsi)
+				pallinaRigid.velocity = Vector2.zero;
 		}
 		
 		public void PallaInBuca(){
 			if(isFrenando && !isCambiandoTurno && ControllaVittoria()){
-				SuonoController.Instance.GeneraSuono(suonoPallaInBuca, null, 5f, transform.position);
+				AudioManager.Instance.Play(suonoPallaInBuca);
+				tweenFrenata.Cancella();
+				pallinaRigid.velocity = Vector2.zero;
+				AumentaPunteggioGiocatore(turno, 1, false);
 				
 				if(numeroTurno == 0)
 					Invoke("CambiaTurno", 1f);
 				else
 					Invoke("CambiaPista", 1f);
 			}else if(rimbalzi <= 0){
+				if(tweenFrenata != null) tweenFrenata.Cancella();
 				pallinaRigid.bodyType = RigidbodyType2D.Kinematic;
 				pallinaRigid.velocity = Vector2.zero;
 				
@@ -270,7 +298,7 @@ namespace CalveNor.TalviDex.Minigolf{
 		}
 		
 		private void Vittoria(){
-			controllerVittoriaSconfitta.MostraVittoria((turnoIniziale == turno || (giochiVsCPU == GiochiVsCPU.miniGolf && turno != Giocatore.Blu)), pointVittoria);
+			base.Vittoria((punteggioRosso == punteggioBlu) ? (Giocatore?)null : GetGiocatoreConPunteggioMaggiore());
 		}
 		
 		private bool ControllaVittoria(){

@@ -36,6 +36,7 @@ namespace Host
             ("HappyBirds", "happybirds", 2, HappyBirds),
             ("MathGame", "mathgame", 2, MathGame),
             ("Memory", "memory", 2, Memory),
+            ("Minigolf", "minigolf", 2, Minigolf),
         };
 
         private static List<Gioco> tutti;
