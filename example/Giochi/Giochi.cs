@@ -37,6 +37,7 @@ namespace Host
             ("MathGame", "mathgame", 2, MathGame),
             ("Memory", "memory", 2, Memory),
             ("Minigolf", "minigolf", 2, Minigolf),
+            ("KnifeHit", "knifehit", 2, KnifeHit),
         };
 
         private static List<Gioco> tutti;

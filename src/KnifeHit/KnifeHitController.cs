@@ -61,6 +61,9 @@ namespace CalveNor.TalviDex.KnifeHit
         [SerializeField] private KnifeChoice knivesHard;
         [SerializeField] private KnifeChoice knivesPVP;
         private KnifeChoice currentKnives;
+        [SerializeField] [Header("CONTAINERS")] private KnifeContainer knivesContainer;
+        [SerializeField] private KnifeContainer blueContainer;
+        [SerializeField] private KnifeContainer redContainer;
         
         [Header("PARTICLE EFFECT")]
         public ParticleSystem redScoreEffect;
@@ -87,21 +90,22 @@ namespace CalveNor.TalviDex.KnifeHit
         public override void Start()
         {
             base.Start();
-            currentKnives = Partita.instance.Modalit == TipoModalita.PVP ? knivesPVP : Partita.instance.difficile ? knivesHard : Partita.instance.medio ? knivesMedium : knivesEasy;
-            currentRotator = Partita.instance.difficile ? hardRotation : Partita.instance.medio ? mediumRotation : easyRotation;
-            ColoreGiocatore scelta1 = Nw.instance.partita.ColoreG1;
-            ColoreGiocatore scelta2 = Nw.instance.partita.ColoreG2;
-            SetupDefaultKnives(Partita.instance.OnlineMode ? Partita.instance.Modalit == TipoModalita.PVP ? new List<int>{(int)scelta1,(int)scelta2} : bot.knives : null);
-            redKnifeInstance = Instantiate(Partita.instance.OnlineMode ? Nw.instance.Getcoltello((int)scelta1).gameObject : redKnife, redKnifePreSpawnPoint.position, Quaternion.identity, redKnifePreSpawnPoint.transform);
-            blueKnifeInstance = Instantiate(Partita.instance.OnlineMode ? Nw.instance.Getcoltello((int)scelta2).gameObject : blueKnife, blueKnifePreSpawnPoint.position, Quaternion.identity, blueKnifePreSpawnPoint.transform);
+            currentKnives = !CPU ? knivesPVP : impostazioneDifficolta == Difficolta.Difficile ? knivesHard : impostazioneDifficolta == Difficolta.Medio ? knivesMedium : knivesEasy;
+            currentRotator = impostazioneDifficolta == Difficolta.Difficile ? hardRotation : impostazioneDifficolta == Difficolta.Medio ? mediumRotation : easyRotation;
+            SetupDefaultKnives(null);
+            SetupRound();
+            bot.Setup(CPU, ref currentRotator);
+            redKnifeInstance = Instantiate(redKnife, redKnifePreSpawnPoint.position, Quaternion.identity, redKnifePreSpawnPoint.transform);
+            blueKnifeInstance = Instantiate(blueKnife, blueKnifePreSpawnPoint.position, Quaternion.identity, blueKnifePreSpawnPoint.transform);
             midScreenHeight = Screen.height * 0.5f;
 
-            redKnifeInstance.GetComponent<Knife>().Initialize(Partita.instance.OnlineMode ? scelta1 : ColoreGiocatore.Rosso, Partita.instance.OnlineMode ? scelta2 : ColoreGiocatore.Blue);
-            blueKnifeInstance.GetComponent<Knife>().Initialize(Partita.instance.OnlineMode ? scelta2 : ColoreGiocatore.Blue, Partita.instance.OnlineMode ? scelta1 : ColoreGiocatore.Rosso);
+            redKnifeInstance.GetComponent<Knife>().Initialize(Giocatore.Rosso, Giocatore.Blu);
+            blueKnifeInstance.GetComponent<Knife>().Initialize(Giocatore.Blu, Giocatore.Rosso);
         }
 
         public override void Inizializza()
         {
+            base.Inizializza();
             StartCoroutine(InitialSpawn());
         }
 
@@ -109,7 +113,7 @@ namespace CalveNor.TalviDex.KnifeHit
         {
             yield return new WaitForSecondsRealtime(1f);
             StartCoroutine(knivesContainer.OpenAndClose());
-            SetupPlaceholderKnives(Partita.instance.OnlineMode ? Partita.instance.Modalit == TipoModalita.PVP ? new List<int> { (int)Nw.instance.partita.ColoreG1, (int)Nw.instance.partita.ColoreG2 } : bot.knives: null);
+            SetupPlaceholderKnives(null);
             yield return new WaitForSecondsRealtime(0.5f);
             StartCoroutine(blueContainer.OpenAndClose());
             yield return new WaitForSecondsRealtime(0.5f);
@@ -119,6 +123,8 @@ namespace CalveNor.TalviDex.KnifeHit
             StartCoroutine(RedSpawn(redKnifeSpawnPoint.GetComponent<KnifeSpawnEffect>().Initialize()));
             LeanTween.moveY(blueKnifePreSpawnPoint.gameObject, blueKnifeSpawnPoint.position.y, spawnTime).setEase(LeanTweenType.easeOutBack);
             StartCoroutine(BlueSpawn(blueKnifeSpawnPoint.GetComponent<KnifeSpawnEffect>().Initialize()));
+            currentRotator.StartRotationRoutine(Trunk.instance.GetTransform());
+            if (CPU) bot.StartRound();
         }
 
         private void SetupDefaultKnives(List<int> knives)
@@ -180,13 +186,12 @@ namespace CalveNor.TalviDex.KnifeHit
         }
         private void Update()
         {
-            if (!isIn || kPlayer.IsPaused) return;
-            if (!SoundManager.instance.sfxSource.isPlaying && SoundManager.instance.volumeSound) { SoundManager.instance.sfxSource.volume = SoundManager.instance.soundVolume; }
+            if (!canTap) return;
 
             if ((Input.GetMouseButtonDown(0)) && redCanThrow)
             {
                 if (IsOverUI(Input.mousePosition)) return;
-                if (Partita.instance.OnlineMode || Partita.instance.Modalit == TipoModalita.PVE || Input.mousePosition.y < midScreenHeight)
+                if (CPU || Input.mousePosition.y < midScreenHeight)
                 {
                     ThrowRed();
                     return;
@@ -196,7 +201,7 @@ namespace CalveNor.TalviDex.KnifeHit
             if ((Input.GetMouseButtonDown(0)) && blueCanThrow)
             {
                 if (IsOverUI(Input.mousePosition)) return;
-                if (!Partita.instance.OnlineMode && Partita.instance.Modalit == TipoModalita.PVP)
+                if (!CPU)
                 {
                     if (Input.mousePosition.y > midScreenHeight)
                     {
@@ -219,7 +224,7 @@ namespace CalveNor.TalviDex.KnifeHit
                 }
                 else
                     redKnifeInstance.GetComponent<Knife>().canHit = true;
-            }).setOnStart(() => SoundManager.instance.PlaySfxOnce(trunkFlySound, SoundManager.instance.soundVolume)).setOnComplete(() => redKnifeInstance.GetComponent<Knife>().canHit = true);
+            }).setOnStart(() => trunkFlySound.Play()).setOnComplete(() => redKnifeInstance.GetComponent<Knife>().canHit = true);
             redCanThrow = true;
         }
         
@@ -236,19 +241,19 @@ namespace CalveNor.TalviDex.KnifeHit
                 }
                 else
                     blueKnifeInstance.GetComponent<Knife>().canHit = true;
-            }).setOnStart(() => SoundManager.instance.PlaySfxOnce(trunkFlySound, SoundManager.instance.soundVolume)).setOnComplete(() => blueKnifeInstance.GetComponent<Knife>().canHit = true);
+            }).setOnStart(() => trunkFlySound.Play()).setOnComplete(() => blueKnifeInstance.GetComponent<Knife>().canHit = true);
             blueCanThrow = true;
         }
         
         public void ThrowRed()
         {
-            if (!isIn || kPlayer.IsPaused) return;
+            if (!canTap) return;
             StartCoroutine(ThrowRedRoutine());
         }
         
         public void ThrowBlue()
         {
-            if (!isIn || kPlayer.IsPaused) return;
+            if (!canTap) return;
             StartCoroutine(ThrowBlueRoutine());
         }
         
@@ -256,8 +261,9 @@ namespace CalveNor.TalviDex.KnifeHit
         {
             redCanThrow = false;
             redKnifeInstance.GetComponent<Animator>().SetTrigger("Throw");
-            SoundManager.instance.PlaySfxOnce(throwSound, SoundManager.instance.soundVolume);
-            if (Partita.instance.OnlineMode) Nw.instance.ThrowRed();
+            throwSound.Play();
+            redDots[redThrows++].SetActive(false);
+            Fly(redKnifeInstance);
             yield return new WaitForSecondsRealtime(1f);
             redKnifeInstance.transform.parent = redKnifeSpawnPoint.transform;
         }
@@ -266,8 +272,9 @@ namespace CalveNor.TalviDex.KnifeHit
         {
             blueCanThrow = false;
             blueKnifeInstance.GetComponent<Animator>().SetTrigger("Throw");
-            SoundManager.instance.PlaySfxOnce(throwSound, SoundManager.instance.soundVolume);
-            if (Partita.instance.OnlineMode) Nw.instance.ThrowBlue();
+            throwSound.Play();
+            blueDots[blueThrows++].SetActive(false);
+            Fly(blueKnifeInstance);
             yield return new WaitForSecondsRealtime(1f);
             blueKnifeInstance.transform.parent = blueKnifeSpawnPoint.transform;
         }
@@ -300,46 +307,81 @@ namespace CalveNor.TalviDex.KnifeHit
             StartCoroutine(RedSpawn(redKnifeSpawnPoint.GetComponent<KnifeSpawnEffect>().Initialize()));
             LeanTween.moveY(blueKnifePreSpawnPoint.gameObject, blueKnifeSpawnPoint.position.y, spawnTime).setEase(LeanTweenType.easeOutBack);
             StartCoroutine(BlueSpawn(blueKnifeSpawnPoint.GetComponent<KnifeSpawnEffect>().Initialize()));
+            if (CPU) bot.StartRound();
         }
 
         public override void Vittoria(Giocatore? giocatore, float tempoAttesa = 0)
         {
             Time.timeScale = 1;
-            if (!isIn) return;
-            isIn = false;
-            if (Partita.instance.OnlineMode)
-            {
-                kUI.Winner(giocatore == Giocatore.Rosso);
-                StartCoroutine(WaitForCoin(giocatore == Giocatore.Rosso));
-            }
-            else
-            {
-                kUI.Winner(giocatore == Giocatore.Rosso);
-            }
-
-            UserManager.i.user.partitePlayer1++;
-            if (giocatore == Giocatore.Rosso)
-            {
-                UserManager.i.user.coins += UserManager.i.GetCoinAtLevel(SelezioneLivello.instance.livelloScelto-1);
-                UserManager.i.user.vittorie++;
-            }
-                
-            else
-            {
-                if (!Partita.instance.OnlineMode)
-                {
-                    UserManager.i.user.coins += 100;
-                    UserManager.i.user.livelloMaxbot = SelezioneLivello.instance.livelloScelto;
-                }
-                UserManager.i.user.sconfitte++;
-            }
-                
-
-            SaveManager.SaveData();
-            UserManager.i.UpdateStats();
+            if (!canTap) return;
+            base.Vittoria(giocatore, tempoAttesa);
             
             redCanThrow = false;
             blueCanThrow = false;
+        }
+
+        /// <summary>
+        /// Il coltello lanciato vola verso il centro del tronco: lo ferma il tronco o un coltello che incontra
+        /// </summary>
+        private void Fly(GameObject knife)
+        {
+            LeanTween.cancel(knife);
+            knife.GetComponent<Knife>().canHit = true;
+            LeanTween.moveY(knife, Trunk.instance.GetTransform().position.y, flyTime);
+        }
+
+        /// <summary>
+        /// Un coltello lanciato si è piantato nel tronco (stuck) o si è rotto su un altro coltello: il segno del lancio
+        /// e il coltello dopo; lanciati tutti i coltelli dei due giocatori, il round finisce
+        /// </summary>
+        public void KnifeResult(Giocatore color, bool stuck)
+        {
+            (stuck ? scoreSound : missSound).Play();
+            if (color == Giocatore.Rosso)
+            {
+                if (stuck) redScore++;
+                (stuck ? acceptReds : missReds)[redIndex++].SetActive(true);
+                (stuck ? redScoreEffect : redMissEffect).Play();
+                redKnifeInstance = Instantiate(redKnife, redKnifePreSpawnPoint.position, Quaternion.identity, redKnifePreSpawnPoint.transform);
+                redKnifeInstance.GetComponent<Knife>().Initialize(Giocatore.Rosso, Giocatore.Blu);
+                if (redThrows < throwCount) StartCoroutine(RedSpawn(respawnCooldown));
+            }
+            else
+            {
+                if (stuck) blueScore++;
+                (stuck ? acceptBlues : missBlues)[blueIndex++].SetActive(true);
+                (stuck ? blueScoreEffect : blueMissEffect).Play();
+                blueKnifeInstance = Instantiate(blueKnife, blueKnifePreSpawnPoint.position, Quaternion.identity, blueKnifePreSpawnPoint.transform);
+                blueKnifeInstance.GetComponent<Knife>().Initialize(Giocatore.Blu, Giocatore.Rosso);
+                if (blueThrows < throwCount) StartCoroutine(BlueSpawn(respawnCooldown));
+            }
+            if (redIndex == throwCount && blueIndex == throwCount) EndRound();
+        }
+
+        /// <summary>
+        /// Fine del round: un punto a chi ha piantato più coltelli (a pari coltelli a nessuno); se la partita non è vinta,
+        /// via i coltelli piantati e un round nuovo
+        /// </summary>
+        private void EndRound()
+        {
+            trunkFullEffect.Play();
+            if (redScore != blueScore && AumentaPunteggioGiocatore(redScore > blueScore ? Giocatore.Rosso : Giocatore.Blu)) return;
+            round++;
+            redScore = blueScore = redThrows = blueThrows = redIndex = blueIndex = 0;
+            Knife.ClearKnifeList();
+            SetupRound();
+            ResetGame();
+        }
+
+        /// <summary>
+        /// Il round che comincia: nel tronco i coltelli della sua serie, i lanci tutti da fare
+        /// </summary>
+        private void SetupRound()
+        {
+            List<int> knives = currentKnives.GetKnives(round);
+            for (int i = 0; i < defaultKnives.Length; i++) defaultKnives[i].SetActive(knives.Contains(i));
+            foreach (GameObject dot in redDots.Concat(blueDots)) dot.SetActive(true);
+            foreach (GameObject mark in acceptReds.Concat(missReds).Concat(acceptBlues).Concat(missBlues)) mark.SetActive(false);
         }
 
         public bool IsOverUI(Vector2 position)

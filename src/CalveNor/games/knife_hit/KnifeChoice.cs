@@ -9,6 +9,11 @@ namespace CalveNor.TalviDex.KnifeHit
         public string firstRound;
         public string[] rounds;
 
+        /// <summary>
+        /// Gli sprite dei coltelli già piantati nel tronco
+        /// </summary>
+        public List<Sprite> treeKnives;
+
         public List<int> GetKnives(int round)
         {
             string result;

@@ -18,13 +18,13 @@ namespace CalveNor.TalviDex.KnifeHit
             {
                 RotatorInfo info = rotator[i];
                 float timer = 0;
-                speed = info.speedCurve.Evaluate(0);
+                float from = speed;
 
-                while (timer < info.changeTime)
+                while (timer < info.duration)
                 {
                     timer += Time.deltaTime;
-                    speed = info.speedCurve.Evaluate(timer / info.changeTime);
-                    tf.Rotate(0, speed, 0);
+                    speed = Mathf.Lerp(from, info.speed, timer / transitionDuration);
+                    tf.Rotate(0, 0, speed * Time.deltaTime);
                     yield return null;
                 }
 
@@ -49,6 +49,14 @@ namespace CalveNor.TalviDex.KnifeHit
             }
 
             tf.Rotate(0, -tf.rotation.eulerAngles.y, 0);
+        }
+
+        /// <summary>
+        /// Fa girare il tronco tf con le velocità della lista, da capo
+        /// </summary>
+        public void StartRotationRoutine(Transform tf)
+        {
+            tf.GetComponent<Trunk>().StartRotation(RotateRoutine(tf));
         }
     }
 }

@@ -47,6 +47,15 @@ namespace CalveNor.TalviDex.KnifeHit
             Setup();
         }
 
+        /// <summary>
+        /// Avvia la rotazione del tronco (la ferma EndGame)
+        /// </summary>
+        public void StartRotation(IEnumerator routine)
+        {
+            rotateRoutine = routine;
+            StartCoroutine(rotateRoutine);
+        }
+
         public void Parent(Transform t)
         {
             t.localScale = Vector3.one;

@@ -28,6 +28,19 @@ namespace CalveNor.TalviDex.KnifeHit
         [HideInInspector] public bool alreadyCollided;
 
         /// <summary>
+        /// Se il coltello è pronto o in volo: solo allora si pianta o si rompe
+        /// </summary>
+        [HideInInspector] public bool canHit;
+
+        /// <summary>
+        /// Il coltello del giocatore color (l'avversario è l'altro colore)
+        /// </summary>
+        public void Initialize(Giocatore color, Giocatore opponent)
+        {
+            this.color = color;
+        }
+
+        /// <summary>
         /// Cancella tutti gli elementi della lista knifelist
         /// </summary>
         public static void ClearKnifeList()
@@ -53,15 +66,33 @@ namespace CalveNor.TalviDex.KnifeHit
 
         private void OnTriggerEnter2D(Collider2D collision)
         {
+            if (!canHit || alreadyCollided) return;
             if (collision.name.Contains("K") && !alreadyCollided)
             {
                 Debug.Log("B");
+                Hit(false);
                 DestroyMe();
             }
             else
             {
                 Debug.Log("A");
+                Hit(true);
             }
+        }
+
+        /// <summary>
+        /// Il coltello si ferma: piantato (stuck) resta nel tronco e gira con lui, se no si rompe; il controller segna il lancio
+        /// </summary>
+        private void Hit(bool stuck)
+        {
+            alreadyCollided = true;
+            LeanTween.cancel(gameObject);
+            if (stuck)
+            {
+                knifeList.Add(this);
+                Trunk.instance.Parent(transform);
+            }
+            KnifeHitController.instance.KnifeResult(color, stuck);
         }
 
         public void SetColliderAsNonTrigger()
