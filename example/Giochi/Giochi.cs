@@ -38,6 +38,7 @@ namespace Host
             ("Memory", "memory", 2, Memory),
             ("Minigolf", "minigolf", 2, Minigolf),
             ("KnifeHit", "knifehit", 2, KnifeHit),
+            ("Pinguini", "pinguini", 2, Pinguini),
         };
 
         private static List<Gioco> tutti;

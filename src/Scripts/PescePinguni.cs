@@ -7,6 +7,8 @@ using DG.Tweening;
 
 namespace CalveNor.TalviDex.Pinguini
 {
+    using Tween = DG.Tweening.Tween;
+
     public class PescePinguni : MonoBehaviour
     {
         public Vector3 offsetOmbra;
@@ -85,7 +87,7 @@ namespace CalveNor.TalviDex.Pinguini
             tweenRuota = mesh.GetChild(0).DORotate(new Vector3(0f, 0f, 20f), .2f).SetAutoKill();
             tweenRuota.OnComplete(() => { mesh.GetChild(0).DORotate(new Vector3(0f, 0f, 0f), .2f).SetAutoKill(); });
             yield return new WaitForSeconds(.25f);
-            PlaySound.clip(transform.position, controller.Sound_Lancio);
+            AudioManager.Instance.Play(controller.Sound_Lancio);
             spriteCorpo.sortingOrder -= 1000;
             spriteCoda.sortingOrder -= 1000;
             yield return new WaitForSeconds(.2f);

@@ -15,6 +15,7 @@ namespace UnityEngine
 
         public bool isTrigger { get; set; }
         public Vector2 offset { get; set; }
+        public PhysicsMaterial2D sharedMaterial { get; set; }
 
         public Rigidbody2D attachedRigidbody
         {
