@@ -39,6 +39,7 @@ namespace Host
             ("Minigolf", "minigolf", 2, Minigolf),
             ("KnifeHit", "knifehit", 2, KnifeHit),
             ("Pinguini", "pinguini", 2, Pinguini),
+            ("KingYard", "kingyard", 2, KingYard),
         };
 
         private static List<Gioco> tutti;

@@ -39,7 +39,15 @@ namespace CalveNor.TalviDex.KingYard {
 
         // Metodo che ritorna la direzione 
         public Vector2 Aggiorna() {
-            return Vector2.zero;
+            if (targetChase != null) posizioneChase = targetChase.position;
+            if (targetRunaway != null) posizioneRunaway = targetRunaway.position;
+
+            timerFrequenzaAggiornamento += Time.deltaTime;
+            if (timerFrequenzaAggiornamento >= frequenzaAggiornamento) {
+                timerFrequenzaAggiornamento = 0;
+                direzioneAttuale = TrovaPercorso(risoluzioneDirezioniRaycast);
+            }
+            return direzioneAttuale;
         }
 
         /** Algoritmo che cerca di trovare il percorso migliore per raggiungere l'obiettivo posizionato alle coordinate
@@ -50,23 +58,52 @@ namespace CalveNor.TalviDex.KingYard {
          * @return {Vector2} - La direzione più libera
          */
         public Vector2 TrovaPercorso(int risoluzione = 16, bool sensoOrario = true) {
-            return Vector2.zero;
+            Vector2 posizione = transform.position;
+            Vector2 obiettivo;
+            if (IsInseguendo()) obiettivo = posizioneChase - posizione;
+            else if (IsFuggendo()) obiettivo = posizione - posizioneRunaway;
+            else obiettivo = RotateBy(direzioneAttuale == Vector2.zero ? Vector2.up : direzioneAttuale, UnityEngine.Random.Range(-90f, 90f));
+            obiettivo.Normalize();
+
+            // Ogni direzione vale quanto va verso l'obiettivo, meno quanto è vicino l'ostacolo che incontra;
+            // una direzione che non vale più della migliore di sogliaDirezioneParallela le è parallela e non la sostituisce
+            Vector2 migliore = Vector2.zero;
+            float valoreMigliore = float.MinValue;
+            for (int i = 0; i < risoluzione; i++) {
+                Vector2 direzione = RotateBy(Vector2.up, (sensoOrario ? -360f : 360f) * i / risoluzione);
+                float valore = Vector2.Dot(direzione, obiettivo);
+                RaycastHit2D[] ostacoli = Physics2D.CircleCastAll(posizione, raggioCircleCast, direzione, lunghezzaRaycastPrevisione, layerMask);
+                if (ostacoli.Length > 0) valore -= 2f * (1f - ostacoli[0].distance / lunghezzaRaycastPrevisione);
+                if (valore > valoreMigliore + sogliaDirezioneParallela) {
+                    valoreMigliore = valore;
+                    migliore = direzione;
+                }
+            }
+
+            // Meno accurata, più spesso sbaglia la direzione fino ad angoloErroreMassimo
+            if (UnityEngine.Random.Range(0f, 100f) > percentualeAccuratezza)
+                migliore = RotateBy(migliore, UnityEngine.Random.Range(-angoloErroreMassimo, angoloErroreMassimo));
+            return migliore;
         }
 
         // Cambia stato della CPU
         public void CambiaStato(Stato stato) {
+            if (this.stato == stato) return;
+            this.stato = stato;
+            // La nuova direzione si cerca subito
+            timerFrequenzaAggiornamento = frequenzaAggiornamento;
         }
 
         public bool IsInseguendo() {
-            return false;
+            return stato == Stato.Chase;
         }
 
         public bool IsFuggendo() {
-            return false;
+            return stato == Stato.Runaway;
         }
 
         public bool IsVagando() {
-            return false;
+            return stato == Stato.Wander;
         }
 
         private void OnDrawGizmos() {
@@ -74,7 +111,9 @@ namespace CalveNor.TalviDex.KingYard {
         }
         
         private Vector2 RotateBy(Vector2 v, float a, bool bUseRadians = false) {
-            return new Vector2(0, 0);
+            if (!bUseRadians) a *= Mathf.Deg2Rad;
+            float cos = Mathf.Cos(a), sin = Mathf.Sin(a);
+            return new Vector2(v.x * cos - v.y * sin, v.x * sin + v.y * cos);
         }
     }
 }
