@@ -25,6 +25,8 @@ namespace CalveNor.TalviDex.Pinball {
             transform.rotation = Quaternion.Euler(57 * (flip ? 1 : -1), 90, 90);
             vincolo.motor = motore;
             if (suono != null) AudioManager.Instance.Play(suono);
+            if (!alzato) Spingi(potenzaSalita);
+            alzato = true;
         }
         public void AbbassaBraccio() {
             JointMotor2D motore = new JointMotor2D();
@@ -32,6 +34,14 @@ namespace CalveNor.TalviDex.Pinball {
             motore.maxMotorTorque = 500 * 500;
             transform.rotation = Quaternion.Euler(-14 * (flip ? 1 : -1), 90, 90);
             vincolo.motor = motore;
+            if (alzato) Spingi(-potenzaDiscesa);
+            alzato = false;
+        }
+        // Il braccio che scatta spinge la pallina che sta sul suo trigger, nel verso del trigger (in su; in giù se negativa)
+        void Spingi(float potenza) {
+            var area = trigger.GetComponent<Collider2D>();
+            foreach (var palla in FindObjectsOfType<PallaPinball>())
+                if (area.IsTouching(palla.GetComponent<Collider2D>())) palla.GetComponent<Rigidbody2D>().velocity = trigger.transform.up * potenza;
         }
     }
 }

@@ -15,8 +15,19 @@ namespace CalveNor.TalviDex.Pinball {
         // Private timer
         float timerVita;
         public void AttivaBumper() {
+            timerVita = 0;
+            meshBumper.localScale = Vector3.zero;
+            LeanTween.scale(meshBumper.gameObject, Vector3.one, 0.3f);
         }
         public void OnTriggerEnter2D(Collider2D collider) {
+            if (collider.attachedRigidbody != pallina) return;
+            pallina.AddForce((pallina.position - (Vector2)transform.position).normalized * potenzaBumper, ForceMode2D.Impulse);
+            AudioManager.Instance.Play(suonoBumper);
+        }
+        // Passato il suo tempo di vita il bumper sparisce
+        void Update() {
+            timerVita += Time.deltaTime;
+            if (timerVita >= sogliaTimerVita) gameObject.SetActive(false);
         }
     }
 }

@@ -22,6 +22,9 @@ namespace CalveNor.TalviDex.Pinball {
         bool inspector_header_11;
         // Questo transform fungirà da limite per il lato della cpu
         public Transform limiteCPU;
+        // I pannelli dei due giocatori (J1 il Rosso, J2 il Blu) e il canvas in cui stanno
+        public GiocatorePinball J1, J2;
+        public Canvas canvas;
         // Semplicemente la posizione iniziale della pallina, l'ho voluta tenere salvata poichè
         // la si andrà a riposizionare
         Vector2 posizionePallina;
@@ -40,6 +43,7 @@ namespace CalveNor.TalviDex.Pinball {
         }
         public void AppariBumper() {
             bumper.SetActive(true);
+            bumper.GetComponent<BumperPinball>().AttivaBumper();
         }
         void Update() {
             // Se siamo passati per questa porta...
@@ -72,7 +76,7 @@ namespace CalveNor.TalviDex.Pinball {
         void FixedUpdate() {
             ombraPallina.position = new Vector3(pallina.position.x - 0.35f, pallina.position.y - 0.55f, 0);
         }
-        public void Punto(Giocatore giocatore) {
+        public void Punto(GiocatorePinball giocatore) {
             if (giocatore.id == 1 && pallina.position.x >= limiteCPU.position.x) {
                 ResettaPallina();
                 J1.Punto();
@@ -99,7 +103,7 @@ namespace CalveNor.TalviDex.Pinball {
                 J2.inGame = false;
             }
             if (palla != null) {
-                palla.position = new Vector3(Utilita.WorldToUISpace(canvas, posizionePallina).x, Utilita.WorldToUISpace(canvas, posizionePallina).y, 0);
+                palla.position = new Vector3(Utility.WorldToUISpace(canvas, posizionePallina).x, Utility.WorldToUISpace(canvas, posizionePallina).y, 0);
             }
             pallina.position = posizionePallina;
             timerBumper = 0;

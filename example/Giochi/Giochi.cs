@@ -40,6 +40,7 @@ namespace Host
             ("KnifeHit", "knifehit", 2, KnifeHit),
             ("Pinguini", "pinguini", 2, Pinguini),
             ("KingYard", "kingyard", 2, KingYard),
+            ("Pinball", "pinball", 2, Pinball),
         };
 
         private static List<Gioco> tutti;

@@ -52,4 +52,14 @@ public static class Utility
     {
         return Mathf.Abs(colore1.r - colore2.r) <= tolleranza && Mathf.Abs(colore1.g - colore2.g) <= tolleranza && Mathf.Abs(colore1.b - colore2.b) <= tolleranza;
     }
+
+    /// <summary>
+    /// Il punto dell'interfaccia del canvas (in coordinate del mondo dell'interfaccia) che sullo schermo sta sopra il punto del mondo dato.
+    /// </summary>
+    public static Vector3 WorldToUISpace(Canvas canvas, Vector3 posizioneMondo)
+    {
+        Vector2 posizioneSchermo = Camera.main.WorldToScreenPoint(posizioneMondo);
+        RectTransformUtility.ScreenPointToLocalPointInRectangle((RectTransform)canvas.transform, posizioneSchermo, canvas.worldCamera, out Vector2 posizione);
+        return canvas.transform.TransformPoint(posizione);
+    }
 }
