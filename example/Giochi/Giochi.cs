@@ -41,6 +41,7 @@ namespace Host
             ("Pinguini", "pinguini", 2, Pinguini),
             ("KingYard", "kingyard", 2, KingYard),
             ("Pinball", "pinball", 2, Pinball),
+            ("PingPong", "pingpong", 2, PingPong),
         };
 
         private static List<Gioco> tutti;

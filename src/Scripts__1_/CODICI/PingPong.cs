@@ -102,9 +102,12 @@ namespace CalveNor.TalviDex.PingPong
 
             direzione *= -1;
 
-            traiettoria = new CurvaBezier(bezierPuntoIniziale.position, bezierManigliaPuntoIniziale.position, bezierManigliaPuntoFinale.position, puntoCentraleCampoSud.position);
+            traiettoria = new CurvaBezier { puntoIniziale = bezierPuntoIniziale.position, manigliaIniziale = bezierManigliaPuntoIniziale.position, manigliaFinale = bezierManigliaPuntoFinale.position, puntoFinale = puntoCentraleCampoSud.position };
 
-            traiettoria.DrawCurve(transform.position, 64, 1);
+            traiettoria.Disegna(64);
+
+            // Il primo servizio: dal nord lungo la rotta iniziale
+            Servizio(Giocatore.NORD);
         }
 
         [HideInInspector]
@@ -116,13 +119,23 @@ namespace CalveNor.TalviDex.PingPong
             if (!isServing)
             {
                 if (tweenPallina != null)
-                    velocita = (transform.position - tweenPallina.position).normalized;
+                    velocita = (transform.position - tweenPallina.valoreVector3Iniziale).normalized;
                 else
                     velocita = (transform.position - oldPosizione).normalized;
 
                 oldPosizione = transform.position;
 
                 isServing = Physics.Raycast(transform.position, -Vector3.up, raggioPallina, layerMaskCollisori);
+            }
+
+            // I collider del campo toccati dalla pallina, riconosciuti dal tag (il nome del TipoCollisore)
+            int _toccati = Physics.OverlapSphereNonAlloc(transform.position, raggioPallina, colliderToccati, layerMaskCollisori);
+            for (int i = 0; i < _toccati; i++)
+            {
+                colliderToccato = colliderToccati[i];
+                if (!System.Enum.TryParse(colliderToccato.tag, out TipoCollisore _tipo)) continue;
+                if (_tipo == TipoCollisore.RACCHETTA) racchettaCheHaColpito = colliderToccato.GetComponent<Racchetta>();
+                Collisione(_tipo);
             }
         }
 
@@ -135,10 +148,12 @@ namespace CalveNor.TalviDex.PingPong
             {
                 case TipoCollisore.PAVIMENTO:
                     if (ultimoCollisoreToccato != TipoCollisore.RACCHETTA)
-                        GameObject.Destroy(transform.parent.gameObject);
+                        controller.Punto(ultimoCollisoreToccato == TipoCollisore.CAMPO_NORD ? Giocatore.SUD : Giocatore.NORD);
+                    else // uscita dopo il colpo: il punto è dell'altro
+                        controller.Punto(racchettaCheHaColpito.giocatore == Giocatore.NORD ? Giocatore.SUD : Giocatore.NORD);
                     break;
                 case TipoCollisore.RACCHETTA:
-                    controller.RiproducisciSuono(suoniPallina[0]);
+                    suoniPallina[0].Play();
                     LeanTween.pauseAll();
                     Racchetta.Parametri _parametri = racchettaCheHaColpito.PrendiParametriCollisione();
 
@@ -157,8 +172,7 @@ namespace CalveNor.TalviDex.PingPong
                             racchettaCheHaColpito.giocatore == Giocatore.NORD ? puntoCentraleCampoSud.position : puntoCentraleCampoNord.position,
                             racchettaCheHaColpito.giocatore == Giocatore.NORD ? puntoCentraleCampoNord.position : puntoCentraleCampoSud.position,
                             _t),
-                        racchettaCheHaColpito.giocatore == Giocatore.NORD ? puntoCentraleCampoNord.position : puntoCentraleCampoSud.position
-                        - (racchettaCheHaColpito.giocatore == Giocatore.NORD ? puntoCentraleCampoNord.position : puntoCentraleCampoSud.position));
+                        Vector3.right);
 
                     _rettaTarget.origin = new Vector3(_rettaTarget.origin.x, 0, _rettaTarget.origin.z);
 
@@ -185,6 +199,12 @@ namespace CalveNor.TalviDex.PingPong
                     {
                         Debug.LogWarning("EsplosaPallinaTalviDex");
                     }
+
+                    // La pallina torna verso il punto trovato: più potenza, più veloce; l'effetto la curva di lato
+                    traiettoria = Arco(transform.position, _direzione, altezzaArco, Vector3.Cross(Vector3.up, velocita) * _parametri.spin * modificatoreSpin);
+                    tempoAnimazione = tempoAnimazioneIniziale / (_parametri.potenza * modificatorePotenza);
+                    isServing = false;
+                    ArcoTraiettorie();
 
                     ultimoCollisoreToccato = TipoCollisore.RACCHETTA;
                     break;
@@ -214,6 +234,38 @@ namespace CalveNor.TalviDex.PingPong
         private void Servizio(Giocatore giocatore)
         {
             isServing = true;
+            giocatoreCheServe = giocatore;
+            // Mentre è servita la pallina va nella direzione della traiettoria
+            velocita = (traiettoria.puntoFinale - traiettoria.puntoIniziale).normalized;
+            tempoAnimazione = tempoAnimazioneIniziale;
+            ArcoTraiettorie();
+        }
+
+        /// <summary>
+        /// Lancia la pallina lungo la traiettoria in tempoAnimazione secondi; arrivata rimbalza e prosegue nella stessa direzione
+        /// (di coefficienteRimbalzo, fino al pavimento) finché una racchetta o il pavimento non la fermano
+        /// </summary>
+        private void ArcoTraiettorie()
+        {
+            if (tweenPallina != null) tweenPallina.Cancella(false);
+            transform.position = traiettoria.puntoIniziale;
+            tweenPallina = LorrariaTween.Muovi(gameObject, traiettoria, tempoAnimazione).SetFrom(traiettoria.puntoIniziale)
+                .SetCurvaAnimazione(curvaAnimazione).SetOnComplete(() =>
+                {
+                    Vector3 _rimbalzo = (traiettoria.puntoFinale - traiettoria.puntoIniziale).Va(v => new Vector3(v.x, 0, v.z)) * coefficienteRimbalzo;
+                    traiettoria = Arco(traiettoria.puntoFinale, (traiettoria.puntoFinale + _rimbalzo).Va(p => new Vector3(p.x, coordinataPavimento, p.z)),
+                        altezzaArco * coefficienteRimbalzo);
+                    ArcoTraiettorie();
+                });
+        }
+
+        /// <summary>
+        /// L'arco da un punto all'altro che sale di altezza a metà strada (le maniglie spostate di effetto lo curvano)
+        /// </summary>
+        private static CurvaBezier Arco(Vector3 da, Vector3 a, float altezza, Vector3 effetto = default)
+        {
+            Vector3 _alto = Vector3.up * altezza * 4 / 3 + effetto;
+            return new CurvaBezier { puntoIniziale = da, manigliaIniziale = Vector3.Lerp(da, a, 1 / 3f) + _alto, manigliaFinale = Vector3.Lerp(da, a, 2 / 3f) + _alto, puntoFinale = a };
         }
 
         private void OnDrawGizmos()
@@ -237,7 +289,7 @@ namespace CalveNor.TalviDex.PingPong
 
         public void Punto(Giocatore giocatore)
         {
-            tweenPallina.cancel();
+            tweenPallina.Cancella();
 
             PulisciTrail();
 
@@ -253,6 +305,12 @@ namespace CalveNor.TalviDex.PingPong
                 racchettaNord.transform.position = posizioneServizioNord.position;
                 racchettaSud.transform.position = posizioneServizioSud.position + new Vector3(0, 0, 0.5f);
             }
+
+            // Serve chi ha fatto il punto: da sopra la sua metà campo al centro dell'altra
+            if (controller.vinto) return;
+            Vector3 _centroChiServe = giocatore == Giocatore.NORD ? puntoCentraleCampoNord.position : puntoCentraleCampoSud.position;
+            traiettoria = Arco(_centroChiServe + Vector3.up * altezzaArco, giocatore == Giocatore.NORD ? puntoCentraleCampoSud.position : puntoCentraleCampoNord.position, altezzaArco);
+            Servizio(giocatore);
         }
     }
 }

@@ -83,8 +83,9 @@ namespace CalveNor.TalviDex.PingPong
                         transform.position.y,
                         posizionePallinaCPU.z + offsetCasualeCPU.z
                         ),
-                    lerpVelocitaRacchetta
+                    velocitaCPU
                 );
+                velocita = transform.position - posizione;
 
                 CalcolaParametri();
             }
@@ -197,10 +198,19 @@ namespace CalveNor.TalviDex.PingPong
 
         public void OnRelease(Tocco tocco)
         {
+            OnKeep(tocco);
         }
 
+        /// <summary>
+        /// La racchetta segue il dito sul piano del tavolo (alla sua altezza); il gesto dà i parametri del colpo
+        /// </summary>
         public void OnKeep(Tocco tocco)
         {
+            if (CPU) return;
+            Ray _raggio = new Ray(tocco.pointOnClipPlane, tocco.direzioneRaggia);
+            if (new Plane(Vector3.up, transform.position).Raycast(_raggio, out float _distanza))
+                transform.position = _raggio.GetPoint(_distanza);
+            CalcolaParametri();
         }
 
         public Racchetta.Parametri PrendiParametriCollisione()
@@ -214,6 +224,17 @@ namespace CalveNor.TalviDex.PingPong
             public float spin;
             public float direzione;
             public float potenza;
+
+            public Parametri()
+            {
+            }
+
+            public Parametri(float spin, float direzione, float potenza)
+            {
+                this.spin = spin;
+                this.direzione = direzione;
+                this.potenza = potenza;
+            }
 
             public void Azzera()
             {

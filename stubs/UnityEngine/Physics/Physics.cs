@@ -69,5 +69,21 @@ namespace UnityEngine
             hitInfo = hits.Length > 0 ? hits[0] : new RaycastHit();
             return hits.Length > 0;
         }
+
+        /// <summary>The colliders (up to results.Length) whose shape comes within radius of position.</summary>
+        public static int OverlapSphereNonAlloc(Vector3 position, float radius, Collider[] results, int layerMask = AllLayers,
+            QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+        {
+            bool hitTriggers = queryTriggerInteraction == QueryTriggerInteraction.Collide
+                || (queryTriggerInteraction == QueryTriggerInteraction.UseGlobal && queriesHitTriggers);
+            int count = 0;
+            foreach (Collider c in PhysicsWorld.LiveColliders3D())
+            {
+                if (count == results.Length) break;
+                if (((layerMask >> c.gameObject.layer) & 1) == 0 || (c.isTrigger && !hitTriggers)) continue;
+                if ((Geometry3D.ClosestPoint(c.GetShape(), position) - position).sqrMagnitude <= radius * radius) results[count++] = c;
+            }
+            return count;
+        }
     }
 }
