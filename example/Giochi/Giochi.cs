@@ -42,6 +42,7 @@ namespace Host
             ("KingYard", "kingyard", 2, KingYard),
             ("Pinball", "pinball", 2, Pinball),
             ("PingPong", "pingpong", 2, PingPong),
+            ("Pittura", "pittura", 2, Pittura),
         };
 
         private static List<Gioco> tutti;

@@ -131,6 +131,14 @@ namespace UnityEngine
         public void Release()
         {
         }
+
+        // ---- host side ----
+
+        /// <summary>Draws a pixel (from the bottom left) as the GPU would when a camera renders here; outside the texture nothing happens.</summary>
+        public void SetPixel(int x, int y, Color32 color)
+        {
+            if (x >= 0 && y >= 0 && x < width && y < height) m_Pixels[y * width + x] = color;
+        }
     }
 
     public class CustomRenderTexture : RenderTexture

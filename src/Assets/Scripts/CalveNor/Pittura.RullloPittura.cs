@@ -115,7 +115,7 @@ namespace CalveNor.TalviDex.Pittura
                     else
                         direzioneTarget = (controller.target.position - (Vector3)myRigid.position).normalized + (Vector3)direzioneRandom;
 
-                    if (direzioneTarget.magnitude > 3)
+                    if (direzioneTarget.magnitude > .3f)
                         Muovi(direzioneTarget);
                 }
                 else
@@ -153,6 +153,7 @@ namespace CalveNor.TalviDex.Pittura
 
             scriptLimitaVelocita.velocitaMassima = velocitaMassimaDurantePowerUp;
             myRigid.linearDamping = linearDragDurantePowerUp;
+            velocitaMovimentoAttuale = velocitaDurantePowerUp;
         }
 
         public void TogliPowerUpVelocita()
@@ -160,6 +161,7 @@ namespace CalveNor.TalviDex.Pittura
             scriptLimitaVelocita.velocitaMassima = velocitaMassimaIniziale;
             myRigid.linearDamping = dragIniziale;
             powerUpVelocita = false;
+            velocitaMovimentoAttuale = velocitaMovimento;
         }
 
         public void MettiPowerUpIngrandimento()
@@ -168,7 +170,7 @@ namespace CalveNor.TalviDex.Pittura
             timerIngrandimento = durataIngrandimento;
 
             meshRullo.transform.localScale = new Vector3(scalaIngrandimento, scalaIngrandimento, scalaIngrandimento);
-            trail.startWidth = larghezzaTrailIniziale * scalaIngrandimento;
+            trail.startWidth = larghezzaTrailIniziale * scalaIngrandimentoTrail;
 
             velocitaMovimentoAttuale = velocitaMovimento * scalaIngrandimento;
         }
@@ -212,6 +214,8 @@ namespace CalveNor.TalviDex.Pittura
                 MettiPowerUpIngrandimento();
                 Destroy(other.gameObject);
             }
+            else if (other.TryGetComponent(out PitturaPowerUp powerUp) && powerUp.attivo)
+                powerUp.Raccolto(giocatore);
         }
 
     }
