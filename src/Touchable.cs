@@ -31,7 +31,7 @@ public class Touchable : MonoBehaviour
     [Tooltip("Posizione sullo schermo dell'ultimo tocco")]
     [ReadOnly] public Vector3 posizioneTocco;
     [Tooltip("Il primo dei tocchi che tengono premuto l'oggetto")]
-    [ReadOnly] public Tocco pointerCorrente;
+    [ReadOnly, NonSerialized] public Tocco pointerCorrente;
     [ReadOnly] public List<Tocco> tocchi = new List<Tocco>();
 
     [Header("Eventi")]

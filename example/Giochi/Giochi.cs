@@ -43,6 +43,7 @@ namespace Host
             ("Pinball", "pinball", 2, Pinball),
             ("PingPong", "pingpong", 2, PingPong),
             ("Pittura", "pittura", 2, Pittura),
+            ("Pirati", "pirati", 2, Pirati),
         };
 
         private static List<Gioco> tutti;

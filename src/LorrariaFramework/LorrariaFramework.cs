@@ -772,6 +772,15 @@ public static class LorrariaFramework
         return angolo;
     }
 
+    /// <summary>
+    /// L'angolo del vettore sul piano XY, in gradi in senso antiorario dall'asse Y, riportato tra minimo e massimo
+    /// (con 0 e 360 come gli eulerAngles di una transform)
+    /// </summary>
+    public static float PinPong(this Vector3 vettore, float minimo, float massimo)
+    {
+        return minimo + Mathf.Repeat(Vector2.SignedAngle(Vector2.up, vettore) - minimo, massimo - minimo);
+    }
+
     public static float AngoloSignedTo360(float angolo)
     {
         if (angolo < 0)

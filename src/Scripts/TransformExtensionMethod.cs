@@ -1,5 +1,10 @@
 using UnityEngine;
 
+/// <summary>
+/// Le curve dei tween delle transform: RubberBand va al valore e torna indietro come un elastico (la curva Pulse)
+/// </summary>
+public enum Ease { RubberBand = (int)TipoCurvaAnimazione.Pulse }
+
 public static class TransformExtensionMethod
 {
     /// <summary>
@@ -34,5 +39,21 @@ public static class TransformExtensionMethod
         {
             trans.position = posizione;
         }
+    }
+
+    /// <summary>
+    /// Porta la scala locale della transform a scala in tempo secondi, con la curva dell'ease.
+    /// </summary>
+    public static Tween localScaleTo(this Transform trans, float scala, float tempo, Ease ease)
+    {
+        return LorrariaTween.Scala(trans.gameObject, scala, tempo).SetCurvaAnimazione((TipoCurvaAnimazione)ease);
+    }
+
+    /// <summary>
+    /// Porta la posizione locale della transform a posizione in tempo secondi, con la curva dell'ease.
+    /// </summary>
+    public static Tween localPositionTo(this Transform trans, Vector3 posizione, float tempo, Ease ease)
+    {
+        return LorrariaTween.Muovi(trans.gameObject, posizione, tempo).SetLocalCoordinate().SetCurvaAnimazione((TipoCurvaAnimazione)ease);
     }
 }

@@ -172,5 +172,35 @@ namespace CalveNor.TalviDex.Pirati
         {
             scafoNave.color = coloreScafo;
         }
+
+        /// <summary>
+        /// Gira la nave, e lo scudo con lei, verso il punto indicato rispetto allo scudo
+        /// </summary>
+        public void RuotaScudo(Vector3 direzione)
+        {
+            RuotaScudo(Vector2.SignedAngle(scudo.localPosition, direzione));
+        }
+
+        /// <summary>
+        /// Porta la rotazione voluta della nave a rotazione: la nave va e torna tra rotazioneMinima e rotazioneMassima
+        /// e la raggiunge a velocitaLerp (la CPU più svelta quanto più è difficile, fino a velocitaLerpMassima)
+        /// </summary>
+        public void RuotaScudo(float rotazione)
+        {
+            posizioneVoluta = rotazione;
+            float minima = LorrariaFramework.Angolo360ToSigned(rotazioneMinima.localEulerAngles.z);
+            float massima = LorrariaFramework.Angolo360ToSigned(rotazioneMassima.localEulerAngles.z);
+            float angolo = minima + Mathf.PingPong(rotazione - minima, massima - minima);
+            float velocita = CPU ? Mathf.Lerp(velocitaLerp, velocitaLerpMassima, Mathf.InverseLerp(1, 5, difficoltaCPU)) : velocitaLerp;
+            transform.localRotation = Quaternion.Lerp(transform.localRotation, Quaternion.Euler(0, 0, angolo), velocita * Time.deltaTime);
+        }
+
+        /// <summary>
+        /// Abbassa lo scudo
+        /// </summary>
+        public void Rilascia()
+        {
+            scudo.gameObject.SetActive(false);
+        }
     }
 }

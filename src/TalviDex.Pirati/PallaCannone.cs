@@ -24,13 +24,28 @@ namespace CalveNor.TalviDex.Pirati
             velocitaIniziale = velocita;
         }
 
+        /// <summary>
+        /// La palla corre nella sua direzione alla sua velocità; passato il punto di non ritorno dello scudo di una nave,
+        /// la colpisce e torna nella pool
+        /// </summary>
         private void FixedUpdate()
         {
+            rigid.velocity = direzione.normalized * velocita;
+            foreach (NavePirata nave in new[] { controller.naveRossa, controller.naveBlu })
+            {
+                Scudo scudo = nave.scudo.GetComponent<Scudo>();
+                float distanzaNonRitorno = Vector3.Distance(scudo.puntoDiNonRitornoPalla.position, nave.ancora.position);
+                if (Vector3.Distance(transform.position, nave.ancora.position) > distanzaNonRitorno) continue;
+                controller.Colpito(scudo.Colpito());
+                Resetta();
+                return;
+            }
         }
 
         private void OnTriggerEnter2D(Collider2D collider)
         {
             if (collider == ultimoColliderColpito) return;
+            ultimoColliderColpito = collider;
             NavePirata naveColpita = collider.GetComponent<NavePirata>();
             if (naveColpita.CompareTag("Player1"))
             {

@@ -10,7 +10,7 @@ namespace CalveNor.TalviDex.Pirati
 
         public Giocatore Colpito()
         {
-            Giocatore giocatoreColpito = Giocatore.Rosso;
+            Giocatore giocatoreColpito = giocatore;
             return giocatoreColpito;
         }
     }
