@@ -44,6 +44,7 @@ namespace Host
             ("PingPong", "pingpong", 2, PingPong),
             ("Pittura", "pittura", 2, Pittura),
             ("Pirati", "pirati", 2, Pirati),
+            ("PullTheRope", "pulltherope", 2, PullTheRope),
         };
 
         private static List<Gioco> tutti;

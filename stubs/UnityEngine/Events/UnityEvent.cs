@@ -1,6 +1,7 @@
 // Stand-in for Unity's UnityEngine.Events.UnityEvent family (Unity engine): the inspector's (persistent) listeners, then the runtime ones, invoked in order.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine.Events
 {
@@ -28,7 +29,14 @@ namespace UnityEngine.Events
         // clone keeps them, pointed at the cloned objects.
         [SerializeField] private List<Delegate> m_PersistentCalls;
 
-        internal void AddPersistentCall(Delegate call) => (m_PersistentCalls ??= new List<Delegate>()).Add(call);
+        // The fixed argument the inspector gives each link (null: the link takes the event's own arguments).
+        [SerializeField] private List<object> m_PersistentArguments;
+
+        internal void AddPersistentCall(Delegate call, object argument = null)
+        {
+            (m_PersistentCalls ??= new List<Delegate>()).Add(call);
+            (m_PersistentArguments ??= new List<object>()).Add(argument);
+        }
 
         internal void RemoveCall(Delegate call)
         {
@@ -37,7 +45,10 @@ namespace UnityEngine.Events
         }
 
         // A copy of the current listeners: those added while invoking run from the next Invoke.
-        internal Delegate[] PrepareInvoke() => [.. m_PersistentCalls ?? [], .. m_Calls ?? []];
+        internal Delegate[] PrepareInvoke() => [.. (m_PersistentCalls ?? []).Select(Bind), .. m_Calls ?? []];
+
+        private Delegate Bind(Delegate call, int i) =>
+            m_PersistentArguments[i] is int argument ? new UnityAction(() => ((UnityAction<int>)call)(argument)) : call;
 
         public int GetPersistentEventCount() => m_PersistentCalls?.Count ?? 0;
 

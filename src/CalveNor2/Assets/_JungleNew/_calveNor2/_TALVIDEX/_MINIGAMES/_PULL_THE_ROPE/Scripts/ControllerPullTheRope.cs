@@ -71,7 +71,7 @@ namespace CalveNor.TalviDex.PullTheRope
         #region EVENTO_START
         public override void Start()
         {
-            Inizializza();
+            base.Start();
 
             isGameRunning = true;
         }
@@ -80,6 +80,9 @@ namespace CalveNor.TalviDex.PullTheRope
         #region EVENTO_INIZIALIZZA_LIVELLO
         public override void Inizializza()
         {
+            base.Inizializza();
+            punteggioPerVincere = maxScore;
+
             blueLegsStartingPos = new Vector2[2];
             redLegsStartingPos = new Vector2[2];
 
@@ -106,6 +109,21 @@ namespace CalveNor.TalviDex.PullTheRope
         {
             Vector3 currentPos = MovingParts.transform.localPosition;
             MovingParts.transform.localPosition = Vector3.Lerp(currentPos, ropeTargetPos, lerpDelay);
+
+            if (!isGameRunning) return;
+
+            // La bandierina della corda oltre la soglia di un lato: il round è di quel lato (il Blu tira verso l'alto)
+            if (RopeFlag.transform.position.y >= BlueWinThreshhold.transform.position.y)
+                EndGame(Giocatore.Blu);
+            else if (RopeFlag.transform.position.y <= RedWinThreshhold.transform.position.y)
+                EndGame(Giocatore.Rosso);
+            // Il bot (il Blu) tira al suo ritmo: più è difficile, più spesso, fino al passo delle gambe
+            else if (CPU && Time.time - lastTimeBotTapped >= delayUntilNextTap)
+            {
+                lastTimeBotTapped = Time.time;
+                delayUntilNextTap = 2 * legMovementAnimationLength / difficoltaCalcolata;
+                PullRope(0);
+            }
         }
         #endregion
 
@@ -118,7 +136,6 @@ namespace CalveNor.TalviDex.PullTheRope
                 if (!isPlayerMovingLeg[player])
                 {
                     isPlayerMovingLeg[player] = true;
-                    Tutorial.Instance.StopTutorial();
                     if (player == 0)
                         MoveLegs(BlueLegs, BlueInput, player);
                     else
@@ -126,8 +143,8 @@ namespace CalveNor.TalviDex.PullTheRope
 
                     HandleMovingPart(player);
 
-                    if (soundManager != null && playerTapSoundEffect[player] != null)
-                        base.soundManager.PlayAudioClip(playerTapSoundEffect[player]);
+                    if (AudioManager.Instance != null && playerTapSoundEffect[player] != null)
+                        AudioManager.Instance.Play(playerTapSoundEffect[player]);
                 }
 
             }
@@ -140,21 +157,34 @@ namespace CalveNor.TalviDex.PullTheRope
         {
             isGameRunning = false;
 
-            base.statoFinaleLivello = StatoFinale.Vittoria;
-            playTime = Timer.gameDuration - timer;
 
-            base.arrivo.localPosition = Arrivo.Find(x => x.owner == winner).transform.localPosition;
-            base.arrivo.gameObject.SetActive(true);
+            if (AudioManager.Instance != null)
+                AudioManager.Instance.Play(winningSoundEffect);
 
-            if (soundManager != null)
-                base.soundManager.PlayAudioClip(winningSoundEffect);
-
-            MelveLiaDis.Instance.SetPointsMultiplier(winner == Giocatore.Rosso ? PlayerIndex.One : PlayerIndex.Two);
-
-            CheerEffect.Instance.Cheer(Giocatore.Rosso);
             WinEffect[(int)winner].Play();
 
-            win.Invoke((winner == Giocatore.Rosso) ? true : false);
+            // Il punto del round; se non è la vittoria, dopo delayAfterRoundWin si riparte dal centro
+            if (!AumentaPunteggioGiocatore(winner, 1, true, null, delayAfterRoundWin))
+                Invoke(nameof(ResetGame), delayAfterRoundWin);
+        }
+
+        /// <summary>
+        /// Ogni tocco di un giocatore (0 il Blu, 1 il Rosso) sposta la corda verso di lui: di più man mano che i tocchi
+        /// del round crescono, fino a increaseYForHowManyTaps tocchi
+        /// </summary>
+        private void HandleMovingPart(int player)
+        {
+            tapCounter[player]++;
+            float ratio = yMovementIncreaseRatio.Evaluate(Mathf.Min(tapCounter[player], increaseYForHowManyTaps) / (float)increaseYForHowManyTaps);
+            ropeTargetPos += (player == 0 ? Vector3.up : Vector3.down) * yMovePerTap * ratio;
+        }
+
+        /// <summary>
+        /// La gamba è tornata al suo posto: il giocatore può tirare di nuovo
+        /// </summary>
+        private void EndSequenceEvent(int index)
+        {
+            isPlayerMovingLeg[index] = false;
         }
 
         private void MoveLegs(GameObject[] legs, GameObject head, int index)
