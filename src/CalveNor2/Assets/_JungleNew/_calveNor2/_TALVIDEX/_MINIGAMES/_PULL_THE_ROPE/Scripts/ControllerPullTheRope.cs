@@ -157,7 +157,6 @@ namespace CalveNor.TalviDex.PullTheRope
         {
             isGameRunning = false;
 
-
             if (AudioManager.Instance != null)
                 AudioManager.Instance.Play(winningSoundEffect);
 
