@@ -45,6 +45,7 @@ namespace Host
             ("Pittura", "pittura", 2, Pittura),
             ("Pirati", "pirati", 2, Pirati),
             ("PullTheRope", "pulltherope", 2, PullTheRope),
+            ("PopIt", "popit", 2, PopIt),
         };
 
         private static List<Gioco> tutti;

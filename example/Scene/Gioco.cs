@@ -18,6 +18,7 @@ namespace Host
         private static void CostruisciGioco()
         {
             Oggetto("AudioManager", null, typeof(AudioManager));
+            AudioManager.Instance.soundEffectsSubstitutePopItPress = new() { "popItPress", "popItPress1", "popItPress2" };
             Oggetto("AdManager", null, typeof(AdManager));
 
             // Lo store: il prodotto che toglie la pubblicità (negli asset Resources del progetto)

@@ -10,6 +10,9 @@ public class AudioManager : Singleton<AudioManager>
     [EnableIf(nameof(limitaSuoniContemporanei))]
     public int maxSuoniContemporanei = 10;
 
+    [Header("I suoni della pressione di una bolla del Pop It, fra cui scegliere (nomi in Resources)")]
+    public System.Collections.Generic.List<string> soundEffectsSubstitutePopItPress;
+
     private AudioSource[] canali;
 
     #region Metodi di Unity

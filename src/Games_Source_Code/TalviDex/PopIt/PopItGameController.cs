@@ -31,10 +31,20 @@ namespace CalveNor.TalviDex.PopIt
             ColoriUI.Instance.OnChangeBG += OnChangeBGColor;
 
             OnChangeBGColor(ColoriUI.Instance.currentMenuColor);
+            base.Start();
+        }
+
+        /// <summary>
+        /// Lo sfondo prende il colore del menu
+        /// </summary>
+        private void OnChangeBGColor(Color colore)
+        {
+            mainCamera.backgroundColor = colore;
         }
 
         public override void Inizializza()
         {
+            base.Inizializza();
             GameObject parent = Instantiate(PopItGameParent);
             parent.transform.SetParent(Instance.transform);
             //search for the parent with the name "Field"
@@ -117,19 +127,14 @@ namespace CalveNor.TalviDex.PopIt
             redPlayerPassButton.GetComponent<Rigidbody2D>().gravityScale = gravity;
 
 
-            ResumeRuffle(null);
-            SetBlockCount(remainingButtons, remainingButtons, remainingButtons.ToString());
-            CanCountMoves = true;
+            controller.Turno(currentPlayer == CurrentPlayer.red ? Giocatore.Rosso : Giocatore.Blu);
+            canTap = true;
 
-            if (Backgrounds.Instance.currentTheme > 0)
-            {
-                SetThemedSpritesNew(PopItGameParent);
-            }
 
             popitGameAI = GetComponentInChildren<PopitGameAI>();
             if (popitGameAI != null)
             {
-                StartCoroutine(popitGameAI.AIRoutine());
+                popitGameAI.RunAI();
             }
 
         }
@@ -174,7 +179,11 @@ namespace CalveNor.TalviDex.PopIt
                 CurrentPassButton = bluePlayerPassButton;
             }
 
-            CountMove();
+            foreach (PopItLine line in lines)
+            {
+                line.OnChangeTurn();
+            }
+            controller.Turno(currentPlayer == CurrentPlayer.red ? Giocatore.Rosso : Giocatore.Blu);
 
         }
 
@@ -234,16 +243,15 @@ namespace CalveNor.TalviDex.PopIt
 
         public void EndGame()
         {
-            if (!isGameOver)
+            if (!vinto)
             {
-                GameOver();
+                // Chi ha scoppiato l'ultima bolla perde: il punto e la vittoria all'altro
+                AumentaPunteggioGiocatore(currentPlayer == CurrentPlayer.red ? Giocatore.Blu : Giocatore.Rosso, 1, false);
 
-                ShowVittoriaAnim();
-
-                TopUI.Instance.OpenTopUI(0.4f);
+                Vittoria(GetGiocatoreConPunteggioMaggiore(), VittoriaAnimationDelay);
 
                 AudioManager.Instance.Play(Resources.Load<AudioClip>("youWin"));
-                StartCoroutine(WaitForLanguagingMalan("gameOverMalan", 1f));
+                LeanTween.delayedCall(gameObject, 1f, () => AudioManager.Instance.Play(Resources.Load<AudioClip>("gameOverMalan")));
             }
         }
 

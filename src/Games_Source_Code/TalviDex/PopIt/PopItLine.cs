@@ -12,13 +12,19 @@ namespace CalveNor.TalviDex.PopIt
 
         private void Start()
         {
+            // Le bolle sanno la loro riga e il loro posto
+            for (int i = 0; i < buttons.Count; i++)
+            {
+                buttons[i].parentLine = this;
+                buttons[i].index = i;
+            }
         }
 
         public void DisableLine()
         {
             foreach (PopItButton button in buttons)
             {
-                button.button.interactable = false;
+                button.toggle.interactable = false;
             }
         }
 
@@ -26,7 +32,7 @@ namespace CalveNor.TalviDex.PopIt
         {
             foreach (PopItButton button in buttons)
             {
-                button.button.interactable = true;
+                button.toggle.interactable = true;
             }
         }
 
@@ -36,7 +42,7 @@ namespace CalveNor.TalviDex.PopIt
             {
                 foreach (PopItButton button in buttons)
                 {
-                    if (!button.isPopped)
+                    if (!button.toggle.isOn)
                     {
                         button.settableFlag = true;
                     }

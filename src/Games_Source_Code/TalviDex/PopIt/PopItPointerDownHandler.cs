@@ -10,7 +10,7 @@ namespace CalveNor.TalviDex.PopIt
 
         public void OnPointerDown(PointerEventData eventData)
         {
-            if (!button.isPopped)
+            if (!button.toggle.isOn)
             {
                 string audioClipName = AudioManager.Instance.soundEffectsSubstitutePopItPress[0];
                 int randomIndex = Random.Range(1, AudioManager.Instance.soundEffectsSubstitutePopItPress.Count);
@@ -19,7 +19,7 @@ namespace CalveNor.TalviDex.PopIt
                     audioClipName = AudioManager.Instance.soundEffectsSubstitutePopItPress[randomIndex];
                 }
                 AudioManager.Instance.Play(Resources.Load<AudioClip>(audioClipName), 1f, 0.15f, 0.2f);
-                button.PopButton();
+                button.OnClick();
             }
 
         }
