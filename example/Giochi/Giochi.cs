@@ -37,6 +37,7 @@ namespace Host
             ("MathGame", "mathgame", 2, MathGame),
             ("Memory", "memory", 2, Memory),
             ("Minigolf", "minigolf", 2, Minigolf),
+            ("Pizza", "pizza", 2, Pizza),
             ("KnifeHit", "knifehit", 2, KnifeHit),
             ("Pinguini", "pinguini", 2, Pinguini),
             ("KingYard", "kingyard", 2, KingYard),

@@ -22,7 +22,7 @@ namespace CalveNor.TalviDex.Pizza
 					}
 					else
 					{
-						componentInChildren.material.SetTexture("_ColoriPizzaTex", (Texture)MonoBehaviourSingleton<DataManager>.Instance.GameData.CurrentPlayMode.GetPropertyValue(PropertyType.Skin));
+						componentInChildren.material.SetTexture("_ColoriPizzaTex", componentInChildren.material.GetTexture("_ColoriPizzaTex"));
 					}
 				}
 			}

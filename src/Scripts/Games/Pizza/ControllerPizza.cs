@@ -10,14 +10,13 @@ namespace CalveNor.TalviDex.Pizza
 	{
 		private void CalcolaDifficolta()
 		{
-			this.velocitaToccoCPU = this.GetAdaptiveDifficulty(this.velocitaToccoCPUIniziale);
+			this.velocitaToccoCPU = this.velocitaToccoCPUIniziale * this.difficoltaCalcolata;
 		}
 
 		public override void Start()
 		{
-			this.Inizializza();
-			this.controllerUI.CaricaDati(this.gameScriptableObject.DatiTutorial, this.gameScriptableObject.tutorialSO);
-			this.controllerUI.PagamInSequenza(true);
+			this.triggerTouchable.actionDown += this.OnPress;
+			this.triggerTouchable.actionUp += this.OnRelease;
 			base.Start();
 		}
 
@@ -26,16 +25,18 @@ namespace CalveNor.TalviDex.Pizza
 		/// </summary>
 		public override void Inizializza()
 		{
+			base.Inizializza();
 			this.CalcolaDifficolta();
 			for (int i = 0; i < this.contenitoriIngredienti.Length; i++)
 			{
-				this.contenitoriIngredienti[i].poolIngredienti.PoolObjectList.Clear();
+				this.contenitoriIngredienti[i].poolIngredienti.DisattivaTutti();
 			}
+			base.StartCoroutine(this.NuovoRoundCoroutine());
 		}
 
 		private void Update()
 		{
-			bool flag = this.stato != ControllerLivello.StatoLivello.Attivo;
+			bool flag = this.stato != ControllerLivello.StatoLivello.PARTITA;
 			if (!flag)
 			{
 				for (int i = 0; i < this.listaCoppieToccoIngredienti.Count; i++)
@@ -82,7 +83,7 @@ namespace CalveNor.TalviDex.Pizza
 			{
 				IngredienteOrdinazione ingredienteOrdinazione = this.ingredientiOrdinazione[i];
 				Transform parent = ingredienteOrdinazione.transform.parent;
-				List<Transform> children = parent.GetChildren(true);
+				List<Transform> children = parent.PrendiChildrenListExtension();
 				for (int j = 0; j < children.Count; j++)
 				{
 					Transform transform = children[j];
@@ -102,8 +103,7 @@ namespace CalveNor.TalviDex.Pizza
 		/// </summary>
 		public void NascondiTutto()
 		{
-			this.controllerUI.NascondiDati();
-			this.controllerUI.NascondiBottoni();
+			this.controller.DisattivaMenu();
 		}
 
 		/// <summary>
@@ -126,7 +126,7 @@ namespace CalveNor.TalviDex.Pizza
 			bool flag = this.suonoOrdinazione != null;
 			if (flag)
 			{
-				MonoBehaviourSingleton<AudioController>.Instance.PlaySFX(this.suonoOrdinazione);
+				AudioManager.Instance.Play(this.suonoOrdinazione);
 			}
 			Vector3 target = this.telecamera.transform.localPosition + Vector3.left * 0.1f;
 			LeanTween.moveLocal(this.piattoIngredienti.gameObject, target, 0.2f).setEase(this.curvaEntrataPiatto);
@@ -146,10 +146,39 @@ namespace CalveNor.TalviDex.Pizza
 				bool flag2 = !this.CPU_ingredienteInMano;
 				if (flag2)
 				{
-					MonoBehaviourSingleton<AudioController>.Instance.PlaySFX(this.suonoPiatto);
+					AudioManager.Instance.Play(this.suonoPiatto);
 				}
 				coppiaToccoIngrediente.ingrediente.MettiSullaPizza();
 			}
+			else if (this.canTap)
+			{
+				// Il dito su un contenitore ne prende un ingrediente, su un ingrediente di una pizza lo riprende
+				IngredientePizza ingrediente = null;
+				for (int i = 0; i < this.contenitoriIngredienti.Length && ingrediente == null; i++)
+				{
+					if (Vector2.Distance(Camera.main.WorldToScreenPoint(this.contenitoriIngredienti[i].transform.position), tocco.posizione) <= this.raggioContenitore)
+					{
+						ingrediente = this.contenitoriIngredienti[i].CreaIngrediente(tocco, this);
+					}
+				}
+				ingrediente = ingrediente ?? this.RiprendiIngrediente(this.pizzaRossa, tocco) ?? this.RiprendiIngrediente(this.pizzaBlu, tocco);
+				if (ingrediente != null)
+				{
+					AudioManager.Instance.Play(this.suonoIngredientePreso);
+					this.PrendiIngrediente(ingrediente);
+				}
+			}
+		}
+
+		private IngredientePizza RiprendiIngrediente(Pizza pizza, Tocco tocco)
+		{
+			IngredientePizza ingrediente = pizza.CercaIngrediente(tocco.pointOnClipPlane, this.raggioIngrediente);
+			if (ingrediente != null)
+			{
+				pizza.TogliIngrediente(ingrediente);
+				ingrediente.AssegnaTocco(tocco, this);
+			}
+			return ingrediente;
 		}
 
 		public void OnRelease(Tocco tocco)
@@ -160,6 +189,12 @@ namespace CalveNor.TalviDex.Pizza
 			{
 				IngredientePizza ingrediente = coppiaToccoIngrediente.ingrediente;
 				ingrediente.sprite.localRotation = Quaternion.identity;
+				// Lasciato su una posizione libera di una pizza ci resta, altrove (o a round finito) si butta
+				this.listaCoppieToccoIngredienti.Remove(coppiaToccoIngrediente);
+				if (!this.canTap || !(this.pizzaRossa.AggiungiIngrediente(ingrediente, ingrediente.sprite.position, this.raggioIngrediente) || this.pizzaBlu.AggiungiIngrediente(ingrediente, ingrediente.sprite.position, this.raggioIngrediente)))
+				{
+					this.DistruggiIngrediente(ingrediente, true);
+				}
 			}
 		}
 
@@ -202,13 +237,22 @@ namespace CalveNor.TalviDex.Pizza
 
 		public void FineRound()
 		{
+			// Il primo campanello chiude il round: torna l'ordinazione e saltano gli ingredienti giusti di ogni pizza
+			if (this.isCampanelloSuonato)
+			{
+				return;
+			}
+			this.isCampanelloSuonato = true;
+			this.canTap = false;
+			this.foglioOrdinazione.gameObject.SetActive(true);
+			this.pizzaRossa.PunchIngredientiCorretti(this.ingredientiMemory);
+			this.pizzaBlu.PunchIngredientiCorretti(this.ingredientiMemory);
 			bool flag = this.suonoVittoria != null;
 			if (flag)
 			{
-				MonoBehaviourSingleton<AudioController>.Instance.PlaySFX(this.suonoVittoria);
+				AudioManager.Instance.Play(this.suonoVittoria);
 			}
-			this.stato = ControllerLivello.StatoLivello.Fuori;
-			this.statoPrecedente = ControllerLivello.StatoLivello.Fuori;
+			this.stato = ControllerLivello.StatoLivello.FINE;
 			base.StartCoroutine(this.FineRoundCoroutine());
 		}
 
@@ -228,10 +272,8 @@ namespace CalveNor.TalviDex.Pizza
 			{
 				if (this.suonoPareggio != null)
 				{
-					MonoBehaviourSingleton<AudioController>.Instance.PlaySFX(this.suonoPareggio);
+					AudioManager.Instance.Play(this.suonoPareggio);
 				}
-				this.likePlayer.PlayAnimation(this.likePlayer.perdendoAnimationName, true);
-				this.cpu.PlayAnimation(this.cpu.vincendoAnimationName, true);
 				yield return new WaitForSeconds(2f);
 			}
 			else
@@ -239,25 +281,106 @@ namespace CalveNor.TalviDex.Pizza
 				bool flag4 = this.suonoPareggio != null;
 				if (flag4)
 				{
-					MonoBehaviourSingleton<AudioController>.Instance.PlaySFX(this.suonoPareggio);
+					AudioManager.Instance.Play(this.suonoPareggio);
 				}
-				this.cpu.PlayAnimation(this.cpu.perdendoAnimationName, true);
-				this.likePlayer.PlayAnimation(this.likePlayer.vincendoAnimationName, true);
 				yield return new WaitForSeconds(2f);
 			}
 			LeanTween.cancel(this.piattoIngredienti.gameObject);
 			this.piattoIngredienti.localPosition = this.posizionePiattoIngredientiFuori.localPosition;
-			this.stato = ControllerLivello.StatoLivello.Attivo;
-			this.statoPrecedente = ControllerLivello.StatoLivello.Attivo;
+			this.stato = ControllerLivello.StatoLivello.PARTITA;
 			this.indicePosizione = 0;
 			this.isCampanelloSuonato = false;
-			this.stato = ControllerLivello.StatoLivello.PagaInSequenza;
+			this.AssegnaPunto();
 			bool flag7 = this.particelleVittoria != null;
 			if (flag7)
 			{
 				this.particelleVittoria.Stop();
 			}
 			yield break;
+		}
+
+		/// <summary>
+		/// Il punto del round va alla pizza più vicina all'ordinazione (a pari ingredienti giusti a nessuno);
+		/// se nessuno ha vinto la partita le pizze si svuotano ed escono, e comincia un nuovo round
+		/// </summary>
+		private void AssegnaPunto()
+		{
+			int correttezzaRossa = this.pizzaRossa.CalcolaCorrettezza(this.ingredientiMemory);
+			int correttezzaBlu = this.pizzaBlu.CalcolaCorrettezza(this.ingredientiMemory);
+			if (correttezzaRossa != correttezzaBlu && base.AumentaPunteggioGiocatore(correttezzaRossa > correttezzaBlu ? Giocatore.Rosso : Giocatore.Blu, 1))
+			{
+				return;
+			}
+			this.pizzaRossa.Svuota();
+			this.pizzaBlu.Svuota();
+			this.pizzaRossa.Muovi(this.posizionePiattoIngredientiFuori.localPosition.x, 0.3f, this.curvaUscitaPiatto);
+			this.pizzaBlu.Muovi(this.posizionePiattoIngredientiFuori.localPosition.x, 0.3f, this.curvaUscitaPiatto);
+			base.StartCoroutine(this.NuovoRoundCoroutine());
+		}
+
+		/// <summary>
+		/// Un round: le pizze entrano col colore di un tipo di pizza a caso, l'ordinazione a caso resta in vista
+		/// tempoOrdinazione secondi; poi esce, e le pizze si fanno a memoria (la CPU fa quella Blu)
+		/// </summary>
+		private IEnumerator NuovoRoundCoroutine()
+		{
+			this.canTap = false;
+			this.CPU_ingredientiCompletati = false;
+			this.tipoPizza = UnityEngine.Random.Range(0, this.coloriCrostone.Length);
+			this.ColoraPizze();
+			this.pizzaRossa.Muovi(0f, 0.3f, this.curvaEntrataPiatto);
+			this.pizzaBlu.Muovi(0f, 0.3f, this.curvaEntrataPiatto);
+			this.ingredientiMemory = new IngredientePizza.TipoIngredientePizza[this.ingredientiOrdinazione.Length];
+			for (int i = 0; i < this.ingredientiMemory.Length; i++)
+			{
+				this.ingredientiMemory[i] = (IngredientePizza.TipoIngredientePizza)UnityEngine.Random.Range(0, (int)IngredientePizza.TipoIngredientePizza.Nessuno);
+				this.ingredientiOrdinazione[i].PosizionaIngrediente(this.ingredientiMemory[i]);
+			}
+			this.piattoIngredienti.localPosition = this.posizionePiattoIngredientiDentro.localPosition;
+			this.foglioOrdinazione.gameObject.SetActive(true);
+			yield return new WaitForSeconds(this.tempoOrdinazione);
+			yield return this.EntraOrdinazioneCoroutine();
+			this.canTap = true;
+			if (this.CPU)
+			{
+				base.StartCoroutine(this.CPUCoroutine());
+			}
+		}
+
+		/// <summary>
+		/// La CPU porta col suo dito, a velocitaToccoCPU pixel al secondo, l'ingrediente dell'ordinazione (o uno a caso, più spesso
+		/// quanto più è facile) dal suo contenitore a ogni posizione libera della pizza Blu; piena la pizza, suona il campanello
+		/// </summary>
+		private IEnumerator CPUCoroutine()
+		{
+			Func<Vector3, Vector3> puntoDelMondo = schermo => Camera.main.ScreenToWorldPoint(new Vector3(schermo.x, schermo.y, Camera.main.nearClipPlane));
+			this.CalcolaDifficolta();
+			while (this.canTap && !this.pizzaBlu.IsPizzaPiena())
+			{
+				int posizione = Array.IndexOf(this.pizzaBlu.ingredientiSullaPizza, null);
+				IngredientePizza.TipoIngredientePizza tipo = UnityEngine.Random.value < this.difficoltaCalcolata ? this.ingredientiMemory[posizione]
+					: (IngredientePizza.TipoIngredientePizza)UnityEngine.Random.Range(0, (int)IngredientePizza.TipoIngredientePizza.Nessuno);
+				ContenitoreIngrediente contenitore = Array.Find(this.contenitoriIngredienti, c => c.poolIngredienti.prefab.GetComponent<IngredientePizza>().tipoIngrediente == tipo);
+				Tocco tocco = new Tocco(Camera.main.WorldToScreenPoint(contenitore.transform.position), 0f);
+				Vector3 arrivo = Camera.main.WorldToScreenPoint(this.pizzaBlu.posizioni[posizione].position);
+				tocco.pointOnClipPlane = puntoDelMondo(tocco.posizione);
+				this.CPU_ingredienteInMano = true;
+				this.OnPress(tocco);
+				while (this.canTap && tocco.posizione != arrivo)
+				{
+					yield return null;
+					tocco.posizione = Vector3.MoveTowards(tocco.posizione, arrivo, this.velocitaToccoCPU * Time.deltaTime);
+					tocco.pointOnClipPlane = puntoDelMondo(tocco.posizione);
+				}
+				tocco.fase = TouchPhase.Ended;
+				this.OnRelease(tocco);
+				this.CPU_ingredienteInMano = false;
+			}
+			if (this.canTap)
+			{
+				this.CPU_ingredientiCompletati = true;
+				this.pizzaBlu.CampanelloSuonato();
+			}
 		}
 
 		[Header("Velocità del movimento del dito del medio")]
@@ -269,6 +392,8 @@ namespace CalveNor.TalviDex.Pizza
 		public float raggioContenitore = 85;
 
 		public float tempoOrdinazione = 3f;
+
+		public float tempoAttrazioneIngrediente = 0.2f;
 
 		public float raggioIngrediente = 0.05f;
 

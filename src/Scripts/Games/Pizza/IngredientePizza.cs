@@ -45,7 +45,7 @@ namespace CalveNor.TalviDex.Pizza
 			bool flag2 = this.controller.suonoIngredienteButtato != null && usaSuono;
 			if (flag2)
 			{
-				MonoBehaviourSingleton<AudioController>.Instance.PlaySFX(this.controller.suonoIngredienteButtato);
+				AudioManager.Instance.Play(this.controller.suonoIngredienteButtato);
 			}
 			base.gameObject.SetActive(false);
 		}
@@ -65,7 +65,7 @@ namespace CalveNor.TalviDex.Pizza
 			bool flag = this.controller.suonoIngredientePosizionato != null;
 			if (flag)
 			{
-				MonoBehaviourSingleton<AudioController>.Instance.PlaySFX(this.controller.suonoIngredientePosizionato);
+				AudioManager.Instance.Play(this.controller.suonoIngredientePosizionato);
 			}
 		}
 
