@@ -47,6 +47,7 @@ namespace Host
             ("Pirati", "pirati", 2, Pirati),
             ("PullTheRope", "pulltherope", 2, PullTheRope),
             ("PopIt", "popit", 2, PopIt),
+            ("RedHands", "redhands", 2, RedHands),
         };
 
         private static List<Gioco> tutti;

@@ -81,7 +81,10 @@ namespace UnityEngine.Events
 
         public void Invoke(T0 arg0)
         {
-            foreach (Delegate call in PrepareInvoke()) ((UnityAction<T0>)call)(arg0);
+            // A link with the inspector's fixed argument (bound to it) takes no argument of the event
+            foreach (Delegate call in PrepareInvoke())
+                if (call is UnityAction bound) bound();
+                else ((UnityAction<T0>)call)(arg0);
         }
     }
 
