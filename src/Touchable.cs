@@ -9,7 +9,8 @@ using UnityEngine.Events;
 /// - agli script dello stesso oggetto i messaggi OnPress, OnKeep (ogni frame in cui è tenuto), OnRelease, OnSwipe (un rilascio
 ///   lontano dalla pressione), OnTap e OnDoubleTap con il Tocco;
 /// - a chi si iscrive da codice gli eventi actionDown, actionMove e actionUp con il Tocco;
-/// - a chi è collegato dall'inspector gli eventi OnPress, OnCountinuosClick (ogni frame in cui è tenuto), OnRelease, OnTap e OnDoubleTap.
+/// - a chi è collegato dall'inspector gli eventi OnPress, OnCountinuosClick (ogni frame in cui è tenuto), OnRelease, OnTap e OnDoubleTap,
+///   e OnSwipe con il Tocco.
 /// Il collider può essere 2D (punto del mondo sotto il dito) o 3D (raggio dalla telecamera principale).
 /// </summary>
 public class Touchable : MonoBehaviour
@@ -40,6 +41,7 @@ public class Touchable : MonoBehaviour
     public UnityEvent OnRelease = new UnityEvent();
     public UnityEvent OnTap = new UnityEvent();
     public UnityEvent OnDoubleTap = new UnityEvent();
+    public EventoTocco OnSwipe = new EventoTocco();
 
     public event Action<Tocco> actionDown;
     public event Action<Tocco> actionMove;
@@ -179,7 +181,10 @@ public class Touchable : MonoBehaviour
         OnRelease.Invoke();
 
         if (tocco.fase == TouchPhase.Ended && Vector3.Distance(tocco.posizione, tocco.posizioneIniziale) >= distanzaMinimaSwipe)
+        {
             gameObject.SendMessage("OnSwipe", tocco, SendMessageOptions.DontRequireReceiver);
+            OnSwipe.Invoke(tocco);
+        }
 
         cliccato = tocco.fase == TouchPhase.Ended && tocco.durata <= durataMassimaTap;
         if (!cliccato) return;

@@ -48,6 +48,7 @@ namespace Host
             ("PullTheRope", "pulltherope", 2, PullTheRope),
             ("PopIt", "popit", 2, PopIt),
             ("RedHands", "redhands", 2, RedHands),
+            ("Rigori", "rigori", 2, Rigori),
         };
 
         private static List<Gioco> tutti;
