@@ -49,6 +49,7 @@ namespace Host
             ("PopIt", "popit", 2, PopIt),
             ("RedHands", "redhands", 2, RedHands),
             ("Rigori", "rigori", 2, Rigori),
+            ("Rane", "rane", 2, Rane),
         };
 
         private static List<Gioco> tutti;

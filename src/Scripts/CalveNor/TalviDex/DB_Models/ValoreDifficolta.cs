@@ -8,5 +8,5 @@ public class ValoreDifficolta
     [SerializeField] private float valoreMedium;
     [SerializeField] private float valoreHard;
 
-    public float PrendiValore(Difficolta difficolta) => default;
+    public float PrendiValore(Difficolta difficolta) => difficolta == Difficolta.Facile ? valoreEasy : difficolta == Difficolta.Difficile ? valoreHard : valoreMedium;
 }
