@@ -50,6 +50,7 @@ namespace Host
             ("RedHands", "redhands", 2, RedHands),
             ("Rigori", "rigori", 2, Rigori),
             ("Rane", "rane", 2, Rane),
+            ("RockPaperScissors", "rockpaperscissors", 2, RockPaperScissors),
         };
 
         private static List<Gioco> tutti;
