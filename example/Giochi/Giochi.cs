@@ -51,6 +51,7 @@ namespace Host
             ("Rigori", "rigori", 2, Rigori),
             ("Rane", "rane", 2, Rane),
             ("RockPaperScissors", "rockpaperscissors", 2, RockPaperScissors),
+            ("Rubasoldi", "rubasoldi", 2, Rubasoldi),
         };
 
         private static List<Gioco> tutti;

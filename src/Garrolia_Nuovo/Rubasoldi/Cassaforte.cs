@@ -12,10 +12,11 @@ namespace CalveNor.TalviDex.Rubasoldi
 
         public void PrendiSoldo(Trascinabile soldo)
         {
+            controllerLivello.moneteInGioco -= 1;
             if (soldo.GetComponent<Moneta>())
             {
                 Debug.Log("monrr");
-                controllerLivello.poolMonete.Release(soldo.gameObject);
+                controllerLivello.poolMonete.Ricicla(soldo.gameObject);
 
 
 
@@ -25,7 +26,7 @@ namespace CalveNor.TalviDex.Rubasoldi
             else if (soldo.GetComponent<Banconota>())
             {
                 Debug.Log("soldr");
-                controllerLivello.poolBanconote.Release(soldo.gameObject);
+                controllerLivello.poolBanconote.Ricicla(soldo.gameObject);
 
 
 

@@ -56,13 +56,13 @@ namespace CalveNor.TalviDex.Rubasoldi
 
         public int PrendiRampiniMassimiCPU()
         {
-            switch (Librerie.difficoltaCPU)
+            switch (impostazioneDifficolta)
             {
-                case Librerie.DifficoltaCPU.EASY:
+                case Difficolta.Facile:
                     return rampiniMassimiEasyModeCPU;
-                case Librerie.DifficoltaCPU.MEDIUM:
+                case Difficolta.Medio:
                     return rampiniMassimiMediumModeCPU;
-                case Librerie.DifficoltaCPU.HARD:
+                case Difficolta.Difficile:
                     return rampiniMassimiHardModeCPU;
             }
 
@@ -71,13 +71,13 @@ namespace CalveNor.TalviDex.Rubasoldi
 
         public Vector2 PrendiIntervalloTempoReazioneCPU()
         {
-            switch (Librerie.difficoltaCPU)
+            switch (impostazioneDifficolta)
             {
-                case Librerie.DifficoltaCPU.EASY:
+                case Difficolta.Facile:
                     return intervalloTempoReazioneEasyCPU;
-                case Librerie.DifficoltaCPU.MEDIUM:
+                case Difficolta.Medio:
                     return intervalloTempoReazioneMediumCPU;
-                case Librerie.DifficoltaCPU.HARD:
+                case Difficolta.Difficile:
                     return intervalloTempoReazioneHardCPU;
             }
 
@@ -112,7 +112,7 @@ namespace CalveNor.TalviDex.Rubasoldi
         // Update is called once per frame
         public void Update()
         {
-            if (!GameManager.GetIstanza().inPausa)
+            if (!vinto)
             {
                 if (moneteInGioco < 8 && isSpawning == false)
                 {
@@ -153,6 +153,7 @@ namespace CalveNor.TalviDex.Rubasoldi
             }
 
             GameObject g = poolScelto.GetItemDisponibile();
+            g.transform.position = Vector3.Lerp(latoSinistro.position, latoDestro.position, Random.value);
 
             float rIngrandimento = Random.Range(0.85f, 1.15f);
 
@@ -169,6 +170,7 @@ namespace CalveNor.TalviDex.Rubasoldi
 
 
             moneteInGioco += 1;
+            isSpawning = moneteInGioco < 8;
         }
 
         public void RimuoviTocco(Tocco tocco)
@@ -193,7 +195,7 @@ namespace CalveNor.TalviDex.Rubasoldi
         public void RimuoviTocco(Trascinabile.ToccoCPU tocco)
         {
             var rampinoDaRimuovere = TrovaRampinoConToccoAssociato(tocco);
-            rampinoDaRimuovere.AssegnaTocco((Tocco)null);
+            rampinoDaRimuovere.AssegnaTocco((Trascinabile.ToccoCPU)null);
             listaTocchiCPUPresenti.Remove(tocco);
         }
 
@@ -227,18 +229,11 @@ namespace CalveNor.TalviDex.Rubasoldi
         {
             if (giocatore == Giocatore.Rosso)
             {
-                GameManager.GetIstanza().PuntoGiocatorePrimo(punti);
+                AumentaPunteggioGiocatore(Giocatore.Rosso, punti);
             }
             else if (giocatore == Giocatore.Blu)
             {
-                if (GameManager.GetIstanza().modalitaDiGioco
-                    == GameManager.ModalitaDiGioco.Single && PlayerPrefs.GetInt("CanzoneBoss") != 0)
-                {
-                    UIManager.GetIstanza().PuntoSecondoGiocatore(punti,
-                        new Vector3(cassaforteBlu.transform.position.x - 1.2f,
-                            cassaforteBlu.transform.position.y - 0.5f, cassaforteBlu.transform.position.z));
-                    GameManager.GetIstanza().PuntoGiocatoreSecondo(punti);
-                }
+                AumentaPunteggioGiocatore(Giocatore.Blu, punti);
             }
         }
 

@@ -12,7 +12,7 @@ namespace CalveNor.TalviDex.Rubasoldi
         public SpriteRenderer zampaSpriteRenderer;
         public SpriteRenderer ditoSpriteRenderer;
 
-        public Tocco toccoAssociato;
+        [System.NonSerialized] public Tocco toccoAssociato;
         public Trascinabile.ToccoCPU toccoCPUAssociato;
 
         private Color coloreRosso;
@@ -53,6 +53,7 @@ namespace CalveNor.TalviDex.Rubasoldi
 
             if (toccoAssociato.transform.parent.GetComponent<Trascinabile>())
             {
+                this.toccoCPUAssociato = toccoAssociato;
                 this.toccoAssociato = null;
                 this.Colora();
             }
@@ -73,7 +74,7 @@ namespace CalveNor.TalviDex.Rubasoldi
 
         private void Update()
         {
-            if (!GameManager.GetIstanza().inPausa)
+            if (!Controller.Instance.vinto)
             {
                 this.linea.SetPosition(0, this.zampa.position + new Vector3(0f, 0.3f, 0f));
                 this.linea.SetPosition(1, this.dito.position + new Vector3(0f, 0.3f, 0f));
@@ -118,6 +119,8 @@ namespace CalveNor.TalviDex.Rubasoldi
 
         public void SetPosizioni(Vector3 posizioneDito, Vector3 posizioneZampa)
         {
+            dito.position = posizioneDito;
+            zampa.position = posizioneZampa;
         }
     }
 }
