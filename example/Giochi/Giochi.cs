@@ -52,6 +52,7 @@ namespace Host
             ("Rane", "rane", 2, Rane),
             ("RockPaperScissors", "rockpaperscissors", 2, RockPaperScissors),
             ("Rubasoldi", "rubasoldi", 2, Rubasoldi),
+            ("SlidingPuzzle", "slidingpuzzle", 1, SlidingPuzzle),
         };
 
         private static List<Gioco> tutti;

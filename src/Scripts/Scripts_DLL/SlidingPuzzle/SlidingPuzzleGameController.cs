@@ -66,14 +66,16 @@ namespace CalveNor.TalviDex.SlidingPuzzle
 
 			GameController.Instance.Inizializza();
 			
-			InstantiateGame(EasyGameImages, EasyGame);
-			InstantiateGame(MediumGameImages, MediumGame);
-			InstantiateGame(HardGameImages, HardGame);
+			if (impostazioneDifficolta == Difficolta.Facile) InstantiateGame(EasyGameImages, EasyGame);
+			else if (impostazioneDifficolta == Difficolta.Medio) InstantiateGame(MediumGameImages, MediumGame);
+			else InstantiateGame(HardGameImages, HardGame);
 		}
 
 		public override void Inizializza()
 		{
 			base.Inizializza();
+			PlayerPrefs.SetInt("SlidingPuzzle", 0);
+			controller.PuntoSingle(0, false);
 		}
 
 		private void InstantiateGame(List<Sprite> possibleImages, GameObject gamePrefab)
@@ -84,6 +86,8 @@ namespace CalveNor.TalviDex.SlidingPuzzle
 							  : IM_GameManager.Instance.VerticalCells;
 
 			var instance = Instantiate(gamePrefab);
+			instance.transform.SetParent(transform);
+			ImageReference.sprite = possibleImages[index];
 			var children = instance.GetComponentsInChildren<SpriteRenderer>();
 			
 			foreach (var child in children)
@@ -97,10 +101,12 @@ namespace CalveNor.TalviDex.SlidingPuzzle
 			GameObject.Destroy(InvisibleBarrier);
 
 			var i = Instantiate(finalImage.gameObject);
+			i.transform.SetParent(transform);
 
 			i.GetComponent<SpriteRenderer>().sprite = ImageReference.sprite;
 			i.transform.position = new Vector2(i.transform.position.x, 0);
 			StartCoroutine(FadeInImage(3.0f, i.GetComponent<SpriteRenderer>()));
+			GameFinishedSingle(Models.GameFinishedState.SINGLE_WIN, false, 3.0f);
 		}
 		
 		private IEnumerator FadeInImage(float time, SpriteRenderer image)
@@ -116,6 +122,7 @@ namespace CalveNor.TalviDex.SlidingPuzzle
 		{
 			var value = PlayerPrefs.GetInt("SlidingPuzzle");
 			PlayerPrefs.SetInt("SlidingPuzzle", ++value);
+			controller.PuntoSingle(value);
 		}
 	}
 }

@@ -14,6 +14,7 @@ namespace CalveNor.TalviDex.SlidingPuzzle
 		[SerializeField] private List<GameObject> pieces;
 		
 		public List<Vector3> Allpositions;
+		public Vector2 Spacing => spacing;
 		
 		[Range(.5f, 5)][Tooltip("Delay between shuffles.")]
 		public float ShuffleDelay;
@@ -36,6 +37,7 @@ namespace CalveNor.TalviDex.SlidingPuzzle
 		private void Start()
 		{
 			GameController.SendPoint += SlidingPuzzleGameController.Instance.AddPunto;
+			Organize();
 			
 		}
 
@@ -46,7 +48,7 @@ namespace CalveNor.TalviDex.SlidingPuzzle
 			var spriteRenderers = this.GetComponentsInChildren<SpriteRenderer>();
 			
 			foreach(var sprite in spriteRenderers)
-				sprite.sprite = SlidingPuzzleGameController.Instance.Sprites[Int32.Parse(sprite.name.TrimStart('S', 'l', 'i', 'd', 'e', 'I', 'm', 'a', 'g', 'e'))];
+				sprite.sprite = sprites[Int32.Parse(sprite.name.TrimStart('S', 'l', 'i', 'd', 'e', 'I', 'm', 'a', 'g', 'e'))];
 		}
 		
 		public void Organize()

@@ -54,13 +54,14 @@ namespace CalveNor.TalviDex.SlidingPuzzle
 
 		private bool CheckIfInLastButtons(SlidingPuzzleButton button)
 		{
-			return LastButtons.Contains(button);
+			return Enumerable.Contains(LastButtons, button);
 		}
 
 		private void SendRaycast()
 		{
-			var x = layoutOrganizer.Allpositions[16].x;
-			var y = layoutOrganizer.Allpositions[16].y;
+			var casella = UnityEngine.Random.Range(0, layoutOrganizer.Allpositions.Count);
+			var x = layoutOrganizer.Allpositions[casella].x;
+			var y = layoutOrganizer.Allpositions[casella].y;
 
 			var hit = Physics2D.RaycastAll(new Vector2(x, y), Vector2.zero);
 			if(hit == null)
