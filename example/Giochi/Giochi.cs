@@ -53,6 +53,7 @@ namespace Host
             ("RockPaperScissors", "rockpaperscissors", 2, RockPaperScissors),
             ("Rubasoldi", "rubasoldi", 2, Rubasoldi),
             ("SlidingPuzzle", "slidingpuzzle", 1, SlidingPuzzle),
+            ("Pool", "pool", 2, Pool),
         };
 
         private static List<Gioco> tutti;

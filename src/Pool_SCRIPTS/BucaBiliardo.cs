@@ -7,6 +7,8 @@ namespace CalveNor.TalviDex.Pool
         public ControllerPool controllerPool;
         void OnTriggerEnter2D(Collider2D collider)
         {
+            //oltre questa velocità le palle non entrano in buca
+            if (collider.attachedRigidbody != null && collider.attachedRigidbody.velocity.magnitude > controllerPool.velocitaMassimaPerEntrareInBuca) return;
             if (collider.gameObject.CompareTag("Collider_Biglia"))
             {
                 BigliaPool biglia = collider.gameObject.GetComponent<BigliaPool>();
@@ -15,6 +17,8 @@ namespace CalveNor.TalviDex.Pool
                 else
                     Destroy(collider.gameObject);
                 controllerPool.pots++;
+                TagPallaBiliardo palla = collider.GetComponentInParent<TagPallaBiliardo>();
+                controllerPool.PallaInBuca(palla.tipoPalla, palla.gameObject, transform);
 
             }
         }

@@ -17,9 +17,17 @@ namespace CalveNor.TalviDex.Pool
             {
                 DataHandler.RedShotsMade += 1;
                 controllerLivello.biancaHaColpito = true; 
-                primaPallaColpita = collisione.gameObject.GetComponent<PallaBiliardoBianca>() != null? TipoPallaBiliardo.Bianca: collisione.gameObject.GetComponent<PallaOtto>() != null? TipoPallaBiliardo.Nera: collisione.gameObject.GetComponent<SpriteRenderer>().color.r> .8f? TipoPallaBiliardo.PallaRossa: TipoPallaBiliardo.PallaBlu;
+                primaPallaColpita = collisione.gameObject.GetComponent<PallaBiliardoBianca>() != null? TipoPallaBiliardo.BIANCA: collisione.gameObject.GetComponent<PallaOtto>() != null? TipoPallaBiliardo.NERA: collisione.gameObject.GetComponent<SpriteRenderer>().color.r> .8f? TipoPallaBiliardo.ROSSA: TipoPallaBiliardo.BLU;
             }
 
+        }
+
+        //la bianca in buca (se non ci passa sopra troppo veloce) lo dice al controller
+        void OnTriggerEnter2D(Collider2D collider)
+        {
+            BucaBiliardo buca = collider.GetComponent<BucaBiliardo>();
+            if (buca != null && myRigidbody.velocity.magnitude <= controllerLivello.velocitaMassimaPerEntrareInBuca)
+                controllerLivello.PallaInBuca(TipoPallaBiliardo.BIANCA, gameObject, buca.transform);
         }
 
 

@@ -268,7 +268,7 @@ namespace UnityEngine
                     if (s.core.Length == 2) EdgeHit(a0 - n * r, e, -n, origin, dir, ref best, ref normal);
                 }
             }
-            if (best > maxDistance) return false;
+            if (best == float.MaxValue || best > maxDistance) return false;
             distance = best;
             return true;
         }

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using TMPro;
 
@@ -52,6 +53,22 @@ namespace CalveNor.TalviDex.Pool
         [ButtonInspector] [SerializeField] private bool inspector_bottone_10;
         float timerFermo;   //timer per verificare se è trascorso il tempo necessario per cambiare turno
 
+        public bool isPunto;    //dice se nel tiro c'è stato un punto
+        public bool isGameOver; //la nera è andata in buca: la partita è decisa
+        public bool isEndingPartita;    //la fine della partita è in corso
+        public bool partitaTerminata;
+        public bool giocatoreEsegueMossa;   //un tiro è in corso, fino al cambio del turno
+        public bool isEndTutorial;
+        public int pots;    //palle colate (le conta la buca)
+        public string NomeBottoneHomeTutorial;
+        public GameObject resultPanel;  //pannello del risultato a fine partita
+        public GameObject reazioneFallo;    //reazione mostrata a un fallo
+        public GameObject reazionePunto;    //reazione mostrata a un punto
+        public InputManager gamePad;    //il tavolo che riceve il dito
+        public PowerBar powerBar;   //barra di colpo
+        public GestorePoolMode inizializzazioneRegole;
+        [SerializeField] float[] _potenzaTiri = new float[3];   //soglie di potenza (in percento) dei colori della freccia in modalità Tecnico
+
         public override void Start()
         {
             base.Start();
@@ -63,27 +80,28 @@ namespace CalveNor.TalviDex.Pool
             gamePad.Inizializza(); //Inizializzo i listeners per il dodgePad
             powerBar.Inizializza(); //Inizializzo i listeners per la barra di colpo
 
-            GestoreScene.ScriptLivelloCaricato();
+            controller.DeactivateLoading();
             this.gameObject.name = "Pool" + UIManagerPool.modalitaPool.ToString();
             InitCaricaCampo();
 
             StartCoroutine(FixedUpdateInputs());
 
-            GestoreTutorial tut = GestoreTutorial.Instance;
+            TutorialHandler tut = TutorialHandler.Instance;
             if (null != tut)
             {
-                tut.ScriptLevelLoaded();
+                TutorialHandler.TryHandleCurrent(TutorialHandler.Mode.Standard);
             }
         }
 
         public override void Inizializza()
         {
+            base.Inizializza();
             //inizializza le regole
             GestorePoolMode.ModalitaTecnico = (GestorePoolMode.MODALITA_BILIARDO)UIManagerPool.modalitaPool;
             GestorePoolMode gestore = FindObjectOfType<GestorePoolMode>();
             inizializzazioneRegole = gestore.Init(this);
 
-            isEndTutorial = GestoreTutorial.Instance == null || GestoreTutorial.Instance != null && GestoreTutorial.Instance.varGenerali.isTutorialEnd;
+            isEndTutorial = TutorialHandler.Instance == null || TutorialHandler.Instance.IsHandled(TutorialHandler.Mode.Standard);
         }
 
         public void PallaInBuca(TipoPallaBiliardo tipoPalla, GameObject pallaInBuca, Transform buca)
@@ -109,15 +127,15 @@ namespace CalveNor.TalviDex.Pool
 
             switch(tipoPalla)
             {
-                case TipoPallaBiliardo.Bianca:
+                case TipoPallaBiliardo.BIANCA:
                     BiancaInBuca();
                     break;
-                case TipoPallaBiliardo.Nera:
+                case TipoPallaBiliardo.NERA:
                     NeraInBuca();
                     break;
-                case TipoPallaBiliardo.PallaBlu:
+                case TipoPallaBiliardo.BLU:
                     break;
-                case TipoPallaBiliardo.PallaRossa:
+                case TipoPallaBiliardo.ROSSA:
                     break;
                 default:
                     break;
@@ -131,7 +149,7 @@ namespace CalveNor.TalviDex.Pool
 
             GameObject pallaInBucaSoundFake = new GameObject("pallaInBucaSound");
             AudioSource as_pallaInBucaSoundFake = pallaInBucaSoundFake.AddComponent<AudioSource>();
-            as_pallaInBucaSoundFake.volume = AudioSettingsData.EFFECT_VOLUME;
+            as_pallaInBucaSoundFake.volume = TemarioAudioManager.VolumeSFX;
             as_pallaInBucaSoundFake.PlayOneShot(suonoPallaInBuca);
             Destroy(pallaInBucaSoundFake, 1);
 
@@ -177,14 +195,144 @@ namespace CalveNor.TalviDex.Pool
 
         void NeraInBuca()
         {
+            //la nera decide la partita: sopra la palla in buca compare la sua scritta
+            isGameOver = true;
+            pallaNera.GetComponent<PallaOtto>().scritta.gameObject.SetActive(true);
         }
 
+        //il fallo del giocatore: fischio e punto all'avversario
         public void Fallo(Giocatore giocatore)
         {
+            isFallo = true;
+            fischio.Play();
+            AumentaPunteggioGiocatore(giocatore == Giocatore.Rosso ? Giocatore.Blu : Giocatore.Rosso, 1, false);
+            StartCoroutine(OpenReazioneFalloCoroutine());
         }
 
         public void Punto(Giocatore giocatore)
         {
+            isPunto = true;
+            AumentaPunteggioGiocatore(giocatore, 1, false);
+            StartCoroutine(OpenReazionePuntoCoroutine());
+        }
+
+        IEnumerator OpenReazioneFalloCoroutine()
+        {
+            reazioneFallo.SetActive(true);
+            yield return new WaitForSeconds(1f);
+            reazioneFallo.SetActive(false);
+        }
+
+        IEnumerator OpenReazionePuntoCoroutine()
+        {
+            reazionePunto.SetActive(true);
+            yield return new WaitForSeconds(1f);
+            reazionePunto.SetActive(false);
+        }
+
+        //prepara il tavolo: la bianca al suo posto, la nera senza scritta, il primo tiro al rosso
+        void InitCaricaCampo()
+        {
+            pallaBiancaRigidbody.position = posizioneBiancaIniziale.position;
+            pallaNera.GetComponent<PallaOtto>().scritta.gameObject.SetActive(false);
+            freccia.gameObject.SetActive(false);
+            potenzaLancio = 1f;
+            turno = Giocatore.Rosso;
+            controller.Turno(turno);
+        }
+
+        //a ogni passo fisico, a palle ferme e a tiro finito, il dito sul tavolo tira se il turno non è della CPU
+        IEnumerator FixedUpdateInputs()
+        {
+            WaitForFixedUpdate passo = new WaitForFixedUpdate();
+            while (!isEndingPartita)
+            {
+                yield return passo;
+                if (!isFermo || giocatoreEsegueMossa || isEndingPartita || CPU && turno == Giocatore.Blu) continue;
+                InputManager.Instance.RemoveAllListeners();
+                InputManager.Instance.onDrag += OnDrag;
+                InputManager.Instance.onKeep += OnKeep;
+                InputManager.Instance.onRelease += OnRelease;
+            }
+        }
+
+        //la palla entrata in buca lascia il tavolo: ferma e fuori dalla fisica, va in fila tra le palline colate
+        void ControllaPalle(GameObject pallaInBuca, Transform buca)
+        {
+            Rigidbody2D palla = pallaInBuca.GetComponent<Rigidbody2D>();
+            palla.velocity = Vector2.zero;
+            palla.simulated = false;
+            pallaInBuca.transform.position = buca.position;
+            LeanTween.move(pallaInBuca, containerPalline.TransformPoint(Vector3.right * pots), .5f);
+        }
+
+        //i punti del turno: ogni palla colata va al giocatore del suo colore
+        void ControllaAssegnazioni()
+        {
+            for (; palleInBucaROSSEnelTurno > 0; palleInBucaROSSEnelTurno--) Punto(Giocatore.Rosso);
+            for (; palleInBucaBLUnelTurno > 0; palleInBucaBLUnelTurno--) Punto(Giocatore.Blu);
+        }
+
+        //la nera in buca prima di aver colato tutte le proprie palle (o con un fallo) fa perdere chi tira
+        bool CheckVittoria()
+        {
+            if (!isGameOver) return false;
+            StartCoroutine(SetGameOver(true));
+            return true;
+        }
+
+        void ControllaFallo()
+        {
+            if (isFallo) Fallo(turno);
+        }
+
+        //la bianca andata in buca si riprende e torna al suo posto sul tavolo
+        void ControllaPresaPalla()
+        {
+            if (pallaBiancaRigidbody.simulated || pallaBiancaRigidbody.velocity.magnitude > pallaBiancaScript.sogliaVelocita) return;
+            LeanTween.cancel(pallaBianca.gameObject);
+            pallaBiancaRigidbody.position = posizioneBiancaIniziale.position;
+            pallaBiancaRigidbody.simulated = true;
+        }
+
+        //chi tira ha colato tutte le sue palle e poi la nera, senza fallo: ha vinto
+        bool AreAllPlayerLinesRemoved()
+        {
+            if (isFallo || pallaNera.GetComponent<Rigidbody2D>().simulated) return false;
+            TipoPallaBiliardo colore = turno == Giocatore.Rosso ? TipoPallaBiliardo.ROSSA : TipoPallaBiliardo.BLU;
+            foreach (Rigidbody2D p in listaPalle)
+            {
+                if (p.simulated && p.GetComponent<TagPallaBiliardo>().tipoPalla == colore) return false;
+            }
+            return true;
+        }
+
+        //fine partita: i punti dell'ultimo tiro, il pannello del risultato e la vittoria a chi tira (o all'avversario se ha perso)
+        IEnumerator SetGameOver(bool persa)
+        {
+            isEndingPartita = true;
+            InputManager.Instance.RemoveAllListeners();
+            ControllaAssegnazioni();
+            yield return new WaitForSeconds(1f);
+            partitaTerminata = true;
+            resultPanel.SetActive(true);
+            Giocatore avversario = turno == Giocatore.Rosso ? Giocatore.Blu : Giocatore.Rosso;
+            Vittoria(persa ? avversario : turno);
+        }
+
+        //a palle ferme, dopo un tiro il turno cambia; il tiro passa a chi è di turno (la CPU tira da sola, o passa se non trova una palla)
+        IEnumerator CambioTiro()
+        {
+            if (giocatoreEsegueMossa) CambiaTurno();
+            giocatoreEsegueMossa = false;
+            UIManagerPool.cpuMossa = false;
+            if (isEndingPartita) yield break;
+            indicatorePallaFerma.gameObject.SetActive(true);
+            if (CPU && turno == Giocatore.Blu)
+            {
+                TiroCPU();
+                if (!UIManagerPool.cpuMossa) AzioneFinita();
+            }
         }
 
         bool PalleInTween()
@@ -282,10 +430,10 @@ namespace CalveNor.TalviDex.Pool
             Vector3 toDirezione = ((Vector2)pallaDaCPU.position - pallaBiancaRigidbody.position).normalized;
             toDirezione.x = UnityEngine.Random.Range(toDirezione.x - 0.03f, toDirezione.x + 0.03f);
 
-            Tocco klik = new Tocco(telecamera.WorldToScreenPoint(-toDirezione), VariableManager.potenzaPress);
+            Tocco klik = new Tocco(telecamera.WorldToScreenPoint(pallaBianca.position - toDirezione), VariableManager.potenzaPress);
             OnKeep(klik);
 
-            Tocco unklik = new Tocco(telecamera.WorldToScreenPoint(-toDirezione), VariableManager.forzaPress);
+            Tocco unklik = new Tocco(telecamera.WorldToScreenPoint(pallaBianca.position - toDirezione), VariableManager.forzaPress);
             OnRelease(unklik);
         }
 
@@ -294,11 +442,11 @@ namespace CalveNor.TalviDex.Pool
         {
             if (giocatoreEsegueMossa && turno == Giocatore.Rosso)
             {
-                FindObjectOfType<ControllerEnvironmentCameraMovements>().MoveToPosition(Giocatore.Blu);
+                controller.Turno(Giocatore.Blu);
             }
             else if (!giocatoreEsegueMossa || turno == Giocatore.Blu)
             {
-                FindObjectOfType<ControllerEnvironmentCameraMovements>().MoveToPosition(Giocatore.Rosso);
+                controller.Turno(Giocatore.Rosso);
             }
             turno = turno == Giocatore.Rosso ? Giocatore.Blu : Giocatore.Rosso;
             return;
@@ -383,6 +531,7 @@ namespace CalveNor.TalviDex.Pool
 	        }
 
             //Ogni frame le palle vengono bloccate se non sono effettivamente ferme
+            if (!isFermo) timerFermo += Time.fixedDeltaTime;
             BloccaPalle();
 
         }
@@ -401,7 +550,9 @@ namespace CalveNor.TalviDex.Pool
             pallaBiancaRigidbody.velocity = Vector2.zero;
             pallaBiancaRigidbody.velocity = direzione;
 
-            pallaBiancaScript.primaPallaColpita = TipoPallaBiliardo.Bianca;
+            pallaBiancaScript.primaPallaColpita = TipoPallaBiliardo.BIANCA;
+            biancaHaColpito = false;
+            giocatoreEsegueMossa = true;
         }
 
         public void OnDrag(Tocco tocco)
@@ -526,10 +677,10 @@ namespace CalveNor.TalviDex.Pool
             freccia.startWidth = 0.05f;
             freccia.endWidth = 0.005f;
 
-            if (!FindObjectOfType<ControllerEnvironmentCameraMovements>().isRotating)
+            // la telecamera della vista 3D girava attorno alla palla mentre si mira: il tavolo 2D ha la telecamera ferma
             {
                 Vector3 lerpPos = new Vector3(differenzaPosizione.x * 3 * (0.45f - 4.0f * (potenzaLancio - 2.5f) / 3.0f), 0.45f * Mathf.Lerp(.69f, .65f, freccia.transform.rotation.y * -1), differenzaPosizione.y * 3 * (0.45f - 4.0f * (potenzaLancio - 2.5f) / 3.0f));
-                pallaBianca.transform.localPosition = lerpPos;
+                // pallaBianca.transform.localPosition = lerpPos; (nel tavolo 2D spostava la palla bianca fuori dal tavolo)
             }
             
 
