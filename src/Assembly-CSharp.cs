@@ -34,25 +34,76 @@ namespace CalveNor.TalviDex.Robot
 		private bool IsPlaying() { return false; }
 
 		[TokenAttribute(Token = "0x6001AAE"), AddressAttribute(RVA = "0x935DF4", Offset = "0x935DF4", VA = "0x935DF4")]
-		public void Inizializza(ControllerRobotArena controller, TorrettaLaser.TipoLaser tipoLaser) { }
+		public void Inizializza(ControllerRobotArena controller, TorrettaLaser.TipoLaser tipoLaser)
+		{
+			// Il cannone messo in campo dal controller compare e comincia a sparare
+			this.controller = controller;
+			timerSparo = 0;
+			Accendi();
+		}
 
 		[TokenAttribute(Token = "0x6001AAF"), AddressAttribute(RVA = "0x935EBC", Offset = "0x935EBC", VA = "0x935EBC")]
-		private void Update() { }
+		private void Update()
+		{
+			// Acceso, spara ogni sogliaSparo secondi
+			if (!isAcceso) return;
+			timerSparo += Time.deltaTime;
+			if (timerSparo < sogliaSparo) return;
+			timerSparo = 0;
+			Spara();
+		}
 
 		[TokenAttribute(Token = "0x6001AB0"), AddressAttribute(RVA = "0x935E84", Offset = "0x935E84", VA = "0x935E84")]
-		public void Accendi() { }
+		public void Accendi()
+		{
+			StartCoroutine(AccendiCoroutine());
+		}
 
 		[TokenAttribute(Token = "0x6001AB1"), AddressAttribute(RVA = "0x936088", Offset = "0x936088", VA = "0x936088"), AttributeAttribute(Name = "IteratorStateMachineAttribute", RVA = "0x5DAD4C", Offset = "0x5DAD4C")]
-		private IEnumerator AccendiCoroutine() { return null; }
+		private IEnumerator AccendiCoroutine()
+		{
+			// Il cannone cresce dal pavimento in mezzo secondo
+			isAnimando = true;
+			for (float t = 0; t < 1; t += Time.deltaTime * 2f)
+			{
+				mesh.localScale = Vector3.one * t;
+				yield return null;
+			}
+			mesh.localScale = Vector3.one;
+			isAnimando = false;
+			isAcceso = true;
+		}
 
 		[TokenAttribute(Token = "0x6001AB2"), AddressAttribute(RVA = "0x9360F4", Offset = "0x9360F4", VA = "0x9360F4")]
-		public void Spegni() { }
+		public void Spegni()
+		{
+			StopAllCoroutines();
+			StartCoroutine(SpegniCoroutine());
+		}
 
 		[TokenAttribute(Token = "0x6001AB3"), AddressAttribute(RVA = "0x93612C", Offset = "0x93612C", VA = "0x93612C"), AttributeAttribute(Name = "IteratorStateMachineAttribute", RVA = "0x5DADAC", Offset = "0x5DADAC")]
-		private IEnumerator SpegniCoroutine() { return null; }
+		private IEnumerator SpegniCoroutine()
+		{
+			// Smette di sparare e rientra nel pavimento; poi torna alla pool
+			isAcceso = false;
+			isAnimando = true;
+			for (float t = mesh.localScale.x; t > 0; t -= Time.deltaTime * 2f)
+			{
+				mesh.localScale = Vector3.one * t;
+				yield return null;
+			}
+			isAnimando = false;
+			gameObject.SetActive(false);
+		}
 
 		[TokenAttribute(Token = "0x6001AB4"), AddressAttribute(RVA = "0x935F20", Offset = "0x935F20", VA = "0x935F20")]
-		public void Spara() { }
+		public void Spara()
+		{
+			// Una palla esce dalla bocca nella direzione del cannone, che sussulta
+			Instantiate(prefabProiettile, boccaCannone.position, boccaCannone.rotation, controller.transform).SetActive(true);
+			squash.PlayOneShot();
+			suonoCannone.Play();
+		}
 
 		[TokenAttribute(Token = "0x2000469")]
 		public enum TipoCannone
@@ -130,22 +181,105 @@ namespace CalveNor.TalviDex.Robot
 		private bool IsPlaying() { return false; }
 
 		[TokenAttribute(Token = "0x6001AC3"), AddressAttribute(RVA = "0x9361A8", Offset = "0x9361A8", VA = "0x9361A8")]
-		public void Inizializza(ControllerRobotArena controller, TipoLaser tipoLaser) { }
+		public void Inizializza(ControllerRobotArena controller, TipoLaser tipoLaser)
+		{
+			// Il laser messo in campo dal controller: quelli movibili scorrono lungo il loro lato mentre sparano
+			this.controller = controller;
+			mobile = tipoLaser == TipoLaser.MovibileAlto || tipoLaser == TipoLaser.MovibileBasso;
+			Accendi();
+		}
 
 		[TokenAttribute(Token = "0x6001AC4"), AddressAttribute(RVA = "0x93627C", Offset = "0x93627C", VA = "0x93627C")]
-		private void OnEnable() { }
+		private void OnEnable()
+		{
+			// Compare spento, col raggio dentro la torretta
+			isAcceso = isAnimating = false;
+			raggio.gameObject.SetActive(false);
+			pallinaFinale.localScale = Vector3.zero;
+			animazione.Play(animazioneEntrata.name);
+		}
 
 		[TokenAttribute(Token = "0x6001AC5"), AddressAttribute(RVA = "0x936230", Offset = "0x936230", VA = "0x936230")]
-		public void Accendi() { }
+		public void Accendi()
+		{
+			StartCoroutine(AccendiCoroutine());
+		}
 
 		[TokenAttribute(Token = "0x6001AC6"), AddressAttribute(RVA = "0x936298", Offset = "0x936298", VA = "0x936298"), AttributeAttribute(Name = "IteratorStateMachineAttribute", RVA = "0x5DAEAC", Offset = "0x5DAEAC")]
-		private IEnumerator AccendiCoroutine() { return null; }
+		private IEnumerator AccendiCoroutine()
+		{
+			// Spento per tempoSpento mentre si ricarica, poi il raggio esce fino a scalaMassimaRaggio a velocitaAccensione,
+			// resta acceso per tempoAcceso e rientra; e così via finché non lo si spegne
+			Vector3 posizioneIniziale = transform.position;
+			while (true)
+			{
+				suonoRicarica.Play();
+				particelle.Play();
+				yield return new WaitForSeconds(tempoSpento);
+				isAnimating = true;
+				raggio.gameObject.SetActive(true);
+				suonoShot.Play();
+				suonoLoop.Play();
+				shaker.Attiva();
+				for (float t = 0; t < 1; t += Time.deltaTime * velocitaAccensione)
+				{
+					Raggio(curvaAnimazioneEntrataRaggio.Evaluate(t), curvaAnimazioneEntrataPallinaFinale.Evaluate(t));
+					yield return null;
+				}
+				isAcceso = true;
+				isAnimating = false;
+				for (float tempo = 0; tempo < tempoAcceso; tempo += Time.deltaTime)
+				{
+					Raggio(1, 1);
+					if (mobile) transform.position = posizioneIniziale + transform.right * Mathf.Sin(tempo * velocitaAccensione) * Vector3.Distance(controller.posizioneTorrettaAltoCentro.position, controller.posizioneTorrettaAltoDestra.position);
+					yield return null;
+				}
+				isAcceso = false;
+				isAnimating = true;
+				for (float t = 0; t < 1; t += Time.deltaTime * velocitaAccensione)
+				{
+					Raggio(curvaAnimazioneUscitaRaggio.Evaluate(t), curvaAnimazioneUscitaPallinaFinale.Evaluate(t));
+					yield return null;
+				}
+				raggio.gameObject.SetActive(false);
+				suonoLoop.Stop();
+				shaker.Disattiva();
+				isAnimating = false;
+			}
+		}
+
+		/// <summary>
+		/// Il raggio lungo la parte data di scalaMassimaRaggio, con la pallina della scala data al suo capo
+		/// </summary>
+		private void Raggio(float scalaRaggio, float scalaPallina)
+		{
+			raggio.localScale = new Vector3(raggio.localScale.x, scalaRaggio * scalaMassimaRaggio, raggio.localScale.z);
+			pallinaFinale.position = posizioneFinaleRaggio.position;
+			pallinaFinale.localScale = Vector3.one * scalaPallina;
+		}
 
 		[TokenAttribute(Token = "0x6001AC7"), AddressAttribute(RVA = "0x936304", Offset = "0x936304", VA = "0x936304")]
-		public void Spegni() { }
+		public void Spegni()
+		{
+			StopAllCoroutines();
+			StartCoroutine(SpegniCoroutine());
+		}
 
 		[TokenAttribute(Token = "0x6001AC8"), AddressAttribute(RVA = "0x936350", Offset = "0x936350", VA = "0x936350"), AttributeAttribute(Name = "IteratorStateMachineAttribute", RVA = "0x5DAF0C", Offset = "0x5DAF0C")]
-		private IEnumerator SpegniCoroutine() { return null; }
+		private IEnumerator SpegniCoroutine()
+		{
+			// Il raggio si spegne, la torretta esce di scena; poi torna alla pool
+			isAcceso = false;
+			isAnimating = true;
+			raggio.gameObject.SetActive(false);
+			pallinaFinale.localScale = Vector3.zero;
+			suonoLoop.Stop();
+			shaker.Disattiva();
+			animazione.Play(animazioneUscita.name);
+			yield return new WaitWhile(() => animazione.isPlaying);
+			isAnimating = false;
+			gameObject.SetActive(false);
+		}
 
 		[TokenAttribute(Token = "0x200046D")]
 		public enum TipoLaser

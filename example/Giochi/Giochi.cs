@@ -45,6 +45,7 @@ namespace Host
             ("PingPong", "pingpong", 2, PingPong),
             ("Pittura", "pittura", 2, Pittura),
             ("Pirati", "pirati", 2, Pirati),
+            ("Robot", "robot", 2, Robot),
             ("PullTheRope", "pulltherope", 2, PullTheRope),
             ("PopIt", "popit", 2, PopIt),
             ("RedHands", "redhands", 2, RedHands),
