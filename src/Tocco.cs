@@ -29,6 +29,9 @@ public class Tocco
     public bool isFromScript;
     /// <summary>Il Touchable che ha ricevuto il tocco.</summary>
     public Touchable touchable;
+    /// <summary>Per la Spada: di chi è il tocco ("player" o "ai") e di quale colore (rosso, blu o entrambi).</summary>
+    public string team;
+    public bool red, blue;
 
     public Tocco()
     {

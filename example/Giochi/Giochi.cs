@@ -55,6 +55,7 @@ namespace Host
             ("Rubasoldi", "rubasoldi", 2, Rubasoldi),
             ("SlidingPuzzle", "slidingpuzzle", 1, SlidingPuzzle),
             ("Pool", "pool", 2, Pool),
+            ("Spade", "spade", 2, Spade),
         };
 
         private static List<Gioco> tutti;
