@@ -56,6 +56,7 @@ namespace Host
             ("SlidingPuzzle", "slidingpuzzle", 1, SlidingPuzzle),
             ("Pool", "pool", 2, Pool),
             ("Spade", "spade", 2, Spade),
+            ("Solitaire", "solitaire", 1, Solitaire),
         };
 
         private static List<Gioco> tutti;

@@ -74,7 +74,7 @@ namespace CalveNor.TalviDex.Solitaire
       {
         for (int i = window.x; i < window.x + window.y; i++)
         {
-          if (index + i < indexStack.Count || indexStack.Count == 0)
+          if (index + i < indexStack.Count && indexStack.Count != 0)
           {
             routines.Add(cardMap[indexStack[(index + i + indexStack.Count) % indexStack.Count]].Initialize(cardPositions, i - window.x));
           }

@@ -53,12 +53,12 @@ namespace CalveNor.TalviDex.Solitaire
 
     public override bool CanPlaceHere(CardInfo info)
     {
-      return info.isKing == isKing || HasCard(info + 1);
+      return info.isKing && isKing || HasCard(info + 1);
     }
 
     public void TryRevealPileEnd()
     {
-      bool state = indexStack.Count > 0 ? cardMap[indexStack[indexStack.Count - 1]].isHidden : false;
+      bool state = indexStack.Count > 0 ? !cardMap[indexStack[indexStack.Count - 1]].isRevealed : false;
       if (state == false)
       {
         return;
@@ -81,7 +81,7 @@ namespace CalveNor.TalviDex.Solitaire
         yield break;
       }
       solitaireController.SyncCardMapFrom(cardMap[indexStack[indexStack.Count - 1]], null); // Sync silently.
-      SolitaireRunner.Main.StartCoroutine(AudioManager.Main.PlayUISFX(2, 0, 0));
+      AudioManager.Instance.Play(solitaireController.flipCardSound);
       yield return SolitaireRunner.Main.StartCoroutine(cardMap[indexStack[indexStack.Count - 1]].AnimateFlip());
     }
   }

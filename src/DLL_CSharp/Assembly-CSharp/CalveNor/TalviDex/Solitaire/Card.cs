@@ -111,7 +111,7 @@ namespace CalveNor.TalviDex.Solitaire
 
             if (playSound)
             {
-                AudioPlayer.Play("Flip");
+                AudioManager.Instance.Play(SolitaireController.instance.flipCardSound);
             }
         }
 
@@ -123,7 +123,7 @@ namespace CalveNor.TalviDex.Solitaire
 
             if (playSound)
             {
-                AudioPlayer.Play("Flip");
+                AudioManager.Instance.Play(SolitaireController.instance.flipCardSound);
             }
         }
 
@@ -197,6 +197,12 @@ namespace CalveNor.TalviDex.Solitaire
                 last.CurrentCard.Highlight(false);
             }
 
+            // A tap sends the cards to the first pile that takes them
+            if (Time.time - clickTime < 0.15f)
+            {
+                last = SolitaireController.instance.GetAvailablePile(this, movedObjects.Count > 1);
+            }
+
             EndDrag(movedObjects, last);
         }
 
@@ -217,10 +223,7 @@ namespace CalveNor.TalviDex.Solitaire
 
                 if (highlightedPile != null)
                 {
-                    if (highlightedPile.cards.Count > 0 &&
-                        highlightedPile.CurrentCard.isRevealed &&
-                        highlightedPile.CurrentCard.info.suit == info.suit &&
-                        highlightedPile.CurrentCard.info.number == info.number - 1)
+                    if (highlightedPile.CanPlaceHere(info))
                     {
                         for (int i = 0; i < movedCards.Count; i++)
                         {
@@ -237,7 +240,7 @@ namespace CalveNor.TalviDex.Solitaire
                         {
                             pile.CurrentCard.Reveal();
                         }
-                        AudioPlayer.Play("Card2");
+                        AudioManager.Instance.Play(SolitaireController.instance.moveCardSound);
 
                         SolitaireController.SortCards();
                         SolitaireController.RequestCheckForWin();
@@ -266,8 +269,8 @@ namespace CalveNor.TalviDex.Solitaire
 
         public static bool OppositeSuit(Suit a, Suit b)
         {
-            return (a == Suit.Club || a == Suit.Spade) && (b == Suit.Diamond || b == Suit.Heart) ||
-                (b == Suit.Club || b == Suit.Spade) && (a == Suit.Diamond || a == Suit.Heart);
+            return (a == Suit.CLUBS || a == Suit.SPADES) && (b == Suit.DIAMONDS || b == Suit.HEARTS) ||
+                (b == Suit.CLUBS || b == Suit.SPADES) && (a == Suit.DIAMONDS || a == Suit.HEARTS);
         }
 
         public void Move(Vector2 endPosition, float duration, bool local = false, Action endCallback = null)
@@ -310,6 +313,42 @@ namespace CalveNor.TalviDex.Solitaire
                 transform.position = endPosition;
                 endCallback?.Invoke();
             }
+        }
+
+        /// <summary>
+        /// Turns the card face up on its slot of the big pile.
+        /// </summary>
+        public IEnumerator Initialize(Transform[] positions, int slot)
+        {
+            Reveal(false);
+            boxCollider2D.enabled = true;
+            SetSortingLayer(Card.BIGPILE);
+            yield return MoveRoutine(positions[slot].position, SolitaireController.instance.bigPileDuration);
+        }
+
+        public void Return(Transform target, Action<Card> onReturned)
+        {
+            Move(target.position, SolitaireController.instance.bigPileReturnDuration, false, () => onReturned(this));
+        }
+
+        /// <summary>
+        /// The card comes from the transformation's place to where its pile has laid it.
+        /// </summary>
+        public void Update(Transformation transformation)
+        {
+            Vector2 place = transform.position;
+            transform.position = transformation.position;
+            Move(place, SolitaireController.instance.moveDuration);
+        }
+
+        public IEnumerator AnimateFlip()
+        {
+            for (float elapsedTime = 0; elapsedTime < 1; elapsedTime += Time.deltaTime / SolitaireController.instance.moveDuration)
+            {
+                transform.localScale = new Vector3(Mathf.Abs(1 - 2 * elapsedTime), 1, 1);
+                yield return null;
+            }
+            transform.localScale = Vector3.one;
         }
     }
 }

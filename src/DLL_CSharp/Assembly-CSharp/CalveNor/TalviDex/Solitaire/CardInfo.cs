@@ -8,6 +8,13 @@ namespace CalveNor.TalviDex.Solitaire
         public int number;
         public Suit suit;
 
+        public bool isKing => number == 13;
+
+        public static CardInfo operator +(CardInfo info, int value)
+        {
+            return new CardInfo { number = info.number + value, suit = info.suit };
+        }
+
         public bool Equals(CardInfo other)
         {
             return number == other.number && suit == other.suit;
