@@ -141,6 +141,19 @@ namespace CalveNor.TalviDex.Sushi
             this.bocca.LeanMoveLocalX(this.posizioneInizialeBacchettaSinistra.x + 0.1f, 0.1f);
             this.bacchettaSinistra.LeanMove(this.posizioneSinistraDaRaggiungere.localPosition, this.velocitaRaccolta * 2.5f);
             yield return new WaitForSeconds(this.velocitaRaccolta * 2.5f);
+            // Le bacchette sono sul piatto: prendono il pezzo che hanno sotto, o pinzano a vuoto
+            this.sushiPreso = Physics2D.OverlapCircleAll(this.posizioneSushi.position, this.raggioCerchioSushi, this.layerMaskSushi);
+            Sashimi pezzo = this.sushiPreso.Length > 0 ? this.sushiPreso[0].GetComponent<Sashimi>() : null;
+            if (pezzo != null)
+            {
+                pezzo.transform.SetParent(this.bacchettaSinistra, true);
+            }
+            else
+            {
+                this.controller.Mancato(this.giocatore);
+                this.visualizzazioneDanno.material.color = this.coloreVisualizzazioneDanno;
+                this.tweenDanno = LorrariaTween.Colore(this.visualizzazioneDanno.gameObject, this.visualizzazioneDanno.material, this.coloreSfondo, this.tempoPortareAllaBocca).SetCurvaAnimazione(this.curvaAnimazioneDanno);
+            }
             this.bacchettaSinistra.LeanMove(this.posizioneSinistraDaRaggiungere.localPosition, this.velocitaRaccolta).setOnComplete(delegate ()
             {
                 this.bocca.LeanMoveLocalX(0f, 0.1f);
@@ -151,9 +164,21 @@ namespace CalveNor.TalviDex.Sushi
                     {
                         this.velocitaRitorno = 0.1f;
                     }
+                    // Il pezzo arrivato alla bocca è mangiato
+                    if (pezzo != null)
+                    {
+                        pezzo.gameObject.SetActive(false);
+                        this.controller.TogliPezzo(this.giocatore, pezzo.isOnigiri);
+                        this.PezzoPreso(pezzo.isOnigiri);
+                    }
                     this.triggerTouchable.Press();
                 });
             });
+        }
+
+        private void SetIsPizzicando()
+        {
+            this.isPizzicando = false;
         }
 
         public void PezzoPreso(bool isOnigiri)

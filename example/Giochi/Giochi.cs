@@ -57,6 +57,7 @@ namespace Host
             ("Pool", "pool", 2, Pool),
             ("Spade", "spade", 2, Spade),
             ("Solitaire", "solitaire", 1, Solitaire),
+            ("Sushi", "sushi", 2, Sushi),
         };
 
         private static List<Gioco> tutti;

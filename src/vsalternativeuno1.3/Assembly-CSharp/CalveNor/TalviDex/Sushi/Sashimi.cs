@@ -8,8 +8,13 @@ namespace CalveNor.TalviDex.Sushi
         public bool isOnigiri;
         public SpriteRenderer spriteRenderer;
         public Sprite spriteOnigiri;
+        /// <summary>
+        /// Un pezzo su percentualeOnigiri è un onigiri, e ne prende l'immagine
+        /// </summary>
         private void OnEnable()
         {
+            isOnigiri = Random.value < percentualeOnigiri;
+            if (isOnigiri) spriteRenderer.sprite = spriteOnigiri;
         }
     }
 }
