@@ -58,6 +58,7 @@ namespace Host
             ("Spade", "spade", 2, Spade),
             ("Solitaire", "solitaire", 1, Solitaire),
             ("Sushi", "sushi", 2, Sushi),
+            ("Shuriken", "shuriken", 2, Shuriken),
         };
 
         private static List<Gioco> tutti;

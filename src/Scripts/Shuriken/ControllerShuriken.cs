@@ -2,8 +2,6 @@ namespace CalveNor.TalviDex.Shuriken
 {
   using System.Collections;
   using System.Collections.Generic;
-  using SKUnityToolkit.UserInput.Touch;
-  using SKUnityToolkit.UserInput.Touch.Gestures;
   using UnityEngine;
 
   /// <summary>
@@ -25,13 +23,33 @@ namespace CalveNor.TalviDex.Shuriken
     public GameObject prefabCannaRossa; // Gameobject da istanziare per le canne rosse.
     [HideInInspector] public List<CannaBamboo> listaCanneRosse = new List<CannaBamboo>();
     [HideInInspector] public List<CannaBamboo> listaCanneBlu = new List<CannaBamboo>();
+    [Header("Livello")]
+    public GameObject prefabShuriken; // Lo Shuriken istanziato all'avvio.
+    public GameObject prefabMolla; // La molla al centro, se il livello ne ha una.
+    public Transizione scriptTransizioneALivello; // Scopre il livello all'avvio.
+    public ModalConfigManagerShuriken modalConfigManager; // Le configurazioni di canne e colori.
+    public EffettiSonori effettiSonoriManager; // Gli effetti sonori modificabili.
+    public bool isFast; // Fast Mode: lo shuriken palpita di più.
+    public bool isFirstLevel; // Primo livello: la CPU lancia dritto finchè non è completato.
+    public bool primoLivelloCompletato;
+    public bool isLastLevel; // Sfida finale: le canne non si tagliano più.
+
+    /// <summary>
+    /// Gli effetti sonori modificabili dello Shuriken e delle canne.
+    /// </summary>
+    [System.Serializable]
+    public class EffettiSonori
+    {
+      public AudioClip impatto; // Lo shuriken colpisce.
+      public AudioClip versoInterazione; // Lo shuriken viene preso.
+    }
 
     /// <summary>
     /// Start di Unity.
     /// </summary>
     public override void Start()
     {
-      Inizializza();
+      base.Start();
 
       StartCoroutine(CoroutineStart());
     }
@@ -74,13 +92,15 @@ namespace CalveNor.TalviDex.Shuriken
         ),
         Quaternion.identity
       ).GetComponent<Shuriken>();
+      shuriken.controller = this;
+      shuriken.scriptTouchable.actionMove += OnDrag;
 
       if (prefabMolla != null)
         Instantiate(prefabMolla, new Vector3(0,0,9), Quaternion.identity);
 
       yield return null;
 
-      scriptTransizioneALivello.Transizione(false, null);
+      scriptTransizioneALivello.Scompari(false, null);
 
       // Carichiamo i prefab principali.
       ModalConfigManagerShuriken modalConfig = (ModalConfigManagerShuriken)modalConfigManager;
@@ -90,9 +110,9 @@ namespace CalveNor.TalviDex.Shuriken
       StartCoroutine(CostruisciCanne());
 
       scriptCPU.difficolta = scriptCPU.difficolta == 0 
-                           ? MinigameProgressManager.Instance.gameSettings.cpuDifficulty
+                           ? (int)impostazioneDifficolta + 1
                            : scriptCPU.difficolta;
-      logger.Info("Difficulty: " + scriptCPU.difficolta);
+      Debug.Log("Difficulty: " + scriptCPU.difficolta);
 
       // Applichiamo gli effetti sonori ed i colori modificabili.
       prefabShuriken.GetComponent<Shuriken>().suonoClang = 
@@ -105,6 +125,8 @@ namespace CalveNor.TalviDex.Shuriken
         effettiSonoriManager.impatto;
       prefabCannaBlu.GetComponentInChildren<ParteTagliabile>().suonoClang = 
         effettiSonoriManager.impatto;
+      prefabCannaRossa.GetComponentInChildren<ParteTagliente>().scriptShuriken = shuriken;
+      prefabCannaBlu.GetComponentInChildren<ParteTagliente>().scriptShuriken = shuriken;
 
       bool isSpinoPersonalizzato = modalConfig.valoriConfigurazioneDB[modalConfig.indiceConfigurazioneCorrente].isUsaColoreSpinoPersonalizzato;
       prefabShuriken.GetComponent<Shuriken>().ombraNormale.color = isSpinoPersonalizzato == false ? 
@@ -206,7 +228,7 @@ namespace CalveNor.TalviDex.Shuriken
     /// <param name="tocco"></param>
     public void OnDrag(Tocco tocco)
     {
-      if (isAllowedToPlay)
+      if (canTap)
       {
         // Sposta lo Shuriken nella posizione toccata.
         shuriken.transform.position = new Vector3(
@@ -223,6 +245,9 @@ namespace CalveNor.TalviDex.Shuriken
     /// <param name="coloreCanna"></param>
     public void CannaTagliata(Giocatore coloreCanna)
     {
+      // La canna tagliata dà il punto all'altro colore.
+      AumentaPunteggioGiocatore(coloreCanna);
+
       // Se il lato sinistro dello schermo ha raggiunto il limite di destra,
       // termina il gioco.
       if (
@@ -246,10 +271,10 @@ namespace CalveNor.TalviDex.Shuriken
         scriptCPU.enabled = false;
 
         // Dichariamo il vincitore...
-        if (MinigameProgressManager.Instance.gameSettings.difficulty < 5)
-          DichiarayVittoria(vincitore);
+        if (scriptCPU.difficolta < 5)
+          Vittoria(vincitore);
         else
-          AvviaSfidaFinale(vincitore);
+          Vittoria(vincitore);
       }
     }
   }

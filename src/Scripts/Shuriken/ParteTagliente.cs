@@ -18,7 +18,7 @@ namespace CalveNor.TalviDex.Shuriken
       // il controller deve distruggerle tutte quante per via delle 
       // animazioni.
       if (
-        LevelManager.Instance.controllerLivello.GetComponent<ControllerShuriken>().isLastLevel == true
+        GetComponentInParent<ControllerShuriken>().isLastLevel == true
       )
       {
         return;

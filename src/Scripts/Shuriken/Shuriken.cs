@@ -16,6 +16,7 @@ namespace CalveNor.TalviDex.Shuriken
     public SpriteRenderer spriteFast; // Sprite canna in Fast Mode.
     public SpriteRenderer ombraNormale; // Sprite ombra normale.
     public SpriteRenderer ombraFast; // Sprite ombra in Fast Mode.
+    public AudioSource audioSource; // Suona quando lo shuriken viene preso.
     public TrailRenderer trail; // La scia di particelle che lascia lo shuriken quando si muove.
     public SuonoInBaseAVelocita scriptSuono; // Per modificare la pitch dello shuriken.
     public Draggable scriptDraggable; // Sul Draggable del controller vengono poggiati
@@ -82,7 +83,7 @@ namespace CalveNor.TalviDex.Shuriken
     {
       // Se siamo in pausa o non possiamo giocare, non fare nulla.
       if (
-        LevelManager.Instance.controllerLivello.isAllowedToPlay == false
+        controller.canTap == false
       )
       {
         return;
@@ -94,10 +95,7 @@ namespace CalveNor.TalviDex.Shuriken
       if (isRaccolto == true)
       {
         // Muovi il gameObject nello stesso verso della canna.
-        myRigid.velocity = new Vector2(
-          0,
-          oldY
-        );
+        myRigid.angularVelocity = oldY;
 
         // Se il giocatore tiene premuto lo shuriken...
         if (wasRaccolto == false)
@@ -168,8 +166,8 @@ namespace CalveNor.TalviDex.Shuriken
     public void OnPress(Tocco tocco)
     {
       if (
-        oldSpawnGiocatore != Giocatore.Rosso &&
-        LevelManager.Instance.controllerLivello.isAllowedToPlay == true
+        (oldSpawnGiocatore != Giocatore.Rosso || controller.CPU == false) &&
+        controller.canTap == true
       )
       {
         Prendi();
@@ -183,13 +181,13 @@ namespace CalveNor.TalviDex.Shuriken
     public void OnRelease(Tocco tocco)
     {
       if (
-        oldSpawnGiocatore != Giocatore.Rosso &&
-        LevelManager.Instance.controllerLivello.isAllowedToPlay == true
+        (oldSpawnGiocatore != Giocatore.Rosso || controller.CPU == false) &&
+        controller.canTap == true
       )
       {
         Lancia(
           new Vector2(
-            LevelManager.Instance.controllerLivello.telecamera.transform.position.x,
+            controller.telecamera.transform.position.x,
             transform.position.y
           ),
           Vector2.zero
@@ -205,7 +203,7 @@ namespace CalveNor.TalviDex.Shuriken
     {
       if (
         oldSpawnGiocatore != Giocatore.Blu &&
-        LevelManager.Instance.controllerLivello.isAllowedToPlay == true
+        controller.canTap == true
       )
       {
         Prendi();
@@ -269,11 +267,11 @@ namespace CalveNor.TalviDex.Shuriken
       LTDescr rotazione = LeanTween
         .rotateZ(
           sprite.gameObject,
-          LevelManager.Instance.controllerLivello.isFast == false ? 3 : 12,
+          controller.isFast == false ? 3 : 12,
           0.05f
         )
         .setFrom(
-          LevelManager.Instance.controllerLivello.isFast == false ? -3 : -12
+          controller.isFast == false ? -3 : -12
         )
         .setEase(LeanTweenType.easeOutQuad)
         .setDelay(0.1f)
@@ -285,17 +283,17 @@ namespace CalveNor.TalviDex.Shuriken
       audioSource.Play();
 
       // Fai vibrare il dispositivo e spostane la posizione verso l'alto.
-      transform.parent.LeanMoveLocal(
+      sprite.LeanMoveLocal(
         new Vector3(
-          transform.parent.localPosition.x,
-          transform.parent.localPosition.y + 100f,
+          sprite.localPosition.x,
+          sprite.localPosition.y + 100f,
           0
         ), 
         0.5f
       );
-      transform.parent.localScale = new Vector3(1, 1, 1);
+      sprite.localScale = new Vector3(1, 1, 1);
 
-      MyVibration.VibrateMedium2();
+      Handheld.Vibrate();
     }
 
     /// <summary>
@@ -306,11 +304,21 @@ namespace CalveNor.TalviDex.Shuriken
     {
       if (
         oldSpawnGiocatore != Giocatore.Blu &&
-        LevelManager.Instance.controllerLivello.isAllowedToPlay == true
+        controller.canTap == true
       )
       {
         Lancia(direzione, Vector2.zero);
       }
+    }
+
+    /// <summary>
+    /// Lancia lo shuriken: vola nella direzione data alla sua velocità, più la spinta.
+    /// </summary>
+    public void Lancia(Vector2 direzione, Vector2 spinta)
+    {
+      isRaccolto = false;
+      trail.emitting = true;
+      myRigid.velocity = direzione.normalized * velocita + spinta;
     }
 
     #region Collisione
@@ -321,7 +329,7 @@ namespace CalveNor.TalviDex.Shuriken
     {
       // Se non possiamo, non fare nulla.
       if (
-        LevelManager.Instance.controllerLivello.isAllowedToPlay == false
+        controller.canTap == false
       )
       {
         return;
@@ -366,7 +374,7 @@ namespace CalveNor.TalviDex.Shuriken
     public void OnTriggerEnter2D(Collider2D collider)
     {
       if (
-        LevelManager.Instance.controllerLivello.isAllowedToPlay == false
+        controller.canTap == false
       )
       {
         return;
@@ -397,7 +405,7 @@ namespace CalveNor.TalviDex.Shuriken
     /// </summary>
     private void Rinasci()
     {
-      logger.Info("Rinasco");
+      Debug.Log("Rinasco");
       // Rimetti l'oggetto al centro dello schermo.
       transform.position = Vector3.zero;
       transform.localEulerAngles = new Vector3(0, 0, 0);

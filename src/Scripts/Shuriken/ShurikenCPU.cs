@@ -1,5 +1,6 @@
 namespace CalveNor.TalviDex.Shuriken
 {
+  using System.Collections.Generic;
   using UnityEngine;
 
   /// <summary>
@@ -43,7 +44,7 @@ namespace CalveNor.TalviDex.Shuriken
     {
       // Se non possiamo fila via.
       if (
-        controller.isAllowedToPlay == false
+        controller.canTap == false
       )
       {
         return;
@@ -93,7 +94,7 @@ namespace CalveNor.TalviDex.Shuriken
         .setLoopPingPong();
 
       // Fa vibrare il dispositivo.
-      MyVibration.VibrateMedium2();
+      Handheld.Vibrate();
     }
 
     /// <summary>
@@ -103,7 +104,7 @@ namespace CalveNor.TalviDex.Shuriken
     {
       // Se non possiamo fila via.
       if (
-        controller.isAllowedToPlay == false
+        controller.canTap == false
       )
       {
         return;
@@ -123,7 +124,7 @@ namespace CalveNor.TalviDex.Shuriken
     {
       // Se non possiamo fila via.
       if (
-        controller.isAllowedToPlay == false
+        controller.canTap == false
       )
       {
         return;
@@ -181,7 +182,7 @@ namespace CalveNor.TalviDex.Shuriken
     {
       // Se non possiamo fila via.
       if (
-        controller.isAllowedToPlay == false
+        controller.canTap == false
       )
       {
         return;
@@ -216,7 +217,7 @@ namespace CalveNor.TalviDex.Shuriken
           {
             // Se non possiamo fila via.
             if (
-              controller.isAllowedToPlay == false
+              controller.canTap == false
             )
             {
               return;
@@ -236,6 +237,40 @@ namespace CalveNor.TalviDex.Shuriken
 
       isLaunching = false;
       toccoVirtuale.Release();
+    }
+
+    /// <summary>
+    /// Lancia lo shuriken nella direzione data, più la spinta; senza direzione mira a una canna rossa ancora in piedi,
+    /// sbagliando di lato tanto più quanto più è facile (a Difficile mai).
+    /// </summary>
+    public void Lancia(Vector2 direzione, Vector2 spinta)
+    {
+      List<CannaBamboo> canne = controller.listaCanneRosse.FindAll(canna => canna != null && canna.isInattivo == false);
+      if (direzione == Vector2.zero && canne.Count > 0)
+      {
+        Vector3 bersaglio = canne[Random.Range(0, canne.Count)].transform.position
+                          + Vector3.right * Random.Range(-1f, 1f) * (3 - difficolta) * 0.6f;
+        direzione = bersaglio - shurikenTransform.position;
+      }
+
+      shuriken.LanciaCPU(direzione + spinta);
+      Lancia();
+    }
+
+    /// <summary>
+    /// Il giro del loop della CPU: se è il suo turno prende lo shuriken, lo ferma, lo porta al centro e lo lancia.
+    /// </summary>
+    public void DificoltaLivello()
+    {
+      timerLoop = difficolta <= 3 ? tempoLoopCpuFacile : tempoLoopCpuDifficile;
+
+      shuriken.PrendiCPU();
+      if (shuriken.isRaccolto == false)
+        return;
+
+      BloccaShuriken();
+      PortaShurikenAlCentro();
+      LanciaShuriken();
     }
     #endregion
   }
