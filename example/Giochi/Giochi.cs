@@ -59,6 +59,7 @@ namespace Host
             ("Solitaire", "solitaire", 1, Solitaire),
             ("Sushi", "sushi", 2, Sushi),
             ("Shuriken", "shuriken", 2, Shuriken),
+            ("Stercorari", "stercorari", 2, Stercorari),
         };
 
         private static List<Gioco> tutti;

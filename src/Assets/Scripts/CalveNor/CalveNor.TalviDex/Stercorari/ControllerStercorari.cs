@@ -19,8 +19,27 @@ namespace CalveNor.TalviDex.Stercorari
 
         bool isResettandoMatch;
 
+        public override void Inizializza()
+        {
+            base.Inizializza();
+            ResettaMatch();
+        }
+
+        /// <summary>
+        /// Lo sterco oltre la linea del traguardo Rossa (quella che il Rosso, in basso, raggiunge in alto) è un punto del
+        /// Rosso, oltre quella Blu del Blu
+        /// </summary>
+        void Update()
+        {
+            if (!inizializzato || vinto || isResettandoMatch) return;
+            Vector3 versoRosso = lineaTraguardoRossa.position - lineaTraguardoBlu.position;
+            if (Vector3.Dot(letame.transform.position - lineaTraguardoRossa.position, versoRosso) > 0) Punto(Giocatore.Rosso);
+            else if (Vector3.Dot(letame.transform.position - lineaTraguardoBlu.position, versoRosso) < 0) Punto(Giocatore.Blu);
+        }
+
         public void Punto(Giocatore giocatore)
         {
+            AumentaPunteggioGiocatore(giocatore, 1, true, null, 1f);
             ResettaMatch();
         }
 
@@ -31,6 +50,17 @@ namespace CalveNor.TalviDex.Stercorari
 
         IEnumerator ResettaMatchCoroutine()
         {
+            // Lo sterco sparisce; dopo un attimo, se la partita non è finita, tutti al loro posto e al fischio si riparte
+            isResettandoMatch = true;
+            letame.Blocca();
+            yield return new WaitForSeconds(1f);
+            if (vinto) yield break;
+            stercorarioRosso.Resetta();
+            stercorarioBlu.Resetta();
+            letame.Resetta();
+            AudioManager.Instance.Play(suonoFischio);
+            letame.myRigidbody.simulated = true;
+            isResettandoMatch = false;
 
             yield return null;
         }

@@ -27,7 +27,9 @@ namespace CalveNor.TalviDex.Stercorari
 
         public void Resetta()
         {
-            transform.position = controller.player1.transform.position;
+            transform.position = controller.transform.position;
+            distanzaPercorsa = 0;
+            posizioneOld = transform.position;
             myRigidbody.velocity = Vector2.zero;
             Aggiorna();
             myRigidbody.simulated = false;
@@ -55,10 +57,10 @@ namespace CalveNor.TalviDex.Stercorari
         {
             percentualeIngrandimento = Mathf.Clamp01((distanzaPercorsa + 0.1f) / distanzaMassimaIngrandimento);
 
-            float raggioInner = (float)SUtils.Remap(percentualeIngrandimento, 0, 1, intervalloInner.x, intervalloInner.y);
-            float raggioOut = (float)SUtils.Remap(percentualeIngrandimento, 0, 1, intervalloOutline.x, intervalloOutline.y);
-            float raggioCollider = (float)SUtils.Remap(percentualeIngrandimento, 0, 1, intervalloCollider.x, intervalloCollider.y);
-            float massa = (float)SUtils.Remap(percentualeIngrandimento, 0, 1, intervalloMassa.x, intervalloMassa.y);
+            float raggioInner = (float)LorrariaFramework.Remap(percentualeIngrandimento, 0, 1, intervalloInner.x, intervalloInner.y);
+            float raggioOut = (float)LorrariaFramework.Remap(percentualeIngrandimento, 0, 1, intervalloOutline.x, intervalloOutline.y);
+            float raggioCollider = (float)LorrariaFramework.Remap(percentualeIngrandimento, 0, 1, intervalloCollider.x, intervalloCollider.y);
+            float massa = (float)LorrariaFramework.Remap(percentualeIngrandimento, 0, 1, intervalloMassa.x, intervalloMassa.y);
 
 
             bordo.localScale = new Vector2(raggioOut, raggioOut);

@@ -29,11 +29,15 @@ namespace CalveNor.TalviDex.Stercorari
 
         void Start()
         {
+            rotazioneAlaIniziale = alaSinistra.transform.localRotation;
 
         }
 
         void OnCollisionEnter2D(Collision2D collider)
         {
+            // Chi la urta è respinto con la sua potenza
+            Rigidbody2D corpo = collider.collider.attachedRigidbody;
+            if (corpo != null) corpo.AddForce(((Vector2)(collider.transform.position - transform.position)).normalized * potenza, ForceMode2D.Impulse);
             if (!isAnimando)
                 StartCoroutine(CoroutineColpita());
         }
@@ -46,7 +50,28 @@ namespace CalveNor.TalviDex.Stercorari
 
         IEnumerator CoroutineColpita()
         {
+            // Apre le ali fino ai loro versi d'apertura e le richiude, lungo le loro curve
+            isAnimando = true;
+            AudioManager.Instance.Play(suonoCoccinella);
+            for (float t = 0; t < 1; t += Time.deltaTime * velocitaAperturaAli)
+            {
+                MuoviAli(curvaAperturaAli.Evaluate(t));
+                yield return null;
+            }
+            for (float t = 0; t < 1; t += Time.deltaTime * velocitaChiusuraAli)
+            {
+                MuoviAli(1 - curvaChiusuraAli.Evaluate(t));
+                yield return null;
+            }
+            MuoviAli(0);
+            isAnimando = false;
             yield return null;
+        }
+
+        void MuoviAli(float apertura)
+        {
+            alaSinistra.transform.localRotation = Quaternion.Lerp(rotazioneAlaIniziale, rotazioneAlaSinistra.localRotation, apertura);
+            alaDestra.transform.localRotation = Quaternion.Lerp(rotazioneAlaIniziale, rotazioneAlaDestra.localRotation, apertura);
         }
     }
 }
