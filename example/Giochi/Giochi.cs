@@ -57,6 +57,7 @@ namespace Host
             ("Pool", "pool", 2, Pool),
             ("Spade", "spade", 2, Spade),
             ("Solitaire", "solitaire", 1, Solitaire),
+            ("Sottacqua", "sottacqua", 2, Sottacqua),
             ("Sushi", "sushi", 2, Sushi),
             ("Shuriken", "shuriken", 2, Shuriken),
             ("Stercorari", "stercorari", 2, Stercorari),
