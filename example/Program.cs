@@ -15,6 +15,7 @@ namespace Host
     /// fino al menu, poi gioca come un giocatore: preme il gioco, sceglie 2 giocatori o la CPU e la difficoltà, e i passi.
     ///   dotnet run --project example                                           avvia l'app e mostra i giochi del menu
     ///   dotnet run --project example -- GIOCO [2p | cpu DIFFICOLTA] [passi...]   poi gioca (vedi Passi)
+    ///   dotnet run --project example -- menu [passi...]                          poi i passi nel menu e i valori delle opzioni
     /// </summary>
     public static class Programma
     {
@@ -25,6 +26,13 @@ namespace Host
             Console.WriteLine("Giochi a 2 giocatori: " + string.Join(", ", GiochiDelPannello(0)));
             Console.WriteLine("Giochi a 1 giocatore: " + string.Join(", ", GiochiDelPannello(1)));
             if (args.Length == 0) return 0;
+            if (args[0] == "menu")
+            {
+                Passi.Esegui(args[1..]);
+                Frames.Run(1f);
+                Console.WriteLine(Opzioni());
+                return 0;
+            }
 
             int passo = 1;
             Difficolta? difficolta = null;
@@ -93,6 +101,15 @@ namespace Host
             if (!Frames.RunUntil(() => UnityEngine.Object.FindObjectOfType<ControllerLivello>() is { inizializzato: true }, 10f))
                 throw new InvalidOperationException("Il gioco " + titolo + " non è partito");
             Frames.Run(1.5f);
+        }
+
+        /// <summary>
+        /// I valori delle opzioni come li tiene l'OpzioniManager
+        /// </summary>
+        public static string Opzioni()
+        {
+            var opzioni = OpzioniManager.Instance;
+            return $"Volume: {opzioni.opzioniAudio.volume} | Musica: {opzioni.opzioniAudio.volumeMusica} | Effetti: {opzioni.opzioniAudio.volumeSFX} | Qualità: {opzioni.opzioniGrafiche.renderScale}";
         }
 
         /// <summary>

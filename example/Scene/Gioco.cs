@@ -3,6 +3,8 @@ using CalveNor.TalviDex;
 using CalveNor.TalviDex.ABTests;
 using CalveNor.TalviDex.Menus;
 using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.Rendering.Universal;
 using UnityEngine.UI;
 using static Host.Costruttore;
 using CameraController = Eclissi.Shared.CameraLooking.Controller;
@@ -132,6 +134,21 @@ namespace Host
             selettore.gameObject.SetActive(false);
             menu.menuSelettoreDifficolta = selettore;
 
+            // Le opzioni: i volumi (dalle impostazioni dell'app) e la qualità, tenute nei PlayerPrefs; il menu che le cambia
+            var opzioni = Oggetto("OpzioniManager").AddComponent<OpzioniManager>();
+            var audio = AppSetting.Local.Audio;
+            opzioni.opzioniAudio = new OpzioniAudio { volume = audio.MasterVolume.value, volumeMusica = audio.MusicVolume.value, volumeSFX = audio.SfxVolume.value };
+            opzioni.opzioniGrafiche = new OpzioniGrafiche { fpsMassimi = 60, renderScale = 1, antialias = MsaaQuality._4x };
+            opzioni.eventoApplicaImpostazioni = new UnityEvent();
+            Imposta(opzioni, "impostazioniRenderPipeline", ScriptableObject.CreateInstance<UniversalRenderPipelineAsset>());
+            menu.menuOpzioni = OggettoUI("MenuOpzioni", ui.transform).AddComponent<MenuInterfaccia>();
+            Cursore("VolumeGlobale", menu.menuOpzioni.transform, 0, 1, opzioni.SetVolumeGlobale);
+            Cursore("VolumeMusica", menu.menuOpzioni.transform, 0, 1, opzioni.SetVolumeMusica);
+            Cursore("VolumeEffetti", menu.menuOpzioni.transform, 0, 1, opzioni.SetVolumeSFX);
+            Cursore("Qualita", menu.menuOpzioni.transform, 0.1f, 2, opzioni.SetRenderScale);
+            menu.menuOpzioni.gameObject.SetActive(false);
+            Bottone("Opzioni", ui.transform, menu.ApriMenuOpzioni);
+
             // Il popup del consenso
             var menuStart = OggettoUI("MenuStart", ui.transform).AddComponent<MenuStart>();
             var popup = OggettoUI("Popup", menuStart.transform);
@@ -169,6 +186,15 @@ namespace Host
             foreach (var contenitore in contenitori)
                 Imposta(contenitore, "gameButtons", contenitore.GetComponentsInChildren<BottoneGioco>(true));
             abTest.gamesOrder = string.Concat(Giochi.Tutti.Select(g => g.parole.titolo + ","));
+        }
+
+        private static void Cursore(string nome, Transform padre, float minimo, float massimo, UnityAction<float> azione)
+        {
+            var slider = OggettoUI(nome, padre, typeof(Slider)).GetComponent<Slider>();
+            ((RectTransform)slider.transform).sizeDelta = new Vector2(600, 80);
+            slider.minValue = minimo;
+            slider.maxValue = massimo;
+            slider.onValueChanged.AddListener(azione);
         }
 
         private static MenuGiocoSelezionato MenuGiocoSelezionato(string nome, Transform padre, bool dueGiocatori)

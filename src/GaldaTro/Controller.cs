@@ -247,9 +247,9 @@ public class Controller : Singleton<Controller>
         var trackingDifficulty = impostazioneDifficolta.ToString();
         var isLevelUnlocked = AppSetting.Instance.Local.Purchases.PremiumGamesThreshold.value >= accensioni;
         // Volumi
-        TemarioAudioManager.SetVolumeMaster(AppSetting.Instance.Local.Audio.MasterVolume.value);
-        TemarioAudioManager.SetVolumeSFX(AppSetting.Instance.Local.Audio.SfxVolume.value);
-        TemarioAudioManager.SetVolumeMusic(AppSetting.Instance.Local.Audio.MusicVolume.value);
+        TemarioAudioManager.SetVolumeMaster(OpzioniManager.Instance.opzioniAudio.volume);
+        TemarioAudioManager.SetVolumeSFX(OpzioniManager.Instance.opzioniAudio.volumeSFX);
+        TemarioAudioManager.SetVolumeMusic(OpzioniManager.Instance.opzioniAudio.volumeMusica);
         TemarioAudioManager.PlayOrResume("BGM_Level");
 
         controllerMenu.enabled = false;

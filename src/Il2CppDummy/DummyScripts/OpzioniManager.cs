@@ -21,7 +21,7 @@ public class OpzioniManager : Singleton<OpzioniManager>
 
     // RVA: 0x89CC24 Offset: 0x89CC24 VA: 0x89CC24
     private IEnumerator Start() {
-        ApplicaImpostazioni();
+        CaricaImpostazioni();
 
         yield break;
     }
@@ -75,6 +75,7 @@ public class OpzioniManager : Singleton<OpzioniManager>
         AudioListener.volume = opzioniAudio.volume;
 
         eventoApplicaImpostazioni.Invoke();
+        SalvaImpostazioni(); // le impostazioni applicate restano alla prossima accensione
     }
 
     // RVA: 0x89CDB4 Offset: 0x89CDB4 VA: 0x89CDB4

@@ -63,6 +63,14 @@ namespace UnityEngine
             }
         }
 
+        // Reads the JSON's fields into an existing object (the fields it lacks keep their values).
+        public static void FromJsonOverwrite(string json, object objectToOverwrite)
+        {
+            if (string.IsNullOrEmpty(json)) return;
+            using JsonDocument document = JsonDocument.Parse(json);
+            ReadFields(document.RootElement, objectToOverwrite);
+        }
+
         // ---- which fields and types Unity serializes ----
 
         private static IEnumerable<FieldInfo> SerializedFields(Type type)

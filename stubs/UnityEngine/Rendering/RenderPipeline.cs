@@ -1,4 +1,4 @@
-// Stand-in for Unity's render pipeline settings (UnityEngine.Rendering GraphicsSettings and RenderPipelineAsset, and URP's UniversalRenderPipelineAsset): plain settings objects, nothing rendered.
+// Stand-in for Unity's render pipeline settings (UnityEngine.Rendering GraphicsSettings and RenderPipelineAsset, and URP's UniversalRenderPipelineAsset and MsaaQuality): plain settings objects, nothing rendered.
 namespace UnityEngine.Rendering
 {
     public abstract class RenderPipelineAsset : ScriptableObject
@@ -19,6 +19,9 @@ namespace UnityEngine.Rendering
 
 namespace UnityEngine.Rendering.Universal
 {
+    // Anti-aliasing samples per pixel.
+    public enum MsaaQuality { Disabled = 1, _2x = 2, _4x = 4, _8x = 8 }
+
     public class UniversalRenderPipelineAsset : RenderPipelineAsset
     {
         private float m_RenderScale = 1f;
