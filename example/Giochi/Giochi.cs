@@ -61,6 +61,7 @@ namespace Host
             ("Sushi", "sushi", 2, Sushi),
             ("Shuriken", "shuriken", 2, Shuriken),
             ("Stercorari", "stercorari", 2, Stercorari),
+            ("Topolini", "topolini", 2, Topolini),
         };
 
         private static List<Gioco> tutti;

@@ -78,7 +78,7 @@ namespace CalveNor.TalviDex.Topolini
                 else if (differenzaDot > 0.1f)
                 {
                     vettoreMovimento = new Vector3(0f, vettoreMovimento.y, 0f);
-                    myTrans.localScale = myTrans.localScale.With(x: -myTrans.localScale.x);
+                    myTrans.localScale = myTrans.localScale.ModificaX(-myTrans.localScale.x);
                 }
                 else if (differenzaDot < -0.1f)
                 {
@@ -150,9 +150,9 @@ namespace CalveNor.TalviDex.Topolini
                         IsGoingSottoZampa();
 
                     if (myTrans.localScale.x > 0 && transform.position.y > controller.zampaGatto.posizioneZampaSu.position.y)
-                        myTrans.localScale = myTrans.localScale.With(x: -Mathf.Abs(myTrans.localScale.x));
+                        myTrans.localScale = myTrans.localScale.ModificaX(-Mathf.Abs(myTrans.localScale.x));
                     else if (myTrans.localScale.x < 0 && transform.position.y < controller.zampaGatto.posizioneZampaSu.position.y)
-                        myTrans.localScale = myTrans.localScale.With(x: Mathf.Abs(myTrans.localScale.x));
+                        myTrans.localScale = myTrans.localScale.ModificaX(Mathf.Abs(myTrans.localScale.x));
 
                     if (!isFermo)
                     {
@@ -171,6 +171,11 @@ namespace CalveNor.TalviDex.Topolini
                     Effects.instance.Instantiate("MvpTopolini", transform.position);
                     wasFermo = false;
                 }
+                else if (controller.IsFormaggioAttivo())
+                {
+                    wasFermo = false;
+                    RaggiungiPosizione(controller.formaggio.transform.position);
+                }
                 else
                 {
                     wasFermo = false;
@@ -187,6 +192,9 @@ namespace CalveNor.TalviDex.Topolini
 
             if (b)
                 timerCPU -= Time.deltaTime;
+
+            if (timerCPU <= 0 && controller.CPU && giocatore == Giocatore.Rosso && controller.IsFormaggioAttivo())
+                TocchiCPU();
         }
 
         public void OnPress(Tocco tocco)
@@ -203,8 +211,8 @@ namespace CalveNor.TalviDex.Topolini
         {
             if (collider.gameObject.CompareTag("Collider_Formaggio"))
             {
-                controller.MettiPunto(giocatore);
-                controller.CallDestroyFormaggio(collider.gameObject.GetComponentInParent<Formaggio>());
+                controller.Punto(giocatore);
+                collider.gameObject.GetComponentInParent<FormaggioTopolini>().Scompari();
                 GetComponent<SpriteRenderer>().sortingOrder = 9;
                 GetComponent<AudioSource>().pitch = 1f;
 
@@ -213,7 +221,7 @@ namespace CalveNor.TalviDex.Topolini
 
                 if (suonoFormaggio != null)
                 {
-                    controller.AddSoundEffect(suonoFormaggio);
+                    AudioManager.Instance.Play(suonoFormaggio);
                 }
             }
             else if ((collider.gameObject.CompareTag("Collider_ZampaFinale") || collider.gameObject.CompareTag("Collider_ZampaPlayer")))
@@ -225,7 +233,7 @@ namespace CalveNor.TalviDex.Topolini
                         if (GetComponent<SpriteRenderer>().sortingOrder == 9)
                         {
                             PrendiDanno();
-                            stelline.transform.localPosition = ((Vector3)(GetEsterno() * 0.15f)).With(z: -1f);
+                            stelline.transform.localPosition = ((Vector3)(GetEsterno() * 0.15f)).ModificaZ(-1f);
                             stelline.transform.up = (Vector2)controller.zampaGatto.zampa.position - (Vector2)transform.position;
                             stelline.Play();
                         }
@@ -234,7 +242,7 @@ namespace CalveNor.TalviDex.Topolini
                 else if (collider.gameObject.CompareTag("Collider_ZampaFinale") && !isStunnato)
                 {
                     giocatore = controller.GetOppositePlayer(giocatore);
-                    if (!giocatore.isCPU)
+                    if (!(controller.CPU && giocatore == Giocatore.Blu))
                         GetComponent<SpriteRenderer>().sortingOrder = 8;
                     else
                         GetComponent<SpriteRenderer>().sortingOrder = 6;
@@ -264,7 +272,7 @@ namespace CalveNor.TalviDex.Topolini
 
         public void PrendiDanno()
         {
-            controller.MettiPunto(controller.GetOppositePlayer(giocatore));
+            controller.Punto(controller.GetOppositePlayer(giocatore));
             controller.CallDestroyTopolino(this);
 
             Effects.instance.Instantiate("EffettoColpoZampaTopolino", transform.position + Vector3.down * 0.2f + (Vector3)GetEsterno() * 0.6f);

@@ -38,7 +38,7 @@ namespace CalveNor.TalviDex.Topolini
 
         void Start()
         {
-
+            Colora();
         }
 
         public void EntraEditor()
@@ -64,13 +64,13 @@ namespace CalveNor.TalviDex.Topolini
         {
             isOccupata = true;
 
-            transform.position = posizioneLato.position.With(x: transform.position.x, y: transform.position.y);
+            transform.position = posizioneLato.position.ModificaX(transform.position.x).ModificaY(transform.position.y);
             sortingGroup.sortingOrder = 8;
             strisce.SetActive(true);
 
             colliderZampaFisico.enabled = false;
 
-            Effects.instance.PlaySoundEdit(suoniSlap[2], 0.3f + (GameObject.FindGameObjectWithTag("ControllerTopolini").GetComponent<ControllerTopolini>().difficolta / 10f), 0.5f);
+            AudioManager.Instance.Play(suoniSlap[2], 0.5f, 0f, 0.3f + (GameObject.FindGameObjectWithTag("ControllerTopolini").GetComponent<ControllerTopolini>().difficoltaCalcolata / 10f));
 
             RaycastHit2D hit = Physics2D.BoxCast(posizioneFuori.position, new Vector2(1f, 0.2f), 0, Vector2.down, 3, LayerMask.GetMask("Player"));
             if (hit)
@@ -81,7 +81,7 @@ namespace CalveNor.TalviDex.Topolini
 
                 bloccoX.SetActive(false);
 
-                RaggiungiPosizione(posizioneCentrale.position.With(y: transform.position.y), velocitaEntrata, curvaEntrata);
+                RaggiungiPosizione(posizioneCentrale.position.ModificaY(transform.position.y), velocitaEntrata, curvaEntrata);
             }
             else
             {
@@ -121,7 +121,7 @@ namespace CalveNor.TalviDex.Topolini
                 {
 
                     isAbbassandoZampa = true;
-                    Effects.instance.PlaySoundEdit(suoniSlap[0]);
+                    AudioManager.Instance.Play(suoniSlap[0]);
 
                     colliderDanno.SetActive(true);
                     yield return new WaitForSeconds(0.1f);

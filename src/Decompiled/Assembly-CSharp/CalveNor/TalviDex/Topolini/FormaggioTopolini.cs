@@ -6,10 +6,16 @@ namespace CalveNor.TalviDex.Topolini
 	{
 		private void OnEnable()
 		{
+			// Ogni formaggio ha un suo angolo, e si può prendere
+			mesh.localEulerAngles = new Vector3(0f, 0f, Random.Range(-variazioneAngolo, variazioneAngolo));
+			myCollider.enabled = true;
 		}
 
 		public void Scompari()
 		{
+			// Preso: non si prende più, e la transizione d'uscita lo disattiva
+			myCollider.enabled = false;
+			transizione.Scompari();
 		}
 
 		public float variazioneAngolo;
