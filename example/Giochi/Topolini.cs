@@ -7,8 +7,6 @@ namespace Host
 {
     public static partial class Giochi
     {
-        private const int LayerTopolini = 16, LayerZampe = 17;
-
         /// <summary>
         /// Topolini: "TopolinoRosso" nella sua tana in basso e "TopolinoBlu" in alto corrono lungo il mezzo verso il formaggio, che
         /// compare a un'altezza a caso della sua area al centro; le zampe del gatto "ZampaSinistra" e "ZampaDestra" entrano dai lati
@@ -16,6 +14,7 @@ namespace Host
         /// </summary>
         private static GameObject Topolini()
         {
+            const int LayerTopolini = 16, LayerZampe = 17;
             LayerMask.SetLayerName(LayerTopolini, "Player");
             var radice = Frames.CreatePrefab("Topolini");
             radice.tag = "ControllerTopolini";
