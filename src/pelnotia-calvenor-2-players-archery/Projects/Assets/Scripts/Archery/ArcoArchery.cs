@@ -321,6 +321,8 @@ namespace CalveNor.TalviDex.Archery
 
             controller.isIncoccata = false;
             isCaricato = true;
+            if (CPU)
+                timerCooldownCPU = tempoCooldownCPU;
 
             if (tweenRitornoCorda != null)
                 LeanTween.cancel(tweenRitornoCorda.id);
