@@ -11,6 +11,10 @@ namespace CalveNor.Shared.Models
         private static readonly string REMOVE_ADS_LAST_OPENED_AT_PREF = RemoteConfigs.prefsStoragePrefix + "lastOpenedRemoveAdsAt";
         private static readonly string START_CONSENT_GIVEN_AT_PREF = RemoteConfigs.prefsStoragePrefix + "startConsentGivenAt";
         private static readonly string TARGETED_ADS_PREF = RemoteConfigs.prefsStoragePrefix + "TargetedAds";
+        private static readonly string DONT_ASK_ME_TO_RATE_APP_PREF = RemoteConfigs.prefsStoragePrefix + "dontAskMeToRateApp";
+        private static readonly string NUMBER_OF_GAMES_PLAYED_PREF = RemoteConfigs.prefsStoragePrefix + "numberOfGamesPlayed";
+        private static readonly string RATED_APP_PREF = RemoteConfigs.prefsStoragePrefix + "ratedApp";
+        private static readonly string DISLIKED_APP_PREF = RemoteConfigs.prefsStoragePrefix + "dislikedApp";
 
         private string _firstAppVersion;
         internal Version firstAppVersionAsVersion { get; private set; }
@@ -106,6 +110,10 @@ namespace CalveNor.Shared.Models
             removeAdsLastOpenedAt = PlayerPrefs.GetString(REMOVE_ADS_LAST_OPENED_AT_PREF);
             startConsentGivenAt = PlayerPrefsUtils.GetDateTimeFromString_From(START_CONSENT_GIVEN_AT_PREF);
             targetedAds = PlayerPrefs.GetInt(TARGETED_ADS_PREF) == 1 ? true : false;
+            dontAskMeToRateApp = PlayerPrefs.GetInt(DONT_ASK_ME_TO_RATE_APP_PREF) == 1;
+            numberOfGamesPlayed = PlayerPrefs.GetInt(NUMBER_OF_GAMES_PLAYED_PREF);
+            ratedApp = PlayerPrefs.GetInt(RATED_APP_PREF) == 1;
+            dislikedApp = PlayerPrefs.GetInt(DISLIKED_APP_PREF) == 1;
         }
 
         internal override void Save()
@@ -115,6 +123,10 @@ namespace CalveNor.Shared.Models
             PlayerPrefs.SetString(REMOVE_ADS_LAST_OPENED_AT_PREF, removeAdsLastOpenedAt);
             PlayerPrefsUtils.SetDateTimeToString(START_CONSENT_GIVEN_AT_PREF, startConsentGivenAt);
             PlayerPrefs.SetInt(TARGETED_ADS_PREF, targetedAds ? 1 : 0);
+            PlayerPrefs.SetInt(DONT_ASK_ME_TO_RATE_APP_PREF, dontAskMeToRateApp ? 1 : 0);
+            PlayerPrefs.SetInt(NUMBER_OF_GAMES_PLAYED_PREF, numberOfGamesPlayed);
+            PlayerPrefs.SetInt(RATED_APP_PREF, ratedApp ? 1 : 0);
+            PlayerPrefs.SetInt(DISLIKED_APP_PREF, dislikedApp ? 1 : 0);
         }
     }
 }
