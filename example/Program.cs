@@ -123,7 +123,11 @@ namespace Host
                 : controller.vittoriaBlu.activeSelf ? "Blu"
                 : controller.vittoriaNone.activeSelf ? "pareggio" : "nessuno";
             if (controller.giocoSelezionato != null && controller.giocoSelezionato.numeroGiocatori == 1)
-                return $"Punti: {controller.scrittaPuntiSingle.text} | Partita finita: {(livello != null && livello.vinto ? "sì" : "no")}";
+            {
+                var livelloSuccessivo = controller.controllerMenu.menuSingleGameNextLevel;
+                var menuLivello = livelloSuccessivo.gameObject.activeSelf ? " | Livello successivo: " + livelloSuccessivo.livello.text : "";
+                return $"Punti: {controller.scrittaPuntiSingle.text} | Partita finita: {(livello != null && livello.vinto ? "sì" : "no")}{menuLivello}";
+            }
             var punti = livello != null ? $"Punti: Rosso {livello.punteggioRosso} - Blu {livello.punteggioBlu} | " : "";
             return $"{punti}Vittorie: Rosso {controller.redWinsCount} - Blu {controller.blueWinsCount} | Vincitore: {vincitore}";
         }

@@ -1,4 +1,8 @@
 using System;
+using System.Collections;
+using System.Reflection;
+using CalveNor.Shared.Models;
+using CalveNor.TalviDex.Model;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -16,7 +20,17 @@ namespace Tests
         protected Mondo()
         {
             Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "talvidex-test-" + Guid.NewGuid().ToString("N"));
+            NuovoAvvio();
+        }
+
+        /// <summary>
+        /// Un nuovo avvio dell'app sugli stessi PlayerPrefs: il mondo si svuota e i progressi si ricaricano dal disco
+        /// </summary>
+        protected static void NuovoAvvio()
+        {
             Frames.Reset();
+            foreach (var (tipo, campo) in new[] { (typeof(GameUser), "gameUserByStorageId"), (typeof(TemporalHighscores), "temporalHighscoresByStorageId") })
+                ((IDictionary)tipo.GetField(campo, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
             Host.Scene.Registra();
         }
 

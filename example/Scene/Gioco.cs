@@ -122,6 +122,13 @@ namespace Host
             menu.menuGiocoSingle = MenuGiocoSelezionato("MenuGiocoSingolo", ui.transform, false);
             controller.menuGiocoSelezionato = menu.menuGiocoSelezionato.gameObject;
 
+            // Il livello successivo dei giochi a un giocatore, dopo un livello vinto
+            var livelloSuccessivo = OggettoUI("MenuLivelloSuccessivo", ui.transform).AddComponent<MenuSingleGameNextLevel>();
+            livelloSuccessivo.livello = Scritta("Livello", livelloSuccessivo.transform);
+            Bottone("ProssimoLivello", livelloSuccessivo.transform, livelloSuccessivo.ProssimoLivello);
+            livelloSuccessivo.gameObject.SetActive(false);
+            menu.menuSingleGameNextLevel = livelloSuccessivo;
+
             // La difficoltà della CPU
             var selettore = OggettoUI("MenuSelettoreDifficolta", ui.transform).AddComponent<MenuSelettoreDifficolta>();
             selettore.slider = OggettoUI("Difficolta", selettore.transform, typeof(Slider)).GetComponent<Slider>();

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using GoogleMobileAds.Api;
 using CalveNor.TalviDex;
+using CalveNor.TalviDex.Model;
 using CalveNor.TalviDex.Models;
 using SKUnityToolkit.SerializableDictionary.Runtime;
 using TMPro;
@@ -573,12 +574,23 @@ public class Controller : Singleton<Controller>
     {
         AdManager.Instance.pauseBackgroundAD = true;
 
+        // Un livello vinto: il giocatore passa al successivo, che il menu del livello successivo gli offre
+        var nextLevel = gameFinishedState == GameFinishedState.SINGLE_WIN;
+        var gameUser = GameUser.FindOrInitialize(giocoSelezionato.chiaveLokalizzazione);
+        showMenuNextLevel = nextLevel;
+        if (nextLevel)
+        {
+            gameUser.IncreaseLevelNumber();
+            gameUser.Save();
+        }
+
         StartCoroutine(GameFinishedCommonCo(gameFinishedState, canShowRatePopup, () =>
         {
             if (showAnimation)
             {
                 controllerMenu.gvFinePartita.LerpEnable();
             }
+            if (nextLevel) controllerMenu.menuSingleGameNextLevel.Open(gameUser.levelNumber);
         }));
     }
     

@@ -1,6 +1,7 @@
 using CalveNor.Shared.Models;
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace CalveNor.TalviDex.Model
 {
@@ -16,9 +17,28 @@ namespace CalveNor.TalviDex.Model
 
         internal int levelNumber;
 
+        private GameUser(string gameId)
+        {
+            this.gameId = gameId;
+        }
+
+        // La chiave del livello del gioco nei PlayerPrefs
+        private string LevelNumberKey => RemoteConfigs.prefsStoragePrefix + storageName + "@" + gameId + "@" + LEVEL_NUMBER_PREF;
+
+        /// <summary>
+        /// I progressi del giocatore in un gioco, caricati dai PlayerPrefs la prima volta che servono
+        /// </summary>
         internal static GameUser FindOrInitialize(string gameId)
         {
-            return null;
+            if (!gameUserByStorageId.ContainsKey(gameId))
+            {
+                GameUser gameUser = new GameUser(gameId);
+                gameUser.Load();
+
+                gameUserByStorageId[gameId] = gameUser;
+            }
+
+            return gameUserByStorageId[gameId];
         }
 
         internal void IncreaseLevelNumber()
@@ -27,10 +47,14 @@ namespace CalveNor.TalviDex.Model
         }
         internal override void Load()
         {
+            // Si comincia dal primo livello
+            levelNumber = PlayerPrefs.GetInt(LevelNumberKey, 1);
         }
 
         internal override void Save()
         {
+            PlayerPrefs.SetInt(LevelNumberKey, levelNumber);
+            base.Save();
             OnSaved?.Invoke();
         }
     }

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Globalization;
 using UnityEngine;
 
@@ -32,6 +34,21 @@ namespace CalveNor.Shared.Helpers
         internal static void SetDateTimeToString(string key, DateTime value)
         {
             PlayerPrefs.SetString(key, value.ToString("o", CultureInfo.InvariantCulture));
+        }
+
+        /// <summary>
+        /// I record dei giorni, dal più vecchio a oggi, come numeri separati da virgole (vuota se non ce ne sono)
+        /// </summary>
+        internal static List<int> GetTemporalHighscores_From(string key)
+        {
+            var value = PlayerPrefs.GetString(key);
+            if (string.IsNullOrEmpty(value)) return new List<int>();
+            return value.Split(',').Select(it => int.Parse(it, CultureInfo.InvariantCulture)).ToList();
+        }
+
+        internal static void SetTemporalHighscores(string key, List<int> scores)
+        {
+            PlayerPrefs.SetString(key, string.Join(",", scores.Select(it => it.ToString(CultureInfo.InvariantCulture))));
         }
     }
 }

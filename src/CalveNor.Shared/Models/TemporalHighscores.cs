@@ -157,14 +157,14 @@ namespace CalveNor.Shared.Models
         {
             dailyScores = PlayerPrefsUtils.GetTemporalHighscores_From(DAILY_SCORES_PREF + gameId + "@" + level);
             allTimeHighscore = PlayerPrefs.GetInt(ALL_TIME_HIGHSCORE_PREF + gameId + "@" + level);
-            dateOfLastDailyScore = PlayerPrefsUtils.GetDateOfLastDailyScoreWasRecordedFrom(DATE_OF_LAST_DAILY_SCORE_AT_PREF + gameId + "@" + level);
+            dateOfLastDailyScore = PlayerPrefsUtils.GetDateTimeFromString_From(DATE_OF_LAST_DAILY_SCORE_AT_PREF + gameId + "@" + level);
         }
 
         internal override void Save()
         {
             PlayerPrefsUtils.SetTemporalHighscores(DAILY_SCORES_PREF + gameId + "@" + level, dailyScores);
             PlayerPrefs.SetInt(ALL_TIME_HIGHSCORE_PREF + gameId + "@" + level, allTimeHighscore);
-            PlayerPrefsUtils.SetDateOfLastDailyScoreWasRecordedTo(DATE_OF_LAST_DAILY_SCORE_AT_PREF + gameId + "@" + level, dateOfLastDailyScore);
+            PlayerPrefsUtils.SetDateTimeToString(DATE_OF_LAST_DAILY_SCORE_AT_PREF + gameId + "@" + level, dateOfLastDailyScore);
         }
     }
 }

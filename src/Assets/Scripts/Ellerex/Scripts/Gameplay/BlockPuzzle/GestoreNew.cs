@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using CalveNor.Shared.Models;
 using UnityEngine;
 
 namespace CalveNor.TalviDex.BlockPuzzle
@@ -15,12 +16,10 @@ namespace CalveNor.TalviDex.BlockPuzzle
     /// <summary>
     /// Il gestore dei giochi a blocchi: la difficoltà del Block Puzzle (quella scelta nel menu), i record per gioco e
     /// difficoltà, la skin e i colori del badge, le classifiche del giorno, della settimana, del mese e di sempre.
-    /// Record e classifiche restano per la sessione: tenerli tra un avvio e l'altro è dei progressi del giocatore singolo.
+    /// I record stanno nei PlayerPrefs (TemporalHighscores, il livello è la difficoltà); le classifiche restano per la sessione.
     /// </summary>
     public static class GestoreNew
     {
-        private static readonly Dictionary<(BloccoGioco, int), int> highscores = new Dictionary<(BloccoGioco, int), int>();
-
         public static readonly ScoreReport ScoreReport = new ScoreReport();
         public static readonly List<ScorePrizes> DailyScorePrizes = ScorePrizes.Tutti(1);
         public static readonly List<ScorePrizes> WeeklyScorePrizes = ScorePrizes.Tutti(7);
@@ -36,9 +35,9 @@ namespace CalveNor.TalviDex.BlockPuzzle
 
         public static int GetDifficoltaBlockPuzzle() => (int)Controller.Instance.impostazioneDifficolta;
 
-        public static int GetHighscore(BloccoGioco gioco, int difficolta) => highscores.TryGetValue((gioco, difficolta), out int record) ? record : 0;
+        public static int GetHighscore(BloccoGioco gioco, int difficolta) => TemporalHighscores.FindOrInitialize(gioco.ToString(), difficolta).GetAllTime();
 
-        public static void SetHighscore(BloccoGioco gioco, int difficolta, int punteggio) => highscores[(gioco, difficolta)] = punteggio;
+        public static void SetHighscore(BloccoGioco gioco, int difficolta, int punteggio) => TemporalHighscores.FindOrInitialize(gioco.ToString(), difficolta).TrackScore(punteggio);
     }
 
     /// <summary>
