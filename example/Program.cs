@@ -15,7 +15,7 @@ namespace Host
     /// fino al menu, poi gioca come un giocatore: preme il gioco, sceglie 2 giocatori o la CPU e la difficoltà, e i passi.
     ///   dotnet run --project example                                           avvia l'app e mostra i giochi del menu
     ///   dotnet run --project example -- GIOCO [2p | cpu DIFFICOLTA] [passi...]   poi gioca (vedi Passi)
-    ///   dotnet run --project example -- menu [passi...]                          poi i passi nel menu e i valori delle opzioni
+    ///   dotnet run --project example -- menu [passi...]                          poi i passi nel menu, i valori delle opzioni e i dati salvati
     /// </summary>
     public static class Programma
     {
@@ -31,6 +31,7 @@ namespace Host
                 Passi.Esegui(args[1..]);
                 Frames.Run(1f);
                 Console.WriteLine(Opzioni());
+                Console.WriteLine(Salvataggio());
                 return 0;
             }
 
@@ -110,6 +111,15 @@ namespace Host
         {
             var opzioni = OpzioniManager.Instance;
             return $"Volume: {opzioni.opzioniAudio.volume} | Musica: {opzioni.opzioniAudio.volumeMusica} | Effetti: {opzioni.opzioniAudio.volumeSFX} | Qualità: {opzioni.opzioniGrafiche.renderScale}";
+        }
+
+        /// <summary>
+        /// I dati delle partite salvati col SaveManager (criptati sotto persistentDataPath), come li rilegge l'app
+        /// </summary>
+        public static string Salvataggio()
+        {
+            var dati = CalveNor.TalviDex.Calcio.PartitaSaveData.current;
+            return $"Salvataggio: goal {dati.goal} | punti a goal {dati.puntiGoal}";
         }
 
         /// <summary>

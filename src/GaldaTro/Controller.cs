@@ -153,6 +153,7 @@ public class Controller : Singleton<Controller>
 
     private void Start()
     {
+        SaveManager.Inizializza();
         OnEnterGame();
     }
 

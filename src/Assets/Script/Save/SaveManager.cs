@@ -24,7 +24,7 @@ public static class SaveManager
             case TipoPercorsoSalvataggio.Automatico:
                 percorso = Path.Combine(Application.persistentDataPath, cartellaSalvataggio);
                 break;
-            case TipoPercorsoSalvataggio.PC:
+            case TipoPercorsoSalvataggio.Portable:
                 percorso = Path.Combine(Application.dataPath, cartellaSalvataggio);
                 break;
             case TipoPercorsoSalvataggio.Manuale:

@@ -5,7 +5,7 @@ namespace CalveNor.TalviDex.Calcio{
 
     /// <summary>
     /// I dati salvati delle partite di calcio (i goal segnati e i punti che vale un goal) e i valori salvati per chiave,
-    /// come il giocatore di una squadra ("players_1", "players_2"): tutto nei PlayerPrefs.
+    /// come il giocatore di una squadra ("players_1", "players_2"): i dati criptati col SaveManager, i valori nei PlayerPrefs.
     /// </summary>
     [Serializable]
     public class PartitaSaveData{
@@ -15,12 +15,11 @@ namespace CalveNor.TalviDex.Calcio{
         public int goal; //I goal segnati in tutte le partite
         public int puntiGoal = 1; //I punti che vale un goal
 
-        //I dati salvati, o quelli nuovi se non c'è ancora un salvataggio
-        public static PartitaSaveData current => PlayerPrefs.HasKey(CHIAVE) ? JsonUtility.FromJson<PartitaSaveData>(PlayerPrefs.GetString(CHIAVE)) : new PartitaSaveData();
+        //I dati salvati, o quelli nuovi se non c'è ancora un salvataggio (o se è danneggiato)
+        public static PartitaSaveData current => (SaveManager.Esiste(CHIAVE, false) ? SaveManager.Carica<PartitaSaveData>(CHIAVE) : null) ?? new PartitaSaveData();
 
         public void Save(){
-            PlayerPrefs.SetString(CHIAVE, JsonUtility.ToJson(this, false));
-            PlayerPrefs.Save();
+            SaveManager.Salva(CHIAVE, this);
         }
 
         public bool HasKey(string chiave){
