@@ -62,6 +62,7 @@ namespace Host
             ("Shuriken", "shuriken", 2, Shuriken),
             ("Stercorari", "stercorari", 2, Stercorari),
             ("Topolini", "topolini", 2, Topolini),
+            ("Tank", "tank", 2, Tank),
         };
 
         private static List<Gioco> tutti;
