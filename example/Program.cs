@@ -16,12 +16,14 @@ namespace Host
     ///   dotnet run --project example                                           avvia l'app e mostra i giochi del menu
     ///   dotnet run --project example -- GIOCO [2p | cpu DIFFICOLTA] [passi...]   poi gioca (vedi Passi)
     ///   dotnet run --project example -- menu [passi...]                          poi i passi nel menu, i valori delle opzioni e i dati salvati
+    ///   dotnet run --project example -- premium GIOCO [passi...]                 il gioco è premium: i passi nel menu, se resta bloccato
     /// </summary>
     public static class Programma
     {
         public static int Main(string[] args)
         {
             Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+            if (args.Length > 1 && args[0] == "premium") return Premium(args[1], args[2..]);
             Avvia();
             Console.WriteLine("Giochi a 2 giocatori: " + string.Join(", ", GiochiDelPannello(0)));
             Console.WriteLine("Giochi a 1 giocatore: " + string.Join(", ", GiochiDelPannello(1)));
@@ -63,6 +65,25 @@ namespace Host
             Passi.Tap(Passi.Trova("Play"));
             if (!Frames.RunUntil(() => ControllerMenu.Instance.interazioneAttiva && !ControllerMenu.Instance.isStartGame, 10f))
                 throw new InvalidOperationException("Il menu non prende l'input");
+        }
+
+        /// <summary>
+        /// Il menu con un gioco premium: l'host ne costruisce l'asset come quelli dei giochi a pagamento (premium e Advance),
+        /// avvia l'app e fa i passi sul menu; l'ultima riga dice se il gioco è bloccato, quale gioco è stato scelto e se la
+        /// pubblicità è stata tolta.
+        /// </summary>
+        public static int Premium(string titolo, string[] passi)
+        {
+            Scene.GiochiPremium.Add(titolo);
+            Avvia();
+            Passi.Esegui(passi);
+            Frames.Run(1f);
+            var bottone = Passi.Trova(titolo);
+            Console.WriteLine($"{titolo}: {(bottone.GetComponent<Button>().interactable ? "sbloccato" : "bloccato")}, premium " +
+                $"{(bottone.transform.GetChild(0).gameObject.activeSelf ? "sì" : "no")} | Gioco scelto: " +
+                $"{(Controller.Instance.giocoSelezionato != null ? Controller.Instance.giocoSelezionato.parole.titolo : "nessuno")} | " +
+                $"Pubblicità tolta: {(Controller.Instance.removeAds ? "sì" : "no")}");
+            return 0;
         }
 
         /// <summary>

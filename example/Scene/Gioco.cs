@@ -2,6 +2,7 @@ using System.Linq;
 using CalveNor.TalviDex;
 using CalveNor.TalviDex.ABTests;
 using CalveNor.TalviDex.Menus;
+using UnityEditor.Events;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.Rendering.Universal;
@@ -13,6 +14,11 @@ namespace Host
 {
     public static partial class Scene
     {
+        /// <summary>
+        /// I giochi che l'host costruisce come premium (premium e Advance nell'inspector): bloccati finché non si pagano
+        /// </summary>
+        public static readonly System.Collections.Generic.HashSet<string> GiochiPremium = new();
+
         /// <summary>
         /// La scena principale ("Gioco"): il Controller con la sua interfaccia (punti, turni, vittoria, uscita),
         /// il menu con i due pannelli dei giochi, il popup del consenso, la scelta 2 giocatori / CPU e la difficoltà.
@@ -31,6 +37,10 @@ namespace Host
             Resources.Register("noAds", noAds);
 
             var controller = Oggetto("Controller").AddComponent<Controller>();
+            // Acquistato (o restituito dallo store all'avvio, se già pagato) toglie la pubblicità: i legami dell'inspector
+            iap.listaProdotti[0].callbackSuccesso = new UnityEngine.Events.UnityEvent();
+            UnityEventTools.AddPersistentListener(iap.listaProdotti[0].callbackSuccesso, controller.BottoneRemoveAdPremuto);
+            UnityEventTools.AddPersistentListener(iap.listaProdotti[0].callbackSuccesso, AdManager.Instance.RimuoviAds);
             var ui = Canvas("UI");
             var menu = Oggetto("Menu").AddComponent<ControllerMenu>();
             controller.controllerMenu = menu;
@@ -83,6 +93,16 @@ namespace Host
             controller.pulsanteRimuoviAd = Bottone("RimuoviAds", ui.transform, controller.RimuoviAds).gameObject;
             controller.pulsanteGrazieDellAcquisto = OggettoUI("GrazieDellAcquisto", ui.transform);
             controller.pulsanteGrazieDellAcquisto.SetActive(false);
+
+            // La barra in alto: il logo, e sotto il bottone che toglie la pubblicità e il grazie
+            var topBar = Canvas("TopBar").gameObject;
+            topBar.SetActive(false);
+            var logo = OggettoUI("Logo", topBar.transform);
+            controller.topBar = topBar.AddComponent<TopBar>();
+            Bottone("RimuoviAdsBarra", logo.transform, controller.topBar.RemoveAds);
+            OggettoUI("AdsRimosse", logo.transform).SetActive(false);
+            OggettoUI("GrazieBarra", logo.transform).SetActive(false);
+            topBar.SetActive(true);
 
             // I due pannelli dei giochi (2 giocatori, 1 giocatore)
             var canvasScrollView = Canvas("ScrollView", menu.transform);
@@ -186,6 +206,7 @@ namespace Host
                     menuGioco.Apri();
                 });
                 bottone.gameObject.AddComponent<BottoneGioco>().gioco = gioco;
+                gioco.premium.value = gioco.Advance.value = GiochiPremium.Contains(gioco.parole.titolo);
                 var badge = OggettoUI("Premium", bottone.transform);
                 badge.SetActive(false);
                 badge.transform.SetAsFirstSibling();

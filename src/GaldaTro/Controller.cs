@@ -1008,6 +1008,7 @@ public class Controller : Singleton<Controller>
 
         pulsanteRimuoviAd.SetActive(false);
         pulsanteGrazieDellAcquisto.SetActive(true);
+        UpdateIsPremium();
     }
 
     public void MettiUIPunteggioInAlto()

@@ -8,7 +8,11 @@ public class PurchaseController
 {
     public static PurchaseController Instance { get; } = new PurchaseController();
 
-    public bool isPremium { get; private set; }
+    /// <summary>
+    /// L'acquisto dell'app è quello che toglie la pubblicità ("noAds"): premium quando il Controller l'ha ricevuto
+    /// (removeAds è impostato solo dalla risposta dello store)
+    /// </summary>
+    public bool isPremium => Controller.Instance != null && Controller.Instance.removeAds;
 
     private event Action cambioStato;
 

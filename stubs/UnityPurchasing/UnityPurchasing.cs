@@ -1,4 +1,4 @@
-// Stand-in for Unity IAP (UnityEngine.Purchasing, Unity In-App Purchasing package): a store that answers unpaid: nothing is owned and purchases fail, on a later frame.
+// Stand-in for Unity IAP (UnityEngine.Purchasing, Unity In-App Purchasing package): a store that answers unpaid: nothing is owned and purchases are cancelled, on a later frame.
 using System;
 using System.Collections.Generic;
 
@@ -192,12 +192,12 @@ namespace UnityEngine.Purchasing
                     listener.ProcessPurchase(new PurchaseEventArgs(product));
         }
 
-        // The purchase fails on a later frame: an owned product can't be bought twice, and nothing else is paid for.
+        // The purchase fails on a later frame: an owned product can't be bought twice, and nothing else is paid for (the payment is cancelled).
         public void InitiatePurchase(Product product)
         {
             bool owned = product != null && UnityPurchasingTestHooks.s_Owned.Contains(product.definition.id);
             new AsyncOperation(() => listener.OnPurchaseFailed(product,
-                owned ? PurchaseFailureReason.DuplicateTransaction : PurchaseFailureReason.PurchasingUnavailable));
+                owned ? PurchaseFailureReason.DuplicateTransaction : PurchaseFailureReason.UserCancelled));
         }
 
         public T GetExtension<T>() where T : IStoreExtension => this is T extension ? extension : default;
