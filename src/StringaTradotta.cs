@@ -12,6 +12,12 @@ public class StringaTradotta : ScriptableObject
 	[Header("- Traduzioni:"), Reordable]
 	public Traduzione[] listaTraduzioni;
 
+	[Header("- Per le scritte scherzose (ScrittaScherzosa):")]
+	[Tooltip("Quale scritta è: quando è mostrata, Cambia la sposta e ne estrae un'altra")]
+	public int indice;
+	[Tooltip("Secondi dello spostamento quando la scritta cambia")]
+	public float tempoSpostamento;
+
     public string GetStringaTradotta()
 	{
 		int lunghezza = listaTraduzioni.Length;

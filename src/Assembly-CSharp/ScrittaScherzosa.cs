@@ -12,9 +12,9 @@ public class ScrittaScherzosa : MonoBehaviour {
     public void Update()
     {
         if(scrittaTraduzione.textMP != null)
-            scrittaTraduzione.textMP.text = stringhe[indice].traduzione;
+            scrittaTraduzione.textMP.text = stringhe[indice].GetStringaTradotta();
         else if (scrittaTraduzione.text != null)
-            scrittaTraduzione.text.text = stringhe[indice].traduzione;
+            scrittaTraduzione.text.text = stringhe[indice].GetStringaTradotta();
     }
 
 

@@ -28,3 +28,8 @@ public class UnityEventCollisione : UnityEvent<Collision>
 public class UnityEventCollisione2D : UnityEvent<Collision2D>
 {
 }
+
+[Serializable]
+public class UnityEventStringa : UnityEvent<string>
+{
+}

@@ -62,4 +62,22 @@ public static class Utility
         RectTransformUtility.ScreenPointToLocalPointInRectangle((RectTransform)canvas.transform, posizioneSchermo, canvas.worldCamera, out Vector2 posizione);
         return canvas.transform.TransformPoint(posizione);
     }
+    /// <summary>
+    /// Scrive il testo sullo schermo (da OnGUI): in alto a sinistra, staccato dal bordo di "margine" (0-1 dello schermo),
+    /// grande "percentualeGrandezzaFont" per cento dell'altezza dello schermo.
+    /// </summary>
+    public static void DisegnaTesto(string testo, float margine, float percentualeGrandezzaFont)
+    {
+        GUIStyle stile = new GUIStyle { fontSize = Mathf.RoundToInt(Screen.height * percentualeGrandezzaFont / 100f) };
+        GUI.Label(new Rect(Screen.width * margine, Screen.height * margine, Screen.width, Screen.height), testo, stile);
+    }
+
+    /// <summary>
+    /// Carica il prefab dalla cartella Resources e ne istanzia una copia nella scena (null se la risorsa non c'è).
+    /// </summary>
+    public static GameObject CaricaRisorsaDaFolderEIstanzia(string nomeRisorsa)
+    {
+        GameObject prefab = Resources.Load<GameObject>(nomeRisorsa);
+        return prefab == null ? null : Object.Instantiate(prefab);
+    }
 }

@@ -190,7 +190,7 @@ namespace CalveNor.Shared.View
                 UpdateInteractable();
                 if (clickSound != null)
                 {
-                    Shared.SoundsController.PlaySoundInBackground(clickSound, clickVolume);
+                    AudioManager.Instance.Play(clickSound, volume: clickVolume);
                 }
                 OnPressed?.Invoke();
             }
