@@ -63,6 +63,7 @@ namespace Host
             ("Stercorari", "stercorari", 2, Stercorari),
             ("Topolini", "topolini", 2, Topolini),
             ("Tank", "tank", 2, Tank),
+            ("Sumo", "sumo", 2, Sumo),
         };
 
         private static List<Gioco> tutti;

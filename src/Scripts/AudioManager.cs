@@ -120,6 +120,13 @@ public class AudioManager : Singleton<AudioManager>
     }
     #endregion
 
+    /// <summary>
+    /// Ferma i suoni in corso, perché si senta solo quello che segue (il fischio, il clacson)
+    /// </summary>
+    public void InClaxonOnly()
+    {
+        foreach (AudioSource canale in canali) canale.Stop();
+    }
 
     public bool IsChannelPlaying(int canaleDaControllare)
     {

@@ -8,6 +8,8 @@ namespace CalveNor.TalviDex.Sumo {
         public Transform limiteNord, limiteSud;
 
         public GameObject flash;
+        // La scritta del livello
+        public Text JOut;
         public AudioClip suonoFischio;
 
         // Questa difficoltà sta tra 1.0f e 2.0f
@@ -31,9 +33,10 @@ namespace CalveNor.TalviDex.Sumo {
             base.Inizializza();
             // Piccolo hack sperando che capiti prima la colorazione
             if (sumokaRosso.giocatore.tocco == null) {
-                sumokaRosso.giocatore.tocco = sumokaRosso.controllerSumo.tocco;
+                sumokaRosso.giocatore.tocco = sumokaRosso.pulsantePunch;
             }
             sumokaRosso.giocatore.Colora();
+            if (CPU) sumokaBlu.giocatore.tipoGiocatore = ControlloGiocatore.CPU;
 
             distanzaTraLimiti = limiteNord.position.y - limiteSud.position.y;
             distanzaTraNordSumoka = limiteNord.position.y - sumokaRosso.transform.position.y;
@@ -48,10 +51,10 @@ namespace CalveNor.TalviDex.Sumo {
 
             // Nuova posizione
             if (timerCPU >= 0.75f) {
-                if (sumokaRosso.tipoGiocatore == tipoAvversario.CPU && !sumokaRosso.frozen) {
+                if (sumokaRosso.giocatore.tipoGiocatore == ControlloGiocatore.CPU && !sumokaRosso.frozen) {
                     sumokaRosso.posizioneCPU = new Vector3(sumokaRosso.transform.position.x, Random.Range(limiteSud.position.y, limiteNord.position.y), sumokaRosso.transform.position.z);
                 }
-                if (sumokaBlu.giocatore.tipoGiocatore == tipoAvversario.CPU && !sumokaBlu.frozen) {
+                if (sumokaBlu.giocatore.tipoGiocatore == ControlloGiocatore.CPU && !sumokaBlu.frozen) {
                     sumokaBlu.posizioneCPU = new Vector3(sumokaBlu.transform.position.x, Random.Range(limiteSud.position.y, limiteNord.position.y), sumokaBlu.transform.position.z);
                 }
                 timerCPU = 0;
@@ -70,15 +73,15 @@ namespace CalveNor.TalviDex.Sumo {
                 timerCambioRitmo = 0;
             }
 
-            this.difficolta = (difficoltaMassima - difficoltaMinima) * (J1.punti / (float)vittorieNecessarie) + difficoltaMinima;
+            this.difficolta = (difficoltaMassima - difficoltaMinima) * (punteggioRosso / (float)vittorieNecessarie) + difficoltaMinima;
             this.difficolta *= modificatoreDifficolta;
         }
 
         public void VittoriaSumo(Giocatore giocatore) {
             flash.SetActive(true);
-            jingle.Stop();
+            TemarioAudioManager.Stop("BGM_Level");
             AudioManager.Instance.InClaxonOnly();
-            AudioManager.Instance.Stop("Intro");
+            TemarioAudioManager.Stop("Intro");
             AudioManager.Instance.Play(suonoFischio);
             if (sumokaRosso.giocatore.id == giocatore.id) {
                 sumokaRosso.colore = "rosso";
@@ -91,6 +94,7 @@ namespace CalveNor.TalviDex.Sumo {
             }
             giocatore.Punto();
             sumokaBlu.frozen = sumokaRosso.frozen = true;
+            if (!vinto) Invoke("Resetta", 2.5f);
         }
 
         public void Punto(Giocatore giocatore) {
@@ -103,7 +107,9 @@ namespace CalveNor.TalviDex.Sumo {
             JOut.text = "ora voglio proprio vedere come te la cavi!";
             sumokaBlu.frozen = sumokaRosso.frozen = false;
             flash.SetActive(false);
-            jingle.InizializzaConSuonoMenu();
+            TemarioAudioManager.PlayOrResume("BGM_Level");
+            sumokaRosso.Resetta();
+            sumokaBlu.Resetta();
 
             foreach (GameObject confetto in sumokaRosso.confetti) {
                 Destroy(confetto);
