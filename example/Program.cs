@@ -36,6 +36,11 @@ namespace Host
                 Console.WriteLine(Salvataggio());
                 return 0;
             }
+            if (args[0] == "Torneo")
+            {
+                Console.WriteLine(Torneo.Gioca(args[1..]));
+                return 0;
+            }
 
             int passo = 1;
             Difficolta? difficolta = null;

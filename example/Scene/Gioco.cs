@@ -214,6 +214,9 @@ namespace Host
             foreach (var contenitore in contenitori)
                 Imposta(contenitore, "gameButtons", contenitore.GetComponentsInChildren<BottoneGioco>(true));
             abTest.gamesOrder = string.Concat(Giochi.Tutti.Select(g => g.parole.titolo + ","));
+
+            // Il torneo, aperto dal suo bottone nel menu
+            CostruisciTorneo(canvasScrollView.transform);
         }
 
         private static void Cursore(string nome, Transform padre, float minimo, float massimo, UnityAction<float> azione)

@@ -6,6 +6,7 @@ using GoogleMobileAds.Api;
 using CalveNor.TalviDex;
 using CalveNor.TalviDex.Model;
 using CalveNor.TalviDex.Models;
+using CalveNor.TalviDex.Torneo;
 using SKUnityToolkit.SerializableDictionary.Runtime;
 using TMPro;
 using UnityEngine;
@@ -351,6 +352,7 @@ public class Controller : Singleton<Controller>
     public void ChiudiScena()
     {
         if (vinto) return;
+        if (Tournament.ChiediAbbandono()) return;
         StartCoroutine(CloseSceneCo(true));
     }
 
@@ -513,6 +515,7 @@ public class Controller : Singleton<Controller>
 
     public void Vittoria(Giocatore? giocatore) //giocatore può essere nullo(?) 
     {
+        if (Tournament.instance != null) Tournament.instance.FinePartita(giocatore);
         StartCoroutine(VictoryCo(giocatore));
     }
     

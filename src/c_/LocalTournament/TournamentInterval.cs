@@ -1,8 +1,11 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
+
+namespace CalveNor.TalviDex.Torneo;
 
 public class TournamentInterval : MonoBehaviour
 {
@@ -66,9 +69,27 @@ public class TournamentInterval : MonoBehaviour
         blueScoreText.text = blueScore.ToString();
     }
 
+    /// <summary>
+    /// La classifica del torneo: le barre crescono fino ai nuovi punti (di colpo se lo schermo non e' attivo)
+    /// </summary>
+    public void UpdateScore(Dictionary<string, Giocatore> score)
+    {
+        var punteggi = score.Values.ToList();
+        if (gameObject.activeInHierarchy) StartCoroutine(Animate(punteggi));
+        else UpdateWithoutAnimating(punteggi);
+    }
+
+    /// <summary>
+    /// Il nome del prossimo gioco del torneo
+    /// </summary>
+    public void UpdateGameName(string nomeGioco)
+    {
+        nextGameTitle.text = nomeGioco;
+    }
+
     public void UpdateDescription(ref List<Gioco> chosenGames, int currentGameIndex, List<Giocatore> score)
     {
-        var nextGameName = currentGameIndex + 1 < GameManager.GamesToPlay
+        var nextGameName = currentGameIndex + 1 < Tournament.instance.numberOfGames
             ? chosenGames[currentGameIndex + 1].parole.titolo
             : "Winner";
 
@@ -79,7 +100,7 @@ public class TournamentInterval : MonoBehaviour
     {
         foreach (var player in score)
         {
-            if (player.Player == GameManager.Player.Red)
+            if (player.nome == "RED")
             {
                 redScore = player.Score;
                 redScoreText.text = redScore.ToString();
@@ -89,7 +110,7 @@ public class TournamentInterval : MonoBehaviour
                     .SetActive(true);
                 redCrown.gameObject.SetActive(false);
             }
-            else if (player.Player == GameManager.Player.Blue)
+            else if (player.nome == "BLUE")
             {
                 blueScore = player.Score;
                 blueScoreText.text = blueScore.ToString();
@@ -104,8 +125,8 @@ public class TournamentInterval : MonoBehaviour
 
     public IEnumerator Animate(List<Giocatore> score)
     {
-        var redSc = score.Find((x) => x.Player == GameManager.Player.Red);
-        var blueSc = score.Find((x) => x.Player == GameManager.Player.Blue);
+        var redSc = score.Find((x) => x.nome == "RED");
+        var blueSc = score.Find((x) => x.nome == "BLUE");
         var isRedWinner = redSc.Score > blueSc.Score;
         var isBlueWinner = blueSc.Score > redSc.Score;
         var isDraw = !isRedWinner && !isBlueWinner;
@@ -249,11 +270,12 @@ public class TournamentInterval : MonoBehaviour
     private IEnumerator PlayDelayedSound(AudioClip clip, float delay)
     {
         yield return new WaitForSeconds(delay);
-        SFX.Instance.PlaySfx(clip);
+        AudioManager.Instance.Play(clip);
     }
 
     public void Back()
     {
-        GameManager.BackFromTournament();
+        gameObject.SetActive(false);
+        Tournament.instance.BackFromInterval();
     }
 }

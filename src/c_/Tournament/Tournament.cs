@@ -4,6 +4,8 @@ using UnityEngine.Events;
 using System.Linq;
 using System;
 
+namespace CalveNor.TalviDex.Torneo;
+
 public partial class Tournament : MonoBehaviour
 {
     public static Tournament instance;
@@ -42,17 +44,18 @@ public partial class Tournament : MonoBehaviour
             return;
         }
         instance = this;
+        TournamentResult.instance = resultScreen;
         DontDestroyOnLoad(this.gameObject);
     }
     private void Start()
     {
-        EnableStartScreen(SceneController.instance.FromMenu());
+        EnableStartScreen(!ControllerMenu.Instance.isInGioco);
     }
     public void ReturnToLobby()
     {
         isPlayingTournament = false;
         score = new Dictionary<string, Giocatore>();
-        SceneController.instance.ReturnToMenu();
+        Controller.Instance.ChiudiScena();
     }
     public Dictionary<string, Giocatore> GetScore()
     {
@@ -68,9 +71,10 @@ public partial class Tournament : MonoBehaviour
     {
         if (chosenGames == null || chosenGames.Count <= 0)
         {
-            TransitionManager.instance.GoTransition(SceneUiTransitionType.ImmidiatelyCall, () =>
+            Waiter.Run(0).Then(() =>
             {
                 chosenGames = RandomGameExtractor(numberOfGames, excludedGames).ToList();
+                RegistraGiocatori();
                 PlayNextGame();
             });
             
@@ -85,7 +89,7 @@ public partial class Tournament : MonoBehaviour
     public void UpdateIntervalScreen()
     {
         interScreen.UpdateScore(score);
-        interScreen.UpdateGameName(chosenGames[0].parole.titolo);
+        interScreen.UpdateGameName(chosenGames.Count > 0 ? chosenGames[0].parole.titolo : "Winner");
     }
     public void BackFromInterval()
     {
@@ -106,6 +110,7 @@ public partial class Tournament : MonoBehaviour
     public void SetPlayerVsCPU() //! is conntected to ui stuff
     {
         againstCPU = true;
+        resultScreen.needCompare = false;
         startScreen.SetActive(false);
         difficultyScreen.SetActive(true);
     }
@@ -115,7 +120,7 @@ public partial class Tournament : MonoBehaviour
     public void PlayNextGame()
     {
         // Controlla se il torneo e' finito
-        if (chosenGames.Count <= 1)
+        if (chosenGames.Count <= 0)
         {
             //String parametrica per accedere localizzazioni
             string parametricString = "";
@@ -125,10 +130,10 @@ public partial class Tournament : MonoBehaviour
             TournamentResult.instance.tournamentTitle.text = LocalizationManager.GetLocalizedString("TOURNAMENT", "TROPHY_TITLE");
             if (TournamentResult.instance.monoPlayer)
             {
-                Giocatore winner = TournamentResult.instance.score.OrderByDescending(x => x.punteggio).First();
+                Giocatore winner = TournamentResult.instance.score.OrderByDescending(x => x.Score).First();
 
 
-                if (winner.id == GameController.instance.player1.name)
+                if (winner.id == nameof(global::Giocatore.Rosso))
                 {              
                     parametricString = "TROPHY_WIN_RESULT_P1" + ((winner.nomi == "Red Player") ? "_DEFAULT" : "");
                 }
@@ -142,7 +147,7 @@ public partial class Tournament : MonoBehaviour
             }
             else
             {
-                Giocatore winner = TournamentResult.instance.score.OrderByDescending(x => x.punteggio).First();
+                Giocatore winner = TournamentResult.instance.score.OrderByDescending(x => x.Score).First();
 
                 if (winner.nome == "RED") {
                     parametricString = "TROPHY_WIN_RESULT_RED" + ((winner.nomi == "Red Player") ? "_DEFAULT" : "");
@@ -153,21 +158,24 @@ public partial class Tournament : MonoBehaviour
                 }
                 TournamentResult.instance.tournamentResult.text = LocalizationManager.GetLocalizedString("TOURNAMENT", parametricString);
             }
-            GameController.instance.ChangeState(StatoGioco.final);
+            TournamentResult.instance.UpdateResult(TournamentResult.instance.score);
             isPlayingTournament = false;
             score = new Dictionary<string, Giocatore>();
             return;
         }
         difficultyScreen.SetActive(false);
+        EnableStartScreen(false);
 
-        TournamentDifficulty parametri = new TournamentDifficulty();
+        TournamentDifficulty parametri = difficultyScreen.GetComponent<TournamentDifficulty>();
 
         parametri.OnSliderChanged((againstCPU ? 1 : 0));
 
+        Controller.Instance.SelezionaScena(chosenGames[0]);
         chosenGames.RemoveAt(0);
-        GameController.instance.comeComando = true;
+        Controller.Instance.SetCPU(againstCPU);
 
-        SceneController.instance.LoadMainGame();
+        ControllerMenu.Instance.EntraInGioco();
+        if (againstCPU) Controller.Instance.GiocoPlayerVSCPU(difficulty); else Controller.Instance.GiocoPlayerVSPlayer();
     }
     public List<Gioco> GetGameList()
     {
@@ -200,7 +208,7 @@ public partial class Tournament : MonoBehaviour
     {
         isPlayingTournament = false;
         TournamentAbort.instance.Resume();
-        SceneController.instance.ReturnToMenu();
+        Controller.Instance.ChiudiScena();
     }
 
     private string GetChosenGameNames()
@@ -210,7 +218,7 @@ public partial class Tournament : MonoBehaviour
 
     private string LogRealScore()
     {
-        return string.Join(",", GetRealScore().Select(x => x.punteggio).ToArray());
+        return string.Join(",", GetRealScore().Select(x => x.Score).ToArray());
     }
     /// <summary>
     /// debug

@@ -1,6 +1,8 @@
 using UnityEngine;
 using UnityEngine.Events;
 
+namespace CalveNor.TalviDex.Torneo;
+
 public class TournamentAbort : MonoBehaviour
 {
     public static TournamentAbort instance;
@@ -47,39 +49,40 @@ public class TournamentAbort : MonoBehaviour
     //richiamato dai bottoni nello schermo
     public void Abort()
     {
+        var livello = FindObjectOfType<ControllerLivello>();
         (TournamentResult.instance ?? FindObjectOfType<TournamentResult>(true)).tournamentResult.gameObject.GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
 
         Tournament.instance.isPlayingTournament = false;
         TournamentResult.instance.enabled = false;
 
-        if (GameController.instance.state == StatoGioco.monovettura)
+        if (livello.stato == ControllerLivello.StatoLivello.FINE)
         {
-            if (GameController.instance.timeLeft <= 0)
+            if (!livello.canTap)
             {
-                GameController.instance.AbortGame("aborted");
+                Tournament.instance.ReturnToLobby();
             }
             else
             {
-                GameBackend.instance.ExitSendFakeButton();
-                GameController.instance.KillAllInkBlobs();
+                Controller.Instance.ChiudiScena();
+                Controller.Instance.ResettaScenaAttiva();
             }
         }
         else
         {
-            foreach (var item in GameController.instance.switches.InputList)
+            foreach (var item in livello.GetComponentsInChildren<Touchable>())
             {
-                if (item.gameObject.GetComponent<BottoneInput>() != null)
+                if (item.isPressing)
                 {
-                    item.gameObject.GetComponent<BottoneInput>().ResetCharge();
+                    item.tocchi.Clear();
                 }
             }
-            GameController.instance.timeLeft = 0;
-            if (GameController.instance.timeLeft <= 0)
+            livello.canTap = false;
+            if (!livello.canTap)
             {
-                GameController.instance.ChangeState(StatoGioco.monovettura);
+                livello.stato = ControllerLivello.StatoLivello.FINE;
                 Tournament.instance.UpdateIntervalScreen();
-                SceneController.instance.LoadTournamentCommand();
-                GameController.instance.PrepareEndGame();
+                Tournament.instance.AbortTournament();
+                Controller.Instance.DisattivaMenu();
                 Tournament.instance.ReturnToMainMenu();
             }
             else
@@ -89,7 +92,7 @@ public class TournamentAbort : MonoBehaviour
             }
 
         }
-        GameController.instance.isAborting = true;
+        livello.vinto = true;
         //NON RIMUOVERE ASSOLUTAMENTE
         //invoca l'evento per abortire
         onAbort.Invoke();

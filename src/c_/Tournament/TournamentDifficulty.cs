@@ -1,5 +1,7 @@
 using UnityEngine;
 
+namespace CalveNor.TalviDex.Torneo;
+
 public class TournamentDifficulty : MenuSelettoreDifficolta
 {
     public override void OnSliderChanged(float value)
@@ -17,6 +19,7 @@ public class TournamentDifficulty : MenuSelettoreDifficolta
         PlayerPrefs.SetInt("RealAi", 0);
         PlayerPrefs.SetInt("Vs", 0);
         PlayerPrefs.SetInt("NumPlay", Tournament.instance.numberOfGames);
+        Tournament.instance.SetDifficulty((Difficolta)(int)slider.value);
         Tournament.instance.ResetTournament(true);
         Tournament.instance.isPlayingTournament = true;
     }
