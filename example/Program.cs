@@ -117,12 +117,7 @@ namespace Host
             {
                 Passi.Tap(Passi.Trova("ControCPU"));
                 Frames.Run(0.3f);
-                var slider = Passi.Trova("Difficolta").GetComponent<Slider>();
-                var rect = ((RectTransform)slider.transform).rect;
-                var centro = EventSystem.ScreenPointOf(slider.gameObject);
-                var x = centro.x + ((int)difficolta.Value / slider.maxValue - 0.5f) * rect.width * slider.transform.lossyScale.x;
-                EventSystem.current.SimulatePointer(slider.gameObject, "tap", new Vector2(x, centro.y));
-                Frames.Step();
+                ScegliDifficolta(Passi.Trova("Difficolta").GetComponent<Slider>(), difficolta.Value);
                 Passi.Tap(Passi.Trova("Gioca"));
             }
             if (!Frames.RunUntil(() => UnityEngine.Object.FindObjectOfType<ControllerLivello>() is { inizializzato: true }, 10f))
@@ -146,6 +141,18 @@ namespace Host
         {
             var dati = CalveNor.TalviDex.Calcio.PartitaSaveData.current;
             return $"Salvataggio: goal {dati.goal} | punti a goal {dati.puntiGoal}";
+        }
+
+        /// <summary>
+        /// Tocca lo slider della difficoltà nel punto di quella scelta
+        /// </summary>
+        public static void ScegliDifficolta(Slider slider, Difficolta difficolta)
+        {
+            var rect = ((RectTransform)slider.transform).rect;
+            var centro = EventSystem.ScreenPointOf(slider.gameObject);
+            var x = centro.x + ((int)difficolta / slider.maxValue - 0.5f) * rect.width * slider.transform.lossyScale.x;
+            EventSystem.current.SimulatePointer(slider.gameObject, "tap", new Vector2(x, centro.y));
+            Frames.Step();
         }
 
         /// <summary>

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using CalveNor.TalviDex.Torneo;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace Host
@@ -71,12 +70,7 @@ namespace Host
             else
             {
                 Passi.Tap(Passi.Trova("TorneoControCPU"));
-                var slider = Passi.Trova("TorneoDifficolta").GetComponent<Slider>();
-                var rect = ((RectTransform)slider.transform).rect;
-                var centro = EventSystem.ScreenPointOf(slider.gameObject);
-                var x = centro.x + ((int)difficolta.Value / slider.maxValue - 0.5f) * rect.width * slider.transform.lossyScale.x;
-                EventSystem.current.SimulatePointer(slider.gameObject, "tap", new Vector2(x, centro.y));
-                Frames.Step();
+                Programma.ScegliDifficolta(Passi.Trova("TorneoDifficolta").GetComponent<Slider>(), difficolta.Value);
                 Passi.Tap(Passi.Trova("TorneoGioca"));
             }
             return torneo;

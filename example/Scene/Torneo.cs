@@ -122,6 +122,7 @@ namespace Host
             foreach (var colore in new[] { "red", "blue" })
             {
                 var barre = Enumerable.Range(0, 5).Select(i => OggettoUI(colore + "Bar" + i, padre, typeof(Image)).GetComponent<Image>()).ToArray();
+                foreach (var barra in barre) barra.fillAmount = 0;
                 Imposta(schermo, colore + "Bars", barre);
                 Imposta(schermo, colore + "BarParticles", barre.Select(b => Oggetto("Particelle", b.transform, typeof(ParticleSystem)).GetComponent<ParticleSystem>()).ToArray());
                 Imposta(schermo, colore + "ScoreText", Scritta(colore + "Score", padre, "0"));

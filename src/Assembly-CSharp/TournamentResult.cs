@@ -68,15 +68,6 @@ public class TournamentResult : MonoBehaviour
     private Vector3 crownPosition;
 
     /// <summary>
-    /// La classifica finale del torneo, con le barre che partono da punteggioIniziale
-    /// </summary>
-    public void FillResult(Dictionary<string, Giocatore> punteggi, int punteggioIniziale)
-    {
-        score = punteggi.Values.ToList();
-        this.punteggioIniziale = punteggioIniziale;
-    }
-
-    /// <summary>
     /// Ricorda, la prima volta, le posizioni e le scale della scena a cui ogni risultato riparte
     /// </summary>
     private void StoreValues()
@@ -178,6 +169,33 @@ public class TournamentResult : MonoBehaviour
     }
 
     /// <summary>
+    /// Bottone "nuovo torneo": di nuovo la scelta fra 2 giocatori e CPU
+    /// </summary>
+    public void StartNewTournament()
+    {
+        gameObject.SetActive(false);
+        Tournament.instance.EnableStartScreen(true);
+    }
+
+    /// <summary>
+    /// Bottone "menu": si torna al menu dei giochi
+    /// </summary>
+    public void ReturnToMainMenu()
+    {
+        gameObject.SetActive(false);
+        Tournament.instance.ReturnToLobby();
+    }
+
+    /// <summary>
+    /// La classifica finale del torneo, con le barre che partono da punteggioIniziale
+    /// </summary>
+    public void FillResult(Dictionary<string, Giocatore> punteggi, int punteggioIniziale)
+    {
+        score = punteggi.Values.ToList();
+        this.punteggioIniziale = punteggioIniziale;
+    }
+
+    /// <summary>
     /// Un'animazione di durata secondi: passo riceve ogni frame il progresso da 0 a 1 (l'ultimo è 1)
     /// </summary>
     private static IEnumerator Anima(float durata, System.Action<float> passo)
@@ -197,23 +215,5 @@ public class TournamentResult : MonoBehaviour
     {
         for (int i = 0; i < barre.Length; i++) barre[i].fillAmount = Mathf.Clamp01(punti - i);
         scritta.text = Mathf.FloorToInt(punti).ToString();
-    }
-
-    /// <summary>
-    /// Bottone "nuovo torneo": di nuovo la scelta fra 2 giocatori e CPU
-    /// </summary>
-    public void StartNewTournament()
-    {
-        gameObject.SetActive(false);
-        Tournament.instance.EnableStartScreen(true);
-    }
-
-    /// <summary>
-    /// Bottone "menu": si torna al menu dei giochi
-    /// </summary>
-    public void ReturnToMainMenu()
-    {
-        gameObject.SetActive(false);
-        Tournament.instance.ReturnToLobby();
     }
 }

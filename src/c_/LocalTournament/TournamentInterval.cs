@@ -188,7 +188,7 @@ public class TournamentInterval : MonoBehaviour
             {
                 redTween = LeanTween.value(i >= redStartScore - 1 ? 0 : 1, 1, barDelay).setOnUpdate(v =>
                 {
-                    if (redSc.Score == 0) return;
+                    if (redSc.Score <= barIndex) return;
 
                     if (redScoreDiff > 0 && redSc.Score - 1 == barIndex)
                         redBarParticles[barIndex].transform.localScale = Vector3.Lerp(new Vector3(0.5f, 0.5f, 1f),
@@ -205,7 +205,7 @@ public class TournamentInterval : MonoBehaviour
             {
                 blueTween = LeanTween.value(i >= blueStartScore - 1 ? 0 : 1, 1, barDelay).setOnUpdate(v =>
                 {
-                    if (blueSc.Score == 0) return;
+                    if (blueSc.Score <= barIndex) return;
 
                     if (blueScoreDiff > 0 && blueSc.Score - 1 == barIndex)
                         blueBarParticles[barIndex].transform.localScale = Vector3.Lerp(new Vector3(0.5f, 0.5f, 1f),
