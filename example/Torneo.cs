@@ -41,7 +41,7 @@ namespace Host
                 if (!Frames.RunUntil(() => UnityEngine.Object.FindObjectOfType<ControllerLivello>() is { inizializzato: true, vinto: false }, 10f)) break;
                 Frames.Run(1.5f);
                 giocati.Add(Controller.Instance.giocoSelezionato.parole.titolo);
-                Passi.Esegui(passi[giocati[^1]].ToArray());
+                Passi.Esegui(passi.TryGetValue(giocati[^1], out var suoi) ? suoi.ToArray() : new string[0]);
                 var intervallo = UnityEngine.Object.FindObjectOfType<TournamentInterval>(true);
                 // i passi non hanno finito il gioco: il torneo resta lì
                 if (!Frames.RunUntil(() => intervallo.gameObject.activeInHierarchy || !torneo.isPlayingTournament, 10f)) break;
