@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Threading;
 using CalveNor.TalviDex;
+using Firebase.RemoteConfig;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -17,6 +19,8 @@ namespace Host
     ///   dotnet run --project example -- GIOCO [2p | cpu DIFFICOLTA] [passi...]   poi gioca (vedi Passi)
     ///   dotnet run --project example -- menu [passi...]                          poi i passi nel menu, i valori delle opzioni e i dati salvati
     ///   dotnet run --project example -- premium GIOCO [passi...]                 il gioco è premium: i passi nel menu, se resta bloccato
+    ///   dotnet run --project example -- scadute VERSIONI [passi...]              il remote config nomina le versioni scadute: i passi, se
+    ///                                                                          l'aggiornamento è richiesto e quale store si è aperto
     /// </summary>
     public static class Programma
     {
@@ -24,6 +28,7 @@ namespace Host
         {
             Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
             if (args.Length > 1 && args[0] == "premium") return Premium(args[1], args[2..]);
+            if (args.Length > 1 && args[0] == "scadute") return Scadute(args[1], args[2..]);
             Avvia();
             Console.WriteLine("Giochi a 2 giocatori: " + string.Join(", ", GiochiDelPannello(0)));
             Console.WriteLine("Giochi a 1 giocatore: " + string.Join(", ", GiochiDelPannello(1)));
@@ -88,6 +93,25 @@ namespace Host
                 $"{(bottone.transform.GetChild(0).gameObject.activeSelf ? "sì" : "no")} | Gioco scelto: " +
                 $"{(Controller.Instance.giocoSelezionato != null ? Controller.Instance.giocoSelezionato.parole.titolo : "nessuno")} | " +
                 $"Pubblicità tolta: {(Controller.Instance.removeAds ? "sì" : "no")}");
+            return 0;
+        }
+
+        /// <summary>
+        /// Il remote config nomina le versioni scadute (separate da virgole, come le legge l'app): l'host avvia l'app fino
+        /// al primo menu che compare (il consenso o l'aggiornamento richiesto) e fa i passi; l'ultima riga dice se
+        /// l'aggiornamento è richiesto, quale pagina ha aperto (lo store) e se l'app si è chiusa.
+        /// </summary>
+        public static int Scadute(string versioni, string[] passi)
+        {
+            FirebaseRemoteConfig.DefaultInstance.SetDefaultsAsync(new Dictionary<string, object> { ["expiredVersions"] = versioni });
+            Scene.Registra();
+            SceneManager.LoadScene(Scene.Loader);
+            Frames.RunUntil(() => GameObject.Find("Popup") != null || GameObject.Find("AggiornamentoRichiesto") != null, 30f);
+            Passi.Esegui(passi);
+            Frames.Run(1f);
+            var richiesto = ControllerMenu.Instance.menuUpdateRequired.transform.GetChild(0).gameObject.activeSelf;
+            Console.WriteLine($"Versione {Application.version} | Aggiornamento richiesto: {(richiesto ? "sì" : "no")} | " +
+                $"Pagina aperta: {Application.OpenedUrls.LastOrDefault() ?? "nessuna"} | App chiusa: {(Application.QuitRequested ? "sì" : "no")}");
             return 0;
         }
 

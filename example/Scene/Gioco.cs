@@ -184,6 +184,12 @@ namespace Host
             popup.SetActive(false);
             menuStart.debug_UI_AD_PlayMenuFinish = Suono("play");
 
+            // L'aggiornamento richiesto (la versione dell'app è tra le scadute del remote config): il bottone porta allo store
+            var aggiornamento = OggettoUI("MenuUpdateRequired", ui.transform).AddComponent<MenuUpdateRequired>();
+            Bottone("Aggiorna", OggettoUI("AggiornamentoRichiesto", aggiornamento.transform).transform, aggiornamento.StorePressed);
+            aggiornamento.transform.GetChild(0).gameObject.SetActive(false);
+            menu.menuUpdateRequired = aggiornamento;
+
             // L'interruttore degli annunci personalizzati (la risposta al consenso si può cambiare)
             var annunci = Bottone("AnnunciPersonalizzati", ui.transform, null);
             var acceso = OggettoUI("On", annunci.transform, typeof(Image));

@@ -9,6 +9,7 @@ public class MenuUpdateRequired : MenuInterfaccia
 
 	public void StorePressed()
 	{
+		CalveNor.TalviDex.StoreUtils.RateApp();
 		Application.Quit();
 	}
 }

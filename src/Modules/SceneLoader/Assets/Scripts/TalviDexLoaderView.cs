@@ -77,6 +77,12 @@ namespace CalveNor.TalviDex.Loader
 				yield return null;
 			}
 			yield return Controller.Instance.InitializeCo();
+			// una versione scaduta nel remote config: al posto del consenso c'è solo l'aggiornamento richiesto
+			if (RemoteConfigModel.instance.isAppVersionExpired)
+			{
+				ControllerMenu.Instance.menuUpdateRequired.Open();
+				yield break;
+			}
 			menuStart.Apri();
 		}
 
