@@ -72,7 +72,7 @@ namespace CalveNor.TalviDex.WhackAMole
         {
             posizioneTalpa = PosizioneTalpa.Uscita;
 
-            bandana.color = giocatore.coloreGiocatore;
+            bandana.color = Controller.Instance.PrendiColoreGiocatore(giocatore);
             particelle.gameObject.SetActive(true);
 
             mesh.SetLocalPositionAndRotation(

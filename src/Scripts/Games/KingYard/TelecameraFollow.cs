@@ -21,7 +21,7 @@ namespace CalveNor.TalviDex.KingYard
 
 		private void LateUpdate()
 		{
-			bool flag = this.target != null && this.controller.ouro.positionIndex != 0;
+			bool flag = this.target != null && (this.controller.giocatoreRosso.hasCorona || this.controller.giocatoreBlu.hasCorona);
 			if (flag)
 			{
 				bool flag2 = this.raggioTelecameraObject != null;
