@@ -64,6 +64,7 @@ namespace Host
             ("Topolini", "topolini", 2, Topolini),
             ("Tank", "tank", 2, Tank),
             ("Sumo", "sumo", 2, Sumo),
+            ("Traffico", "traffico", 2, Traffico),
         };
 
         private static List<Gioco> tutti;

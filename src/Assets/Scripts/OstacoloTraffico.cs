@@ -59,6 +59,24 @@ namespace CalveNor.TalviDex.Traffico
                     break;
             }
         }
+        /// <summary>
+        /// Ricarica l'ostacolo in fondo alla sua corsia (l'origine del suo contenitore): un tipo a caso col suo colore,
+        /// girato verso il giocatore di turno, che corre incontro alla macchinina alla velocità del traffico per quella del tipo
+        /// </summary>
+        public void Carica(bool rosso)
+        {
+            tipoOstacolo = (TipoOstacoloTraffico)Random.Range(0, 3);
+            oggettoAutobus.SetActive(tipoOstacolo == TipoOstacoloTraffico.Autobus);
+            oggettoMacchina.SetActive(tipoOstacolo == TipoOstacoloTraffico.Macchina);
+            oggettoCamion.SetActive(tipoOstacolo == TipoOstacoloTraffico.Camion);
+            Inizializza(tipoOstacolo);
+
+            transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y, 0f);
+            transform.localRotation = Quaternion.Euler(0f, 0f, rosso ? 0f : 180f);
+            float velocitaTipo = tipoOstacolo == TipoOstacoloTraffico.Autobus ? velocitaAutobus
+                : tipoOstacolo == TipoOstacoloTraffico.Macchina ? velocitaMacchina : velocitaCamion;
+            GetComponent<Rigidbody>().velocity = new Vector3(0f, 0f, velocita * velocitaTipo);
+        }
         public void Inizializza(TipoOstacoloTraffico tipoOstacolo)
         {
             switch (tipoOstacolo)

@@ -1,5 +1,5 @@
 using UnityEngine;
-using SDD.Events;
+using System.Collections;
 using CalveNor.TalviDex;
 
 namespace CalveNor.TalviDex.Traffico
@@ -22,12 +22,19 @@ namespace CalveNor.TalviDex.Traffico
         public Transform posizioneCorsiaDestra;
         public Transform posizioneCorsiaSinistra;
 
+        [Header("Giro")]
+
+        [ReadOnly] public Giocatore turno;
+
+        private float internalTime;
+        private Vector3 posizioneStrada;
+
 
 
 
         public override void Start()
         {
-
+            base.Start();
         }
 
 
@@ -44,8 +51,14 @@ namespace CalveNor.TalviDex.Traffico
 
             for(int i=0; i<this.ostacoli.Length; i++)
             {
-                this.ostacoli[i].Inizializza(this);
+                this.ostacoli[i].Inizializza(this.ostacoli[i].tipoOstacolo);
             }
+
+            // Il primo giro è del Rosso; il traffico, fermo dietro la soglia degli ostacoli, entra con il ricarico di Update
+            posizioneStrada = strada.localPosition;
+            turno = Giocatore.Rosso;
+            PreparaGiro();
+            BloccaTempo();
         }
 
         public void BloccaTempo()
@@ -54,8 +67,64 @@ namespace CalveNor.TalviDex.Traffico
             StartCoroutine(BlockTime());
         }
 
+        /// <summary>
+        /// Il tempo resta bloccato (strada ferma, urti e arrivo non contano) per il conto alla rovescia del Controller
+        /// partito a internalTime; poi la corsa riprende, se la partita non è finita
+        /// </summary>
+        private IEnumerator BlockTime()
+        {
+            if(vinto)
+                yield break;
+
+            stato = StatoLivello.FINE;
+            controller.AttivaCoolDown(gameRotation);
+            yield return new WaitUntil(() => Time.time >= internalTime + controller.cooldown.GetDurataComplessiva());
+
+            if(!vinto)
+                stato = StatoLivello.PARTITA;
+        }
+
+        /// <summary>
+        /// La macchinina del giocatore ha urtato un ostacolo: il punto va all'altro e, se la partita non è finita,
+        /// il giro passa all'altro dopo il conto alla rovescia
+        /// </summary>
         public void MacchinaCaduta(Giocatore giocatore)
         {
+            if(stato != StatoLivello.PARTITA)
+                return;
+
+            if(AumentaPunteggioGiocatore(giocatore == Giocatore.Rosso ? Giocatore.Blu : Giocatore.Rosso))
+                return;
+
+            BloccaTempo();
+            Avanza();
+        }
+
+        /// <summary>
+        /// Il giro passa all'altro giocatore
+        /// </summary>
+        public void Avanza()
+        {
+            if(vinto)
+                return;
+
+            turno = turno == Giocatore.Rosso ? Giocatore.Blu : Giocatore.Rosso;
+            PreparaGiro();
+        }
+
+        /// <summary>
+        /// La strada torna al via con sopra la sola macchinina del giocatore di turno, nella sua corsia di partenza
+        /// </summary>
+        private void PreparaGiro()
+        {
+            controller.Turno(turno);
+            strada.localPosition = posizioneStrada;
+
+            for(int i=0; i<macchinine.Length; i++)
+            {
+                macchinine[i].gameObject.SetActive(macchinine[i].giocatore == turno);
+                macchinine[i].Inizializza(this);
+            }
         }
 
         #region Update
@@ -64,7 +133,7 @@ namespace CalveNor.TalviDex.Traffico
             if(!inizializzato)
                 return;
 
-            if(LevelManager.instance.GetStatoGioco() != StatoGioco.GIOCANDO)
+            if(stato != StatoLivello.PARTITA)
                 return;
 
 
@@ -72,23 +141,23 @@ namespace CalveNor.TalviDex.Traffico
             {
                 if(macchinine[i].transform.position.z < sogliaResetStrada)
                 {
-                    if(LevelManager.instance.GetTurno() == macchinine[i].giocatore)
+                    if(turno == macchinine[i].giocatore)
                     {
 
 
-                        if(LevelManager.instance.GetTurno() == Giocatore.Rosso)
-                            LevelManager.instance.AggiungiPuntiFineLivello(LevelManager.instance.puntiSud);
+                        if(turno == Giocatore.Rosso)
+                            AumentaPunteggioGiocatore(Giocatore.Rosso);
                         else
-                            LevelManager.instance.AggiungiPuntiFineLivello(LevelManager.instance.puntiNord);
+                            AumentaPunteggioGiocatore(Giocatore.Blu);
 
-                        TweenHelper.ImpostaAnimazione("VinciSingola");
-
-
-                        LevelManager.instance.impostatore.Show_Superato();
-                        LevelManager.instance.Avanza();
+                        BloccaTempo();
 
 
-                    BoxManager.instance.GeneraBox(1);            
+                        controller.ShowUIPunteggio();
+                        Avanza();
+
+
+                    ostacoli[UnityEngine.Random.Range(0, ostacoli.Length)].Carica(turno == Giocatore.Rosso);            
                     }
                     
                 }
@@ -99,14 +168,14 @@ namespace CalveNor.TalviDex.Traffico
                 if(ostacoli[i].transform.position.z > sogliaResetOstacoli)
                 {
                     int indice = UnityEngine.Random.Range(0, ostacoli.Length);
-                    ostacoli[indice].Carica(LevelManager.instance.GetTurno() == Giocatore.Rosso);
+                    ostacoli[indice].Carica(turno == Giocatore.Rosso);
                 }
             }
 
-            if(LevelManager.instance.ignoraIstruzioni)
-                velocitaCorsa = strada.transform.localScale.z/10f/LevelManager.instance.timer;
+            if(!TutorialHandler.Instance || TutorialHandler.Instance.IsHandled(TutorialHandler.Mode.Standard))
+                velocitaCorsa = strada.transform.localScale.z/10f/DURATA_IN_SECONDI_DEL_ROUND;
             else
-                velocitaCorsa = strada.transform.localScale.z/10f/(myStoryboard.GetTotalTime());
+                velocitaCorsa = strada.transform.localScale.z/10f/(DURATA_IN_SECONDI_DEL_ROUND + controller.cooldown.GetDurataComplessiva());
 
             strada.Translate(0, 0, -Time.deltaTime * velocitaCorsa, Space.Self);
         }
