@@ -39,6 +39,7 @@ namespace Host
                 Frames.Run(1f);
                 Console.WriteLine(Opzioni());
                 Console.WriteLine(Salvataggio());
+                Console.WriteLine(Valutazione());
                 return 0;
             }
             if (args[0] == "Torneo")
@@ -58,6 +59,7 @@ namespace Host
             ScegliGioco(args[0], difficolta);
             Passi.Esegui(args[passo..]);
             Frames.Run(1f);
+            Console.WriteLine(Valutazione());
             Console.WriteLine(Risultato());
             return 0;
         }
@@ -178,6 +180,19 @@ namespace Host
             EventSystem.current.SimulatePointer(slider.gameObject, "tap", new Vector2(x, centro.y));
             Frames.Step();
         }
+
+        /// <summary>
+        /// La valutazione dell'app come la tiene l'utente (salvata: resta da un avvio all'altro) e le pagine aperte dello store
+        /// </summary>
+        public static string Valutazione()
+        {
+            var utente = CalveNor.Shared.Models.User.instance;
+            return $"Valutazione: partite {utente.numberOfGamesPlayed}, votata {SiNo(utente.ratedApp)}, non piace {SiNo(utente.dontAskMeToRateApp)}"
+                + (ControllerMenu.Instance.menuEnjoyApp.gameObject.activeSelf ? " | chiede: ti piace l'app?" : "")
+                + string.Concat(Application.OpenedUrls.Select(url => " | aperta " + url));
+        }
+
+        private static string SiNo(bool valore) => valore ? "sì" : "no";
 
         /// <summary>
         /// I punti della partita, le vittorie e il vincitore come li tiene il Controller (a un giocatore: i punti e la fine)

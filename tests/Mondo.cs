@@ -4,6 +4,7 @@ using System.Reflection;
 using CalveNor.Shared.Models;
 using CalveNor.TalviDex.Model;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -32,6 +33,16 @@ namespace Tests
             foreach (var (tipo, campo) in new[] { (typeof(GameUser), "gameUserByStorageId"), (typeof(TemporalHighscores), "temporalHighscoresByStorageId") })
                 ((IDictionary)tipo.GetField(campo, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
             Host.Scene.Registra();
+            DimenticaIModelli();
+        }
+
+        /// <summary>
+        /// Come un nuovo avvio dell'app: l'utente e la valutazione si ricaricano dai PlayerPrefs alla prima richiesta
+        /// </summary>
+        protected static void DimenticaIModelli()
+        {
+            typeof(CalveNor.Shared.Models.SKUT).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            typeof(CalveNor.TalviDex.Models.RateApp).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
 
         public void Dispose()

@@ -136,6 +136,7 @@ namespace Host
             menu.gvFinePartita = OggettoUI("FinePartita", ui.transform, typeof(CanvasGroup)).AddComponent<VistaLerp>();
             menu.gvFinePartita.canvasGroup = menu.gvFinePartita.GetComponent<CanvasGroup>();
             menu.suonoAbbaio = Suono("abbaio");
+            CostruisciMenuValutazione(menu, ui.transform);
 
             // Il gioco scelto: 2 giocatori o contro la CPU (a un giocatore un solo bottone)
             menu.menuGiocoSelezionato = MenuGiocoSelezionato("MenuGiocoSelezionato", ui.transform, true);

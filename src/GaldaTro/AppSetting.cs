@@ -93,6 +93,7 @@ public static class AppSetting
             public ImpostazioniAds Ads = new ImpostazioniAds();
             public ImpostazioniAudio Audio = new ImpostazioniAudio();
             public ImpostazioniAcquisti Purchases = new ImpostazioniAcquisti();
+            public ImpostazioniVoti Rating = new ImpostazioniVoti();
 
             /// <summary>
             /// Il numero di tracking del livello: il primo livello giocato è 1, il successivo nuovo 2 e così via
@@ -143,6 +144,15 @@ public static class AppSetting
         public class ImpostazioniAcquisti
         {
             public SettingValue<int> PremiumGamesThreshold = new SettingValue<int>();
+        }
+
+        [Serializable]
+        public class ImpostazioniVoti
+        {
+            /// <summary>
+            /// L'indirizzo del server che raccoglie i voti dati all'app (RatingManager.SendRate)
+            /// </summary>
+            public SettingValue<string> Server = new SettingValue<string>();
         }
     }
 

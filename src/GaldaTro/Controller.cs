@@ -521,6 +521,7 @@ public class Controller : Singleton<Controller>
     
     private IEnumerator VictoryCo(Giocatore? giocatore) //giocatore può essere nullo(?)
     {
+        ContaPartitaGiocata(true);
         var vittoriaGameObject = new[] { vittoriaRossa, vittoriaBlu, vittoriaNone };
 
         if (giocatore == Giocatore.Rosso)
@@ -603,6 +604,7 @@ public class Controller : Singleton<Controller>
         if (!animatingGameFinished)
         {
             animatingGameFinished = true;
+            ContaPartitaGiocata(canShowRatePopup);
 
             bool showAd = !canShowRatePopup && AppSetting.Local.Ads.Interstitial.value && !removeAds && AppSetting.Instance.Local.Ads.CommonShowOnQueue.value && shouldShowAd;
 
@@ -614,6 +616,17 @@ public class Controller : Singleton<Controller>
             animatingGameFinished = false;
             callbackMenuVisisble();
         }
+    }
+
+    /// <summary>
+    /// Una partita finita si conta (User.numberOfGamesPlayed); dove si può chiedere la valutazione, il menu, appena
+    /// ricompare, chiede se l'app piace quando RateApp dice che è il momento
+    /// </summary>
+    private void ContaPartitaGiocata(bool canShowRatePopup)
+    {
+        CalveNor.Shared.Models.User.instance.numberOfGamesPlayed++;
+        CalveNor.Shared.Models.User.instance.Save();
+        controllerMenu.chiediValutazione = canShowRatePopup;
     }
 
     private void ShowMenuAfterGame()

@@ -24,13 +24,19 @@ namespace CalveNor.TalviDex.Menus
         public void NoPressed()
         {
             User.instance.dontAskMeToRateApp = true;
+            User.instance.Save();
             Close();
+            // Non piace: si chiede cosa migliorare
+            ControllerMenu.Instance.OpenMenuDislikeFeedback();
         }
 
         public void YesPressed()
         {
             User.instance.numberOfGamesPlayed = 0;
+            User.instance.Save();
             Close();
+            // Piace: si chiede il voto (le stelle, e con un voto alto lo store)
+            ControllerMenu.Instance.OpenMenuRateAppV4();
         }
 
         private void Close()

@@ -20,14 +20,16 @@ namespace CalveNor.TalviDex.Menus
             StoreUtils.RateApp();
             User.instance.ratedApp = true;
             User.instance.numberOfGamesPlayed = 0;
+            User.instance.Save();
             Close();
         }
 
         public void DislikePressed()
         {
-            FindObjectOfType<MenuDislikeFeedback>().Open();
+            FindObjectOfType<MenuDislikeFeedback>(true).Open();
             User.instance.dislikedApp = true;
             User.instance.numberOfGamesPlayed = 0;
+            User.instance.Save();
             Close();
         }
 

@@ -1,9 +1,10 @@
 using UnityEngine;
+using UnityEngine.Networking;
 
 namespace CalveNor.Shared.Tracking
 {
     /// <summary>
-    /// Il voto che l'utente dà all'app: lo salva, lo traccia e con un voto alto apre lo store.
+    /// Il voto che l'utente dà all'app: lo salva, lo manda al server dei voti e con un voto alto apre lo store.
     /// </summary>
     internal class RatingManager
     {
@@ -19,9 +20,17 @@ namespace CalveNor.Shared.Tracking
             PlayerPrefs.Save();
         }
 
+        /// <summary>
+        /// Manda il voto al server dei voti (il suo indirizzo è un'impostazione di AppSetting.json): senza rete, o
+        /// senza il server, la richiesta riporta l'errore e il voto resta salvato qui
+        /// </summary>
         internal void SendRate(int stars)
         {
-            TrackingManager.Track(TitleKey, StarPrefix + stars);
+            var richiesta = UnityWebRequest.Post(AppSetting.Local.Rating.Server.value,
+                "app=" + Application.identifier + "&version=" + Application.version + "&stars=" + stars, "application/x-www-form-urlencoded");
+            richiesta.SendWebRequest().completed += _ => Debug.Log(richiesta.result == UnityWebRequest.Result.Success
+                ? "[RATE] voto " + stars + " inviato"
+                : "[RATE] voto " + stars + " non inviato: " + richiesta.error);
         }
 
         internal void OpenURL(int stars)

@@ -113,5 +113,6 @@ public class ValutaApp : Singleton<ValutaApp>
     {
         promptMostratoInQuestaSessione = true;
         PlayerPrefs.SetInt("promptMostratoInQuestaSessione", 1);
+        finestraValutazione.SetActive(true);
     }
 }

@@ -18,6 +18,7 @@ namespace UnityEngine.Networking
         }
 
         private const string kHttpVerbGET = "GET";
+        private const string kHttpVerbPOST = "POST";
 
         private static readonly HttpClient s_Client = new HttpClient();
 
@@ -34,6 +35,15 @@ namespace UnityEngine.Networking
         {
             return new UnityWebRequest(uri, kHttpVerbGET) { downloadHandler = new DownloadHandlerBuffer() };
         }
+
+        /// <summary>A POST of the given text as the body, with that content type.</summary>
+        public static UnityWebRequest Post(string uri, string postData, string contentType)
+        {
+            return new UnityWebRequest(uri, kHttpVerbPOST) { downloadHandler = new DownloadHandlerBuffer(), m_Body = postData, m_ContentType = contentType };
+        }
+
+        private string m_Body;
+        private string m_ContentType;
 
         // Like Unity, an address without a scheme is taken as http.
         internal string url
@@ -91,6 +101,7 @@ namespace UnityEngine.Networking
             try
             {
                 using HttpRequestMessage message = new HttpRequestMessage(new HttpMethod(method), url);
+                if (m_Body != null) message.Content = new StringContent(m_Body, Encoding.UTF8, m_ContentType);
                 using HttpResponseMessage response = await s_Client.SendAsync(message).ConfigureAwait(false);
                 byte[] data = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
                 int code = (int)response.StatusCode;

@@ -1,5 +1,6 @@
 using System.Collections;
 using CalveNor.TalviDex.Menus;
+using CalveNor.TalviDex.Models;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -44,6 +45,7 @@ public class ControllerMenu : Singleton<ControllerMenu>
     public Image IconPanel;
     public VistaLerp gvFinePartita;
     [ReadOnly] public bool isStartGame = true;
+    [ReadOnly] public bool chiediValutazione;
 
     private int startMenuAnimationCode;
 
@@ -115,6 +117,13 @@ public class ControllerMenu : Singleton<ControllerMenu>
         ImpostaMenuAperto(null);
         SetSfondoAttivo(true);
         SetInterazioneAttiva(true);
+
+        // Dopo una partita finita il menu, se è il momento, chiede se l'app piace
+        if (chiediValutazione)
+        {
+            chiediValutazione = false;
+            OpenMenuRateAppIfNeeded();
+        }
     }
 
     /// <summary>
@@ -197,6 +206,31 @@ public class ControllerMenu : Singleton<ControllerMenu>
     {
         menuRemoveAds.Open(afterInterstitial);
         ImpostaMenuAperto(menuRemoveAds);
+    }
+
+    /// <summary>
+    /// Dopo abbastanza partite (RateApp) chiede se l'app piace: con rateAppUseOld del remote config la richiesta
+    /// vecchia (vota, più tardi, non mi piace), altrimenti "ti piace l'app?", che porta alle stelle o al feedback
+    /// </summary>
+    internal void OpenMenuRateAppIfNeeded()
+    {
+        if (!RateApp.instance.Ask()) return;
+
+        MenuInterfaccia menu = RemoteConfigModel.instance.rateAppUseOld ? menuRateApp : menuEnjoyApp;
+        menu.Apri();
+        ImpostaMenuAperto(menu);
+    }
+
+    internal void OpenMenuRateAppV4()
+    {
+        menuRateAppV4.Open();
+        ImpostaMenuAperto(menuRateAppV4);
+    }
+
+    internal void OpenMenuDislikeFeedback()
+    {
+        menuDislikeFeedback.Open();
+        ImpostaMenuAperto(menuDislikeFeedback);
     }
 
     internal void OpenMenuToast(StringaTradotta message)

@@ -61,6 +61,11 @@ namespace CalveNor.TalviDex.Menus
             }
 
            
+            // Il voto è dato: non si chiede più
+            User.instance.ratedApp = true;
+            User.instance.numberOfGamesPlayed = 0;
+            User.instance.Save();
+            Close();
         }
 
         void Reset()
