@@ -26,14 +26,6 @@ namespace Tests
 
         private static bool Aperto(string menu) => GameObject.Find(menu) != null;
 
-        private static void NuovoAvvio()
-        {
-            Frames.Reset();
-            Scene.Registra();
-            DimenticaIModelli();
-            Programma.Avvia();
-        }
-
         [Fact]
         public void DopoSettePartiteChiedeSePiaceIlSiPortaAlleStelleEUnVotoAltoAlloStore()
         {
@@ -54,6 +46,7 @@ namespace Tests
 
             // Un nuovo avvio ricorda il voto: non si chiede più
             NuovoAvvio();
+            Programma.Avvia();
             Assert.True(User.instance.ratedApp);
             User.instance.numberOfGamesPlayed = RateApp.NUMBER_OF_GAMES_BEFORE_ASKING;
             GiocaUnaPartitaDiTris();
@@ -73,6 +66,7 @@ namespace Tests
             Assert.Empty(Application.OpenedUrls);
 
             NuovoAvvio();
+            Programma.Avvia();
             Assert.True(User.instance.dontAskMeToRateApp);
             Assert.False(RateApp.instance.Ask());
         }
