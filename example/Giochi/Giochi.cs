@@ -65,6 +65,7 @@ namespace Host
             ("Tank", "tank", 2, Tank),
             ("Sumo", "sumo", 2, Sumo),
             ("Traffico", "traffico", 2, Traffico),
+            ("WhackAMole", "whackamole", 2, WhackAMole),
         };
 
         private static List<Gioco> tutti;

@@ -86,11 +86,13 @@ namespace CalveNor.TalviDex.WhackAMole
                 mesh.localRotation
             );
 
+            vita = controller.vitaTalpa;
             timerVita = vita;
         }
 
         public void Colpita()
         {
+            posizioneTalpa = PosizioneTalpa.Stordita;
             StunTarget stunTarget = GetComponent<StunTarget>();
             stunTarget.enabled = true;
 
@@ -99,6 +101,7 @@ namespace CalveNor.TalviDex.WhackAMole
 
         public void Ritorna()
         {
+            posizioneTalpa = PosizioneTalpa.Transizione;
             mesh.LeanMoveLocalY(-0.3f, 0.2f * velocitaEntrata).setEase(controller.in_curve).setOnComplete(() =>
             {
                 posizioneTalpa = PosizioneTalpa.Nascosta;
