@@ -17,7 +17,8 @@ namespace Host
     /// fino al menu, poi gioca come un giocatore: preme il gioco, sceglie 2 giocatori o la CPU e la difficoltà, e i passi.
     ///   dotnet run --project example                                           avvia l'app e mostra i giochi del menu
     ///   dotnet run --project example -- GIOCO [2p | cpu DIFFICOLTA] [passi...]   poi gioca (vedi Passi)
-    ///   dotnet run --project example -- menu [passi...]                          poi i passi nel menu, i valori delle opzioni e i dati salvati
+    ///   dotnet run --project example -- menu [passi...]                          poi i passi nel menu, i valori delle opzioni, i dati salvati
+    ///                                                                            e le notifiche programmate
     ///   dotnet run --project example -- premium GIOCO [passi...]                 il gioco è premium: i passi nel menu, se resta bloccato
     ///   dotnet run --project example -- scadute VERSIONI [passi...]              il remote config nomina le versioni scadute: i passi, se
     ///                                                                          l'aggiornamento è richiesto e quale store si è aperto
@@ -40,6 +41,7 @@ namespace Host
                 Console.WriteLine(Opzioni());
                 Console.WriteLine(Salvataggio());
                 Console.WriteLine(Valutazione());
+                Console.WriteLine(Notifiche());
                 return 0;
             }
             if (args[0] == "Torneo")
@@ -193,6 +195,15 @@ namespace Host
         }
 
         private static string SiNo(bool valore) => valore ? "sì" : "no";
+
+        /// <summary>
+        /// Le notifiche che il telefono ha in programma, con l'ora di consegna
+        /// </summary>
+        public static string Notifiche()
+        {
+            var notifiche = Unity.Notifications.Android.AndroidNotificationCenter.Notifications.Values;
+            return "Notifiche: " + string.Join(" | ", notifiche.Select(n => $"{n.FireTime:HH:mm} {n.Title}"));
+        }
 
         /// <summary>
         /// I punti della partita, le vittorie e il vincitore come li tiene il Controller (a un giocatore: i punti e la fine)

@@ -1,5 +1,7 @@
 using CalveNor.Shared.Loader;
 using CalveNor.TalviDex.Loader;
+using CalveNor.TalviDex.Views;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -42,6 +44,15 @@ namespace Host
             Imposta(loaderView, "fadeDuration", 0.3f);
 
             Oggetto("PrimissimaScena", null, typeof(PrimissimaScena));
+
+            // Le notifiche locali: alle 19, e ogni 5 ore dopo, una per testo
+            var notifiche = Oggetto("Notifiche").AddComponent<NotificationsView>();
+            notifiche.notifications = new[] { "Sfida un amico!", "Chi vince stasera? Gioca una partita!" }.Select(testo =>
+            {
+                var stringa = ScriptableObject.CreateInstance<StringaTradotta>();
+                stringa.listaTraduzioni = new[] { new Traduzione { testo = testo } };
+                return stringa;
+            }).ToArray();
         }
 
         /// <summary>
