@@ -15,12 +15,6 @@ namespace Host
         private static GameObject Fishing()
         {
             var radice = Frames.CreatePrefab("Fishing");
-            Transform Punto(string nome, Transform padre, float x, float y)
-            {
-                var punto = Oggetto(nome, padre).transform;
-                punto.localPosition = new Vector3(x, y, 0);
-                return punto;
-            }
             var mare = Punto("Mare", radice.transform, 0, -1);
             var spawnDestra = Punto("SpawnPesciDestra", radice.transform, 3.4f, -1);
             var spawnSinistra = Punto("SpawnPesciSinistra", radice.transform, -3.4f, -1);

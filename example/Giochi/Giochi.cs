@@ -94,5 +94,13 @@ namespace Host
                 return tutti;
             }
         }
+
+        /// <summary>Un oggetto vuoto in (x, y) locali sotto il padre: un punto di riferimento della scena di un gioco</summary>
+        private static Transform Punto(string nome, Transform padre, float x, float y)
+        {
+            var punto = Costruttore.Oggetto(nome, padre).transform;
+            punto.localPosition = new Vector3(x, y, 0);
+            return punto;
+        }
     }
 }

@@ -15,12 +15,6 @@ namespace Host
         private static GameObject HappyBirds()
         {
             var radice = Frames.CreatePrefab("HappyBirds");
-            Transform Punto(string nome, Transform padre, float x, float y)
-            {
-                var punto = Oggetto(nome, padre).transform;
-                punto.localPosition = new Vector3(x, y, 0);
-                return punto;
-            }
             Transform Urto(string nome, Transform padre, Vector2 misura)
             {
                 var urto = Oggetto(nome, padre).transform;

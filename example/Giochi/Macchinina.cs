@@ -15,12 +15,6 @@ namespace Host
         private static GameObject Macchinina()
         {
             var radice = Frames.CreatePrefab("Macchinina");
-            Transform Punto(string nome, Transform padre, float x, float y)
-            {
-                var punto = Oggetto(nome, padre).transform;
-                punto.localPosition = new Vector3(x, y, 0);
-                return punto;
-            }
             T Trigger<T>(Transform oggetto, Vector2 misure) where T : Collider2D
             {
                 var collider = oggetto.gameObject.AddComponent<T>();

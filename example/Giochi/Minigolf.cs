@@ -15,12 +15,6 @@ namespace Host
         private static GameObject Minigolf()
         {
             var radice = Frames.CreatePrefab("Minigolf");
-            Transform Punto(string nome, Transform padre, float x, float y)
-            {
-                var punto = Oggetto(nome, padre).transform;
-                punto.localPosition = new Vector3(x, y, 0);
-                return punto;
-            }
             GameObject Muro(string nome, Transform padre, float x, float y, float larghezza, float altezza)
             {
                 var muro = Punto(nome, padre, x, y).gameObject;

@@ -16,12 +16,6 @@ namespace Host
         private static GameObject Pinguini()
         {
             var radice = Frames.CreatePrefab("Pinguini");
-            Transform Punto(string nome, Transform padre, float x, float y)
-            {
-                var punto = Oggetto(nome, padre).transform;
-                punto.localPosition = new Vector3(x, y, 0);
-                return punto;
-            }
             var buco = Punto("Buco", radice.transform, 0, 0);
             var controlli = Canvas("Controlli", radice.transform);
             var pesci = Oggetto("Pesci", radice.transform);

@@ -15,12 +15,6 @@ namespace Host
         private static GameObject Pittura()
         {
             var radice = Frames.CreatePrefab("Pittura");
-            Transform Punto(string nome, Transform padre, float x, float y)
-            {
-                var punto = Oggetto(nome, padre).transform;
-                punto.localPosition = new Vector3(x, y, 0);
-                return punto;
-            }
             var pittura = radice.AddComponent<ControllerPittura>();
             var input = radice.AddComponent<InputController>();
             var tela = Punto("Tela", radice.transform, 0, 0);

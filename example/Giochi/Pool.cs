@@ -19,12 +19,6 @@ namespace Host
         private static GameObject Pool()
         {
             var radice = Frames.CreatePrefab("Pool");
-            Transform Punto(string nome, Transform padre, float x, float y)
-            {
-                var punto = Oggetto(nome, padre).transform;
-                punto.localPosition = new Vector3(x, y, 0);
-                return punto;
-            }
             GameObject Rettangolo(string nome, float x, float y, float larghezza, float altezza, bool trigger)
             {
                 var rettangolo = Punto(nome, radice.transform, x, y).gameObject;

@@ -17,12 +17,6 @@ namespace Host
         private static GameObject Rigori()
         {
             var radice = Frames.CreatePrefab("Rigori");
-            Transform Punto(string nome, Transform padre, float x, float y)
-            {
-                var punto = Oggetto(nome, padre).transform;
-                punto.localPosition = new Vector3(x, y, 0);
-                return punto;
-            }
             var dischetto = Punto("Dischetto", radice.transform, 0, -2.5f);
             var areaTiratore = Punto("AreaTiratore", radice.transform, 0, -2.5f);
             var areaPortiere = Punto("AreaPortiere", radice.transform, 0, 3.2f);

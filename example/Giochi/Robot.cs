@@ -18,12 +18,6 @@ namespace Host
         private static GameObject Robot()
         {
             var radice = Frames.CreatePrefab("Robot");
-            Transform Punto(string nome, Transform padre, float x, float y)
-            {
-                var punto = Oggetto(nome, padre).transform;
-                punto.localPosition = new Vector3(x, y, 0);
-                return punto;
-            }
             Transform Verso(string nome, float x, float y)
             {
                 var punto = Oggetto(nome, radice.transform).transform;

@@ -15,12 +15,6 @@ namespace Host
         private static GameObject Stercorari()
         {
             var radice = Frames.CreatePrefab("Stercorari");
-            Transform Punto(string nome, Transform padre, float x, float y)
-            {
-                var punto = Oggetto(nome, padre).transform;
-                punto.localPosition = new Vector3(x, y, 0);
-                return punto;
-            }
             var controller = radice.AddComponent<ControllerStercorari>();
             controller.punteggioPerVincere = 3;
             controller.intervalloDifficoltaEasy = new Vector2(0.2f, 0.4f);

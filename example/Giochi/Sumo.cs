@@ -15,12 +15,6 @@ namespace Host
         private static GameObject Sumo()
         {
             var radice = Frames.CreatePrefab("Sumo");
-            Transform Punto(string nome, Transform padre, float x, float y)
-            {
-                var punto = Oggetto(nome, padre).transform;
-                punto.localPosition = new Vector3(x, y, 0);
-                return punto;
-            }
             var sumo = radice.AddComponent<ControllerSumo>();
             sumo.punteggioPerVincere = sumo.vittorieNecessarie = 3;
             sumo.limiteNord = Punto("LimiteNord", radice.transform, 0, 3);

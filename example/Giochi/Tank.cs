@@ -18,12 +18,6 @@ namespace Host
         private static GameObject Tank()
         {
             var radice = Frames.CreatePrefab("Tank");
-            Transform Punto(string nome, Transform padre, float x, float y)
-            {
-                var punto = Oggetto(nome, padre).transform;
-                punto.localPosition = new Vector3(x, y, 0);
-                return punto;
-            }
             var controller = radice.AddComponent<ControllerTank>();
             Joystick Comandi(string nome, Giocatore giocatore, float x, float y)
             {

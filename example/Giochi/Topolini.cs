@@ -18,12 +18,6 @@ namespace Host
             LayerMask.SetLayerName(LayerTopolini, "Player");
             var radice = Frames.CreatePrefab("Topolini");
             radice.tag = "ControllerTopolini";
-            Transform Punto(string nome, Transform padre, float x, float y)
-            {
-                var punto = Oggetto(nome, padre).transform;
-                punto.localPosition = new Vector3(x, y, 0);
-                return punto;
-            }
             var prefabEffetti = Oggetto("PrefabEffetti", radice.transform);
             var effetti = new[] { "AllertaTopolini", "MvpTopolini", "Fumo_Comparsa_Topolini", "EffettoColpoZampaTopolino", "MorteTopolini", "FormaggioPreso" };
             var formaggio = Oggetto("Formaggio", radice.transform);
