@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -61,5 +62,53 @@ public class VideoStreaming : MonoBehaviour
 			videoPlayer.Play();
 			eventoOnPlay.Invoke();
 		}
+	}
+
+	/// <summary>
+	/// Apre il player e vi carica il video dell'url
+	/// </summary>
+	public void Open(string url)
+	{
+		gameObject.SetActive(true);
+		CaricaVideo(url);
+	}
+
+	/// <summary>
+	/// Ferma il video e il suo caricamento; la thumbnail torna visibile
+	/// </summary>
+	public void ClosePlayer()
+	{
+		if (coroutinePlay != null) StopCoroutine(coroutinePlay);
+		coroutinePlay = null;
+		isInizializzando = false;
+		videoPlayer.Stop();
+		if (thumbnailRawImage != null) thumbnailRawImage.gameObject.SetActive(true);
+	}
+
+	/// <summary>
+	/// Carica il video dall'url: la thumbnail resta finché il video non è pronto (al più timeOutRichiestaConnessione
+	/// secondi, se dato), poi dopo delay il video parte
+	/// </summary>
+	public void CaricaVideo(string url)
+	{
+		ClosePlayer();
+		videoPlayer.source = VideoSource.Url;
+		videoPlayer.url = url;
+		coroutinePlay = StartCoroutine(PlayCo());
+	}
+
+	private IEnumerator PlayCo()
+	{
+		isInizializzando = true;
+		videoPlayer.Pause();
+		float limite = Time.unscaledTime + timeOutRichiestaConnessione;
+		yield return new WaitUntil(() => videoPlayer.isPrepared || (timeOutRichiestaConnessione > 0 && Time.unscaledTime > limite));
+		isInizializzando = false;
+		if (!videoPlayer.isPrepared) yield break;
+
+		yield return new WaitForSecondsRealtime(delay);
+		if (thumbnailRawImage != null) thumbnailRawImage.gameObject.SetActive(false);
+		videoPlayer.Play();
+		eventoOnPlay.Invoke();
 	}
 }

@@ -61,6 +61,13 @@ namespace UnityEngine.Video
             else { m_PlayWhenPrepared = false; Prepare(); }
         }
 
+        // Stops playback and drops what was loaded.
+        public void Stop()
+        {
+            m_PlayWhenPrepared = false;
+            Unload();
+        }
+
         // Loads the source: a clip is ready on the next frame; a url is fetched (a file path or file:// from disk,
         // anything else over HTTP) and is ready, or fails with an error in the log, when the fetch ends.
         // With no clip or url there is nothing to load.
