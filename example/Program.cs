@@ -42,6 +42,7 @@ namespace Host
                 Console.WriteLine(Salvataggio());
                 Console.WriteLine(Valutazione());
                 Console.WriteLine(Notifiche());
+                Console.WriteLine(Pubblicita());
                 return 0;
             }
             if (args[0] == "Torneo")
@@ -203,6 +204,18 @@ namespace Host
         {
             var notifiche = Unity.Notifications.Android.AndroidNotificationCenter.Notifications.Values;
             return "Notifiche: " + string.Join(" | ", notifiche.Select(n => $"{n.FireTime:HH:mm} {n.Title}"));
+        }
+
+        /// <summary>
+        /// La pubblicità come la vede il giocatore: gli interstitial mostrati (nessuno: la rete non ne ha) e la pubblicità
+        /// della casa, se è aperta: i secondi del suo conto alla rovescia o, finiti, il bottone che la chiude
+        /// </summary>
+        public static string Pubblicita()
+        {
+            var houseAd = ControllerMenu.Instance.menuHouseAd;
+            var stato = !houseAd.gameObject.activeSelf ? "chiusa"
+                : houseAd.closeButton.activeSelf ? "da chiudere" : "conto alla rovescia " + houseAd.secondsText.text;
+            return $"Pubblicità: interstitial mostrati {AdManager.Instance.adMostrati} | house ad {stato}";
         }
 
         /// <summary>

@@ -137,6 +137,7 @@ namespace Host
             menu.gvFinePartita.canvasGroup = menu.gvFinePartita.GetComponent<CanvasGroup>();
             menu.suonoAbbaio = Suono("abbaio");
             CostruisciMenuValutazione(menu, ui.transform);
+            CostruisciHouseAd(menu, ui.transform);
 
             // Il gioco scelto: 2 giocatori o contro la CPU (a un giocatore un solo bottone)
             menu.menuGiocoSelezionato = MenuGiocoSelezionato("MenuGiocoSelezionato", ui.transform, true);

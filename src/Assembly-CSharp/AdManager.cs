@@ -152,6 +152,11 @@ public class AdManager : Singleton<AdManager> {
         }
     }
 
+    // Gli ads si inizializzano da soli all'avvio della scena
+    private void Start() {
+        StartCoroutine(InitializeCo());
+    }
+
     public IEnumerator InitializeCo() {
 		yield return null;
 		yield return new WaitForSeconds(delayInizializzazione);

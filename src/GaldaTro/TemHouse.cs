@@ -2,8 +2,8 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Le pubblicità "della casa" (promozioni delle app dello studio) scaricate dal server dello studio:
-/// in questa build non c'è server, quindi non c'è nessuna pubblicità della casa da mostrare.
+/// Le pubblicità "della casa": la promozione delle app dello studio (MenuHouseAd, con il suo conto alla rovescia prima
+/// che si possa chiudere), mostrata al posto di un interstitial che non c'è.
 /// </summary>
 public static class TemHouse
 {
@@ -16,12 +16,24 @@ public static class TemHouse
     {
         public static class Interstitial
         {
+            // I secondi della promozione prima che compaia il bottone di chiusura
+            private const int SECONDI = 5;
+
             /// <summary>
-            /// Mostra la prossima pubblicità della casa; il callback riceve quella mostrata, o null se non ce n'è nessuna
+            /// Mostra la promozione della casa; il callback, alla chiusura, riceve quella mostrata, o null se non ce n'è nessuna
             /// </summary>
             public static void Show(Action<HouseAd> callback)
             {
-                callback?.Invoke(null);
+                var menu = ControllerMenu.Instance != null ? ControllerMenu.Instance.menuHouseAd : null;
+                if (menu == null)
+                {
+                    callback?.Invoke(null);
+                    return;
+                }
+
+                var houseAd = new HouseAd { id = menu.gameToPromote != null ? menu.gameToPromote.bundleId : "promozione" };
+                Debug.Log($"[TemHouse] house ad {houseAd.id}: {SECONDI} secondi");
+                menu.Open(SECONDI, () => callback?.Invoke(houseAd));
             }
         }
     }

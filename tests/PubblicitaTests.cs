@@ -1,0 +1,92 @@
+using System;
+using System.Collections.Generic;
+using CalveNor.TalviDex.Menus;
+using Host;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// La pubblicità tra una partita e l'altra: l'interstitial si chiede al suo intervallo, la rete non lo riempie e al
+    /// suo posto c'è la pubblicità della casa con il conto alla rovescia; poi l'app va avanti
+    /// </summary>
+    public class PubblicitaTests : Mondo, IDisposable
+    {
+        private readonly List<string> log = new();
+
+        public PubblicitaTests()
+        {
+            IAPManager.controllerStore = null;
+            IAPManager.controllerProvider = null;
+            Application.logMessageReceived += Registra;
+        }
+
+        void IDisposable.Dispose()
+        {
+            Application.logMessageReceived -= Registra;
+            UnityPurchasingTestHooks.ClearOwned();
+            Dispose();
+        }
+
+        private void Registra(string messaggio, string stack, LogType tipo) => log.Add(messaggio);
+
+        private static MenuHouseAd HouseAd => ControllerMenu.Instance.menuHouseAd;
+
+        /// <summary>Tris giocato per quei secondi, poi l'uscita dal gioco</summary>
+        private static void GiocaEdEsci(float secondi)
+        {
+            Programma.Avvia();
+            Programma.ScegliGioco("Tris", null);
+            Frames.Run(secondi);
+            Passi.Tap(Passi.Trova("Esci"));
+            Frames.Run(1.5f);
+        }
+
+        [Fact]
+        public void LInterstitialNonCaricatoLasciaIlPostoAllaCasaEIlGiocoSuccessivoParte()
+        {
+            GiocaEdEsci(25);
+
+            Assert.Contains("[ADS] interstitial non caricato: Code: 3, Message: No fill.", log);
+            Assert.False(AdManager.IsLoaded(AdManager.INTERSTITIAL));
+            Assert.Equal(0, AdManager.Instance.adMostrati);
+            Assert.True(HouseAd.gameObject.activeSelf);
+            Assert.Equal("5", HouseAd.secondsText.text);
+            Assert.False(HouseAd.closeButton.activeSelf);
+            Frames.Run(2.1f);
+            Assert.Equal("3", HouseAd.secondsText.text);
+            Frames.Run(3);
+            Assert.True(HouseAd.closeButton.activeSelf);
+            Assert.False(HouseAd.secondsTextWrapper.activeSelf);
+
+            Passi.Tap(Passi.Trova("ChiudiHouseAd"));
+            Assert.False(HouseAd.gameObject.activeSelf);
+            Assert.Contains("[TemHouse] impression promozione", log);
+            Programma.ScegliGioco("Astronavi", null);
+            Assert.Equal("Astronavi", Controller.Instance.giocoSelezionato.parole.titolo);
+        }
+
+        [Fact]
+        public void PrimaDellIntervalloNonSiChiedeNessunaPubblicita()
+        {
+            GiocaEdEsci(5);
+
+            Assert.Contains("[ADS][H] CAN't SHOW AD", log);
+            Assert.DoesNotContain(log, riga => riga.StartsWith("[ADS] interstitial"));
+            Assert.False(HouseAd.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void ConLaPubblicitaTolteNonSiChiedeLInterstitial()
+        {
+            UnityPurchasingTestHooks.MarkOwned("noAds");
+            GiocaEdEsci(25);
+
+            Assert.True(AdManager.Instance.adRimossi);
+            Assert.DoesNotContain(log, riga => riga.StartsWith("[ADS] interstitial"));
+            Assert.False(HouseAd.gameObject.activeSelf);
+        }
+    }
+}
