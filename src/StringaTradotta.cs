@@ -32,6 +32,13 @@ public class StringaTradotta : ScriptableObject
 		}
 	}
 
+	/// <summary>
+	/// La stringa vale il suo testo tradotto (nelle scritte e nei confronti con esse)
+	/// </summary>
+	public static implicit operator string(StringaTradotta stringa) => stringa.GetStringaTradotta();
+
+	public override string ToString() => GetStringaTradotta();
+
 	public int GetResize()
 	{
 		int newArrayLength = listaTraduzioni.Length;

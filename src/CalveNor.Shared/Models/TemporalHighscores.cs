@@ -52,6 +52,18 @@ namespace CalveNor.Shared.Models
             return allTimeHighscore;
         }
 
+        // Il periodo del record che score legge, in giorni (0: di sempre); Periodo ne dà una vista
+        private int giorni;
+
+        internal int score => giorni == 0 ? GetAllTime() : GetLastDays(giorni);
+
+        internal TemporalHighscores Periodo(int giorni)
+        {
+            var vista = (TemporalHighscores)MemberwiseClone();
+            vista.giorni = giorni;
+            return vista;
+        }
+
         internal int GetToday()
         {
             return GetLastDays(1);

@@ -354,7 +354,7 @@ namespace CalveNor.TalviDex.BlockPuzzle
 		{
 			if (this.currentSettings != null && this.score > this.currentSettings.highscore)
 			{
-				FirebaseManager.SaveHighscores(this.score);
+				GestoreNew.SetHighscore(BloccoGioco.BLOCK_PUZZLE, GestoreNew.GetDifficoltaBlockPuzzle(), this.score);
 				UnityEngine.Debug.Log("Highscore saved: " + this.score);
 			}
 		}
