@@ -121,6 +121,14 @@ public class AudioManager : Singleton<AudioManager>
     #endregion
 
     /// <summary>
+    /// Suono dell'interfaccia: la clip di quel nome in Resources/Suoni
+    /// </summary>
+    public void InterfaceSound(Suoni suono)
+    {
+        Play(Resources.Load<AudioClip>("Suoni/" + suono));
+    }
+
+    /// <summary>
     /// Ferma i suoni in corso, perché si senta solo quello che segue (il fischio, il clacson)
     /// </summary>
     public void InClaxonOnly()

@@ -63,6 +63,12 @@ namespace UnityEngine
             m_NormalizedTime = float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime;
         }
 
+        // The state last played; its length is that of an empty state, 1 s.
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+        {
+            return new AnimatorStateInfo(m_StateHash, m_NormalizedTime, 1f);
+        }
+
         private void Update()
         {
             m_NormalizedTime += Time.deltaTime * m_Speed;
@@ -80,5 +86,23 @@ namespace UnityEngine
             }
             return unchecked((int)~crc);
         }
+    }
+
+    public struct AnimatorStateInfo
+    {
+        private readonly int m_Hash;
+
+        internal AnimatorStateInfo(int hash, float normalizedTime, float length)
+        {
+            m_Hash = hash;
+            this.normalizedTime = normalizedTime;
+            this.length = length;
+        }
+
+        public float normalizedTime { get; }
+
+        public float length { get; }
+
+        public bool IsName(string name) => Animator.StringToHash(name) == m_Hash;
     }
 }

@@ -1,10 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Shared.Audio;
 using Shared.Constants;
 using Shared.Extensions;
-using Shared.Managers;
 using Shared.Utils;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -40,6 +38,9 @@ namespace CalveNor.Shared.Views
 
         internal virtual void Awake()
         {
+            wrapperChild = transform.GetChild(0);
+            wrapperAnimator = wrapperChild.GetComponent<Animator>();
+            canvasGroup = GetComponent<CanvasGroup>();
         }
 
         private protected void SetVisibleCurrencyViewTypes(Type[] types)
@@ -125,7 +126,7 @@ namespace CalveNor.Shared.Views
         {
             button.onClick.AddListener(() =>
             {
-                SoundManager.instance.Play(SFX.BtnClick, false);
+                AudioManager.Instance.InterfaceSound(Suoni.BtnClick);
                 action();
             });
         }

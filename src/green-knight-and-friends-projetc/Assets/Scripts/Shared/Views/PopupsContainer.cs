@@ -1,6 +1,5 @@
 using Shared.Constants;
 using Shared.Extensions;
-using Shared.Managers;
 using Shared.Utils;
 using UnityEngine;
 
