@@ -1,5 +1,9 @@
 using System;
 using System.Collections;
+using System.Linq;
+using CalveNor.TileMatch;
+using CalveNor.TalviDex.TapMatch.Shared.Model.Powers;
+using GoogleMobileAds.Api;
 using GoogleMobileAds;
 using CalveNor.TalviDex.TapMatch.Levels.Model;
 using CalveNor.TalviDex.TapMatch.Levels.View;
@@ -15,6 +19,8 @@ namespace CalveNor.TalviDex.TapMatch
         private TMP_Text levelInfoValueText;
         [SerializeField]
         private TapMatchGameOver gameOver;
+        [SerializeField]
+        private TapMatchCapsulaLivello capsulaLivello;
         
         internal static TapMatchController instance;
         internal static Action<Level> OnBeforePlay = level => { };
@@ -24,27 +30,31 @@ namespace CalveNor.TalviDex.TapMatch
         private void Awake()
         {
             instance = this;
-            TilesLoader.LoadTiles();
+            LevelLoader.levelConfigs = null;
+            Level.OnFinished += LevelFinished;
         }
 
         private void OnDestroy()
         {
             instance = null;
             OnBeforePlay = null;
+            Level.OnFinished -= LevelFinished;
         }
 
         public override void Start()
         {
-            Inizializza();
+            base.Start();
         }
 
         public override void Inizializza()
         {
+            if (!inizializzato) base.Inizializza();
             StartCoroutine(PlayLevelCo());
         }
 
         IEnumerator PlayLevelCo()
         {
+            if (vinto) yield break;
             yield return capsulaLivello.StartCoroutine(capsulaLivello.Inizialize());
             
             if (!GameModel.RevivingLevel)
@@ -60,12 +70,12 @@ namespace CalveNor.TalviDex.TapMatch
             (capsulaLivello as TapMatchCapsulaLivello).CreateLevel();
             GameModel.RevivingLevel = false;
             
-            BannerManager.Print();
+            AdManager.Instance.ShowBanner();
             
-            LevelView levelView = FindObjectOfType<LevelView>();
+            LevelViewBase levelView = FindObjectOfType<LevelViewBase>();
             levelView.levelHandler = this;
              
-            Level level = LevelManager.GetLevelByNumber((TapMatchLevelType)capsulaLivello.TipoDislivello, GameModel.LevelNumber);
+            Level level = LevelLoader.LoadLevel((GameModel.LevelNumber - 1) % LevelLoader.levelConfigs.GetAllSorted().Count(), new GameLevelInitializer());
             OnBeforePlay?.Invoke(level);
             
             lastPlayedLevel = null;
@@ -84,6 +94,8 @@ namespace CalveNor.TalviDex.TapMatch
 
         public void TilesSolved()
         {
+            GameModel.TilesSolved += 3;
+            UpdateScore();
         }
 
         void LevelViewHandler.LevelCompleted(Level level)
@@ -91,24 +103,28 @@ namespace CalveNor.TalviDex.TapMatch
             levelCompletato();
             CompareLevelScore(GameModel.TilesSolved);
             capsulaLivello.terminaGioco(true);
-            AdManager.instance.PlayAd();
+            GameModel.LevelNumber++;
+            AdManager.ShowInterstitial(null, AdManager.INTERSTITIAL);
             StartCoroutine(PlayLevelCo());
         }
 
         IEnumerator LevelViewHandler.NextLevelCo(PowerView powerView)
         {
+            // the first of the two to clear his half scores the level
+            if (GameModel.Player1CompletedLevel != GameModel.Player2CompletedLevel)
+                AumentaPunteggioGiocatore(GameModel.Player1CompletedLevel ? Giocatore.Rosso : Giocatore.Blu);
             if (GameModel.Player1CompletedLevel && GameModel.Player2CompletedLevel)
             {
                 levelCompletato();
                 CompareLevelScore(GameModel.TilesSolved);
                 capsulaLivello.terminaGioco(true);
                 GameModel.LevelNumber++;
-                AdManager.instance.PlayAd();
+                AdManager.ShowInterstitial(null, AdManager.INTERSTITIAL);
                 
                 UpdateScore();
                 
-                MySaveManager.instance.SaveData();
-                ControllerAnalytics.instance.LevelSuccessAndFail("Level Complete: " + GameModel.LevelNumber);
+                PlayerPrefs.Save();
+                AnalyticsService.Instance.LogEvent("Level Complete: " + GameModel.LevelNumber);
 
                 
                 StartCoroutine(PlayLevelCo());
@@ -118,6 +134,35 @@ namespace CalveNor.TalviDex.TapMatch
 
         public void HapticFeedback()
         {
+        }
+
+        // the level counts as completed in its mode; alone, each level is a point
+        private void levelCompletato()
+        {
+            ProgressManager.SetLevelCompleted(GameModel.multiplayer ? ProgressManager.CompletedLevelsMultiplayer : ProgressManager.CompletedLevels);
+            if (!GameModel.multiplayer) AumentaPunteggioGiocatore(Giocatore.Rosso);
+            GameModel.Player1CompletedLevel = GameModel.Player2CompletedLevel = false;
+        }
+
+        private void CompareLevelScore(int tilesSolved)
+        {
+            ProgressManager.CompareBestScore(tilesSolved);
+        }
+
+        // a rewarded ad for a power (the ad stand-in never fills one): watched, the power's video amount is added
+        internal void ShowRewardedAdPile(string shortType = null)
+        {
+            RewardedAd.Load(REWARDED_AD_PLACEMENT_STRING, new AdRequest(), (ad, error) =>
+            {
+                if (ad == null) Debug.Log($"[ADS] {REWARDED_AD_PLACEMENT_STRING} non caricato: {error}");
+                else ad.Show(reward => Power.FindByShortType(shortType)?.VideoWatched());
+            });
+        }
+
+        // a full stack: the game over, with its save me
+        private void LevelFinished(Level level)
+        {
+            if (level.finishReason == Level.FinishReason.StackIsFull) gameOver.Open();
         }
     }
 }

@@ -1,10 +1,10 @@
-using CalveNor.TalviDex.TapMatch.Services;
+using GoogleMobileAds.Api;
 using UnityEngine;
 using UnityEngine.UI;
 
 namespace CalveNor.TalviDex.TapMatch {
     internal class TapMatchGameOver : MonoBehaviour {
-        private static readonly string PLACEMENT;
+        private static readonly string PLACEMENT = "SaveMe";
 
         [SerializeField]
         private Transizione transizione;
@@ -19,16 +19,24 @@ namespace CalveNor.TalviDex.TapMatch {
             transizione.Scompari();
         }
 
+        // a rewarded ad (the ad stand-in never fills one): watched, the level is played again
         public void SaveMePressed()
         {
+            RewardedAd.Load(PLACEMENT, new AdRequest(), (ad, error) =>
+            {
+                if (ad == null)
+                {
+                    Debug.Log($"[ADS] {PLACEMENT} non caricato: {error}");
+                    SaveMeRewarded(false, error.GetMessage());
+                }
+                else ad.Show(reward => SaveMeRewarded(true, reward.Type));
+            });
         }
 
         public void ClosePressed()
         {
             AnalyticsService.Instance.LogEvent(AnalyticsService.GameOverDenied);
-            SceneNavigator.InitializeInstance();
-            PopUpCongratulazioni.showInterstitialAdOnNextExit = false;
-            SceneNavigator.Instance.LoadScene(SceneNavigator.MAIN_MENU);
+            Controller.Instance.ChiudiScena();
         }
 
         private void SaveMeRewarded(bool success, string adInfo)

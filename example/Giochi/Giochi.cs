@@ -66,6 +66,7 @@ namespace Host
             ("Sumo", "sumo", 2, Sumo),
             ("Traffico", "traffico", 2, Traffico),
             ("WhackAMole", "whackamole", 2, WhackAMole),
+            ("TapMatch", "tapmatch", 2, TapMatch),
         };
 
         private static List<Gioco> tutti;

@@ -147,6 +147,38 @@ namespace GoogleMobileAds.Api
         }
     }
 
+    public class Reward
+    {
+        public string Type;
+        public double Amount;
+    }
+
+    public class RewardedAd
+    {
+        // AdMob's error code 3: the request was valid but no ad was returned.
+        const int NoFillCode = 3;
+
+        RewardedAd() { }
+
+        // Never fills: the callback gets no ad and a "No fill" error on a later frame.
+        public static void Load(string adUnitId, AdRequest request, Action<RewardedAd, LoadAdError> adLoadCallback)
+        {
+            if (request == null) throw new ArgumentNullException(nameof(request));
+            new AsyncOperation(() => adLoadCallback?.Invoke(null, new LoadAdError(NoFillCode, "No fill.")));
+        }
+
+        public bool CanShowAd() => false;
+
+        // Only a loaded ad can be shown, and none ever loads: the reward never comes.
+        public void Show(Action<Reward> userRewardEarnedCallback)
+        {
+        }
+
+        public void Destroy()
+        {
+        }
+    }
+
     public class BannerView
     {
         // AdMob's error code 3: the request was valid but no ad was returned.

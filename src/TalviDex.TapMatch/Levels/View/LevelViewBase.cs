@@ -2,8 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using CalveNor.TalviDex.TapMatch.Levels.Model;
-using CalveNor.TalviDex.TapMatch.Shared.Logic;
-using CalveNor.TalviDex.UI.Shared.View;
+using System.Linq;
 using UnityEngine;
 
 namespace CalveNor.TalviDex.TapMatch.Levels.View
@@ -17,6 +16,9 @@ namespace CalveNor.TalviDex.TapMatch.Levels.View
    internal RectTransform contentChild { get; private set; }
    internal TileSetView tileSetView;
    private protected Transform prefabsChild;
+   // the stack (tray) of this view's level, and who hears of the level's end and triples
+   [SerializeField] internal LevelStackView gridView;
+   internal LevelViewHandler levelHandler;
 
    internal virtual void Awake()
    {
@@ -110,17 +112,14 @@ namespace CalveNor.TalviDex.TapMatch.Levels.View
    protected virtual TileView InitializeTileView(TileView tileView, Tile tile)
    {
      tileView.name = $"{tile.x}_{tile.y}";
-     tileView.logicTile = tile;
-     var tileViewRectTransform = tileView.GetComponent<RectTransform>();
-     tileViewRectTransform.sizeDelta = new Vector2((level.width - 1) * 115 + 140, (level.height - 1) * 115 + 140);
+     tileView.Initialize(this, tile);
      return tileView;
    }
 
    internal virtual void Initialize(Level level, bool calculatePositionsOffset, bool performTileViewUpdate)
    {
      var layer = level.layers[0];
-     var levelPosition = layer.position;
-     var layerIndex = Tile.CalculateLayerIndex(levelPosition);
+     var layerIndex = layer.index;
      layerOffset = layerIndex;
      this.level = level;
      contentChild = transform.Find("Content").GetComponent<RectTransform>();
@@ -133,7 +132,7 @@ namespace CalveNor.TalviDex.TapMatch.Levels.View
 
    protected virtual void CalculatePositionsOffset()
    {
-     var firstTile = level.layers[0].tiles[0];
+     var firstTile = level.layers[0].allTiles.First();
 
      var tileHalfSize = GameConfig.TILE_SIZE / 2;
      offset =
@@ -168,6 +167,56 @@ namespace CalveNor.TalviDex.TapMatch.Levels.View
 
    internal virtual void ClearLevel()
    {
+     DeleteAllTileViews();
+     gridView.Clear();
+   }
+
+   /// <summary>
+   /// Shows the level's tiles, then the taps on them play it
+   /// </summary>
+   internal void PlayLevel(Level level)
+   {
+     if (this.level != null)
+       ClearLevel();
+     Initialize(level, true, true);
+     for (var i = 0; i < level.layers.Count; i++)
+     {
+       // a tile view goes into its layer's, the layers above nearer to the camera
+       var layerTransform = new GameObject($"{i}").transform;
+       layerTransform.SetParent(contentChild, false);
+       layerTransform.localPosition = new Vector3(0, 0, -0.1f * i);
+     }
+     StartCoroutine(AddTileViewsCo(false));
+   }
+
+   // a tap on a tile: the level takes it if it can; a triple gone, the end of the level go to the handler
+   internal void TileTapped(TileView tileView)
+   {
+     if (level.finished)
+       return;
+     if (level.OnClick(tileView.tile) != null)
+       levelHandler.TilesSolved();
+     if (GameModel.multiplayer)
+     {
+       // in two, the left half of the board is Red's, the right half Blue's: each clearing his half tells the handler
+       if (!GameModel.Player1CompletedLevel && HalfCleared(true))
+       {
+         GameModel.Player1CompletedLevel = true;
+         StartCoroutine(levelHandler.NextLevelCo(null));
+       }
+       else if (!GameModel.Player2CompletedLevel && HalfCleared(false))
+       {
+         GameModel.Player2CompletedLevel = true;
+         StartCoroutine(levelHandler.NextLevelCo(null));
+       }
+     }
+     else if (level.finished && level.finishReason == Level.FinishReason.Success)
+       levelHandler.LevelCompleted(level);
+   }
+
+   private bool HalfCleared(bool left)
+   {
+     return !level.remainingTiles.Exists(tile => tile.position.x < level.width / 2f == left);
    }
  }
 }

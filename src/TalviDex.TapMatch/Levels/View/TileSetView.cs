@@ -28,8 +28,7 @@ namespace CalveNor.TalviDex.TapMatch.Levels.View
     internal TileView InstantiateTileView(int iconNumber, Transform parent)
     {
       StandardTileView standardTileViewPrefabView = standardTileViewsByIconNumber[iconNumber];
-      var tileView = Instantiate(standardTileViewPrefabView).GetComponent<TileView>();
-      tileView.transform.SetParent(parent);
+      var tileView = Instantiate(standardTileViewPrefabView, parent).GetComponent<TileView>();
       tileView.transform.localScale = new Vector3(1f, 1f, 1f);
       tileView.iconNumber = iconNumber;
       return tileView;

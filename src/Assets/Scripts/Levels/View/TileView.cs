@@ -1,9 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using CalveNor.TalviDex.TapMatch.Common;
-using CalveNor.TalviDex.TapMatch.Levels.Data.Definitions;
 using CalveNor.TalviDex.TapMatch.Levels.Model;
-using CalveNor.TalviDex.TapMatch.Levels.View.Exchanges;
 using UnityEngine;
 
 namespace CalveNor.TalviDex.TapMatch.Levels.View
@@ -11,6 +8,8 @@ namespace CalveNor.TalviDex.TapMatch.Levels.View
     internal abstract class TileView : MonoBehaviour
     {
         internal GameObject solveAnimation;
+        [SerializeField] internal int iconNumber;
+        [SerializeField] internal AudioClip getTileSound;
         internal Tile tile;
         private protected LevelViewBase levelView;
         internal Vector3 targetPosition { get; private set; }
@@ -35,57 +34,41 @@ namespace CalveNor.TalviDex.TapMatch.Levels.View
         internal void Start()
         {
             this.performUpdate = true;
-            AudioManager.instance.PlaySound(AudioManager.SoundId.LevelGetTile);
+            AudioManager.Instance.Play(getTileSound);
 
             PerformUpdateAfterStarted();
+        }
+
+        // the tile view follows its tile: in the stack at its slot, on the board at its place, gone with its triple
+        internal void Update()
+        {
+            if (performUpdate && levelView.performTileViewUpdate)
+                PerformUpdate();
         }
 
         protected virtual void PerformUpdate()
         {
             if (tile.pickedUp)
             {
-                var slot = tile.assignedSlot;
-                if (slot != null)
+                var slot = levelView.level.stack.tiles.IndexOf(tile);
+                if (slot >= 0)
                 {
-                    this.transform.SetParent(levelView.gridView.slotViews[slot.idx].transform);
-                    MoveToSlotPosition(new Vector3(0, -0.1f, 0));
-
-                    if (tile.assignedSlot == levelView.gridView.star)
-                    {
-                        if (destroyed)
-                            return;
-                        
-                        destroyed = true;
-                        levelView.levelModel.solvedTileCount = levelView.levelModel.totalTileCount;
-                    }
-
-                    performUpdate = false;
+                    this.transform.SetParent(levelView.gridView.itemHolderChild);
+                    MoveToSlotPosition(levelView.gridView.GetSlotPosition(slot + 1));
                 }
+            }
+            else if (tile.solved)
+            {
+                if (destroyed)
+                    return;
+
+                Destroy();
+                Destroy(gameObject);
+                return;
             }
             else if (!destroyed)
             {
-                var level = EventManager.instance.GetEvent<LevelUpdatedEvent>().eventData;
-                this.transform.SetParent(levelView.transform);
                 MoveToSlotPosition(targetPosition);
-                
-                if (tile.isClone == false)
-                    this.transform.localScale = this.transform.parent.localScale;
-                
-                float num;
-                var parent = transform.parent;
-                Vector3 aspectScale = parent.localScale;
-                if (level.tilesCanBeRemoved)
-                {
-                    Vector3 vz = this.targetPosition;
-                    Vector3 vec = transform.localPosition;
-                    num = aspectScale.x * vz.x * (0.08f - Mathf.Abs((vec.x - parent.localPosition.x) * -0.222942f) * 0.1f);
-                }
-                else
-                {
-                    num = aspectScale.x * 0.08f;
-                }
-
-                this.solveAnimation.transform.localScale = new Vector3(num, num, num);
             }
 
             if (wasFullyCovered == false)
@@ -112,9 +95,9 @@ namespace CalveNor.TalviDex.TapMatch.Levels.View
         {
             yield return new WaitForSeconds(1);
 
-            if (tile.won == false)
+            if (tile.solved == false)
             {
-                if (tile.UpstackableTileCount == 2)
+                if (!tile.IsAccessible())
                     wasFullyCovered = true;
             }
         }
@@ -126,33 +109,14 @@ namespace CalveNor.TalviDex.TapMatch.Levels.View
 
         internal virtual void UpdatePosition()
         {
-            var unassignedMatch = levelView.levelModel.GetMatch(Tile.State.Unassigned, tile.type);
-            var targetMatchSlotView = levelView.gridView.matchViewByMatch[unassignedMatch].targetMatchSlotView;
-            LeanTween.move(this.gameObject, targetMatchSlotView.slotGO.transform.position, 1.2f)
-                .setOnComplete(() => {
-                this.tile.solved = true;
-            });
+            var slot = levelView.level.stack.tiles.IndexOf(tile);
+            var slotPosition = levelView.gridView.itemHolderChild.TransformPoint(levelView.gridView.GetSlotPosition(slot + 1));
+            movingToSlotPositionLTDescr = LeanTween.move(this.gameObject, slotPosition, 1.2f);
         }
 
         internal virtual void CalculateTargetPosition()
         {
-            float num;
-            var tile = this.tile;
-            
-            var level = EventManager.instance.GetEvent<LevelUpdatedEvent>().eventData;
-            
-            Vector3 targetPosition = - level.gridSizeVec3 * 0.5f + tile.coordinates;
-
-            this.targetPosition = new Vector3(targetPosition.x, - targetPosition.y, 0f);
-            var cameraOrthographicSize = levelView.cameraOrthographicSize;
-            num = (cameraOrthographicSize * 2f) / level.gridHeight;
-            float aspectRatio = levelView.aspectRatio;
-            if (level.gridWidth < 10)
-                num *= aspectRatio / (5f / 3f);
-
-            Vector3 itemScale = new Vector3(num * 0.5f, num * 0.5f);
-            this.transform.localPosition = new Vector3(0f, 0f, 0f);
-            this.transform.localScale = new Vector3(itemScale.x, itemScale.y, 1f);
+            targetPosition = levelView.CalculateTileViewPosition(tile.x, tile.y, tile.layerIndex);
         }
 
         internal virtual void Initialize(LevelViewBase levelView, Tile tile)
@@ -205,7 +169,7 @@ namespace CalveNor.TalviDex.TapMatch.Levels.View
         {
             if (started == false && Application.isPlaying)
             {
-                EventManager.instance.RemoveEvents<TileView>();
+                LeanTween.cancel(gameObject);
             }
         }
 
@@ -213,7 +177,7 @@ namespace CalveNor.TalviDex.TapMatch.Levels.View
         {
             if (Application.isPlaying)
             {
-                EventManager.instance.RemoveEvents<TileView>();
+                LeanTween.cancel(gameObject);
             }
         }
 
@@ -229,7 +193,19 @@ namespace CalveNor.TalviDex.TapMatch.Levels.View
 
         internal void SetAnimationClipState(int state)
         {
-            animator.SetInteger(ConstAnimator.ClipStateParam, state);
+            animator.SetInteger("ClipState", state);
+        }
+
+        // hidden until it comes in
+        internal void ShowPrefabsChild(bool visible)
+        {
+            gameObject.SetActive(visible);
+        }
+
+        // a tap on the tile (the topmost under the finger)
+        internal void OnMouseUpAsButton()
+        {
+            levelView.TileTapped(this);
         }
 
         internal void MoveToSlotPosition(Vector3 slotPosition)
@@ -241,7 +217,7 @@ namespace CalveNor.TalviDex.TapMatch.Levels.View
 
         public override string ToString()
         {
-            return $"({tile.coordinates.x}, {tile.coordinates.y})";
+            return $"({tile.x}, {tile.y})";
         }
     }
 }

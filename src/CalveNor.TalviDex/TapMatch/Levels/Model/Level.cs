@@ -1,22 +1,7 @@
 using System;
 using System.Collections.Generic;
-using CalveNor.Audio;
-using CalveNor.HomeScene.Models;
-using CalveNor.Statistic;
-using CalveNor.Statistic.StatisticData;
-using CalveNor.TalviDex.TapMatch.Ads;
-using CalveNor.TalviDex.TapMatch.Board;
-using CalveNor.TalviDex.TapMatch.Core;
-using CalveNor.TalviDex.TapMatch.Events;
-using CalveNor.TalviDex.TapMatch.GameBooster;
-using CalveNor.TalviDex.TapMatch.Levels.Controller;
-using CalveNor.TalviDex.TapMatch.Levels.Model.Factories;
+using System.Linq;
 using CalveNor.TalviDex.TapMatch.Levels.Model.Jsons;
-using CalveNor.TalviDex.TapMatch.Levels.Model.Results;
-using CalveNor.TalviDex.TapMatch.Levels.ViewModel;
-using CalveNor.TalviDex.TapMatch.TileSkins.TempTileDisplayType2;
-using CalveNor.TalviDex.TapMatch.Tutorial;
-using UnityEngine;
 
 namespace CalveNor.TalviDex.TapMatch.Levels.Model
 {
@@ -25,6 +10,11 @@ namespace CalveNor.TalviDex.TapMatch.Levels.Model
     internal const int ICON_NUMBERS_COUNT = 20;
 
     internal static event Action<Level> OnFinished;
+
+    // the level being played
+    internal static Level current { get; private set; }
+
+    internal bool isTutorial => Enum.IsDefined(typeof(TutorialLevel), number + 1);
 
     internal const int WIDTH = 9;
 
@@ -38,12 +28,12 @@ namespace CalveNor.TalviDex.TapMatch.Levels.Model
 
     internal int number
     {
-      get => 0;
+      get => LevelLoader.GetLevelNumber(path);
     }
 
     internal int initialRemainingTilesCount { get; private set; }
 
-    internal LevelProgress levelProgress => null;
+    internal LevelProgress levelProgress => LevelProgress.FindOrInitializeByLevelNumber(number);
 
     internal LevelStack stack { get; private set; }
 
@@ -51,13 +41,26 @@ namespace CalveNor.TalviDex.TapMatch.Levels.Model
 
     internal List<Tile> remainingTiles { get; private set; }
 
-    internal List<Layer> layers { get; private set; }
+    internal List<Layer> layers { get; private set; } = new List<Layer>();
 
     internal HashSet<Tile> allTiles { get; private set; }
 
     internal int overallHeight { get; private set; }
 
     internal string trackingName => null;
+
+    // the cells that the tiles cover, across and down
+    internal int width => allTiles.Max(tile => tile.x) + TILE_SIZE;
+
+    internal int height => overallHeight;
+
+    // how far each layer is drawn shifted from the one below, in cells (0: not shifted, the cells overlap)
+    internal float verticalPerspective;
+
+    internal List<Tile> GetFlatTiles()
+    {
+      return new List<Tile>(remainingTiles);
+    }
 
     internal bool finished { get; private set; }
 
@@ -81,52 +84,130 @@ namespace CalveNor.TalviDex.TapMatch.Levels.Model
 
     internal void Destroy()
     {
+      stack?.tiles.Clear();
+      layers.Clear();
+      allTiles?.Clear();
     }
 
     internal void TriggerFinished(FinishReason finishReason)
     {
+      finished = true;
+      this.finishReason = finishReason;
+      levelProgress.LevelFinished(this);
+      OnFinished?.Invoke(this);
     }
 
     internal void CheckFinished()
     {
+      if (finished) return;
+      if (remainingTiles.Count == 0 && stack.tiles.Count == 0) TriggerFinished(FinishReason.Success);
+      else if (stack.isFull) TriggerFinished(FinishReason.StackIsFull);
     }
 
     internal void Initialize()
     {
+      state = State.Initializing;
+      stack = new LevelStack();
+      ComputeProperties();
+      levelInitializer.Initialize(this);
+      initialTriplesCount = allTiles.Count / 3;
+      state = State.Running;
+      current = this;
     }
 
     internal void ComputeProperties()
     {
+      allTiles = new HashSet<Tile>(layers.SelectMany(layer => layer.allTiles));
+      remainingTiles = allTiles.Where(tile => !tile.pickedUp && !tile.solved).ToList();
+      initialRemainingTilesCount = remainingTiles.Count;
+      overallHeight = allTiles.Max(tile => tile.y) + TILE_SIZE;
+      ComputeAccessibleAndRemovedTiles();
     }
 
     internal Layer GetFirstEmptyLayer()
     {
-      return null;
+      return layers.FirstOrDefault(layer => layer.allTiles.Count == 0);
     }
 
     internal void Reset()
     {
+      foreach (var tile in allTiles)
+      {
+        if (tile.pickedUp || tile.solved) tile.layer.AddTileToMatrix(tile);
+        tile.pickedUp = tile.solved = false;
+      }
+      stack.tiles.Clear();
+      finished = false;
+      continuedCount = 0;
+      ComputeProperties();
     }
 
     internal void Validate(bool force = false)
     {
+      foreach (var layer in layers) layer.Validate();
     }
 
     private void ComputeAccessibleAndRemovedTiles()
     {
+      remainingTiles.RemoveAll(tile => tile.pickedUp || tile.solved);
+      accessibleTiles = remainingTiles.Where(tile => tile.IsAccessible()).ToList();
     }
 
     internal void ReplaceTile(Tile oldTile, Tile newTile, bool triggerEvent)
     {
+      newTile.layer = oldTile.layer;
+      newTile.x = oldTile.x;
+      newTile.y = oldTile.y;
+      newTile.iconNumber = oldTile.iconNumber;
+      oldTile.layer.RemoveTileFromFineMatrix(oldTile);
+      oldTile.layer.AddTileToMatrix(newTile);
+      allTiles.Remove(oldTile);
+      allTiles.Add(newTile);
+      remainingTiles[remainingTiles.IndexOf(oldTile)] = newTile;
+      ComputeAccessibleAndRemovedTiles();
     }
 
     internal Tile GetTileAtPosition(int x, int y)
     {
+      for (var i = layers.Count - 1; i >= 0; i--)
+      {
+        var tile = layers[i].GetTileAtPosition(x, y);
+        if (tile != null) return tile;
+      }
       return null;
     }
 
+    /// <summary>
+    /// A tap on an accessible tile sends it to the stack; returns the triple that leaves the stack, or null
+    /// </summary>
+    internal List<Tile> OnClick(Tile tile)
+    {
+      if (finished || state != State.Running || !accessibleTiles.Contains(tile)) return null;
+      tile.layer.RemoveTileFromFineMatrix(tile);
+      tile.pickedUp = true;
+      var triple = stack.Add(tile);
+      if (triple != null) foreach (var solvedTile in triple) { solvedTile.pickedUp = false; solvedTile.solved = true; }
+      ComputeAccessibleAndRemovedTiles();
+      CheckFinished();
+      return triple;
+    }
+
+    /// <summary>
+    /// Another chance after a full stack: its last three tiles go back to their places on the board
+    /// </summary>
     internal void Continue()
     {
+      continuedCount++;
+      var back = stack.tiles.Skip(Math.Max(0, stack.tiles.Count - 3)).ToList();
+      foreach (var tile in back)
+      {
+        stack.tiles.Remove(tile);
+        tile.pickedUp = false;
+        tile.layer.AddTileToMatrix(tile);
+        remainingTiles.Add(tile);
+      }
+      finished = false;
+      ComputeAccessibleAndRemovedTiles();
     }
 
     internal enum State

@@ -15,6 +15,8 @@ namespace CalveNor.TalviDex.TapMatch.Levels.Model
 
     internal string path;
 
+    internal Difficulty difficulty;
+
     public override string ToString()
     {
       return null;

@@ -21,8 +21,10 @@ namespace CalveNor.TalviDex.TapMatch.Shared.Model.Powers
         internal int amount { get { return defaultAmount + increasedCount - usedCount; } }
         internal string shortType { get { return GetType().Name; } }
         internal int unlockLevelNumber { get { return int.MaxValue; } }
-        internal bool locked { get { return Main.levelNumber < unlockLevelNumber; } }
+        internal bool locked { get { return GameModel.LevelNumber < unlockLevelNumber; } }
         private protected override string storageName { get { return USED_COUNT_PREF + shortType; } }
+
+        private protected virtual int defaultAmount { get { return INITIAL_AMOUNT; } }
 
         private static Dictionary<Type, Power> powersByType;
         private static Dictionary<string, Power> powersByShortType;
@@ -57,12 +59,17 @@ namespace CalveNor.TalviDex.TapMatch.Shared.Model.Powers
             OnSavedAny?.Invoke(this);
         }
 
+        private protected int LoadInt(string prefix)
+        {
+            return PlayerPrefs.GetInt(prefix + shortType, 0);
+        }
+
         internal bool Purchase()
         {
             if (EconomyService.SpendCoins(coinsPrice))
             {
-                Level.current.powers.Change(defaultAmount + purchaseAmount);
-                Program.adpieService.TrackSpend("Power", AnalyticsService.ItemType.Boost, GetType().Name, coinsPrice, "Coins");
+                Increase(purchaseAmount);
+                AnalyticsService.Instance.TrackSpend("Power", AnalyticsService.ItemType.Boost, GetType().Name, coinsPrice, "Coins");
                 return true;
             }
 
@@ -71,7 +78,7 @@ namespace CalveNor.TalviDex.TapMatch.Shared.Model.Powers
 
         internal void VideoWatched()
         {
-            Level.current.powers.Change(defaultAmount + videoAmount);
+            Increase(videoAmount);
         }
 
         internal void Use(bool free)
@@ -80,7 +87,7 @@ namespace CalveNor.TalviDex.TapMatch.Shared.Model.Powers
 
             if (free)
             {
-                Program.adpieService.TrackSpend("Power", AnalyticsService.ItemType.Boost, GetType().Name, 0, "Free");
+                AnalyticsService.Instance.TrackSpend("Power", AnalyticsService.ItemType.Boost, GetType().Name, 0, "Free");
             }
         }
 

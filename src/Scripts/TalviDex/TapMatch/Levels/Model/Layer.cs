@@ -14,6 +14,13 @@ namespace CalveNor.TalviDex.TapMatch.Levels.Model
         internal HashSet<Tile> allTiles { get; private set; }    // optimized version of the matrix to iterate over all the tiles
         
         internal bool valid { get; set; }
+
+        internal Layer(Level level, int index) {
+            this.level = level;
+            this.index = index;
+            matrix = new List<List<Tile>>();
+            allTiles = new HashSet<Tile>();
+        }
         
         #region Public methods
         internal void InvalidateLayerAndPreviousLayers() {

@@ -22,6 +22,12 @@ namespace CalveNor.Shared.Views
             DontDestroyOnLoad(gameObject);
         }
 
+        // a component of the child at that path
+        private protected TC LoadComponent<TC>(string path) where TC : Component
+        {
+            return transform.Find(path).GetComponent<TC>();
+        }
+
         internal virtual void OnDestroy()
         {
             instance = null;

@@ -8,8 +8,8 @@ namespace CalveNor.TalviDex.TapMatch.Levels.View
     {
         void HapticFeedback();
 
-        void OnLevelFinished(Level level);
+        void LevelCompleted(Level level);
         void TilesSolved();
-        IEnumerator UsePowerCo(PowerView powerView);
+        IEnumerator NextLevelCo(PowerView powerView);
     }
 }

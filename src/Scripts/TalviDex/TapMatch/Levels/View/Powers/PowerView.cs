@@ -26,7 +26,7 @@ namespace CalveNor.TalviDex.TapMatch.Levels.View.Powers
         
         private static Dictionary<string, PowerView> powerViewsByShortType;
         
-        private bool available => power.value > 0;
+        private bool available => power.amount > 0;
         
         private bool forceLocked;
         
@@ -72,20 +72,19 @@ namespace CalveNor.TalviDex.TapMatch.Levels.View.Powers
         internal void Start()
         {
             var shortType = GetType().Name.Replace(nameof(PowerView), string.Empty);
-            var player = GameServices.claimManager.player;
-            power = player.powerCache[shortType];
+            power = Power.FindByShortType(shortType);
             if (power == null)
             {
                 throw new Exception($"Power {shortType} doesn't exist");
             }
 
             powerViewsByShortType[shortType] = this;
-            ShowValue(power.value);
+            ShowValue(power.amount);
         }
 
         internal void Update()
         {
-            showAdd = GameServices.adMobManager.IsRewardedReady();
+            showAdd = CalveNor.Shared.Ads.AdsManager.instance.IsRewardedAdReady(power.shortType);
             if (showAdd == rewardedAdReady) return;
 
             rewardedAdReady = showAdd;
@@ -124,8 +123,7 @@ namespace CalveNor.TalviDex.TapMatch.Levels.View.Powers
         private void RealtimeUpdate()
         {
             int secondsLeft;
-            var player = GameServices.claimManager.player;
-            var isPowerLocked = player.IsPowerLocked(power, out secondsLeft);
+            var isPowerLocked = power.locked;
 
             lockedChild.gameObject.SetActive(isPowerLocked);
             var addMode = isPowerLocked || !available;
@@ -144,7 +142,7 @@ namespace CalveNor.TalviDex.TapMatch.Levels.View.Powers
         {
             if (!PerformAction())
             {
-                var gameManager = GameObject.FindObjectOfType<GameManager>();
+                var gameManager = GameObject.FindObjectOfType<TapMatchController>();
                 if (gameManager == null)
                 {
                     return;
@@ -169,7 +167,7 @@ namespace CalveNor.TalviDex.TapMatch.Levels.View.Powers
 
             yield return new WaitForSeconds(1f);
 
-            ShowValue(power.value);
+            ShowValue(power.amount);
         }
     }
 }

@@ -28,6 +28,26 @@ namespace CalveNor.TalviDex.TapMatch.Levels.Model
 
         #region [Methods]
 
+        /// <summary>
+        /// The level configs of the levels index ("Levels"): each level's chapter, position and file
+        /// </summary>
+        internal LevelConfigs(LevelsJson levelsJson)
+        {
+            levelConfigsByChapter = new Dictionary<Chapter, List<LevelConfig>>();
+            levelConfigsByPath = new Dictionary<string, LevelConfig>();
+            levelNumbersByPath = new Dictionary<string, int>();
+
+            foreach (var levelJson in levelsJson.levels)
+            {
+                var chapter = Enum.Parse<Chapter>(levelJson.chapter);
+                var levelConfig = new LevelConfig { chapterNumber = (int) chapter, position = levelJson.position, path = levelJson.path };
+
+                GetLevelConfigsByChapter(chapter).Add(levelConfig);
+                levelConfigsByPath[levelJson.path] = levelConfig;
+                levelNumbersByPath[levelJson.path] = (int) chapter;
+            }
+        }
+
         internal int GetChapterNumber(string path)
         {
             return levelNumbersByPath[path];
@@ -45,8 +65,8 @@ namespace CalveNor.TalviDex.TapMatch.Levels.Model
             var chapterNumber = GetChapterNumber(path);
             var levelConfig = GetLevelConfig(path);
 
-            Validation.Instance.LongLevel(chapterNumber, levelConfig.Position);
-            return string.Format("{0}-{1}", chapterNumber, levelConfig.Position);
+            Validation.Instance.LongLevel(chapterNumber, levelConfig.position);
+            return string.Format("{0}-{1}", chapterNumber, levelConfig.position);
         }
 
         internal int GetLevelNumber(string path)
@@ -61,7 +81,7 @@ namespace CalveNor.TalviDex.TapMatch.Levels.Model
         {
             InitializeLinearLevelConfigs();
 
-            return linearLevelConfigs[levelNumber].Path;
+            return linearLevelConfigs[levelNumber].path;
         }
 
         private void Validate()
@@ -70,13 +90,13 @@ namespace CalveNor.TalviDex.TapMatch.Levels.Model
                 in levelConfigsByPath.Values)
             {
                 var chapterNumber
-                    = GetChapterNumber(levelConfig.Path);
+                    = GetChapterNumber(levelConfig.path);
 
                 Validation.Instance.LongLevelWithoutPath(
                     chapterNumber
-                    , levelConfig.Position
-                    , $"The level config from the json is incorrect. The chapter {chapterNumber} and the position {levelConfig.Position} doesn't exist.");
-                Validation.Instance.LongLevel(chapterNumber, levelConfig.Position);
+                    , levelConfig.position
+                    , $"The level config from the json is incorrect. The chapter {chapterNumber} and the position {levelConfig.position} doesn't exist.");
+                Validation.Instance.LongLevel(chapterNumber, levelConfig.position);
             }
         }
 
@@ -153,16 +173,16 @@ namespace CalveNor.TalviDex.TapMatch.Levels.Model
             var chapter = (Chapter) chapterNumber;
             var levelConfigs = GetLevelConfigsByChapter(chapter);
 
-            var index = levelConfigs.FindIndex(x => x.Position == position);
+            var index = levelConfigs.FindIndex(x => x.position == position);
 
             if (index != -1)
                 return levelConfigs[index];
 
             var levelConfig = new LevelConfig
             {
-                Chapter = chapter
-              , Difficulty = Difficulty.Long
-              , Position = position
+                chapterNumber = (int) chapter
+              , difficulty = Difficulty.Long
+              , position = position
             };
 
             levelConfigs.Add(
@@ -215,7 +235,7 @@ namespace CalveNor.TalviDex.TapMatch.Levels.Model
             var chapter = (Chapter) chapterNumber;
             var levelConfigs = GetLevelConfigsByChapter(chapter);
 
-            var levelConfig = levelConfigs.Find(x => x.Position == position);
+            var levelConfig = levelConfigs.Find(x => x.position == position);
 
             if (levelConfig != null)
             {
@@ -223,7 +243,7 @@ namespace CalveNor.TalviDex.TapMatch.Levels.Model
                 {
                     if (!levelConfigsByPath.TryGetValue(p,
                             out var currentLevelConfig) || currentLevelConfig
-                        .Position !=
+                        .position !=
                         position)
                         continue;
 
@@ -239,9 +259,9 @@ namespace CalveNor.TalviDex.TapMatch.Levels.Model
             {
                 levelConfig = new LevelConfig
                 {
-                    Chapter = chapter
-                  , Difficulty = Difficulty.Long
-                  , Position = position
+                    chapterNumber = (int) chapter
+                  , difficulty = Difficulty.Long
+                  , position = position
                     ,
                 };
 
@@ -262,20 +282,20 @@ namespace CalveNor.TalviDex.TapMatch.Levels.Model
             var chapter = (Chapter) chapterNumber;
             var levelConfigs = GetLevelConfigsByChapter(chapter);
 
-            var index = levelConfigs.FindIndex(x => x.Position == position);
+            var index = levelConfigs.FindIndex(x => x.position == position);
 
             if (index != -1)
             {
                 var levelConfig = levelConfigs[index];
 
-                levelConfig.Position += 1;
+                levelConfig.position += 1;
             }
 
             var newLevelConfig = new LevelConfig
             {
-                Chapter = chapter
-              , Difficulty = Difficulty.Long
-              , Position = position
+                chapterNumber = (int) chapter
+              , difficulty = Difficulty.Long
+              , position = position
             };
 
             levelConfigsByPath[path] = newLevelConfig;
@@ -316,7 +336,7 @@ namespace CalveNor.TalviDex.TapMatch.Levels.Model
 
                 position
                     = previousSortedLevelConfigs[previousSortedLevelConfigs.Count - 1]
-                        .Position;
+                        .position;
             }
 
             var improvedLevelConfigsByPath = Sorting.SortLevelConfigsByPath(
@@ -324,7 +344,7 @@ namespace CalveNor.TalviDex.TapMatch.Levels.Model
               , x => x.Value);
 
             foreach (var levelConfig in sortedLevelConfigs)
-                levelConfig.Position = ++position;
+                levelConfig.position = ++position;
 
             levelConfigsByChapter[chapter] = sortedLevelConfigs;
             levelConfigsByPath = improvedLevelConfigsByPath;
@@ -346,12 +366,12 @@ namespace CalveNor.TalviDex.TapMatch.Levels.Model
         {
             var levelsJson = new LevelsJson
             {
-                LevelConfigsJson = levelConfigsByPath.Select(x => new LevelConfigJson
+                levels = levelConfigsByPath.Select(x => new LevelsLevelJson
                 {
-                    Path = x.Key
-                  , Chapter = (int)x.Value.Chapter
-                  , Position = x.Value.Position
-                }).ToList()
+                    path = x.Key
+                  , chapter = ((Chapter)x.Value.chapterNumber).ToString()
+                  , position = x.Value.position
+                }).ToArray()
             };
 
             return levelsJson;
