@@ -8,7 +8,7 @@ namespace Host
 {
     /// <summary>
     /// I passi di un giocatore: solo input del dispositivo, su oggetti trovati per nome.
-    ///   tap NOME | press NOME | release | hold NOME SECONDI | drag NOME NOME2 | key TASTO | wait SECONDI
+    ///   tap NOME | press NOME | release | hold NOME SECONDI | drag NOME NOME2 | key TASTO | wait SECONDI | type CAMPO TESTO
     /// Su un oggetto del mondo il dito va al suo punto sullo schermo; su un oggetto UI l'EventSystem riceve gli eventi del puntatore.
     /// </summary>
     public static class Passi
@@ -39,6 +39,7 @@ namespace Host
                         Frames.Step();
                         break;
                     case "wait": Frames.Run(Numero(passi[++i])); break;
+                    case "type": Scrivi(Trova(passi[++i]), passi[++i]); break;
                     default: throw new ArgumentException("Passo sconosciuto: " + passo);
                 }
             }
@@ -49,6 +50,16 @@ namespace Host
             Premi(oggetto);
             Frames.Step();
             Rilascia();
+        }
+
+        /// <summary>
+        /// Tocca il campo di testo e ci scrive con la tastiera del telefono
+        /// </summary>
+        public static void Scrivi(GameObject campo, string testo)
+        {
+            Tap(campo);
+            campo.GetComponent<TMPro.TMP_InputField>().text = testo;
+            Frames.Step();
         }
 
         public static void Premi(GameObject oggetto)

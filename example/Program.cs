@@ -19,6 +19,8 @@ namespace Host
     ///   dotnet run --project example -- GIOCO [2p | cpu DIFFICOLTA] [passi...]   poi gioca (vedi Passi)
     ///   dotnet run --project example -- menu [passi...]                          poi i passi nel menu, i valori delle opzioni, i dati salvati
     ///                                                                            e le notifiche programmate
+    ///   dotnet run --project example -- menu server [passi...]                   lo stesso con i server dello studio su questa macchina
+    ///                                                                            (suggerimenti, video tutorial); poi cosa hanno ricevuto
     ///   dotnet run --project example -- premium GIOCO [passi...]                 il gioco è premium: i passi nel menu, se resta bloccato
     ///   dotnet run --project example -- scadute VERSIONI [passi...]              il remote config nomina le versioni scadute: i passi, se
     ///                                                                          l'aggiornamento è richiesto e quale store si è aperto
@@ -36,6 +38,7 @@ namespace Host
             if (args.Length == 0) return 0;
             if (args[0] == "menu")
             {
+                using var server = Condividi.AvviaServer(ref args);
                 Passi.Esegui(args[1..]);
                 Frames.Run(1f);
                 Console.WriteLine(Opzioni());
@@ -43,6 +46,7 @@ namespace Host
                 Console.WriteLine(Valutazione());
                 Console.WriteLine(Notifiche());
                 Console.WriteLine(Pubblicita());
+                Console.WriteLine(Condividi.Stato(server));
                 return 0;
             }
             if (args[0] == "Torneo")

@@ -223,6 +223,9 @@ namespace Host
                 Imposta(contenitore, "gameButtons", contenitore.GetComponentsInChildren<BottoneGioco>(true));
             abTest.gamesOrder = string.Concat(Giochi.Tutti.Select(g => g.parole.titolo + ","));
 
+            // Condivisione, link, store, suggerimenti, video tutorial
+            CostruisciCondividi(controller, menu, ui.transform);
+
             // Il torneo, aperto dal suo bottone nel menu
             CostruisciTorneo(canvasScrollView.transform);
         }

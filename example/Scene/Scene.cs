@@ -42,6 +42,7 @@ namespace Host
             Imposta(loaderView, "loaderCover", copertura);
             Imposta(loaderView, "loaderCoverCanvasGroup", copertura.GetComponent<CanvasGroup>());
             Imposta(loaderView, "fadeDuration", 0.3f);
+            CostruisciWebView(loaderView);
 
             Oggetto("PrimissimaScena", null, typeof(PrimissimaScena));
 

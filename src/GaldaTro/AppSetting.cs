@@ -94,6 +94,7 @@ public static class AppSetting
             public ImpostazioniAudio Audio = new ImpostazioniAudio();
             public ImpostazioniAcquisti Purchases = new ImpostazioniAcquisti();
             public ImpostazioniVoti Rating = new ImpostazioniVoti();
+            public ImpostazioniSuggerimenti Suggestions = new ImpostazioniSuggerimenti();
 
             /// <summary>
             /// Il numero di tracking del livello: il primo livello giocato è 1, il successivo nuovo 2 e così via
@@ -151,6 +152,15 @@ public static class AppSetting
         {
             /// <summary>
             /// L'indirizzo del server che raccoglie i voti dati all'app (RatingManager.SendRate)
+            /// </summary>
+            public SettingValue<string> Server = new SettingValue<string>();
+        }
+
+        [Serializable]
+        public class ImpostazioniSuggerimenti
+        {
+            /// <summary>
+            /// L'indirizzo del server che raccoglie i suggerimenti scritti dai giocatori (Manager.CreaInput)
             /// </summary>
             public SettingValue<string> Server = new SettingValue<string>();
         }

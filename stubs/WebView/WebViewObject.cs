@@ -43,6 +43,9 @@ public class WebViewObject : MonoBehaviour
     // Keeps the address; nothing is fetched, so no load callback comes.
     public void LoadURL(string url) => this.url = url;
 
+    /// <summary>The address last loaded (the host reads it: nothing is shown).</summary>
+    public string Url => url;
+
     public void Close()
     {
         visibility = false;

@@ -24,13 +24,13 @@ public class MenuSuggestion : MenuInterfaccia
 		if (inputField.text == null || inputField.text == "")
 		{
 			AudioManager.Instance.InterfaceSound(Suoni.Locked);
-			inputField.placeholder.GetComponent<StringaTradotta>().SetText(stringaRingraziamento.gameObject.name, true);
-			bottoneInvia.Lock(true);
+			inputField.placeholder.GetComponent<Traduzione_UI>().ForceSet(stringaRingraziamento, true);
+			bottoneInvia.Disattiva();
 		}
 		else
 		{
 			AudioManager.Instance.InterfaceSound(Suoni.Unlock);
-			bottoneInvia.Lock(false);
+			bottoneInvia.Attiva();
 		}
 	}
 

@@ -31,7 +31,7 @@ public class ControllerMenu : Singleton<ControllerMenu>
     public MenuInterfaccia menuSelettoreDifficolta;
     public MenuInterfaccia menuSuggerimenti;
     public MenuToast menuToast;
-    public MenuInterfaccia menuTutorialVideo;
+    public MenuTutorialVideo menuTutorialVideo;
 
     [Header("HeaderAttribute")] public AudioClip suonoAbbaio;
     public GameObject intercettatore;
@@ -164,6 +164,7 @@ public class ControllerMenu : Singleton<ControllerMenu>
     public void OpenMenuTutorialVideo()
     {
         menuTutorialVideo.Apri();
+        menuTutorialVideo.Initialize(Controller.Instance.giocoSelezionato);
         ImpostaMenuAperto(menuTutorialVideo);
     }
 
