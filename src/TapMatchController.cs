@@ -134,6 +134,7 @@ namespace CalveNor.TalviDex.TapMatch
 
         public void HapticFeedback()
         {
+            Handheld.Vibrate();
         }
 
         // the level counts as completed in its mode; alone, each level is a point

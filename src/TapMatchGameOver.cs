@@ -49,6 +49,7 @@ namespace CalveNor.TalviDex.TapMatch {
 
         private void Continue()
         {
+            Close();
             GameModel.FinishedRoundOffline = false;
             GameModel.RevivingLevel = true;
             TapMatchController.instance.Inizializza();

@@ -128,6 +128,26 @@ namespace Tests
             }
         }
 
+        [Fact]
+        public void IlRimescolamentoCambiaIPostiDelleIconeSulTabelloneELasciaIlLivelloRisolvibile()
+        {
+            Random.InitState(3);
+            var livello = Carica(2);
+            var tessere = livello.allTiles.ToList();
+            foreach (var tessera in livello.accessibleTiles.Take(2).ToList()) livello.OnClick(tessera);
+            var prima = livello.remainingTiles.Select(t => t.iconNumber).OrderBy(n => n).ToList();
+            var vassoio = livello.stack.tiles.Select(t => t.iconNumber).ToList();
+            var icone = tessere.ToDictionary(t => t, t => t.iconNumber);
+
+            livello.levelInitializer.Reshuffle();
+
+            Assert.Contains(livello.remainingTiles, t => t.iconNumber != icone[t]);
+            Assert.Equal(prima, livello.remainingTiles.Select(t => t.iconNumber).OrderBy(n => n));
+            Assert.Equal(vassoio, livello.stack.tiles.Select(t => t.iconNumber));
+            var presi = tessere.Select((t, i) => t.pickedUp ? 1L << i : 0).Sum();
+            Assert.True(Risolvi(tessere, presi, new HashSet<long>(), livello.stack.maxSize));
+        }
+
         // una sequenza di tocchi che svuota il tabellone senza riempire il vassoio (le tessere prese sono i bit di presi)
         private static bool Risolvi(List<Tile> tessere, long presi, HashSet<long> visti, int posti)
         {

@@ -5,9 +5,9 @@ namespace CalveNor.TalviDex.TapMatch.Levels.Model
 {
   internal class LevelConfig
   {
-    internal string trackingId => null;
+    internal string trackingId => $"{chapterNumber}-{position}";
 
-    internal bool isEmpty => false;
+    internal bool isEmpty => string.IsNullOrEmpty(path);
 
     internal int chapterNumber;
 
@@ -19,7 +19,7 @@ namespace CalveNor.TalviDex.TapMatch.Levels.Model
 
     public override string ToString()
     {
-      return null;
+      return $"{trackingId} {path}";
     }
   }
 }
