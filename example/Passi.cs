@@ -9,6 +9,7 @@ namespace Host
     /// <summary>
     /// I passi di un giocatore: solo input del dispositivo, su oggetti trovati per nome.
     ///   tap NOME | press NOME | release | hold NOME SECONDI | drag NOME NOME2 | key TASTO | wait SECONDI | type CAMPO TESTO
+    ///   | background SECONDI (l'app va in background e torna)
     /// Su un oggetto del mondo il dito va al suo punto sullo schermo; su un oggetto UI l'EventSystem riceve gli eventi del puntatore.
     /// </summary>
     public static class Passi
@@ -40,6 +41,12 @@ namespace Host
                         break;
                     case "wait": Frames.Run(Numero(passi[++i])); break;
                     case "type": Scrivi(Trova(passi[++i]), passi[++i]); break;
+                    case "background":
+                        Frames.Pause(true);
+                        Frames.Run(Numero(passi[++i]));
+                        Frames.Pause(false);
+                        Frames.Step();
+                        break;
                     default: throw new ArgumentException("Passo sconosciuto: " + passo);
                 }
             }

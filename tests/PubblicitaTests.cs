@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using CalveNor.TalviDex.Menus;
 using Host;
 using UnityEngine;
@@ -10,7 +11,8 @@ namespace Tests
 {
     /// <summary>
     /// La pubblicità tra una partita e l'altra: l'interstitial si chiede al suo intervallo, la rete non lo riempie e al
-    /// suo posto c'è la pubblicità della casa con il conto alla rovescia; poi l'app va avanti
+    /// suo posto c'è la pubblicità della casa con il conto alla rovescia; al ritorno nell'app l'app open ad e il banner;
+    /// nessuna pubblicità si riempie e l'app va avanti
     /// </summary>
     public class PubblicitaTests : Mondo, IDisposable
     {
@@ -26,6 +28,7 @@ namespace Tests
         void IDisposable.Dispose()
         {
             Application.logMessageReceived -= Registra;
+            typeof(CalveNor.Shared.Ads.AdMob.AppOpenAdManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             UnityPurchasingTestHooks.ClearOwned();
             Dispose();
         }
@@ -66,6 +69,29 @@ namespace Tests
             Assert.Contains("[TemHouse] impression promozione", log);
             Programma.ScegliGioco("Astronavi", null);
             Assert.Equal("Astronavi", Controller.Instance.giocoSelezionato.parole.titolo);
+        }
+
+        [Fact]
+        public void AlRitornoNellAppLAppOpenNonCaricatoEIlBannerFallitoLascianoAndareAvanti()
+        {
+            UnityEngine.SceneManagement.SceneManager.LoadScene(Scene.Loader);
+            Frames.RunUntil(() => GameObject.Find("Popup") != null, 30f);
+            Frames.Run(1f);
+            Assert.Contains("Error: AppOpen failed to load an ad with error : Code: 3, Message: No fill.", log);
+
+            // Nel menu d'avvio (il consenso) il banner non si chiede
+            Passi.Esegui(new[] { "background", "2" });
+            Frames.Run(0.5f);
+            Assert.Contains("Unpausing the game", log);
+            Assert.DoesNotContain(log, riga => riga.StartsWith("[ADS] banner"));
+
+            Passi.Tap(Passi.Trova("Play"));
+            Frames.RunUntil(() => ControllerMenu.Instance.interazioneAttiva && !ControllerMenu.Instance.isStartGame, 10f);
+            Passi.Esegui(new[] { "background", "2" });
+            Frames.Run(0.5f);
+            Assert.Contains("[ADS] banner non caricato: Code: 3, Message: No fill.", log);
+            Programma.ScegliGioco("Tris", null);
+            Assert.Equal("Tris", Controller.Instance.giocoSelezionato.parole.titolo);
         }
 
         [Fact]

@@ -152,9 +152,13 @@ public class AdManager : Singleton<AdManager> {
         }
     }
 
-    // Gli ads si inizializzano da soli all'avvio della scena
-    private void Start() {
-        StartCoroutine(InitializeCo());
+    // Gli ads si inizializzano da soli all'avvio della scena; poi si carica l'app open ad, mostrato al ritorno nell'app
+    private IEnumerator Start() {
+        yield return InitializeCo();
+        if (!CheckAd() || adRimossi) yield break;
+
+        new CalveNor.Shared.Ads.AdMob.AppOpenAdManager().Initialize();
+        CalveNor.Shared.Ads.AdMob.AppOpenAdManager.instance.LoadAd();
     }
 
     public IEnumerator InitializeCo() {

@@ -987,6 +987,7 @@ public class Controller : Singleton<Controller>
         if (!pause)
         {
             Debug.Log("Unpausing the game");
+            CalveNor.Shared.Ads.AdMob.AppOpenAdManager.instance?.ShowAdIfAvailable();
             if(!ControllerMenu.Instance.isStartGame){
                 ShowBannerAd();
             }

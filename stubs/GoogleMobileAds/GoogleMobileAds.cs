@@ -63,6 +63,8 @@ namespace GoogleMobileAds.Api
 
     public class AdFailedToLoadEventArgs : EventArgs
     {
+        public LoadAdError LoadAdError { get; set; }
+        public override string ToString() => LoadAdError?.ToString();
     }
 
     public class AdValueEventArgs : EventArgs
@@ -75,25 +77,25 @@ namespace GoogleMobileAds.Api
         // AdMob's error code 3: the request was valid but no ad was returned.
         const int NoFillCode = 3;
 
-        public event Action OnAdFullScreenContentOpened;
-        public event Action OnAdFullScreenContentClosed;
-        public event Action<AdError> OnAdFullScreenContentFailed;
-        public event Action OnAdImpressionRecorded;
-        public event Action<AdValue> OnAdPaid;
+        public event EventHandler<EventArgs> OnAdFullScreenContentOpened;
+        public event EventHandler<EventArgs> OnAdFullScreenContentClosed;
+        public event EventHandler<AdErrorEventArgs> OnAdFullScreenContentFailed;
+        public event EventHandler<EventArgs> OnAdImpressionRecorded;
+        public event EventHandler<AdValueEventArgs> OnAdPaid;
 
         AppOpenAd() { }
 
         // Never fills: the callback gets no ad and a "No fill" error on a later frame.
-        public static void Load(string adUnitId, AdRequest request, Action<AppOpenAd, LoadAdError> adLoadCallback)
+        public static void Load(string adUnitId, AdRequest request, Action<AppOpenAd, AdFailedToLoadEventArgs> adLoadCallback)
         {
             if (request == null) throw new ArgumentNullException(nameof(request));
-            new AsyncOperation(() => adLoadCallback?.Invoke(null, new LoadAdError(NoFillCode, "No fill.")));
+            new AsyncOperation(() => adLoadCallback?.Invoke(null, new AdFailedToLoadEventArgs { LoadAdError = new LoadAdError(NoFillCode, "No fill.") }));
         }
 
         // Only a loaded ad can be shown, and none ever loads.
         public void Show()
         {
-            OnAdFullScreenContentFailed?.Invoke(new AdError(NoFillCode, "The ad is not ready to be shown."));
+            OnAdFullScreenContentFailed?.Invoke(this, new AdErrorEventArgs { AdError = new AdError(NoFillCode, "The ad is not ready to be shown.") });
         }
 
         public ResponseInfo GetResponseInfo() => new ResponseInfo();

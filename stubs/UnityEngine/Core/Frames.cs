@@ -122,6 +122,20 @@ namespace UnityEngine
             return false;
         }
 
+        /// <summary>The app goes to the background (true) or comes back (false): every active script gets OnApplicationPause.</summary>
+        public static void Pause(bool pause)
+        {
+            foreach (Behaviour b in Registry.Behaviours.ToArray())
+            {
+                if (!b.m_Enabled || b.m_Destroyed || !b.m_GameObject.activeInHierarchy) continue;
+                foreach (System.Reflection.MethodInfo m in Messages.Find(b.GetType(), "OnApplicationPause"))
+                {
+                    System.Reflection.ParameterInfo[] p = m.GetParameters();
+                    if (p.Length == 1 && p[0].ParameterType == typeof(bool)) { Messages.Invoke(b, m, new object[] { pause }); break; }
+                }
+            }
+        }
+
         /// <summary>A prefab asset: a GameObject outside every scene that gets no messages; Instantiate makes live copies.
         /// Parent children to it before adding their components.</summary>
         public static GameObject CreatePrefab(string name, params Type[] components)

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using GoogleMobileAds.Api;
-using CalveNor.Shared.Serializing;
 using GoogleMobileAds.Common;
 
 namespace CalveNor.Shared.Ads.AdMob
@@ -79,7 +78,7 @@ namespace CalveNor.Shared.Ads.AdMob
             {
                 return;
             }
-            Shared.Firebase.Analytics.LogEvent(Shared.Firebase.Analytics.EventName.ad_start, ad.GetResponseInfo().ToString());
+            Tracking.TrackingManager.Track("ad_start", ad.GetResponseInfo().ToString());
             ad.Show();
         }
         #region Ad Events Handling
@@ -89,7 +88,7 @@ namespace CalveNor.Shared.Ads.AdMob
             // Set the ad to null to indicate that AppOpenAdManager no longer has another ad to show.
             ad = null;
             isShowingAd = false;
-            Shared.Firebase.Analytics.LogEvent(Shared.Firebase.Analytics.EventName.ad_end, sender.ToString());
+            Tracking.TrackingManager.Track("ad_end", sender.ToString());
         }
 
         private void HandleAdFailedToPresentFullScreenContent(object sender, AdErrorEventArgs args)
