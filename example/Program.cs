@@ -24,6 +24,8 @@ namespace Host
     ///   dotnet run --project example -- premium GIOCO [passi...]                 il gioco è premium: i passi nel menu, se resta bloccato
     ///   dotnet run --project example -- scadute VERSIONI [passi...]              il remote config nomina le versioni scadute: i passi, se
     ///                                                                          l'aggiornamento è richiesto e quale store si è aperto
+    ///   dotnet run --project example -- moregames [server] [passi...]            col server dello studio avviato (server) o fermo: i passi
+    ///                                                                          nel menu, il gioco in arrivo e i suoi download
     /// </summary>
     public static class Programma
     {
@@ -32,6 +34,7 @@ namespace Host
             Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
             if (args.Length > 1 && args[0] == "premium") return Premium(args[1], args[2..]);
             if (args.Length > 1 && args[0] == "scadute") return Scadute(args[1], args[2..]);
+            if (args.Length > 0 && args[0] == "moregames") return MoreGames(args[1..]);
             Avvia();
             Console.WriteLine("Giochi a 2 giocatori: " + string.Join(", ", GiochiDelPannello(0)));
             Console.WriteLine("Giochi a 1 giocatore: " + string.Join(", ", GiochiDelPannello(1)));
@@ -121,6 +124,23 @@ namespace Host
             var richiesto = ControllerMenu.Instance.menuUpdateRequired.transform.GetChild(0).gameObject.activeSelf;
             Console.WriteLine($"Versione {Application.version} | Aggiornamento richiesto: {(richiesto ? "sì" : "no")} | " +
                 $"Pagina aperta: {Application.OpenedUrls.LastOrDefault() ?? "nessuna"} | App chiusa: {(Application.QuitRequested ? "sì" : "no")}");
+            return 0;
+        }
+
+        /// <summary>
+        /// Gli altri giochi dello studio e il gioco in arrivo: con "server" l'host avvia il server dello studio (le
+        /// installazioni contate restano nel suo file sotto la cartella temporanea), senza il server non risponde nessuno;
+        /// l'app parte, il menu ha il contatore dei download e il bottone del gioco in arrivo; i passi, poi quello che mostra.
+        /// </summary>
+        public static int MoreGames(string[] args)
+        {
+            var avviaServer = args.Length > 0 && args[0] == "server";
+            using var server = avviaServer ? Studio.Avvia(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "studio-installazioni.txt")) : null;
+            Avvia();
+            var nuovo = Studio.CostruisciNelMenu();
+            Passi.Esegui(args[(avviaServer ? 1 : 0)..]);
+            Frames.Run(2f);
+            Console.WriteLine(Studio.NuovoGioco(nuovo));
             return 0;
         }
 

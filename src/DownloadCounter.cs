@@ -16,7 +16,7 @@ public class DownloadCounter : MonoBehaviour
 
     private IEnumerator Start()
     {
-        networkManager = GameManager.IstanzaSingleton.attrezzi.GetComponentInChildren<NetworkManager>(true);
+        networkManager = Controller.Instance.GetComponentInChildren<NetworkManager>(true);
         if (networkManager != null)
             yield return null;
         else
@@ -24,6 +24,7 @@ public class DownloadCounter : MonoBehaviour
             DisabilitaScript();
             yield break;
         }
+        NuovoUtente();
     }
 
     private void NuovoUtente()
@@ -40,7 +41,7 @@ public class DownloadCounter : MonoBehaviour
 
                 if (deviceId >= 0)
                 {
-                    UnityWebRequest richiesta = UnityWebRequest.Get(urlFilePHP);
+                    UnityWebRequest richiesta = UnityWebRequest.Get(urlFilePHP + "?device_id=" + deviceId);
                     yield return richiesta.SendWebRequest();
 
                     switch (richiesta.result)

@@ -9,4 +9,10 @@ public class BottoneGioco : MonoBehaviour
 	public Gioco gioco;
 
 	public GameObject premiumBadge;
+
+	/// <summary>
+	/// Quante volte il menu ha attivato il bottone, e se è quello di un gioco in arrivo
+	/// </summary>
+	public int numeroAttivazioniMenu;
+	public bool gameComing;
 }

@@ -60,8 +60,7 @@ public partial class MoreGames : MonoBehaviour {
         this.DistruggiDopo(TEMPO_SCOMPARSA, () => isDistruggendo = true);
 
         Transizione transizione = GetComponent<Transizione>();
-        transizione.Inizia(Vector3.zero, new Vector3(0, transizione.yMax, 0),
-            TEMPO_SCOMPARSA, IntTween.TIPO_TWEEN.SINE2IN);
+        transizione.Scompari();
     }
 
     public static GameObject Istanzia() {

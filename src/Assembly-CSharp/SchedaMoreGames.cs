@@ -3,10 +3,10 @@ using UnityEngine.UI;
 using UnityEngine.Video;
 
 public class SchedaMoreGames : MonoBehaviour {
-    private const string URL_BASE = "https://cdn.example/more-games" +
+    private static string URL_BASE => AppSetting.Local.MoreGames.Server.value +
         "/Videos/More%20games/Clip%20promozionali/Android/";
-    private const string URL_VIDEO = URL_BASE + "{0}/{1}.mp4";
-    private const string URL_THUMBNAIL = URL_BASE + "{0}/Thumbnail.png";
+    private static string URL_VIDEO => URL_BASE + "{0}/{1}.mp4";
+    private static string URL_THUMBNAIL => URL_BASE + "{0}/Thumbnail.png";
 
     public Text scrittaTitolo;
     public VideoPlayer videoPlayer;

@@ -95,6 +95,7 @@ public static class AppSetting
             public ImpostazioniAcquisti Purchases = new ImpostazioniAcquisti();
             public ImpostazioniVoti Rating = new ImpostazioniVoti();
             public ImpostazioniSuggerimenti Suggestions = new ImpostazioniSuggerimenti();
+            public ImpostazioniMoreGames MoreGames = new ImpostazioniMoreGames();
 
             /// <summary>
             /// Il numero di tracking del livello: il primo livello giocato è 1, il successivo nuovo 2 e così via
@@ -161,6 +162,15 @@ public static class AppSetting
         {
             /// <summary>
             /// L'indirizzo del server che raccoglie i suggerimenti scritti dai giocatori (Manager.CreaInput)
+            /// </summary>
+            public SettingValue<string> Server = new SettingValue<string>();
+        }
+
+        [Serializable]
+        public class ImpostazioniMoreGames
+        {
+            /// <summary>
+            /// L'indirizzo del server dello studio: le immagini e i video dei suoi giochi, i contatori dei download
             /// </summary>
             public SettingValue<string> Server = new SettingValue<string>();
         }

@@ -14,7 +14,7 @@ public class ScaricaValoreInternet : MonoBehaviour
     private bool inspector_bottone_14;
     private NetworkManager networkManager;
 
-    private void OnStart()
+    private void Start()
     {
         if(onStart == true)
         {

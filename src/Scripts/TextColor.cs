@@ -7,4 +7,8 @@ public class TextColor : Singleton<TextColor>
 {
     public Color red;
     public Color green;
+    /// <summary>
+    /// Se la scritta può cambiare colore (un gioco in arrivo la tiene ferma)
+    /// </summary>
+    public bool canScrible = true;
 }

@@ -8,6 +8,11 @@ public static class U
     public static float valoreRemap;
 
     /// <summary>
+    /// Il prefisso degli indirizzi dei contenuti scaricati in chiaro (non cifrati) da internet.
+    /// </summary>
+    public const string ALIAS_CONTENUTI_CHIARI_SU_INTERNET = "http://";
+
+    /// <summary>
     /// Ritorna il nome dell'oggetto senza il "(Clone)" che Unity aggiunge alle istanze.
     /// </summary>
     public static string RitornaNomeMeglio(Transform trans)

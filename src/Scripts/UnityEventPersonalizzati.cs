@@ -32,4 +32,8 @@ public class UnityEventCollisione2D : UnityEvent<Collision2D>
 [Serializable]
 public class UnityEventStringa : UnityEvent<string>
 {
+    /// <summary>
+    /// Il nome del pulsante che la pagina di riserva mostra quando l'evento è quello di un fallimento
+    /// </summary>
+    public string NomePulsanteBackup;
 }

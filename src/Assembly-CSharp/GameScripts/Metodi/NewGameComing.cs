@@ -117,8 +117,8 @@ public class NewGameComing : MonoBehaviour
 			}
 			else if (downloadAttuali == 42)
 			{
-				scriptScaricaValore.UrlScaricaDownload = urlNumeroDownloadNecessari;
-				scriptScaricaValore.DoPost();
+				scriptScaricaValore.urlValoreDaScaricare = urlNumeroDownloadNecessari;
+				scriptScaricaValore.ScaricaValore();
 			}
 			else
 			{

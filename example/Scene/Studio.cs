@@ -1,0 +1,105 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEditor.Events;
+using UnityEngine;
+using UnityEngine.UI;
+using static Host.Costruttore;
+
+namespace Host
+{
+    /// <summary>
+    /// Il server dello studio (stubs/LocalServer) all'indirizzo dell'impostazione MoreGames.Server: le immagini dei suoi
+    /// giochi, i download del gioco in arrivo (le installazioni contate, una per dispositivo, tenute nel suo file) e
+    /// quanti ne servono.
+    /// </summary>
+    public static class Studio
+    {
+        public const int DOWNLOAD_NECESSARI = 100;
+
+        /// <summary>
+        /// I giochi di cui il server ha le immagini (bundle id)
+        /// </summary>
+        public static readonly string[] Giochi = { "com.examplestudio.knightam", "com.examplestudio.killme" };
+
+        public static LocalServer.Server Avvia(string fileInstallazioni)
+        {
+            var indirizzo = new Uri(AppSetting.Local.MoreGames.Server.value);
+            var radice = indirizzo.AbsolutePath.TrimEnd('/');
+            var server = new LocalServer.Server(indirizzo.Port)
+                .Route(radice + "/download.php", _ => Installazioni(fileInstallazioni).Count.ToString())
+                .Route(radice + "/download_necessari.txt", _ => DOWNLOAD_NECESSARI.ToString())
+                .Route(radice + "/utenze.php", richiesta => Conta(fileInstallazioni, richiesta.Query));
+            foreach (var gioco in Giochi)
+                server.Route(radice + "/Videos/More%20games/Clip%20promozionali/Android/" + gioco + "/Thumbnail.png", _ => "PNG " + gioco);
+            return server.Avvia();
+        }
+
+        private static List<string> Installazioni(string file) => File.Exists(file) ? File.ReadAllLines(file).ToList() : new List<string>();
+
+        // Conta il dispositivo della richiesta (device_id=N) se è nuovo, e risponde col suo numero
+        private static string Conta(string file, string query)
+        {
+            var id = query.Split('&').Select(p => p.Split('=')).Where(p => p[0] == "device_id").Select(p => p[1]).FirstOrDefault() ?? "";
+            lock (Giochi)
+            {
+                if (id != "" && !Installazioni(file).Contains(id)) File.AppendAllLines(file, new[] { id });
+            }
+            return id;
+        }
+
+        /// <summary>
+        /// Nel menu: il contatore dei download (col NetworkManager tra gli attrezzi del Controller) e il bottone del
+        /// gioco in arrivo, che mostra i download dal server e scarica quanti ne servono all'avvio
+        /// </summary>
+        public static NewGameComing CostruisciNelMenu()
+        {
+            var server = AppSetting.Local.MoreGames.Server.value;
+            Oggetto("NetworkManager", Controller.Instance.transform, typeof(NetworkManager));
+            var contatore = Oggetto("DownloadCounter").AddComponent<DownloadCounter>();
+            contatore.urlFilePHP = server + "/utenze.php";
+
+            var ui = Controller.Instance.UI.transform;
+            var bottone = Bottone("NuovoGioco", ui, null).gameObject;
+            bottone.SetActive(false);
+            bottone.AddComponent<BottoneGioco>();
+            var nuovo = bottone.AddComponent<NewGameComing>();
+            nuovo.urlNumeroDownload = server + "/download.php";
+            nuovo.urlNumeroDownloadNecessari = server + "/download_necessari.txt";
+            nuovo.downloadNecessari = 1000;
+            nuovo.refreshAutomatico = true;
+            nuovo.tempoRefreshAutomatico = 1;
+            nuovo.blocco_barraDownload = OggettoUI("BarraDownload", bottone.transform);
+            nuovo.sliderBarraDownload = OggettoUI("Barra", nuovo.blocco_barraDownload.transform, typeof(Slider)).GetComponent<Slider>();
+            nuovo.sliderBarraDownload.maxValue = 100;
+            nuovo.blocco_gameInDevelopment = OggettoUI("InSviluppo", bottone.transform);
+            nuovo.scrittaDownloadAttuali = Scritta("DownloadAttuali", nuovo.blocco_gameInDevelopment.transform, "-");
+            nuovo.scrittaDownloadNecessari = Scritta("DownloadNecessari", nuovo.blocco_gameInDevelopment.transform, "-");
+            nuovo.pivotOggetto = OggettoUI("Pivot", bottone.transform, typeof(LimitaOggettoPivot), typeof(TextColor));
+            nuovo.limiteCoordinataSotto = OggettoUI("LimiteSotto", bottone.transform).transform;
+            var offline = Scritta("MessaggioOffline", bottone.transform);
+
+            var scarica = Oggetto("ScaricaDownloadNecessari", bottone.transform).AddComponent<ScaricaValoreInternet>();
+            scarica.urlValoreDaScaricare = nuovo.urlNumeroDownloadNecessari;
+            scarica.onStart = true;
+            scarica.callbackSuccesso = new UnityEventStringa();
+            UnityEventTools.AddPersistentListener(scarica.callbackSuccesso, nuovo.ValoreDownloadNecessariScaricato);
+            scarica.callbackFallimento = new UnityEventStringa();
+            UnityEventTools.AddPersistentListener(scarica.callbackFallimento, offline.SetText);
+            nuovo.scriptScaricaValore = scarica;
+            bottone.SetActive(true);
+            return nuovo;
+        }
+
+        /// <summary>
+        /// Il gioco in arrivo come lo mostra il suo bottone
+        /// </summary>
+        public static string NuovoGioco(NewGameComing nuovo)
+        {
+            var offline = nuovo.transform.Find("MessaggioOffline").GetComponent<TMPro.TMP_Text>().text;
+            return $"Nuovo gioco in arrivo: download {nuovo.scrittaDownloadAttuali.text} su {nuovo.scrittaDownloadNecessari.text} " +
+                $"(barra {nuovo.sliderBarraDownload.value})" + (offline != "" ? " | offline: " + offline : "");
+        }
+    }
+}
