@@ -140,6 +140,7 @@ namespace Host
             var nuovo = Studio.CostruisciNelMenu();
             Passi.Esegui(args[(avviaServer ? 1 : 0)..]);
             Frames.Run(2f);
+            Console.WriteLine(Studio.MoreGames());
             Console.WriteLine(Studio.NuovoGioco(nuovo));
             return 0;
         }

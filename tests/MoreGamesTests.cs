@@ -6,8 +6,9 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Il server dello studio (LocalServer, all'indirizzo dell'impostazione): il gioco in arrivo mostra i suoi numeri, il
-    /// contatore dei download conta l'installazione una volta sola; col server fermo il menu dice offline e va avanti.
+    /// Il server dello studio (LocalServer, all'indirizzo dell'impostazione): la pagina "more games" mostra i giochi con le
+    /// sue immagini, il gioco in arrivo i suoi numeri, il contatore dei download conta l'installazione una volta sola;
+    /// col server fermo le schede restano senza immagine, il menu dice offline e va avanti.
     /// </summary>
     public class MoreGamesTests : Mondo
     {
@@ -31,6 +32,9 @@ namespace Tests
                 {
                     var nuovo = AvviaIlMenu();
                     Assert.Equal("Nuovo gioco in arrivo: download 1 su 100 (barra 1)", Studio.NuovoGioco(nuovo));
+                    Passi.Tap(Passi.Trova("MoreGames"));
+                    Frames.Run(1f);
+                    Assert.Equal("More games: Knight AM (immagine sì), Kill Me (immagine sì)", Studio.MoreGames());
 
                     // Lo stesso telefono riavvia l'app: non si conta di nuovo
                     NuovoAvvio();
@@ -59,6 +63,15 @@ namespace Tests
 
             Assert.StartsWith("Nuovo gioco in arrivo: download - su - (barra 0) | offline: Connection refused", Studio.NuovoGioco(nuovo));
             Assert.False(Object.FindObjectOfType<DownloadCounter>().enabled);
+
+            Passi.Tap(Passi.Trova("MoreGames"));
+            Frames.Run(1f);
+            Passi.Tap(Passi.Trova("MoreGames"));
+            Assert.Single(Object.FindObjectsOfType<MoreGames>());
+            Assert.Equal("More games: Knight AM (immagine no), Kill Me (immagine no)", Studio.MoreGames());
+            Passi.Tap(Passi.Trova("Chiudi"));
+            Frames.Run(1f);
+            Assert.Equal("More games: chiusa", Studio.MoreGames());
             Programma.ScegliGioco("Tris", null);
         }
     }

@@ -226,6 +226,9 @@ namespace Host
             // Condivisione, link, store, suggerimenti, video tutorial
             CostruisciCondividi(controller, menu, ui.transform);
 
+            // Gli altri giochi dello studio, aperti dal loro bottone nel menu
+            Studio.CostruisciMoreGames(controller, ui.transform);
+
             // Il torneo, aperto dal suo bottone nel menu
             CostruisciTorneo(canvasScrollView.transform);
         }

@@ -93,6 +93,64 @@ namespace Host
         }
 
         /// <summary>
+        /// Il bottone "MoreGames" del menu (Controller.MostraMoreGames) e la pagina che apre, un prefab in Resources:
+        /// una scheda per ogni gioco della sua lista (il titolo, l'immagine scaricata dal server), il bottone "Chiudi"
+        /// </summary>
+        public static void CostruisciMoreGames(Controller controller, Transform ui)
+        {
+            Bottone("MoreGames", ui, controller.MostraMoreGames);
+
+            var scheda = Frames.CreatePrefab("Scheda", typeof(RectTransform));
+            ((RectTransform)scheda.transform).sizeDelta = new Vector2(900, 400);
+            var titolo = OggettoUI("Titolo", scheda.transform, typeof(Text)).GetComponent<Text>();
+            var immagine = OggettoUI("Immagine", scheda.transform, typeof(RawImage)).GetComponent<RawImage>();
+            var schedaMoreGames = scheda.AddComponent<SchedaMoreGames>();
+            schedaMoreGames.scrittaTitolo = titolo;
+            schedaMoreGames.rawImage = immagine;
+            schedaMoreGames.videoPlayer = scheda.AddComponent<UnityEngine.Video.VideoPlayer>();
+            schedaMoreGames.videoStreaming = scheda.AddComponent<VideoStreaming>();
+            schedaMoreGames.videoStreaming.videoPlayer = schedaMoreGames.videoPlayer;
+            schedaMoreGames.scriptLinkUrl = scheda.AddComponent<ApriLinkUrl>();
+
+            var pagina = Frames.CreatePrefab("More games", typeof(RectTransform));
+            var transizione = pagina.AddComponent<Transizione>();
+            transizione.USCITA = true;
+            transizione.animazioneUscita.MOVIMENTO = true;
+            transizione.animazioneUscita.movimento.vettoreMovimento = new Vector3(0, 1920, 0);
+            transizione.animazioneUscita.movimento.parametri.durata = 0.5f;
+            var moreGames = pagina.AddComponent<MoreGames>();
+            moreGames.transizione = transizione;
+            moreGames.contenutoScrollRect = (RectTransform)OggettoUI("Contenuto", pagina.transform).transform;
+            moreGames.containerSchede = OggettoUI("Schede", moreGames.contenutoScrollRect).transform;
+            moreGames.limiteVideoAlto = OggettoUI("LimiteVideoAlto", pagina.transform).transform;
+            moreGames.limiteVideoBasso = OggettoUI("LimiteVideoBasso", pagina.transform).transform;
+            moreGames.prefabScheda = scheda;
+            moreGames.listaGiochi = new List<GiocoMoreGames> { GiocoMoreGames("Knight AM", Giochi[0]), GiocoMoreGames("Kill Me", Giochi[1]) };
+            UnityEventTools.AddPersistentListener(Bottone("Chiudi", pagina.transform, null).onClick, moreGames.ChiudiMoreGames);
+            Resources.Register("Prefabs/More games", pagina);
+        }
+
+        private static GiocoMoreGames GiocoMoreGames(string titolo, string bundleId)
+        {
+            var gioco = ScriptableObject.CreateInstance<GiocoMoreGames>();
+            gioco.titoloGioco = titolo;
+            gioco.bundleId = bundleId;
+            gioco.linkAndroid = "https://play.google.com/store/apps/details?id=" + bundleId;
+            return gioco;
+        }
+
+        /// <summary>
+        /// Le schede della pagina "more games" aperta: il titolo e se l'immagine è arrivata
+        /// </summary>
+        public static string MoreGames()
+        {
+            var pagina = UnityEngine.Object.FindObjectOfType<MoreGames>();
+            if (pagina == null) return "More games: chiusa";
+            return "More games: " + string.Join(", ", pagina.GetComponentsInChildren<SchedaMoreGames>()
+                .Select(s => $"{s.scrittaTitolo.text} (immagine {(s.rawImage.texture != null ? "sì" : "no")})"));
+        }
+
+        /// <summary>
         /// Il gioco in arrivo come lo mostra il suo bottone
         /// </summary>
         public static string NuovoGioco(NewGameComing nuovo)

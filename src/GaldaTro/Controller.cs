@@ -965,6 +965,7 @@ public class Controller : Singleton<Controller>
     #region Uscite dal gioco
     public void MostraMoreGames()
     {
+        if (!MoreGames.IsAttivo()) MoreGames.Istanzia();
     }
 
     /// <summary>
