@@ -35,6 +35,7 @@ namespace Host
             if (args.Length > 1 && args[0] == "premium") return Premium(args[1], args[2..]);
             if (args.Length > 1 && args[0] == "scadute") return Scadute(args[1], args[2..]);
             if (args.Length > 0 && args[0] == "moregames") return MoreGames(args[1..]);
+            if (args.Length > 1 && args[0] == "logstash") return Logstash(args[1..]);
             Avvia();
             Console.WriteLine("Giochi a 2 giocatori: " + string.Join(", ", GiochiDelPannello(0)));
             Console.WriteLine("Giochi a 1 giocatore: " + string.Join(", ", GiochiDelPannello(1)));
@@ -218,6 +219,21 @@ namespace Host
             return $"Valutazione: partite {utente.numberOfGamesPlayed}, votata {SiNo(utente.ratedApp)}, non piace {SiNo(utente.dontAskMeToRateApp)}"
                 + (ControllerMenu.Instance.menuEnjoyApp.gameObject.activeSelf ? " | chiede: ti piace l'app?" : "")
                 + string.Concat(Application.OpenedUrls.Select(url => " | aperta " + url));
+        }
+
+        /// <summary>
+        /// Il server logstash dello studio su questa macchina (stubs/LocalServer, sulla porta dell'impostazione
+        /// Tracking.Logstash): l'host gioca come per GIOCO [2p | cpu DIFFICOLTA] [passi...], aspetta la fine della partita
+        /// (al più 5 s) e stampa gli eventi ricevuti, una riga ciascuno col corpo JSON.
+        /// </summary>
+        public static int Logstash(string[] argomenti)
+        {
+            var indirizzo = new Uri(AppSetting.Local.Tracking.Logstash.value);
+            using var server = new LocalServer.Server(indirizzo.Port).Route(indirizzo.AbsolutePath, _ => "ok").Avvia();
+            Main(argomenti);
+            Frames.RunUntil(() => { lock (server.Ricevute) return server.Ricevute.Any(r => r.Corpo.Contains("\"action\":\"level_finished\"") || r.Corpo.Contains("\"action\":\"level_quit\"")); }, 5f);
+            lock (server.Ricevute) foreach (var richiesta in server.Ricevute) Console.WriteLine("Logstash " + richiesta.Percorso + ": " + richiesta.Corpo);
+            return 0;
         }
 
         private static string SiNo(bool valore) => valore ? "sì" : "no";

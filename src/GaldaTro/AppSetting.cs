@@ -96,6 +96,7 @@ public static class AppSetting
             public ImpostazioniVoti Rating = new ImpostazioniVoti();
             public ImpostazioniSuggerimenti Suggestions = new ImpostazioniSuggerimenti();
             public ImpostazioniMoreGames MoreGames = new ImpostazioniMoreGames();
+            public ImpostazioniTracking Tracking = new ImpostazioniTracking();
 
             /// <summary>
             /// Il numero di tracking del livello: il primo livello giocato è 1, il successivo nuovo 2 e così via
@@ -173,6 +174,15 @@ public static class AppSetting
             /// L'indirizzo del server dello studio: le immagini e i video dei suoi giochi, i contatori dei download
             /// </summary>
             public SettingValue<string> Server = new SettingValue<string>();
+        }
+
+        [Serializable]
+        public class ImpostazioniTracking
+        {
+            /// <summary>
+            /// L'indirizzo del server logstash che riceve gli eventi di tracking (SharedLogstashTracking)
+            /// </summary>
+            public SettingValue<string> Logstash = new SettingValue<string>();
         }
     }
 

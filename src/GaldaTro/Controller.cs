@@ -7,6 +7,7 @@ using CalveNor.TalviDex;
 using CalveNor.TalviDex.Model;
 using CalveNor.TalviDex.Models;
 using CalveNor.TalviDex.Torneo;
+using CalveNor.TalviDex.Trackings;
 using SKUnityToolkit.SerializableDictionary.Runtime;
 using TMPro;
 using UnityEngine;
@@ -283,6 +284,7 @@ public class Controller : Singleton<Controller>
     public void GiocoPlayerVSCPU(Difficolta difficolta)
     {
         impostazioneDifficolta = difficolta;
+        trackingDifficulty = difficolta.ToString();
 
         AttivaScenaSelezionata();
     }
@@ -322,7 +324,8 @@ public class Controller : Singleton<Controller>
             }
 
             trackingLevelNumber = AppSetting.Local.TrackingLevelNumber(giocoSelezionato.chiaveLokalizzazione);
-            
+            trackingPlayType = giocoSelezionato.numeroGiocatori == 1 ? "single" : CPU ? "cpu" : "2p";
+            Tracking.instance.TrackLevelBegin(giocoSelezionato.chiaveLokalizzazione, trackingPlayType, trackingDifficulty, trackingLevelNumber, (float)ApplicationTime.Value - enteredMenuAt);
             
             GameEvents.Levels.GameStart(
                 gameStatus: GameStatus.LevelStarted, 
@@ -353,7 +356,18 @@ public class Controller : Singleton<Controller>
     {
         if (vinto) return;
         if (Tournament.ChiediAbbandono()) return;
+        TracciaFinePartita(Tracking.instance.TrackLevelQuit);
         StartCoroutine(CloseSceneCo(true));
+    }
+
+    /// <summary>
+    /// La fine della partita in corso per il tracking, finita o abbandonata, col tempo di gioco: da qui si è di nuovo nel menu
+    /// </summary>
+    private void TracciaFinePartita(Action<string, string, string, int, float> traccia)
+    {
+        if (!float.IsPositiveInfinity(enteredMenuAt)) return;
+        traccia(giocoSelezionato.chiaveLokalizzazione, trackingPlayType, trackingDifficulty, trackingLevelNumber, (float)(ApplicationTime.Value - playStartedAt));
+        enteredMenuAt = (float)ApplicationTime.Value;
     }
 
    
@@ -522,6 +536,7 @@ public class Controller : Singleton<Controller>
     private IEnumerator VictoryCo(Giocatore? giocatore) //giocatore può essere nullo(?)
     {
         ContaPartitaGiocata(true);
+        TracciaFinePartita(Tracking.instance.TrackLevelFinished);
         var vittoriaGameObject = new[] { vittoriaRossa, vittoriaBlu, vittoriaNone };
 
         if (giocatore == Giocatore.Rosso)
@@ -605,6 +620,7 @@ public class Controller : Singleton<Controller>
         {
             animatingGameFinished = true;
             ContaPartitaGiocata(canShowRatePopup);
+            TracciaFinePartita(Tracking.instance.TrackLevelFinished);
 
             bool showAd = !canShowRatePopup && AppSetting.Local.Ads.Interstitial.value && !removeAds && AppSetting.Instance.Local.Ads.CommonShowOnQueue.value && shouldShowAd;
 
@@ -1110,6 +1126,7 @@ public class Controller : Singleton<Controller>
 
         previousSessionCountOnEnterGame = AppSetting.CurrentUser.Local.PreviousSessionCountOnEnterGame.value;
         TemEvents.SetUserUnique(TemEvents.Keys.UserUniqueKey.SESSION_COUNT, previousSessionCountOnEnterGame + 1);
+        Tracking.instance.TrackStartSession(previousSessionCountOnEnterGame + 1);
         TemEvents.SetUserUnique(TemEvents.Keys.UserUniqueKey.DAYS_FROM_FIRST_LAUNCH, (int)(DateTime.UtcNow - AppSetting.Instance.FirstInstallationTime).TotalDays + 1);
 
         // Dati

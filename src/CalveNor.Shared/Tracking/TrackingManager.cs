@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using CalveNor.Shared.Trackings;
 
 namespace CalveNor.Shared.Tracking
 {
@@ -8,12 +9,14 @@ namespace CalveNor.Shared.Tracking
     internal static class TrackingManager
     {
         internal static readonly List<string[]> eventiTracciati = new List<string[]>();
-        internal static readonly List<TrackingService> servizi = new List<TrackingService>();
+        internal static readonly List<ITracking> servizi = new List<ITracking>();
         internal static readonly List<string> serviziAbilitati = new List<string>();
 
-        internal static void Add(params TrackingService[] nuoviServizi)
+        // I servizi si avviano appena aggiunti
+        internal static void Add(params ITracking[] nuoviServizi)
         {
             servizi.AddRange(nuoviServizi);
+            foreach (var servizio in nuoviServizi) servizio.Initialize();
         }
 
         internal static void Add(string[] nomiServizi)

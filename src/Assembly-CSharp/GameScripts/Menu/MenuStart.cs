@@ -1,5 +1,6 @@
 using System;
 using CalveNor.Shared.Models;
+using CalveNor.TalviDex.Trackings;
 using UnityEngine;
 
 public class MenuStart : MenuInterfaccia // Classe che gestisce la comparsa del Menu di gioco
@@ -47,6 +48,7 @@ public class MenuStart : MenuInterfaccia // Classe che gestisce la comparsa del 
 		User.instance.targetedAds = targetedAds;
 		User.instance.startConsentGivenAt = DateTime.Now;
 		User.instance.Save();
+		Tracking.instance.TrackStartConsent(targetedAds);
 		PlayerPrefs.SetInt("personalized_ads_switch", targetedAds ? 1 : 0);
 
 		transform.GetChild(0).gameObject.SetActive(false);

@@ -15,6 +15,7 @@ using CalveNor.Shared.LorrariaBlu;
 using CalveNor.Shared.Maintenance;
 using CalveNor.Shared.ABTests;
 using CalveNor.Shared.FirebaseInitializer;
+using CalveNor.TalviDex.Trackings;
 
 namespace CalveNor.TalviDex.Loader
 {
@@ -43,6 +44,7 @@ namespace CalveNor.TalviDex.Loader
 		private protected override void InitializeTracking()
 		{
 			TrackingManager.Add(DummyAdsful.Create(), DummyAdoreMobile.Create(), GoogleAnalytics.Create(), DummyAppsFlyerTracking.Create(), DummyTikTak.Create());
+			TrackingManager.Add(new TalviDexLogstashTracking());
 			TrackingManager.Add(new string[] { 
 				"ASGard" });
 			StartCoroutine(TrackStartConsentCo());

@@ -1,10 +1,16 @@
 namespace CalveNor.Shared.Tracking
 {
     /// <summary>
-    /// Un servizio di tracking a cui il TrackingManager manda gli eventi.
+    /// Un servizio di tracking a cui il TrackingManager manda gli eventi: quelli delle reti esterne non hanno server
+    /// qui, non mandano niente.
     /// </summary>
-    internal abstract class TrackingService
+    internal abstract class TrackingService : CalveNor.Shared.Trackings.ITracking
     {
+        public bool trackIfSandboxBroken => false;
+
+        public void Initialize()
+        {
+        }
     }
 
     internal class DummyAdsful : TrackingService

@@ -1,0 +1,72 @@
+using System;
+using System.Linq;
+using System.Text.Json;
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Il tracking verso il server logstash: il server è stubs/LocalServer, avviato sulla porta dell'impostazione
+    /// Tracking.Logstash; gli eventi di una partita arrivano come JSON coi campi che il codice mette
+    /// </summary>
+    public class LogstashTests : Mondo
+    {
+        private static LocalServer.Server AvviaServer()
+        {
+            var indirizzo = new Uri(AppSetting.Local.Tracking.Logstash.value);
+            return new LocalServer.Server(indirizzo.Port).Route(indirizzo.AbsolutePath, _ => "ok").Avvia();
+        }
+
+        // I frame girano finché arriva l'evento dell'azione data (al più 10 s): gli eventi ricevuti di quel gioco
+        private static JsonElement[] EventiFino(LocalServer.Server server, string azione, string gioco)
+        {
+            JsonElement[] eventi = null;
+            Frames.RunUntil(() =>
+            {
+                lock (server.Ricevute) eventi = server.Ricevute.Select(r => JsonDocument.Parse(r.Corpo).RootElement).ToArray();
+                return eventi.Any(e => Campo(e, "action") == azione);
+            }, 10f);
+            return eventi.Where(e => e.TryGetProperty("level_name", out var nome) && nome.GetString() == gioco).ToArray();
+        }
+
+        private static string Campo(JsonElement evento, string nome) => evento.GetProperty(nome).ToString();
+
+        [Fact]
+        public void UnaPartitaControLaCpuMandaInizioEFineCoiLoroCampi()
+        {
+            using var server = AvviaServer();
+            Programma.Avvia();
+            Programma.ScegliGioco("WhackAMole", Difficolta.Difficile);
+
+            var eventi = EventiFino(server, "level_finished", "whackamole");
+
+            Assert.Equal(new[] { "level_begin", "level_finished" }, eventi.Select(e => Campo(e, "action")));
+            foreach (var evento in eventi)
+            {
+                Assert.Equal(("cpu", "Difficile", "whackamole"), (Campo(evento, "play_type"), Campo(evento, "difficulty"), Campo(evento, "last_started_level")));
+                Assert.True(evento.GetProperty("level_number").GetInt32() > 0);
+                Assert.Equal(Application.identifier, Campo(evento, "app"));
+            }
+            Assert.True(eventi[0].GetProperty("menu_time").GetSingle() > 0);
+            Assert.True(eventi[1].GetProperty("play_time").GetSingle() > 1);
+        }
+
+        [Fact]
+        public void UscireDalGiocoLoDaPerAbbandonatoUnaVoltaSola()
+        {
+            using var server = AvviaServer();
+            Programma.Avvia();
+            Programma.ScegliGioco("Tris", null);
+            Frames.Run(2f);
+            Passi.Tap(Passi.Trova("Esci"));
+            Passi.Tap(Passi.Trova("Esci"));
+
+            var eventi = EventiFino(server, "level_quit", "tris");
+
+            Assert.Equal(new[] { "level_begin", "level_quit" }, eventi.Select(e => Campo(e, "action")));
+            Assert.Equal("2p", Campo(eventi[1], "play_type"));
+        }
+    }
+}
