@@ -3,6 +3,7 @@ using System.IO;
 using CalveNor.TalviDex.TapMatch;
 using CalveNor.TalviDex.TapMatch.Levels.Model;
 using CalveNor.TalviDex.TapMatch.Levels.View;
+using CalveNor.TalviDex.TapMatch.Levels.View.Powers;
 using UnityEditor.Events;
 using UnityEngine;
 using static Host.Costruttore;
@@ -69,7 +70,26 @@ namespace Host
             Imposta(controller, "gameOver", fine);
             Imposta(controller, "capsulaLivello", capsula);
             gameOver.SetActive(false);
+            Poteri(canvas.transform, vistaLivello);
             return radice;
+        }
+
+        /// <summary>
+        /// I bottoni dei poteri sul livello: "PotereIndietro" (Back), "PotereCompleta" (Complete), "PotereRimescola"
+        /// (Reshuffle), ognuno col suo conto ("Valore")
+        /// </summary>
+        private static void Poteri(Transform canvas, LevelViewBase vistaLivello)
+        {
+            foreach (var (nome, tipo) in new[] { ("PotereIndietro", typeof(BackPowerView)), ("PotereCompleta", typeof(CompletePowerView)), ("PotereRimescola", typeof(ReshufflePowerView)) })
+            {
+                var bottone = Bottone(nome, canvas, null);
+                var vista = bottone.gameObject.AddComponent(tipo);
+                Imposta(vista, "levelView", vistaLivello);
+                Imposta(vista, "availableValueText", Scritta("Valore", bottone.transform));
+                Imposta(vista, "animator", bottone.gameObject.AddComponent<Animator>());
+                foreach (var figlio in new[] { "availableChild", "lockedChild", "availableFreeChild", "availableValueChild", "availableAddChild", "availableAddNoVideoChild" })
+                    Imposta(vista, figlio, OggettoUI(figlio, bottone.transform).transform);
+            }
         }
 
         /// <summary>I file dei livelli spediti col codice, come risorse di Unity: l'indice "Levels" e "Levels/1-1"..</summary>

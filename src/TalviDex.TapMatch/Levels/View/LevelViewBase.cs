@@ -45,7 +45,7 @@ namespace CalveNor.TalviDex.TapMatch.Levels.View
 
    internal TileView FindTileView(Tile tile)
    {
-     var tileViewName = $"{tile.x}_{tile.y}";
+     var tileViewName = $"{tile.layerIndex}/{tile.x}_{tile.y}";
      return contentChild.transform.Find(tileViewName)?.GetComponent<TileView>();
    }
 
@@ -194,7 +194,13 @@ namespace CalveNor.TalviDex.TapMatch.Levels.View
    {
      if (level.finished)
        return;
-     if (level.OnClick(tileView.tile) != null)
+     Moved(level.OnClick(tileView.tile));
+   }
+
+   // after a move (a tap, a power): a triple gone, the end of the level go to the handler
+   internal void Moved(List<Tile> triple)
+   {
+     if (triple != null)
        levelHandler.TilesSolved();
      if (GameModel.multiplayer)
      {

@@ -68,6 +68,9 @@ namespace CalveNor.TalviDex.TapMatch.Levels.View
             }
             else if (!destroyed)
             {
+                // back from the stack (the Back power), into its layer
+                if (transform.parent == levelView.gridView.itemHolderChild)
+                    transform.SetParent(levelView.contentChild.Find($"{tile.layerIndex}"), false);
                 MoveToSlotPosition(targetPosition);
             }
 

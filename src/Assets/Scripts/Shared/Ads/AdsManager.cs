@@ -13,7 +13,7 @@ namespace CalveNor.Shared.Ads {
 
         static readonly TimeSpan REQUIRED_NO_ANR_TIMESPAN;
         static AdsManager _instance;
-        internal static AdsManager instance { get => null; }
+        internal static AdsManager instance { get => _instance ??= new AdsManager(); }
 
         IBanner banner;
         IInterstitial interstitial;

@@ -37,6 +37,9 @@ namespace CalveNor.TalviDex.TapMatch.Levels.Model
 
     internal LevelStack stack { get; private set; }
 
+    // the tiles taken, for the Back power
+    internal GridHistory gridHistory { get; private set; } = new GridHistory();
+
     internal List<Tile> accessibleTiles { get; private set; }
 
     internal List<Tile> remainingTiles { get; private set; }
@@ -183,10 +186,54 @@ namespace CalveNor.TalviDex.TapMatch.Levels.Model
     internal List<Tile> OnClick(Tile tile)
     {
       if (finished || state != State.Running || !accessibleTiles.Contains(tile)) return null;
+      gridHistory.takenTiles.Add(tile);
+      var triple = Take(tile);
+      ComputeAccessibleAndRemovedTiles();
+      CheckFinished();
+      return triple;
+    }
+
+    // the tile leaves the board for the stack; a triple that leaves the stack is solved
+    private List<Tile> Take(Tile tile)
+    {
       tile.layer.RemoveTileFromFineMatrix(tile);
       tile.pickedUp = true;
       var triple = stack.Add(tile);
       if (triple != null) foreach (var solvedTile in triple) { solvedTile.pickedUp = false; solvedTile.solved = true; }
+      return triple;
+    }
+
+    // the level is in play: a power can act on it
+    internal bool CanPerformCalls() => state == State.Running && !finished;
+
+    /// <summary>
+    /// The Back power: the last tile taken that is still in the stack goes back to its place on the board
+    /// </summary>
+    internal Tile UndoLastTile()
+    {
+      var tile = gridHistory.performedStates.LastOrDefault();
+      if (tile == null) return null;
+      gridHistory.takenTiles.Remove(tile);
+      stack.tiles.Remove(tile);
+      tile.pickedUp = false;
+      tile.layer.AddTileToMatrix(tile);
+      remainingTiles.Add(tile);
+      ComputeAccessibleAndRemovedTiles();
+      return tile;
+    }
+
+    /// <summary>
+    /// The Complete power: the icon most in the stack (with none there, a free tile's) takes from the board, covered or
+    /// not, the tiles its triple lacks; returns the triple
+    /// </summary>
+    internal List<Tile> CompleteTriple()
+    {
+      var iconNumber = stack.tiles.Count > 0
+        ? stack.tiles.GroupBy(tile => tile.iconNumber).OrderByDescending(group => group.Count()).First().Key
+        : accessibleTiles.First().iconNumber;
+      List<Tile> triple = null;
+      foreach (var tile in remainingTiles.Where(tile => tile.iconNumber == iconNumber).OrderByDescending(tile => tile.layerIndex).ToList())
+        if (triple == null) triple = Take(tile);
       ComputeAccessibleAndRemovedTiles();
       CheckFinished();
       return triple;

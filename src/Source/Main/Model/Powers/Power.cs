@@ -19,7 +19,7 @@ namespace CalveNor.TalviDex.TapMatch.Shared.Model.Powers
         internal static event Action<Power> OnSavedAny;
 
         internal int amount { get { return defaultAmount + increasedCount - usedCount; } }
-        internal string shortType { get { return GetType().Name; } }
+        internal string shortType { get { return GetType().Name.Replace(nameof(Power), string.Empty); } }
         internal int unlockLevelNumber { get { return int.MaxValue; } }
         internal bool locked { get { return GameModel.LevelNumber < unlockLevelNumber; } }
         private protected override string storageName { get { return USED_COUNT_PREF + shortType; } }
@@ -50,10 +50,13 @@ namespace CalveNor.TalviDex.TapMatch.Shared.Model.Powers
         internal override void Load()
         {
             usedCount = LoadInt(USED_COUNT_PREF);
+            increasedCount = LoadInt(INCREASED_COUNT_PREF);
         }
 
         internal override void Save()
         {
+            PlayerPrefs.SetInt(storageName, usedCount);
+            PlayerPrefs.SetInt(INCREASED_COUNT_PREF + shortType, increasedCount);
             base.Save();
             OnSaved?.Invoke(this);
             OnSavedAny?.Invoke(this);
@@ -103,6 +106,7 @@ namespace CalveNor.TalviDex.TapMatch.Shared.Model.Powers
 
         private static void AddPower(Power power)
         {
+            power.Load();
             powersByType.Add(power.GetType(), power);
             powersByShortType.Add(power.shortType, power);
         }
@@ -119,6 +123,9 @@ namespace CalveNor.TalviDex.TapMatch.Shared.Model.Powers
                 AddPower(new ClearPower());
                 AddPower(new MultiClearPower());
                 AddPower(new AutoPower());
+                AddPower(new BackPower());
+                AddPower(new CompletePower());
+                AddPower(new ReshufflePower());
             }
         }
     }

@@ -10,4 +10,11 @@ namespace CalveNor.TalviDex.TapMatch.Shared.Model.Powers
     internal class MultiClearPower : Power { }
 
     internal class AutoPower : Power { }
+
+    // the powers of the level's buttons (PowerView's Back, Complete, Reshuffle): PowerHelper does what each does
+    internal class BackPower : Power { }
+
+    internal class CompletePower : Power { }
+
+    internal class ReshufflePower : Power { }
 }

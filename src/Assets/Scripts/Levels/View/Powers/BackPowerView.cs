@@ -1,20 +1,21 @@
+using CalveNor.TalviDex.TapMatch.Shared.Model.Powers;
+
 namespace CalveNor.TalviDex.TapMatch.Levels.View.Powers
 {
 	internal class BackPowerView : PowerView
 	{
 		private protected override bool GetButtonIsInteractable()
 		{
-			return levelView.levelModel.gridHistory.performedStates.Length > 0;
+			return levelView.level.gridHistory.performedStates.Length > 0;
 		}
 
 		internal override bool PerformAction()
 		{
-			if (!levelView.levelModel.CanPerformCalls())
+			if (!levelView.level.CanPerformCalls())
 			{
 				return false;
 			}
-			levelView.levelModel.C27();
-			return true;
+			return PowerHelper.AttemptUsePower(ShortType.Back);
 		}
 	}
 }

@@ -1,15 +1,16 @@
+using CalveNor.TalviDex.TapMatch.Shared.Model.Powers;
+
 namespace CalveNor.TalviDex.TapMatch.Levels.View.Powers
 {
 	internal class CompletePowerView : PowerView
 	{
 		internal override bool PerformAction()
 		{
-			if (!levelView.levelModel.CanPerformCalls())
+			if (!levelView.level.CanPerformCalls())
 			{
 				return false;
 			}
-			levelView.levelModel.C27();
-			return true;
+			return PowerHelper.AttemptUsePower(ShortType.Complete);
 		}
 	}
 }

@@ -37,6 +37,9 @@ namespace CalveNor.TalviDex.TapMatch.Levels.View.Powers
         [SerializeField] private Animator animator;
 
         [SerializeField] internal bool forceAvailable;
+
+        // the level's view, whose level the power acts on
+        [SerializeField] private protected LevelViewBase levelView;
         
         private bool showAdd;
         private bool rewardedAdReady;

@@ -1,0 +1,57 @@
+using CalveNor.TalviDex.TapMatch.Levels.View;
+using CalveNor.TalviDex.TapMatch.Levels.View.Powers;
+using UnityEngine;
+
+namespace CalveNor.TalviDex.TapMatch.Shared.Model.Powers
+{
+    // the powers of the level's buttons, by their short type
+    internal enum ShortType
+    {
+        Back,
+        Complete,
+        Reshuffle
+    }
+
+    /// <summary>
+    /// A power used on the level in play: it takes one of the power's count and does its work; with none left, or no level
+    /// in play, it does nothing and answers false
+    /// </summary>
+    internal static class PowerHelper
+    {
+        internal static bool AttemptUsePower(ShortType shortType)
+        {
+            var power = Power.FindByShortType(shortType.ToString());
+            var levelView = Object.FindObjectOfType<LevelViewBase>();
+            var level = levelView?.level;
+            if (power.amount <= 0 || level == null || !level.CanPerformCalls())
+                return false;
+
+            switch (shortType)
+            {
+                case ShortType.Back:
+                    // the last tile taken goes back to the board; with none in the stack nothing is used
+                    if (level.UndoLastTile() == null)
+                        return true;
+                    break;
+                case ShortType.Complete:
+                    levelView.Moved(level.CompleteTriple());
+                    break;
+                case ShortType.Reshuffle:
+                    // the icons of the board deal again: each tile gets the view of its new icon
+                    level.levelInitializer.Reshuffle();
+                    foreach (var tile in level.remainingTiles)
+                    {
+                        Object.DestroyImmediate(levelView.FindTileView(tile).gameObject);
+                        levelView.AddTileView(tile);
+                    }
+                    break;
+            }
+
+            power.Use(false);
+            power.Save();
+            PowerView.FindByShortType(shortType.ToString())?.ShowValue(power.amount);
+            Debug.Log($"[POWER] {shortType}: {power.amount}");
+            return true;
+        }
+    }
+}

@@ -1,0 +1,91 @@
+using System.Linq;
+using System.Reflection;
+using CalveNor.TalviDex.TapMatch;
+using CalveNor.TalviDex.TapMatch.Levels.Model;
+using CalveNor.TalviDex.TapMatch.Levels.View;
+using CalveNor.TalviDex.TapMatch.Shared.Model.Powers;
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// I poteri di TapMatch dai loro bottoni, su un livello in gioco (il primo col seme dell'host: 19 19 19 sopra), e il loro conto
+    /// </summary>
+    public class TapMatchPoteriTests : Mondo
+    {
+        public TapMatchPoteriTests()
+        {
+            // i poteri si ricaricano dai PlayerPrefs di questo test, come a un nuovo avvio
+            typeof(Power).GetField("powersByType", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        }
+
+        private static void Avvia()
+        {
+            Programma.Avvia();
+            Programma.ScegliGioco("TapMatch", Difficolta.Facile);
+        }
+
+        private static void Tocca(params string[] nomi)
+        {
+            foreach (var nome in nomi) Passi.Tap(Passi.Trova(nome));
+            Frames.Run(0.2f);
+        }
+
+        [Fact]
+        public void IndietroRimetteSulTabelloneLUltimaTesseraPresa()
+        {
+            Avvia();
+            Tocca("1/1_0", "1/5_0", "PotereIndietro");
+
+            Assert.Equal(1, Level.current.stack.tiles.Count);
+            Assert.Equal("1", Passi.Trova("1/5_0").transform.parent.name);
+            Assert.Equal(19, Power.FindByShortType("Back").amount);
+            Tocca("1/5_0", "1/1_2");
+            Assert.Equal(3, GameModel.TilesSolved);
+        }
+
+        [Fact]
+        public void CompletaPrendeDalTabelloneLeTessereCheMancanoAlTris()
+        {
+            Avvia();
+            Tocca("1/1_0", "PotereCompleta");
+
+            Assert.Equal(3, GameModel.TilesSolved);
+            Assert.Empty(Level.current.stack.tiles);
+            Assert.Equal(9, Level.current.remainingTiles.Count);
+            Assert.Equal(19, Power.FindByShortType("Complete").amount);
+        }
+
+        [Fact]
+        public void RimescolaRidaLeIconeEOgniTesseraPrendeLaVistaDellaSua()
+        {
+            Avvia();
+            var prima = Level.current.remainingTiles.ToDictionary(t => t, t => t.iconNumber);
+            Tocca("PotereRimescola");
+
+            var vista = Object.FindObjectOfType<LevelViewBase>();
+            Assert.Contains(prima.Keys, t => t.iconNumber != prima[t]);
+            Assert.All(Level.current.remainingTiles, t => Assert.Equal(t.iconNumber, vista.FindTileView(t).iconNumber));
+            Assert.Equal(19, Power.FindByShortType("Reshuffle").amount);
+        }
+
+        [Fact]
+        public void IlContoResta_AZeroIlPotereNonFaNulla()
+        {
+            Avvia();
+            Tocca("1/1_0", "PotereCompleta");
+            NuovoAvvio();
+            typeof(Power).GetField("powersByType", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            Assert.Equal(19, Power.FindByShortType("Complete").amount);
+
+            Avvia();
+            Power.FindByShortType("Complete").usedCount = 20;
+            Tocca("1/1_0", "PotereCompleta");
+            Assert.Equal(0, GameModel.TilesSolved);
+            Assert.Equal(1, Level.current.stack.tiles.Count);
+            Assert.Equal(0, Power.FindByShortType("Complete").amount);
+        }
+    }
+}
