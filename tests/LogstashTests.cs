@@ -9,7 +9,8 @@ namespace Tests
 {
     /// <summary>
     /// Il tracking verso il server logstash: il server è stubs/LocalServer, avviato sulla porta dell'impostazione
-    /// Tracking.Logstash; gli eventi di una partita arrivano come JSON coi campi che il codice mette
+    /// Tracking.Logstash; gli eventi di una partita arrivano come JSON coi campi che il codice mette. Anche le app di altri
+    /// processi di test mandano i loro eventi a quella porta: si guardano solo quelli del gioco giocato qui
     /// </summary>
     public class LogstashTests : Mondo
     {
@@ -19,16 +20,17 @@ namespace Tests
             return new LocalServer.Server(indirizzo.Port).Route(indirizzo.AbsolutePath, _ => "ok").Avvia();
         }
 
-        // I frame girano finché arriva l'evento dell'azione data (al più 10 s): gli eventi ricevuti di quel gioco
+        // I frame girano finché arriva l'evento di quel gioco con l'azione data (al più 10 s): gli eventi ricevuti del gioco
         private static JsonElement[] EventiFino(LocalServer.Server server, string azione, string gioco)
         {
             JsonElement[] eventi = null;
             Frames.RunUntil(() =>
             {
-                lock (server.Ricevute) eventi = server.Ricevute.Select(r => JsonDocument.Parse(r.Corpo).RootElement).ToArray();
+                lock (server.Ricevute) eventi = server.Ricevute.Select(r => JsonDocument.Parse(r.Corpo).RootElement)
+                    .Where(e => e.TryGetProperty("level_name", out var nome) && nome.GetString() == gioco).ToArray();
                 return eventi.Any(e => Campo(e, "action") == azione);
             }, 10f);
-            return eventi.Where(e => e.TryGetProperty("level_name", out var nome) && nome.GetString() == gioco).ToArray();
+            return eventi;
         }
 
         private static string Campo(JsonElement evento, string nome) => evento.GetProperty(nome).ToString();
@@ -42,15 +44,16 @@ namespace Tests
 
             var eventi = EventiFino(server, "level_finished", "whackamole");
 
-            Assert.Equal(new[] { "level_begin", "level_finished" }, eventi.Select(e => Campo(e, "action")));
-            foreach (var evento in eventi)
+            var inizio = eventi.First(e => Campo(e, "action") == "level_begin");
+            var fine = eventi.First(e => Campo(e, "action") == "level_finished");
+            foreach (var evento in new[] { inizio, fine })
             {
                 Assert.Equal(("cpu", "Difficile", "whackamole"), (Campo(evento, "play_type"), Campo(evento, "difficulty"), Campo(evento, "last_started_level")));
                 Assert.True(evento.GetProperty("level_number").GetInt32() > 0);
                 Assert.Equal(Application.identifier, Campo(evento, "app"));
             }
-            Assert.True(eventi[0].GetProperty("menu_time").GetSingle() > 0);
-            Assert.True(eventi[1].GetProperty("play_time").GetSingle() > 1);
+            Assert.True(inizio.GetProperty("menu_time").GetSingle() > 0);
+            Assert.True(fine.GetProperty("play_time").GetSingle() > 1);
         }
 
         [Fact]
@@ -65,8 +68,10 @@ namespace Tests
 
             var eventi = EventiFino(server, "level_quit", "tris");
 
-            Assert.Equal(new[] { "level_begin", "level_quit" }, eventi.Select(e => Campo(e, "action")));
-            Assert.Equal("2p", Campo(eventi[1], "play_type"));
+            var uscite = eventi.Where(e => Campo(e, "action") == "level_quit").ToArray();
+            Assert.Single(uscite);
+            Assert.Equal("2p", Campo(uscite[0], "play_type"));
+            Assert.DoesNotContain(eventi, e => Campo(e, "action") == "level_finished");
         }
     }
 }
