@@ -220,6 +220,9 @@ namespace TMPro
         }
 
         // Nothing is laid out into a mesh here; the text is already up to date.
+        /// <summary>The characters and links of the text as it stands (see TMP_TextUtilities).</summary>
+        public TMP_TextInfo textInfo => new TMP_TextInfo(m_text);
+
         public virtual void ForceMeshUpdate(bool ignoreActiveState = false, bool forceTextReparsing = false) { }
     }
 

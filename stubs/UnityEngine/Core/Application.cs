@@ -36,6 +36,7 @@ namespace UnityEngine
         }
 
         public static string dataPath => Path.Combine(AppContext.BaseDirectory, "Data");
+        public static string streamingAssetsPath => Path.Combine(dataPath, "StreamingAssets");
 
         public static RuntimePlatform platform => RuntimePlatform.Android;
         public static bool isEditor => false;

@@ -1,5 +1,4 @@
 using System;
-using CalveNor.Shared.Sounds;
 using CalveNor.Shared.Views;
 using CalveNor.Shared.Views.Translations;
 using CalveNor.Shared.Loader;
@@ -20,7 +19,7 @@ namespace CalveNor.TalviDex.Menus
 
             // Open the relative language path from the StreamingAssets Front Matter
             FrontMatter.UrlLoader.Instance.openUrl(link);
-            SoundManager.instance.Play(Sounds.BTN_CLICK);
+            AudioManager.Instance.InterfaceSound(Suoni.BtnClick);
         }
     }
 }
