@@ -49,6 +49,7 @@ namespace Host
                 Console.WriteLine(Salvataggio());
                 Console.WriteLine(Valutazione());
                 Console.WriteLine(Notifiche());
+                Console.WriteLine(Schermo());
                 Console.WriteLine(Pubblicita());
                 Console.WriteLine(Condividi.Stato(server));
                 return 0;
@@ -258,6 +259,11 @@ namespace Host
                 : houseAd.closeButton.activeSelf ? "da chiudere" : "conto alla rovescia " + houseAd.secondsText.text;
             return $"Pubblicità: interstitial mostrati {AdManager.Instance.adMostrati} | house ad {stato}";
         }
+
+        /// <summary>
+        /// Gli FPS come li scrive il contatore nella scritta 'Fps', e il frame rate che l'app ha chiesto
+        /// </summary>
+        public static string Schermo() => $"Schermo: {Passi.Trova("Fps").GetComponent<TMPro.TMP_Text>().text} | frame rate {Application.targetFrameRate}";
 
         /// <summary>
         /// I punti della partita, le vittorie e il vincitore come li tiene il Controller (a un giocatore: i punti e la fine)

@@ -229,6 +229,23 @@ namespace Host
             // Gli altri giochi dello studio, aperti dal loro bottone nel menu
             Studio.CostruisciMoreGames(controller, ui.transform);
 
+            // Lo schermo: gli FPS sbloccati fino alla frequenza dello schermo, il contatore che li scrive in 'Fps',
+            // e gli aloni dei tocchi (uno per dito) con il dito sul primo
+            Oggetto("SbloccaFPS").AddComponent<SbloccaFPS>().maxFPS = 120;
+            var contatore = Oggetto("FpsCounter").AddComponent<FpsCounter>();
+            contatore.sogliaTimer = 0.5f;
+            contatore.mostraFPS = true;
+            contatore.percentualeGrandezzaFont = 2;
+            contatore.eventoAggiornaScritta = new UnityEventStringa();
+            var scrittaFps = Scritta("Fps", ui.transform);
+            contatore.eventoAggiornaScritta.AddListener(testo => scrittaFps.text = testo);
+            var tocchi = Canvas("Tocchi").gameObject.AddComponent<VisualizzatoreTocchi>();
+            tocchi.numeroDitaMassime = 5;
+            tocchi.prefabAlone = Frames.CreatePrefab("AloneTocco");
+            tocchi.prefabDito = Frames.CreatePrefab("DitoTocco");
+            tocchi.containerAloni = OggettoUI("Aloni", tocchi.transform).transform;
+            tocchi.targetDito = OggettoUI("PuntoDito", tocchi.transform).transform;
+
             // Il torneo, aperto dal suo bottone nel menu
             CostruisciTorneo(canvasScrollView.transform);
         }
