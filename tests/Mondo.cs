@@ -21,6 +21,8 @@ namespace Tests
         protected Mondo()
         {
             Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "talvidex-test-" + Guid.NewGuid().ToString("N"));
+            // Le impostazioni dell'app si rileggono dal file: il Controller ne cambia alcune (l'attesa dell'interstitial) durante un test
+            typeof(AppSetting).GetField("impostazioni", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             NuovoAvvio();
         }
 
