@@ -57,6 +57,24 @@ namespace Tests
         }
 
         [Fact]
+        public void IDownloadDelServerSiLeggonoComeNumeroEUnaRispostaCheNonLoENonCambiaIlBottone()
+        {
+            var risposta = "57.0";
+            var indirizzo = new System.Uri(AppSetting.Local.MoreGames.Server.value);
+            using var server = new LocalServer.Server(indirizzo.Port)
+                .Route(indirizzo.AbsolutePath + "/download.php", _ => risposta)
+                .Route(indirizzo.AbsolutePath + "/download_necessari.txt", _ => "200").Avvia();
+            var nuovo = AvviaIlMenu();
+            Assert.Equal("Nuovo gioco in arrivo: download 57 su 200 (barra 28)", Studio.NuovoGioco(nuovo));
+
+            risposta = "n/d";
+            var richieste = server.Ricevute.Count;
+            Frames.Run(2f);
+            Assert.True(server.Ricevute.Count > richieste);
+            Assert.Equal("Nuovo gioco in arrivo: download 57 su 200 (barra 28)", Studio.NuovoGioco(nuovo));
+        }
+
+        [Fact]
         public void ColServerFermoIlGiocoInArrivoDiceOfflineEIlMenuVaAvanti()
         {
             var nuovo = AvviaIlMenu();
