@@ -90,7 +90,6 @@ namespace Tests
             Passi.Tap(Passi.Trova("Chiudi"));
             Frames.Run(1f);
             Assert.Equal("More games: chiusa", Studio.MoreGames());
-            Programma.ScegliGioco("Tris", null);
         }
     }
 }
