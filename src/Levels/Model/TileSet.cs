@@ -13,5 +13,8 @@ namespace CalveNor.TalviDex.TapMatch.Levels.Model
         // 0: the icons are the standard tile views' prefabs, one per icon number
         [SerializeField] internal int iconMaxCount;
         [SerializeField] internal List<StandardTileView> standardTileViewPrefabs;
+        // the chapter whose first level this set begins (the levels' map: LevelsRepositoryLogic)
+        [SerializeField] internal int firstChapterLevel = 1;
+        internal string firstChapterLevelPosition => Tile.GetLevelPosition(firstChapterLevel, 1);
     }
 }

@@ -19,6 +19,11 @@ namespace CalveNor.TalviDex.TapMatch.Levels.Model
         internal int layerIndex => layer.index;
 
         /// <summary>
+        /// Where a level stands on the levels' map: its chapter and its position in it
+        /// </summary>
+        internal static string GetLevelPosition(int chapterNumber, int position) => $"{chapterNumber}/{position}";
+
+        /// <summary>
         /// The centre of the tile, in cells
         /// </summary>
         internal Vector2 position => new Vector2(x + Level.TILE_SIZE / 2f, y + Level.TILE_SIZE / 2f);
