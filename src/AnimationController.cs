@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace CalveNor.TalviDex.TapMatch.Shared.View
 {
-    public class AnimationControllerScripts : MonoBehaviour
+    public class AnimationController : MonoBehaviour
     {
         internal GameObject PlayPrefab(GameObject gameObject)
         {
@@ -12,6 +12,18 @@ namespace CalveNor.TalviDex.TapMatch.Shared.View
         internal GameObject PlayPrefabDetached(GameObject gameObject)
         {
             return gameObject;
+        }
+
+        // a state of the animator played once at a point of the world, whatever its parent does
+        internal void PlayOnceDetached(string stateName, Vector3 position)
+        {
+            transform.position = position;
+            GetComponent<Animator>().Play(stateName);
+        }
+
+        internal void PlayLoopedAnimation(string stateName)
+        {
+            GetComponent<Animator>().Play(stateName);
         }
     }
 }

@@ -2,7 +2,6 @@ namespace CalveNor.TalviDex.TapMatch.Tutorials
 {
     using System.Collections;
     using System.Collections.Generic;
-    using CalveNor.TalviDex.TapMatch.Game.Tutorials;
     using UnityEngine;
     using UnityEngine.UI;
     using CalveNor.TalviDex.TapMatch.Shared.InputManagement;
@@ -55,10 +54,10 @@ namespace CalveNor.TalviDex.TapMatch.Tutorials
             currentTutorialView = tutorialView;
             tutorialView.Activate();
 
-            InputRouter.instance.SetReceiver(GameManagerScaffolder.instance.gameManager);
+            InputRouter.instance.SetReceiver(tutorialView);
             Debug.Log("RegisterInput");
 
-            GameManagerScaffolder.OnOpenedTutorial(currentTutorialView.name);
+            AnalyticsService.Instance.LogEvent("tutorial_opened_" + currentTutorialView.name);
 
             gameObject.SetActive(true);
         }

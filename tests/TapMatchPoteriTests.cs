@@ -21,10 +21,17 @@ namespace Tests
             typeof(Power).GetField("powersByType", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
 
+        // il gioco da solo, dopo il tutorial del primo livello (il tris dei 19)
         private static void Avvia()
         {
             Programma.Avvia();
             Programma.ScegliGioco("TapMatch", Difficolta.Facile);
+        }
+
+        private static void AvviaDopoIlTutorial()
+        {
+            Avvia();
+            Tocca("1/1_0", "1/5_0", "1/1_2");
         }
 
         private static void Tocca(params string[] nomi)
@@ -36,32 +43,32 @@ namespace Tests
         [Fact]
         public void IndietroRimetteSulTabelloneLUltimaTesseraPresa()
         {
-            Avvia();
-            Tocca("1/1_0", "1/5_0", "PotereIndietro");
+            AvviaDopoIlTutorial();
+            Tocca("1/5_2", "0/0_0", "PotereIndietro");
 
             Assert.Equal(1, Level.current.stack.tiles.Count);
-            Assert.Equal("1", Passi.Trova("1/5_0").transform.parent.name);
+            Assert.Equal("0", Passi.Trova("0/0_0").transform.parent.name);
             Assert.Equal(19, Power.FindByShortType("Back").amount);
-            Tocca("1/5_0", "1/1_2");
-            Assert.Equal(3, GameModel.TilesSolved);
+            Tocca("0/0_0", "0/0_2");
+            Assert.Equal(6, GameModel.TilesSolved);
         }
 
         [Fact]
         public void CompletaPrendeDalTabelloneLeTessereCheMancanoAlTris()
         {
-            Avvia();
-            Tocca("1/1_0", "PotereCompleta");
+            AvviaDopoIlTutorial();
+            Tocca("1/5_2", "PotereCompleta");
 
-            Assert.Equal(3, GameModel.TilesSolved);
+            Assert.Equal(6, GameModel.TilesSolved);
             Assert.Empty(Level.current.stack.tiles);
-            Assert.Equal(9, Level.current.remainingTiles.Count);
+            Assert.Equal(6, Level.current.remainingTiles.Count);
             Assert.Equal(19, Power.FindByShortType("Complete").amount);
         }
 
         [Fact]
         public void RimescolaRidaLeIconeEOgniTesseraPrendeLaVistaDellaSua()
         {
-            Avvia();
+            AvviaDopoIlTutorial();
             var prima = Level.current.remainingTiles.ToDictionary(t => t, t => t.iconNumber);
             Tocca("PotereRimescola");
 
@@ -72,18 +79,36 @@ namespace Tests
         }
 
         [Fact]
-        public void IlContoResta_AZeroIlPotereNonFaNulla()
+        public void IlTutorialDelPrimoLivelloBloccaLeAltreTessereEFinisceColTris()
         {
             Avvia();
-            Tocca("1/1_0", "PotereCompleta");
+            Assert.True(Passi.Trova("Tutorials").activeSelf);
+
+            Tocca("1/5_2", "1/5_0");
+            Assert.Empty(Level.current.stack.tiles);
+            Tocca("1/1_0", "1/5_2");
+            Assert.Single(Level.current.stack.tiles);
+            Tocca("1/5_0", "PotereCompleta", "1/1_2");
+            Assert.Equal(20, Power.FindByShortType("Complete").amount);
+            Assert.Equal(3, GameModel.TilesSolved);
+            Assert.Null(Object.FindObjectOfType<CalveNor.TalviDex.TapMatch.Tutorials.TutorialsView>());
+            Tocca("1/5_2");
+            Assert.Single(Level.current.stack.tiles);
+        }
+
+        [Fact]
+        public void IlContoResta_AZeroIlPotereNonFaNulla()
+        {
+            AvviaDopoIlTutorial();
+            Tocca("1/5_2", "PotereCompleta");
             NuovoAvvio();
             typeof(Power).GetField("powersByType", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             Assert.Equal(19, Power.FindByShortType("Complete").amount);
 
-            Avvia();
+            AvviaDopoIlTutorial();
             Power.FindByShortType("Complete").usedCount = 20;
-            Tocca("1/1_0", "PotereCompleta");
-            Assert.Equal(0, GameModel.TilesSolved);
+            Tocca("1/5_2", "PotereCompleta");
+            Assert.Equal(3, GameModel.TilesSolved);
             Assert.Equal(1, Level.current.stack.tiles.Count);
             Assert.Equal(0, Power.FindByShortType("Complete").amount);
         }

@@ -4,6 +4,8 @@ using CalveNor.TalviDex.TapMatch;
 using CalveNor.TalviDex.TapMatch.Levels.Model;
 using CalveNor.TalviDex.TapMatch.Levels.View;
 using CalveNor.TalviDex.TapMatch.Levels.View.Powers;
+using CalveNor.TalviDex.TapMatch.Tutorials;
+using UnityEngine.UI;
 using UnityEditor.Events;
 using UnityEngine;
 using static Host.Costruttore;
@@ -71,6 +73,7 @@ namespace Host
             Imposta(controller, "capsulaLivello", capsula);
             gameOver.SetActive(false);
             Poteri(canvas.transform, vistaLivello);
+            Tutorial(radice, canvas.transform);
             return radice;
         }
 
@@ -90,6 +93,23 @@ namespace Host
                 foreach (var figlio in new[] { "availableChild", "lockedChild", "availableFreeChild", "availableValueChild", "availableAddChild", "availableAddNoVideoChild" })
                     Imposta(vista, figlio, OggettoUI(figlio, bottone.transform).transform);
             }
+        }
+
+        /// <summary>
+        /// I tutorial sul livello ("Tutorials", nascosti finché uno si apre): la copertura dello schermo e quello del primo
+        /// livello, col dito ("TapPrompt") che indica la tessera da prendere
+        /// </summary>
+        private static void Tutorial(GameObject radice, Transform canvas)
+        {
+            var contenitore = Frames.CreatePrefab("TutorialContainer");
+            Imposta(radice.AddComponent<TutorialBuilder>(), "tutorialContainer2x2Prefab", contenitore.AddComponent<TutorialContainerView>());
+            var tutorials = OggettoUI("Tutorials", canvas);
+            Bottone("Copertura", OggettoUI("ClickCoverButtons", OggettoUI("ClickCover", tutorials.transform).transform).transform, null);
+            var triple = OggettoUI("SolveTriplesTutorial", tutorials.transform);
+            var dito = OggettoUI("TapPrompt", triple.transform, typeof(Image), typeof(Animator), typeof(CalveNor.TalviDex.TapMatch.Shared.View.AnimationController));
+            dito.AddComponent<TutorialStepView>();
+            triple.AddComponent<SolveTriplesTutorialView>();
+            tutorials.AddComponent<TutorialsView>();
         }
 
         /// <summary>I file dei livelli spediti col codice, come risorse di Unity: l'indice "Levels" e "Levels/1-1"..</summary>

@@ -1,12 +1,16 @@
 using System;
 using System.Collections;
 using CalveNor.TalviDex.TapMatch.Levels.Model;
+using CalveNor.TalviDex.TapMatch.Levels.View;
 using CalveNor.TalviDex.TapMatch.Levels.View.Powers;
 using UnityEngine;
 
 namespace CalveNor.TalviDex.TapMatch.Tutorials {
     internal abstract class EnterLevelTutorialView : TutorialView {
         private int levelNumber;
+        // the level of the tutorial, once it is played, and its view
+        private protected Level level;
+        private protected LevelViewBase levelView => FindObjectOfType<LevelViewBase>();
 
         internal EnterLevelTutorialView(int levelNumber)
         {
@@ -25,10 +29,11 @@ namespace CalveNor.TalviDex.TapMatch.Tutorials {
 
         private void OnBeforePlay(Level level)
         {
-            ShouldRequestActivation(level);
+            this.level = level;
+            if (ShouldRequestActivation(level)) RequestActivation();
         }
 
-        private protected virtual bool ShouldRequestActivation(Level level) => level.number == levelNumber;
+        private protected virtual bool ShouldRequestActivation(Level level) => level.number + 1 == levelNumber;
 
         internal override void Activate()
         {
@@ -43,8 +48,8 @@ namespace CalveNor.TalviDex.TapMatch.Tutorials {
         private protected virtual IEnumerator OnPlayCo()
         {
             OnPlay();
-            TutorialContainerView tutorialContainer = UnityEngine.Object.Instantiate(TutorialBuilder.Get().tutorialContainer2x2Prefab, TapMatchController.instance.Canvas.transform);
-            if (ProgressManager.LevelRepeated > 1)
+            TutorialContainerView tutorialContainer = UnityEngine.Object.Instantiate(TutorialBuilder.Get().tutorialContainer2x2Prefab, tutorialsView.transform);
+            if (level.levelProgress.playedCount > 1)
             {
                 tutorialContainer.BackgroundGradientEnabled = false;
             }
@@ -56,6 +61,14 @@ namespace CalveNor.TalviDex.TapMatch.Tutorials {
             }
             UnityEngine.Object.Destroy(tutorialContainer.gameObject);
             tutorialPage.Dispose();
+        }
+
+        // the container's next page, a frame each: true when no page is left
+        private bool OnNextPageCo(TutorialContainerView tutorialContainer)
+        {
+            if (tutorialContainer.pages.Count == 0) return true;
+            tutorialContainer.pages.Dequeue();
+            return false;
         }
     }
 }

@@ -192,7 +192,9 @@ namespace CalveNor.TalviDex.TapMatch.Levels.View
    // a tap on a tile: the level takes it if it can; a triple gone, the end of the level go to the handler
    internal void TileTapped(TileView tileView)
    {
-     if (level.finished)
+     // an open tutorial lets through only the tile it asks for
+     var receiver = CalveNor.TalviDex.TapMatch.Shared.InputManagement.InputRouter.instance.receiver;
+     if (level.finished || receiver != null && receiver != (object)tileView)
        return;
      Moved(level.OnClick(tileView.tile));
    }

@@ -18,6 +18,10 @@ namespace CalveNor.TalviDex.TapMatch.Levels.Model
 
         internal int layerIndex => layer.index;
 
+        // for the tutorial: taken to the stack (or gone from it with its triple), and not free to take
+        internal bool IsInSlot => pickedUp || solved;
+        internal bool IsUncollectable => !IsAccessible();
+
         /// <summary>
         /// Where a level stands on the levels' map: its chapter and its position in it
         /// </summary>

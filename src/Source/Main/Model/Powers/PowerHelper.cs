@@ -1,5 +1,6 @@
 using CalveNor.TalviDex.TapMatch.Levels.View;
 using CalveNor.TalviDex.TapMatch.Levels.View.Powers;
+using CalveNor.TalviDex.TapMatch.Shared.InputManagement;
 using UnityEngine;
 
 namespace CalveNor.TalviDex.TapMatch.Shared.Model.Powers
@@ -14,7 +15,7 @@ namespace CalveNor.TalviDex.TapMatch.Shared.Model.Powers
 
     /// <summary>
     /// A power used on the level in play: it takes one of the power's count and does its work; with none left, or no level
-    /// in play, it does nothing and answers false
+    /// in play, it does nothing and answers false (while a tutorial is open, nothing)
     /// </summary>
     internal static class PowerHelper
     {
@@ -25,6 +26,9 @@ namespace CalveNor.TalviDex.TapMatch.Shared.Model.Powers
             var level = levelView?.level;
             if (power.amount <= 0 || level == null || !level.CanPerformCalls())
                 return false;
+            // an open tutorial takes the taps: the buttons do nothing
+            if (InputRouter.instance.receiver != null)
+                return true;
 
             switch (shortType)
             {

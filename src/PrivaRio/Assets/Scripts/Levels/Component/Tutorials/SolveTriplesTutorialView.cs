@@ -5,6 +5,7 @@ using System.Linq;
 using CalveNor.TalviDex.TapMatch.Levels.Model;
 using CalveNor.TalviDex.TapMatch.Levels.Unplugged;
 using CalveNor.TalviDex.TapMatch.Levels.View;
+using CalveNor.TalviDex.TapMatch.Shared.InputManagement;
 using UnityEngine;
 
 namespace CalveNor.TalviDex.TapMatch.Tutorials
@@ -14,6 +15,11 @@ namespace CalveNor.TalviDex.TapMatch.Tutorials
     // </summary>
     internal class SolveTriplesTutorialView : EnterLevelTutorialView
     {
+        internal SolveTriplesTutorialView() : base((int)TutorialLevel.SolveTriple) { }
+
+        // the finger that points at the tile to take
+        private TutorialStepView tapPrompt => tutorialSteps[1];
+
         private protected override IEnumerator OnPlayCo()
         {
             yield return base.OnPlayCo();
@@ -25,19 +31,29 @@ namespace CalveNor.TalviDex.TapMatch.Tutorials
             {
                 // point to matching tile on the table.
 
-                this.tapPrompt.PointTo(this.levelView.GetTileView(tutorialTiles[tutorialTiles.Count(t => t.IsInSlot)]));
+                var tileView = this.levelView.FindTileView(tutorialTiles[tutorialTiles.Count(t => t.IsInSlot)]);
+                this.tapPrompt.PointTo(tileView);
+                InputRouter.instance.SetReceiver(tileView);
 
                 yield return OperationUtilities.WhenAny(this.WhenInsertToSlot(insertSlot));
             }
 
             this.tapPrompt.FadeOut();
+            Done();
+        }
+
+        // the tiles taken to the stack reach that count (a triple leaves it at once)
+        private IEnumerator WhenInsertToSlot(int slot)
+        {
+            while (this.level.gridHistory.takenTiles.Count < slot)
+                yield return null;
         }
 
         private IEnumerable<Tile> GetTutorialTiles(Level level)
         {
-            return level.ActiveTiles
+            return level.remainingTiles
                 .Where(t => !t.IsUncollectable)
-                .GroupBy(t => t.AnimalType)
+                .GroupBy(t => t.iconNumber)
                 .Where(g => g.Count() >= 3)
                 .FirstOrDefault();
         }

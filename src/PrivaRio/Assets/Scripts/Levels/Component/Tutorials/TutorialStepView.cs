@@ -12,6 +12,7 @@ namespace CalveNor.TalviDex.TapMatch.Tutorials
     // </summary>
     internal class TutorialStepView : MonoBehaviour
     {
+        [SerializeField] internal int StepNumber = 1;
         private Dictionary<string, Transform> fadingChildren;
         private Animator animator;
 
@@ -65,6 +66,21 @@ namespace CalveNor.TalviDex.TapMatch.Tutorials
             }
         }
 
+        // the pointer's animations, on a child
+        internal CalveNor.TalviDex.TapMatch.Shared.View.AnimationController PointerAnimationController => GetComponentInChildren<CalveNor.TalviDex.TapMatch.Shared.View.AnimationController>();
+
+        // the step shows at the view it points to
+        internal void PointTo(Component view)
+        {
+            gameObject.SetActive(true);
+            transform.position = view.transform.position;
+        }
+
+        internal void FadeOut()
+        {
+            StartCoroutine(FadeOutCo());
+        }
+
         internal void PointTo(Vector3 position)
         {
             this.transform.localPosition = position;
@@ -73,6 +89,16 @@ namespace CalveNor.TalviDex.TapMatch.Tutorials
         internal void SetPointerAnimation(string animationStateName)
         {
             this.animator.Play(animationStateName);
+        }
+    }
+
+    internal static class LTDescrExtensions
+    {
+        // a coroutine's wait for the end of the tween
+        internal static IEnumerator BlockRoutine(this LTDescr tween)
+        {
+            while (System.Array.IndexOf(LeanTween.getTweens(), tween) >= 0)
+                yield return null;
         }
     }
 }
