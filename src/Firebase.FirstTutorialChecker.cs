@@ -1,16 +1,18 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using CalveNor.TalviDex.TapMatch.Levels;
 using CalveNor.TalviDex.TapMatch.Levels.Model;
 using CalveNor.TalviDex.TapMatch.Levels.View.Powers;
+using CalveNor.TalviDex.TapMatch.Shared.InputManagement;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using Shuffle = CalveNor.TalviDex.TapMatch.Levels.Controller.Shuffle;
+using Shuffle = CalveNor.TalviDex.TapMatch.Shared.Model.Powers.ReshufflePower;
 using Object = UnityEngine.Object;
 using SKUnityToolkit;
-using B = CalveNor.TalviDex.TapMatch.Levels.Message.Button;
+using B = UnityEngine.UI.Button;
 using Debug = CalveNor.TalviDex.TapMatch.Log.Debug;
 using Button = UnityEngine.UI.Button;
 using Firebase.RemoteConfig;
@@ -28,8 +30,16 @@ namespace CalveNor.TalviDex.TapMatch.Tutorials
         private protected override void Awake()
         {
             instance = this;
-            MyControllersL.levelController.layoutCreatedByPreview += ButtonAlreadyCreated;
+            Level.OnFinished += ButtonAlreadyCreated;
         }
+
+        // il vassoio pieno apre il game over coi suoi bottoni: alla prima sconfitta (la sola contata) il tutorial ci va sopra
+        private void ButtonAlreadyCreated(Level level)
+        {
+            if (level.finishReason == Level.FinishReason.StackIsFull && LevelProgress.FindAll().Sum(levelProgress => levelProgress.lostCount) == 1) RequestActivation();
+        }
+
+        private void OnDestroy() => Level.OnFinished -= ButtonAlreadyCreated;
 
         internal override void Register()
         {
@@ -37,18 +47,18 @@ namespace CalveNor.TalviDex.TapMatch.Tutorials
 
         internal override void Activate()
         {
-            LevelTutorialTutorialViewProcessor.processing = true;
-            StartCoroutine(ActivateCo());
+            InputRouter.instance.SetReceiver(this);
+            TapMatchController.instance.StartCoroutine(ActivateCo());
         }
 
         private protected virtual IEnumerator ActivateCo()
         {
 
-            Widget.Load<FirstTimeLoseTutorialView>(ResourcePath.UiTutorial("FirstTimeLoseNotification"));
-            yield return Co.Wait(0.2f);
-            Hide();
-            yield return Co.Wait(3.75f);
-            Show();
+            gameObject.SetActive(true);
+            yield return new WaitForSeconds(0.2f);
+            gameObject.SetActive(false);
+            yield return new WaitForSeconds(3.75f);
+            gameObject.SetActive(true);
 
             yield return null;
         }
@@ -76,11 +86,11 @@ namespace CalveNor.TalviDex.TapMatch.Tutorials
 
         private IEnumerator EndCo()
         {
-            LevelTutorialTutorialViewProcessor.processing = false;
-            Widget.Close<FirstTimeLoseTutorialView>(closedCallback: OnComplete);
+            InputRouter.instance.SetReceiver(null);
+            OnComplete();
             void OnComplete()
             {
-                Widget.Close<SpotlightView>();
+                Done();
             }
             yield return null;
         }

@@ -34,6 +34,7 @@ namespace Tests
             Frames.Reset();
             foreach (var (tipo, campo) in new[] { (typeof(GameUser), "gameUserByStorageId"), (typeof(TemporalHighscores), "temporalHighscoresByStorageId") })
                 ((IDictionary)tipo.GetField(campo, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+            typeof(CalveNor.TalviDex.TapMatch.Levels.Model.LevelProgress).GetField("levelProgressesByLevelNumber", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             Host.Scene.Registra();
             DimenticaIModelli();
         }

@@ -74,6 +74,7 @@ namespace Host
             gameOver.SetActive(false);
             Poteri(canvas.transform, vistaLivello);
             Tutorial(radice, canvas.transform);
+            TutorialSconfitta(canvas.transform.Find("Tutorials"));
             return radice;
         }
 
@@ -110,6 +111,16 @@ namespace Host
             dito.AddComponent<TutorialStepView>();
             triple.AddComponent<SolveTriplesTutorialView>();
             tutorials.AddComponent<TutorialsView>();
+        }
+
+        /// <summary>
+        /// Il tutorial della prima sconfitta ("FirstTimeLoseNotification", sotto "Tutorials"): si apre sul game over del
+        /// vassoio pieno e si chiude col suo bottone "ChiudiTutorial" (CloseButtonPressed, privato: l'inspector lo collega per nome)
+        /// </summary>
+        private static void TutorialSconfitta(Transform tutorials)
+        {
+            var avviso = OggettoUI("FirstTimeLoseNotification", tutorials).AddComponent<FirstTimeLoseTutorialView>();
+            UnityEventTools.AddPersistentListener(Bottone("ChiudiTutorial", avviso.transform, null).onClick, (UnityEngine.Events.UnityAction)Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction), avviso, "CloseButtonPressed"));
         }
 
         /// <summary>I file dei livelli spediti col codice, come risorse di Unity: l'indice "Levels" e "Levels/1-1"..</summary>
