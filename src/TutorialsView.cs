@@ -52,10 +52,11 @@ namespace CalveNor.TalviDex.TapMatch.Tutorials
         internal void RequestActivation(TutorialView tutorialView)
         {
             currentTutorialView = tutorialView;
-            tutorialView.Activate();
 
             InputRouter.instance.SetReceiver(tutorialView);
             Debug.Log("RegisterInput");
+            // activated, the tutorial routes the taps as it asks
+            tutorialView.Activate();
 
             AnalyticsService.Instance.LogEvent("tutorial_opened_" + currentTutorialView.name);
 

@@ -97,8 +97,9 @@ namespace Host
         }
 
         /// <summary>
-        /// I tutorial sul livello ("Tutorials", nascosti finché uno si apre): la copertura dello schermo e quello del primo
-        /// livello, col dito ("TapPrompt") che indica la tessera da prendere
+        /// I tutorial sul livello ("Tutorials", nascosti finché uno si apre): la copertura dello schermo, quello del primo
+        /// livello, col dito ("TapPrompt") che indica la tessera da prendere, e quelli dei poteri (livelli 5, 9, 12), col
+        /// dito che indica il bottone del potere
         /// </summary>
         private static void Tutorial(GameObject radice, Transform canvas)
         {
@@ -110,6 +111,12 @@ namespace Host
             var dito = OggettoUI("TapPrompt", triple.transform, typeof(Image), typeof(Animator), typeof(CalveNor.TalviDex.TapMatch.Shared.View.AnimationController));
             dito.AddComponent<TutorialStepView>();
             triple.AddComponent<SolveTriplesTutorialView>();
+            foreach (var (nome, tipo) in new[] { ("BackPowerTutorial", typeof(BackPowerTutorialView)), ("CompletePowerTutorial", typeof(CompletePowerTutorialView)), ("ReshufflePowerTutorial", typeof(ReshufflePowerTutorialView)) })
+            {
+                var potere = OggettoUI(nome, tutorials.transform);
+                OggettoUI("TapPrompt", potere.transform, typeof(Image), typeof(Animator), typeof(CalveNor.TalviDex.TapMatch.Shared.View.AnimationController)).AddComponent<TutorialStepView>();
+                potere.AddComponent(tipo);
+            }
             tutorials.AddComponent<TutorialsView>();
         }
 

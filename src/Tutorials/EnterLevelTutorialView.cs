@@ -33,7 +33,8 @@ namespace CalveNor.TalviDex.TapMatch.Tutorials {
             if (ShouldRequestActivation(level)) RequestActivation();
         }
 
-        private protected virtual bool ShouldRequestActivation(Level level) => level.number + 1 == levelNumber;
+        // the game's level number (the level files go round, each level's own number is its file's)
+        private protected virtual bool ShouldRequestActivation(Level level) => GameModel.LevelNumber == levelNumber;
 
         internal override void Activate()
         {

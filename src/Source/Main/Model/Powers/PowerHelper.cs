@@ -26,8 +26,8 @@ namespace CalveNor.TalviDex.TapMatch.Shared.Model.Powers
             var level = levelView?.level;
             if (power.amount <= 0 || level == null || !level.CanPerformCalls())
                 return false;
-            // an open tutorial takes the taps: the buttons do nothing
-            if (InputRouter.instance.receiver != null)
+            // an open tutorial takes the taps: the buttons do nothing, but the one it lets through
+            if (InputRouter.instance.receiver != null && InputRouter.instance.receiver != (object)PowerView.FindByShortType(shortType.ToString()))
                 return true;
 
             switch (shortType)
