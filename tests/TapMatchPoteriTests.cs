@@ -99,7 +99,7 @@ namespace Tests
         // in due, i primi quattro livelli vinti a turno da Rosso e da Blu (col seme dell'host): il quinto si gioca sul 2-2
         private static readonly string[] QuattroLivelli =
         {
-            "1/1_0 1/5_0 1/1_2 1/5_2 0/0_0 0/0_2 0/2_0 0/4_0 0/4_2 0/6_0 0/2_2 0/6_2",
+            string.Join(" ", TapMatchTests.Livello1),
             "2/5_2 1/5_1 2/1_2 0/4_0 0/6_0 1/5_3 0/6_2 1/1_1 0/2_0 1/1_3 0/2_2 0/2_4 0/4_2 0/4_4 0/0_0 0/6_4 0/0_2 0/0_4",
             "2/2_2 2/8_2 1/7_3 1/1_1 1/1_3 1/9_3 0/0_0 0/0_2 0/10_4 0/0_4 0/8_4 1/3_1 0/2_0 1/3_3 0/2_4 1/7_1 0/6_2 0/2_2 0/4_2 1/9_1 0/8_2 0/10_2 0/8_0 0/10_0",
             "1/5_0 0/4_0 0/6_0 1/5_2 0/6_2 1/1_0 1/1_2 0/0_2 0/2_2 0/4_2 0/0_0 0/2_0",

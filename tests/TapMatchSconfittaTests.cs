@@ -17,9 +17,9 @@ namespace Tests
         private static void Perdi()
         {
             Programma.ScegliGioco("TapMatch", null);
-            foreach (var tessera in "1/1_0 1/5_0 1/1_2 1/5_2 0/0_0 0/0_2 0/2_0 0/4_0 0/4_2 0/6_0 0/2_2 0/6_2".Split(' ')) Passi.Tap(Passi.Trova(tessera));
+            TapMatchTests.Tocca(TapMatchTests.Livello1);
             Frames.Run(1f);
-            foreach (var tessera in "2/1_2 2/5_2 1/1_1 1/1_3 0/0_0 0/2_0 0/0_2 0/2_2 0/2_4".Split(' ')) Passi.Tap(Passi.Trova(tessera));
+            TapMatchTests.Tocca(TapMatchTests.NoveSenzaTris);
         }
 
         [Fact]

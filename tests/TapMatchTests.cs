@@ -16,7 +16,10 @@ namespace Tests
     public class TapMatchTests : Mondo
     {
         // il primo livello col seme dell'host: i tre 19 sopra, il 6, i due 6, i tre 16, i tre 1
-        private static readonly string[] Livello1 = { "1/1_0", "1/5_0", "1/1_2", "1/5_2", "0/0_0", "0/0_2", "0/2_0", "0/4_0", "0/4_2", "0/6_0", "0/2_2", "0/6_2" };
+        internal static readonly string[] Livello1 = { "1/1_0", "1/5_0", "1/1_2", "1/5_2", "0/0_0", "0/0_2", "0/2_0", "0/4_0", "0/4_2", "0/6_0", "0/2_2", "0/6_2" };
+
+        // al secondo livello, nove tessere senza tre uguali: 17 17 18 18 15 14 19 16 16
+        internal static readonly string[] NoveSenzaTris = { "2/1_2", "2/5_2", "1/1_1", "1/1_3", "0/0_0", "0/2_0", "0/0_2", "0/2_2", "0/2_4" };
 
         private static TapMatchController Avvia(Difficolta? difficolta = null)
         {
@@ -25,7 +28,7 @@ namespace Tests
             return Object.FindObjectOfType<TapMatchController>();
         }
 
-        private static void Tocca(params string[] tessere)
+        internal static void Tocca(params string[] tessere)
         {
             foreach (var tessera in tessere) Passi.Tap(Passi.Trova(tessera));
         }
@@ -70,8 +73,7 @@ namespace Tests
             Tocca(Livello1);
             Frames.Run(1f);
 
-            // nove tessere senza tre uguali: 17 17 18 18 15 14 19 16 16
-            Tocca("2/1_2", "2/5_2", "1/1_1", "1/1_3", "0/0_0", "0/2_0", "0/0_2", "0/2_2", "0/2_4");
+            Tocca(NoveSenzaTris);
             Assert.True(Level.current.finished);
             Assert.Equal(Level.FinishReason.StackIsFull, Level.current.finishReason);
             Assert.Equal(1, LevelProgress.FindOrInitializeByLevelNumber(1).lostCount);
