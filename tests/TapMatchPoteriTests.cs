@@ -133,6 +133,20 @@ namespace Tests
         }
 
         [Fact]
+        public void InDue_CompletaCheSvuotaLeDueMetaInUnaMossaDaIlPuntoARossoEPassaAlLivelloDopo()
+        {
+            Programma.Avvia();
+            Programma.ScegliGioco("TapMatch", null);
+            Tocca("1/1_0", "1/5_0", "1/1_2", "1/5_2", "0/4_0", "0/4_2", "0/0_0", "0/0_2", "0/2_0", "0/6_0", "PotereCompleta");
+            Frames.Run(1f);
+
+            var partita = Object.FindObjectOfType<TapMatchController>();
+            Assert.Equal((2, 1, 0), (GameModel.LevelNumber, partita.punteggioRosso, partita.punteggioBlu));
+            Tocca("2/5_2");
+            Assert.Single(Level.current.stack.tiles);
+        }
+
+        [Fact]
         public void IlContoResta_AZeroIlPotereNonFaNulla()
         {
             AvviaDopoIlTutorial();

@@ -207,12 +207,13 @@ namespace CalveNor.TalviDex.TapMatch.Levels.View
      if (GameModel.multiplayer)
      {
        // in two, the left half of the board is Red's, the right half Blue's: each clearing his half tells the handler
-       if (!GameModel.Player1CompletedLevel && HalfCleared(true))
+       bool rosso = !GameModel.Player1CompletedLevel && HalfCleared(true), blu = !GameModel.Player2CompletedLevel && HalfCleared(false);
+       if (rosso)
        {
          GameModel.Player1CompletedLevel = true;
          StartCoroutine(levelHandler.NextLevelCo(null));
        }
-       else if (!GameModel.Player2CompletedLevel && HalfCleared(false))
+       if (blu)
        {
          GameModel.Player2CompletedLevel = true;
          StartCoroutine(levelHandler.NextLevelCo(null));
