@@ -114,5 +114,16 @@ namespace Tests
             Assert.DoesNotContain(log, riga => riga.StartsWith("[ADS] interstitial"));
             Assert.False(HouseAd.gameObject.activeSelf);
         }
+
+        [Fact]
+        public void ConLaPubblicitaTolteUscendoDopoCinqueMinutiNonSiApreLaCasa()
+        {
+            UnityPurchasingTestHooks.MarkOwned("noAds");
+            GiocaEdEsci(305);
+
+            Assert.Contains("[ADS][H] CAN't SHOW AD", log);
+            Assert.DoesNotContain(log, riga => riga.StartsWith("[TemHouse]"));
+            Assert.False(HouseAd.gameObject.activeSelf);
+        }
     }
 }

@@ -420,7 +420,7 @@ public class Controller : Singleton<Controller>
             ShowMenuAfterGame();
             callbackScenaChiusa?.Invoke();
 
-            yield return StartCoroutine(TryShowAdCo(canShowAd && shouldShowAd));
+            yield return StartCoroutine(TryShowAdCo(canShowAd && !removeAds && shouldShowAd));
 
             closingScene = false;
         }
