@@ -73,5 +73,23 @@ namespace Tests
             Assert.Equal("2p", Campo(uscite[0], "play_type"));
             Assert.DoesNotContain(eventi, e => Campo(e, "action") == "level_finished");
         }
+
+        [Fact]
+        public void IlSecondoAvvioContaDueSessioniEIGiochiGiaGiocatiTengonoIlLoroNumero()
+        {
+            using var server = AvviaServer();
+            Programma.Avvia();
+            Programma.ScegliGioco("Tris", null);
+            EventiFino(server, "level_begin", "tris");
+            NuovoAvvio();
+            lock (server.Ricevute) server.Ricevute.Clear();
+            Programma.Avvia();
+            Programma.ScegliGioco("WhackAMole", null);
+
+            var inizio = EventiFino(server, "level_begin", "whackamole").First(e => Campo(e, "action") == "level_begin");
+            Assert.Equal(2, inizio.GetProperty("level_number").GetInt32());
+            lock (server.Ricevute) Assert.Contains(server.Ricevute.Select(r => JsonDocument.Parse(r.Corpo).RootElement),
+                e => Campo(e, "action") == "start_session" && Campo(e, "session_count") == "2");
+        }
     }
 }

@@ -40,12 +40,13 @@ namespace Tests
         }
 
         /// <summary>
-        /// Come un nuovo avvio dell'app: l'utente e la valutazione si ricaricano dai PlayerPrefs alla prima richiesta
+        /// Come un nuovo avvio dell'app: l'utente, la valutazione e il profilo si ricaricano dai PlayerPrefs alla prima richiesta
         /// </summary>
         protected static void DimenticaIModelli()
         {
             typeof(CalveNor.Shared.Models.SKUT).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             typeof(CalveNor.TalviDex.Models.RateApp).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            typeof(AppSetting).GetField("profiloCorrente", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
 
         public void Dispose()

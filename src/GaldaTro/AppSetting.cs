@@ -14,6 +14,8 @@ public static class AppSetting
 {
     public const string NOME_FILE = "AppSetting.json";
     private const string CHIAVE_PRIMA_INSTALLAZIONE = "first_installation_time";
+    private const string CHIAVE_PROFILO = "profilo_corrente";
+    private static readonly JsonSerializerOptions OPZIONI_PROFILO = new JsonSerializerOptions { IncludeFields = true };
 
     private static Impostazioni impostazioni;
     private static Profilo profiloCorrente;
@@ -33,15 +35,32 @@ public static class AppSetting
     public static Impostazioni.Locali Local => Instance.Local;
 
     /// <summary>
-    /// Il profilo dell'utente che sta giocando
+    /// Il profilo dell'utente che sta giocando: resta nei PlayerPrefs tra un avvio e l'altro, letto una volta ad avvio
+    /// (e questo avvio vi si conta come una sessione in più per il prossimo)
     /// </summary>
     public static Profilo CurrentUser
     {
         get
         {
-            if (profiloCorrente == null) profiloCorrente = new Profilo();
+            if (profiloCorrente == null)
+            {
+                profiloCorrente = PlayerPrefs.HasKey(CHIAVE_PROFILO) ? JsonSerializer.Deserialize<Profilo>(PlayerPrefs.GetString(CHIAVE_PROFILO), OPZIONI_PROFILO) : new Profilo();
+                SalvaProfilo();
+            }
             return profiloCorrente;
         }
+    }
+
+    /// <summary>
+    /// Salva il profilo come lo troverà il prossimo avvio: con questa sessione tra le precedenti
+    /// </summary>
+    private static void SalvaProfilo()
+    {
+        var sessioni = profiloCorrente.Local.PreviousSessionCountOnEnterGame;
+        sessioni.value++;
+        PlayerPrefs.SetString(CHIAVE_PROFILO, JsonSerializer.Serialize(profiloCorrente, OPZIONI_PROFILO));
+        sessioni.value--;
+        PlayerPrefs.Save();
     }
 
     /// <summary>
@@ -110,6 +129,7 @@ public static class AppSetting
                 {
                     numero = mappa.value.Count + 1;
                     mappa.value[chiaveLivello] = numero;
+                    SalvaProfilo();
                 }
                 return numero;
             }
