@@ -84,5 +84,17 @@ namespace Tests
             Assert.True(sistema.punteggioBlu >= 1);
             Assert.Equal(0, sistema.punteggioRosso);
         }
+
+        [Fact]
+        public void LaCPUAspettaIlSuoCooldownEChiTiraSpessoLaBatte()
+        {
+            var sistema = Avvia(Difficolta.Difficile);
+
+            for (int i = 0; i < 4; i++) Tira("ArcoRosso");
+            Frames.Run(1f);
+
+            Assert.Equal((3, 2), (sistema.punteggioRosso, sistema.punteggioBlu));
+            Assert.Equal(1, Controller.Instance.redWinsCount);
+        }
     }
 }

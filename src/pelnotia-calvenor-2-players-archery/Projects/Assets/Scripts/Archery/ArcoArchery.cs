@@ -190,7 +190,7 @@ namespace CalveNor.TalviDex.Archery
                 if (frecciaIncoccata != null)
                 {
                     inclinazione = frecciaIncoccata.transform.localPosition.x;
-                    if (controller != null && controller.isIncoccata)
+                    if (controller != null && controller.isIncoccata && timerCooldownCPU <= 0)
                     {
                         if (frecciaIncoccata.transform.localPosition.x <= incertezza && caricamento < tensioneMassimaCorda)
                             caricamento += sensibilitaCaricamento * 10 * Time.deltaTime;
