@@ -85,6 +85,21 @@ namespace Tests
         }
 
         [Fact]
+        public void LaCPUSaltaDaSolaERestaInAriaIlRossoFermoCadeEVinceIlBlu()
+        {
+            var happyBirds = Avvia(Difficolta.Difficile);
+
+            Passi.Esegui("wait 1".Split(' '));
+
+            // Il Rosso che non salta è caduto sul pavimento (4.5); l'uccello della CPU ha saltato ed è ancora in aria
+            Assert.True(happyBirds.GetRedBird().isDead);
+            Assert.False(happyBirds.GetBlueBird().isDead);
+            Assert.True(happyBirds.GetBlueBird().GetPosition().y > 7f);
+            Frames.Run(1.2f);
+            Assert.True(Controller.Instance.vittoriaBlu.activeSelf);
+        }
+
+        [Fact]
         public void IlToccoFaSaltareSoloLUccelloDellaSuaMetaNonQuelloDellaCPU()
         {
             var happyBirds = Avvia(Difficolta.Difficile);

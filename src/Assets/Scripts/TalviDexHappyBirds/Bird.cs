@@ -96,7 +96,7 @@ namespace CalveNor.TalviDex.HappyBirds
         public void ResetSettings()
         {
             jumpDelay = 6f;
-            lastJumpTime = 0f;
+            lastJumpTime = Time.time;
             jumping = false;
         }
 
@@ -109,7 +109,7 @@ namespace CalveNor.TalviDex.HappyBirds
 
             if (!bot || isDead) return;
 
-            if(ShouldJump() && Time.time - lastJumpTime >= jumpDelay)
+            if(ShouldJump() && Time.time - lastJumpTime >= 1.6f)
             {
                 target = transform.position + new Vector3(0f, 5f, 0f);
                 lastJumpTime = Time.time;
@@ -194,17 +194,16 @@ namespace CalveNor.TalviDex.HappyBirds
             target.y = Mathf.Min(15.5f, target.y);
             target.y = Mathf.Max(4.5f, target.y);
 
+            // L'uccello va verso il punto con la velocità del suo corpo: quella che la CPU legge in ShouldJump
             if (myTransform.position.y < target.y)
             {
-                myTransform.position = new Vector3(myTransform.position.x,
-                                    myTransform.position.y + (9.5f * Time.deltaTime), myTransform.position.z);
+                rigidbody2d.velocity = new Vector2(0f, 9.5f);
             }
             else
             {
                 if (myTransform.position.y > target.y)
                 {
-                    myTransform.position = new Vector3(myTransform.position.x,
-                                    myTransform.position.y - (9.5f * Time.deltaTime), myTransform.position.z);
+                    rigidbody2d.velocity = new Vector2(0f, -9.5f);
                 }
             }
 
