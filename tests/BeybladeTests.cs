@@ -20,11 +20,11 @@ namespace Tests
         }
 
         /// <summary>
-        /// Il Rosso (a nord) attraversa l'arena verso sud e ne esce
+        /// Il Blu (a sud) va contro il Rosso e lo spinge fuori dall'arena, a nord
         /// </summary>
         private static void RossoEsce()
         {
-            Passi.Esegui(new[] { "drag", "JoystickNord", "JoystickSud", "drag", "JoystickNord", "JoystickSud" });
+            Passi.Esegui(new[] { "drag", "JoystickSud", "JoystickNord", "drag", "JoystickSud", "JoystickNord", "drag", "JoystickSud", "JoystickNord" });
         }
 
         [Fact]
@@ -37,7 +37,8 @@ namespace Tests
             Passi.Esegui(new[] { "drag", "JoystickNord", "JoystickSud" });
             Assert.Equal(Vector3.zero, rossa.GetComponent<Rigidbody>().velocity);
             Assert.True(rossa.transform.position.z < partenza.z);
-            Passi.Esegui(new[] { "drag", "JoystickNord", "JoystickSud" });
+            Passi.Esegui(new[] { "drag", "JoystickSud", "JoystickNord" });
+            RossoEsce();
 
             Assert.Equal((0, 1), (beyblade.punteggioRosso, beyblade.punteggioBlu));
             Assert.False(rossa.collisore.enabled);
@@ -48,6 +49,21 @@ namespace Tests
             Assert.Equal(partenza, rossa.transform.position);
             Frames.Run(2f);
             Assert.Equal(1f, rossa.spriteRotazione.GetComponent<SpriteRenderer>().material.color.a, 2);
+        }
+
+        [Fact]
+        public void LaTrottolaCheVaControLAltraLaSpingeEFuoriDallArenaIlPuntoEDiChiLaSpinge()
+        {
+            var beyblade = Avvia();
+            var blu = beyblade.giocatoreSUD;
+
+            Passi.Esegui(new[] { "drag", "JoystickNord", "JoystickSud" });
+            Assert.True(blu.transform.position.z < -2f);
+            Passi.Esegui(new[] { "drag", "JoystickNord", "JoystickSud", "drag", "JoystickNord", "JoystickSud" });
+
+            Assert.Equal((1, 0), (beyblade.punteggioRosso, beyblade.punteggioBlu));
+            Assert.False(blu.collisore.enabled);
+            Assert.True(beyblade.giocatoreNORD.collisore.enabled);
         }
 
         [Fact]

@@ -46,6 +46,7 @@ namespace Host
             trottola.velocita = trottola.velocitaMassima = 30;
             trottola.velocitaRotazione = 10;
             trottola.collisore = oggetto.AddComponent<SphereCollider>();
+            oggetto.AddComponent<Spinta>();
             trottola.spriteRotazione = Oggetto("Sprite", oggetto.transform, typeof(SpriteRenderer)).transform;
             trottola.spriteRotazione.GetComponent<SpriteRenderer>().sprite = Immagine("Trottola" + giocatore);
             return trottola;
@@ -64,6 +65,27 @@ namespace Host
             joystick.limitatoreDistanzaMassima = (RectTransform)OggettoUI("Limitatore", oggetto.transform).transform;
             joystick.manopola = (RectTransform)OggettoUI("Manopola", oggetto.transform).transform;
             return joystick;
+        }
+    }
+
+    /// <summary>
+    /// Il contatto che in Unity darebbe il motore fisico a due trottole che si urtano: non entrano l'una nell'altra, e quella
+    /// che arriva spinge l'altra (a masse uguali si muovono insieme a metà della sua velocità); lo spostamento resta anche se il
+    /// FixedUpdate della trottola ne rimette la velocità a ogni passo
+    /// </summary>
+    public class Spinta : MonoBehaviour
+    {
+        private void OnCollisionEnter(Collision urto) => OnCollisionStay(urto);
+
+        private void OnCollisionStay(Collision urto)
+        {
+            var corpo = GetComponent<Rigidbody>();
+            var altro = urto.collider.attachedRigidbody;
+            float entrata = Vector3.Dot(-urto.relativeVelocity, urto.contacts[0].normal);
+            if (altro == null || entrata >= 0) return;
+            var spinta = urto.contacts[0].normal * entrata * altro.mass / (altro.mass + corpo.mass);
+            corpo.position -= spinta * Time.fixedDeltaTime;
+            corpo.velocity -= spinta;
         }
     }
 }
