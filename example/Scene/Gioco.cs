@@ -107,17 +107,18 @@ namespace Host
             // I due pannelli dei giochi (2 giocatori, 1 giocatore)
             var canvasScrollView = Canvas("ScrollView", menu.transform);
             var scrollView = OggettoUI("MenuScrollView", canvasScrollView.transform, typeof(ScrollRect), typeof(RectMask2D));
-            controller.menuScrollView = scrollView;
+            var contenutoScroll = OggettoUI("ContenutoScroll", scrollView.transform);
+            controller.menuScrollView = contenutoScroll; // i pannelli sono i suoi figli, come li cerca UpdateIsPremium
             controller.mascheraScrollView = scrollView.GetComponent<RectMask2D>();
             var pannelli = new GameObject[2];
             var contenitori = new BottoneGiocoContainer[2];
             for (int p = 0; p < 2; p++)
             {
-                pannelli[p] = OggettoUI(p == 0 ? "Giochi2Giocatori" : "Giochi1Giocatore", scrollView.transform);
+                pannelli[p] = OggettoUI(p == 0 ? "Giochi2Giocatori" : "Giochi1Giocatore", contenutoScroll.transform);
                 contenitori[p] = OggettoUI("Contenuto", pannelli[p].transform).AddComponent<BottoneGiocoContainer>();
             }
             var scroll = scrollView.GetComponent<ScrollRect>();
-            scroll.content = (RectTransform)scrollView.transform;
+            scroll.content = (RectTransform)contenutoScroll.transform;
             controller.gamesContainer = contenitori[0].gameObject;
             controller.singleGamesContainer = contenitori[1].gameObject;
             controller.gameButtonsContainer = contenitori[0];
