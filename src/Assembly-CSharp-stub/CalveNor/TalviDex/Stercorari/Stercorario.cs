@@ -37,7 +37,6 @@ namespace CalveNor.TalviDex.Stercorari
             Vector2 direzione = controller.CPU && giocatore == Giocatore.Blu ? DirezioneCPU() : joystick.direzione;
             if (controller.vinto) direzione = Vector2.zero;
             velocitaMovimento = isToccandoSterco ? velocitaRidotta : velocitaIniziale;
-            isToccandoSterco = false;
             myRigid.velocity = Vector2.ClampMagnitude(direzione, 1f) * velocitaMovimento;
 
             // Si gira verso dove va (fermo, resta girato verso l'ultima direzione)
@@ -85,6 +84,11 @@ namespace CalveNor.TalviDex.Stercorari
                 posizioneDaRaggiungere += lato * (Mathf.Sign(Vector3.Dot(transform.position - letame, lato)) * scartoDistanzaLetame * 2f);
             direzioneCPU = (posizioneDaRaggiungere - transform.position).normalized;
             return direzioneCPU;
+        }
+
+        private void FixedUpdate()
+        {
+            isToccandoSterco = false;
         }
 
         [Token(Token = "0x60019C7")]
