@@ -257,12 +257,11 @@ namespace CalveNor.TalviDex.BlockPuzzle
 			for (int i = 0; i < Mathf.Min(10, Mathf.CeilToInt((float)newScore / 10f)); i++)
 			{
 				scoreParticle.Emit(Mathf.CeilToInt((float)newScore / 10f) / 10);
-				score = UnityEngine.Random.Range(oldScore, newScore);
-				scoreTextCurrent.text = GameCore.CalculateScoreFormat(score);
+				scoreTextCurrent.text = GameCore.CalculateScoreFormat(UnityEngine.Random.Range(oldScore, newScore));
 				yield return null;
 			}
 			yield return null;
-			score = newScore;
+			score = Math.Max(score, newScore);
 			scoreTextCurrent.text = GameCore.CalculateScoreFormat(score);
 			float alpha2 = 1f;
 			while (alpha2 > 0f)
@@ -316,11 +315,11 @@ namespace CalveNor.TalviDex.BlockPuzzle
 				return;
 			}
 			this.blocked = true;
-			this.titleTextCurrent.text = this.highlightText.ToString();
 			ScoreController.ScoreSettings scoreSettings = this.currentSettings;
 			int j = Array.IndexOf(this.settings, scoreSettings);
 			this.currentSettings = this.settings[(j + 1) % this.settings.Length];
 			base.StartCoroutine(this.ChangeHighscoreRoutine(scoreSettings));
+			this.titleTextCurrent.text = this.highlightText.ToString();
 		}
 
 		private IEnumerator ChangeHighscoreRoutine(ScoreController.ScoreSettings previousSettings)
