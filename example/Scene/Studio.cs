@@ -124,6 +124,7 @@ namespace Host
             moreGames.containerSchede = OggettoUI("Schede", moreGames.contenutoScrollRect).transform;
             moreGames.limiteVideoAlto = OggettoUI("LimiteVideoAlto", pagina.transform).transform;
             moreGames.limiteVideoBasso = OggettoUI("LimiteVideoBasso", pagina.transform).transform;
+            (moreGames.limiteVideoAlto.localPosition, moreGames.limiteVideoBasso.localPosition) = (new Vector3(0, 960, 0), new Vector3(0, -960, 0));
             moreGames.prefabScheda = scheda;
             moreGames.listaGiochi = new List<GiocoMoreGames> { GiocoMoreGames("Knight AM", Giochi[0]), GiocoMoreGames("Kill Me", Giochi[1]) };
             UnityEventTools.AddPersistentListener(Bottone("Chiudi", pagina.transform, null).onClick, moreGames.ChiudiMoreGames);

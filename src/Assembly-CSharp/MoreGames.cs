@@ -48,7 +48,8 @@ public partial class MoreGames : MonoBehaviour {
             return;
 
         foreach (var scheda in listaSchede) {
-            if (containerSchede.localPosition.y > scheda.transform.position.y) {
+            float y = scheda.transform.position.y;
+            if (y > limiteVideoAlto.position.y || y < limiteVideoBasso.position.y) {
                 scheda.Pausa();
             } else {
                 scheda.Riprendi();
