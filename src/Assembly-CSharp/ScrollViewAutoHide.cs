@@ -36,7 +36,7 @@ public class ScrollViewAutoHide : MonoBehaviour
         if (oldValoreScrollRect != valoreScrollRect)
         {
             Compari();
-            if (scrollbars.size < 1 || scrollbars.size > 0.99f && scrollbars.size < 1.01f)
+            if (scrollbars.size > 0.99f && scrollbars.size < 1.01f)
             {
                 Scompari();
             }
