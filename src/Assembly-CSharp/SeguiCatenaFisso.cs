@@ -14,9 +14,8 @@ public class SeguiCatenaFisso : MonoBehaviour
     {
         if (attivo)
         {
-            if(listaPosizioniPassate.Count > 0)
-                if (listaPosizioniPassate[listaPosizioniPassate.Count - 1] != target.localPosition)
-                    listaPosizioniPassate.Add(target.localPosition);
+            if(listaPosizioniPassate.Count == 0 || listaPosizioniPassate[listaPosizioniPassate.Count - 1] != target.localPosition)
+                listaPosizioniPassate.Add(target.localPosition);
 
             for (int i = 0; i < (listaPosizioniPassate.Count - 1); i++)
             {
