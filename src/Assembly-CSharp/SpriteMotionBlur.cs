@@ -180,7 +180,6 @@ public class SpriteMotionBlur : MonoBehaviour
 	{
 		if (!this.inizializzato)
 		{
-			base.enabled = false;
 			return;
 		}
 		if (!this.posizione && !this.scala && !this.rotazione)
