@@ -19,6 +19,12 @@ public class SuonoInBaseAVelocita : MonoBehaviour
 
     private void Awake()
     {
+        if (target != null)
+            oldPosizione = posizione = target.position;
+    }
+
+    private void Start()
+    {
         oldPosizione = posizione = target.position;
     }
 
