@@ -23,7 +23,7 @@ public class SuonoOnCollision : MonoBehaviour
                     AudioSource t = g.AddComponent<AudioSource>();
                     t.clip = suoni[Random.Range(0, suoni.Length)];
                     t.rolloffMode = AudioRolloffMode.Linear;
-                    t.volume = 0f;
+                    t.volume = 1f;
                     t.maxDistance = 30;
                     t.spatialBlend = 1;
                     t.pitch = 1 + Random.Range(-randomPitch, +randomPitch);
@@ -61,7 +61,7 @@ public class SuonoOnCollision : MonoBehaviour
                     AudioSource t = g.AddComponent<AudioSource>();
                     t.clip = suoni[Random.Range(0, suoni.Length)];
                     t.rolloffMode = AudioRolloffMode.Linear;
-                    t.volume = 0f;
+                    t.volume = 1f;
                     t.maxDistance = 30;
                     t.spatialBlend = 1;
                     t.pitch = 1 + Random.Range(-randomPitch, +randomPitch);
