@@ -59,6 +59,7 @@ public class VideoStreaming : MonoBehaviour
 
 		if (onStart)
 		{
+			if (thumbnailRawImage != null) thumbnailRawImage.gameObject.SetActive(false);
 			videoPlayer.Play();
 			eventoOnPlay.Invoke();
 		}
