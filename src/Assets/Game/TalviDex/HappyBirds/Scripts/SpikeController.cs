@@ -86,7 +86,7 @@ namespace CalveNor.TalviDex.HappyBirds
             Vector3 leftPos = Vector3.zero;
             Vector3 rightPos = Vector3.zero;
 
-            while (!appearing.All(x => x == true))
+            while (!appearing.All(x => x == true) || left.localPosition != leftPos || right.localPosition != rightPos)
             {
                 if (leftXf > 0)
                 {
