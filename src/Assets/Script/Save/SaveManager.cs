@@ -124,7 +124,7 @@ public static class SaveManager
     /// </summary>
     /// <param name="chiave">Percorso nel formato corretto, identico alla funzione di salva.</param>
     /// <returns>Vero se esiste.</returns>
-    public static bool Esiste(string chiave, bool criptato = true) //Controlla se esiste il file
+    public static bool Esiste(string chiave, bool criptato = false) //Controlla se esiste il file
     {
         if (!inizializzato)
         {
@@ -137,7 +137,7 @@ public static class SaveManager
     /// Cancella un salvataggio.
     /// </summary>
     /// <param name="chiave">Percorso nel formato corretto, identico alla funzione di salva.</param>
-    public static bool Cancella(string chiave, bool nomeFileCriptato = true) //Cancella un salvataggio. Chiave = Percorso nel formato corretto, identico alla funzione di salva.
+    public static bool Cancella(string chiave, bool nomeFileCriptato = false) //Cancella un salvataggio. Chiave = Percorso nel formato corretto, identico alla funzione di salva.
     {
         if (!inizializzato)
         {
