@@ -100,7 +100,7 @@ public class Rotazione : MonoBehaviour
         {
             case TipoRotazione.Lineare:
                 tempo = tempo + Time.deltaTime;
-                deltaTime = deltaTime + Time.deltaTime;
+                deltaTime = Time.deltaTime;
                 trans.Rotate(asse, velocita * Time.deltaTime, coordinateLocali);
                 valoreParametro = velocita;
                 break;
@@ -108,7 +108,7 @@ public class Rotazione : MonoBehaviour
                 tempo = tempo + Time.deltaTime;
                 deltaTime = deltaTime + Time.deltaTime;
                 trans.Rotate(trans.up, curva.Evaluate(tempo));
-                percentualeProgresso = (tempo - (curva.length + pausaTraAnimazioni) * (int)(tempo / (curva.length + pausaTraAnimazioni))) / curva.length;
+                percentualeProgresso = (tempo - (curva.DurataCurva() + pausaTraAnimazioni) * (int)(tempo / (curva.DurataCurva() + pausaTraAnimazioni))) / curva.DurataCurva();
                 break;
         }
 
@@ -143,9 +143,9 @@ public class Rotazione : MonoBehaviour
                         oldKeyframe = currentKeyframe;
                     }
                 }
-                oldPercentualeProgresso = percentualeProgresso;
             }
         }
+        oldPercentualeProgresso = percentualeProgresso;
     }
 
     private void BottonePlayOneShot()
@@ -158,6 +158,7 @@ public class Rotazione : MonoBehaviour
 
     public void PlayOneShot()
     {
+        enabled = true;
         if (isActiveAndEnabled)
         {
             StartCoroutine(PlayOneShotCoroutine());
@@ -168,13 +169,16 @@ public class Rotazione : MonoBehaviour
     private System.Collections.IEnumerator PlayOneShotCoroutine()
     {
         isPlaying = true;
+        float inizio = tempo;
+        float durataCiclo = tipoRotazione == TipoRotazione.Curva ? curva.DurataCurva() : (velocita != 0 ? 360 / Mathf.Abs(velocita) : 0);
 
-        while (isPlaying)
+        while (isPlaying && tempo - inizio < durataCiclo)
         {
             yield return null;
         }
 
         isPlaying = false;
+        animazioneOneShotConclusa = true;
     }
 
     /// <summary>
@@ -190,6 +194,7 @@ public class Rotazione : MonoBehaviour
     public void SetIsPlaying(bool val)
     {
         isPlaying = val;
+        if (val) enabled = true;
     }
 
     public void Aggiorna()
