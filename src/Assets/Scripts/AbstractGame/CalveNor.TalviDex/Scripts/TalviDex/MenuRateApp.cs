@@ -77,7 +77,7 @@ namespace CalveNor.TalviDex.Menus
                 {
                     GameObject star = stars[i];
                     LeanTween.cancel(star);
-                    star.SetActive(false);
+                    star.SetActive(true);
                     star.transform.localScale = Vector3.one;
                     star.transform.localPosition = Vector3.zero;
                 }
