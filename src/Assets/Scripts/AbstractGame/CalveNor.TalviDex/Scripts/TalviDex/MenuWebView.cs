@@ -6,9 +6,9 @@ namespace CalveNor.TalviDex.Menus
 {
     public class MenuWebView : MenuInterfaccia
     {
-        private protected TMP_Text titleText;
-        private Traduzione_UI titleL10nUI;
-        private RectTransform contentRectTransform;
+        [SerializeField] private protected TMP_Text titleText;
+        [SerializeField] private Traduzione_UI titleL10nUI;
+        [SerializeField] private RectTransform contentRectTransform;
         public StringaTradotta privacyPolicyL10n;
         public StringaTradotta termsL10n;
 
