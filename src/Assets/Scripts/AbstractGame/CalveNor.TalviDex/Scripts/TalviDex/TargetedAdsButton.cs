@@ -75,18 +75,18 @@ namespace CalveNor.TalviDex.Menus
         {
             if (isOn == true)
             {
-                LeanTween.move(offChild.gameObject, localPositions[1], duration).setEasePunch();
-                LeanTween.color(onBackgroundImage.gameObject, backgroundColors[1], duration).setEasePunch();
-                LeanTween.color(onCheckIconImage.gameObject, checkIconColors[1], duration).setEasePunch();
+                LeanTween.moveLocal(offChild.gameObject, localPositions[1], duration).setEaseOutQuad();
+                LeanTween.color(onBackgroundImage.gameObject, backgroundColors[1], duration).setEaseOutQuad();
+                LeanTween.color(onCheckIconImage.gameObject, checkIconColors[1], duration).setEaseOutQuad();
                 var onChildPosition = onChild.localPosition;
                 onChildPosition.y = localPositions[0].y;
                 onChild.localPosition = onChildPosition;
             }
             else
             {
-                LeanTween.move(offChild.gameObject, localPositions[0], duration).setEasePunch();
-                LeanTween.color(onBackgroundImage.gameObject, backgroundColors[0], duration).setEasePunch();
-                LeanTween.color(onCheckIconImage.gameObject, checkIconColors[0], duration).setEasePunch();
+                LeanTween.moveLocal(offChild.gameObject, localPositions[0], duration).setEaseOutQuad();
+                LeanTween.color(onBackgroundImage.gameObject, backgroundColors[0], duration).setEaseOutQuad();
+                LeanTween.color(onCheckIconImage.gameObject, checkIconColors[0], duration).setEaseOutQuad();
                 var onChildPosition = onChild.localPosition;
                 onChildPosition.y = localPositions[1].y;
                 onChild.localPosition = onChildPosition;
