@@ -6,11 +6,19 @@ using UnityEngine;
 public class LineHorizontal : PropertyAttribute
 {
     public int livelloIndentazione;
+    public float padding;
+    public float thickness;
+    public bool rectFrom0;
+    public float lunghezza;
 
     public LineHorizontal(float padding = 1, float thickness = 1, bool rectFrom0 = true, float lunghezza = 0,
         float indentazione = 0)
     {
-        livelloIndentazione = Mathf.Clamp(Mathf.Clamp(livelloIndentazione, -3, 3), 0, 3);
+        this.padding = padding;
+        this.thickness = thickness;
+        this.rectFrom0 = rectFrom0;
+        this.lunghezza = lunghezza;
+        livelloIndentazione = Mathf.Clamp(Mathf.Clamp((int)indentazione, -3, 3), 0, 3);
     }
 }
 
