@@ -191,7 +191,7 @@ namespace CalveNor.TalviDex.Pittura
 
         public void Muovi(Vector2 direzione)
         {
-            myRigid.linearVelocity = velocitaMovimentoAttuale * Time.deltaTime * direzione;
+            myRigid.linearVelocity = velocitaMovimentoAttuale * Time.fixedDeltaTime * direzione;
         }
 
         public void OnRelease()
