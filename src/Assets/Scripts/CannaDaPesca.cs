@@ -89,7 +89,7 @@ namespace CalveNor.TalviDex.Fishing
         }
         public void OnSwipe(Tocco tocco)
         {
-            if (CPU)
+            if (CPU || isShocking || isRitirando)
                 return;
 
             Lancia(Camera.main.ScreenToWorldPoint(new Vector3(tocco.posizione.x, tocco.posizione.y, Camera.main.nearClipPlane)));
@@ -113,6 +113,9 @@ namespace CalveNor.TalviDex.Fishing
                 Destroy(child.gameObject);
             }
             
+            // Un nuovo lancio prende il posto di quello ancora in volo
+            StopAllCoroutines();
+            CancelInvoke(nameof(LancioCompletato));
             isLanciando = true;
 
             audioMulinello.volume = 1f;
