@@ -242,9 +242,10 @@ namespace CalveNor.TalviDex.BlockPuzzle
             var difficultyInfo = GestoreNew.GetDifficoltaBlockPuzzle() == 0 ? difficulty[0] :
                                  GestoreNew.GetDifficoltaBlockPuzzle() == 1 ? difficulty[1] :
                                                                               difficulty[2];
-            var pieceInfo = pieces[Random.Range(0, GestoreNew.GetDifficoltaBlockPuzzle() == 0 ? easyPieces.Count :
-                                                   GestoreNew.GetDifficoltaBlockPuzzle() == 1 ? mediumPieces.Count :
-                                                                                                hardPieces.Count)];
+            var pieceList = GestoreNew.GetDifficoltaBlockPuzzle() == 0 ? easyPieces :
+                            GestoreNew.GetDifficoltaBlockPuzzle() == 1 ? mediumPieces :
+                                                                         hardPieces;
+            var pieceInfo = pieceList[Random.Range(0, pieceList.Count)];
             var piece = Instantiate(
                                     piecePrefab,
                                     position,
@@ -693,7 +694,7 @@ namespace CalveNor.TalviDex.BlockPuzzle
                 if (tmp.index.y != max.y && slots[tmp.index.x, tmp.index.y + 1].isTaken() && !registerKeyCombo.Contains(slots[tmp.index.x, tmp.index.y + 1]) && slots[tmp.index.x, tmp.index.y + 1].index.x >= min.x && slots[tmp.index.x, tmp.index.y + 1].index.x <= max.x && slots[tmp.index.x, tmp.index.y + 1].index.y >= min.y && slots[tmp.index.x, tmp.index.y + 1].index.y <= max.y)
                     checkCombo.Add(slots[tmp.index.x, tmp.index.y + 1]);
                 checkCombo.RemoveAt(0);
-                registerKeyCombo.Add(tmp);
+                if (!registerKeyCombo.Contains(tmp)) registerKeyCombo.Add(tmp);
             }
 
             return registerKeyCombo.Count == (max.x - min.x + 1) * (max.y - min.y + 1) &&
@@ -836,7 +837,7 @@ namespace CalveNor.TalviDex.BlockPuzzle
         public void TotalClear()
         {
             ScoreHighlight(false);
-            ReturnToMenu();
+            ClearHighlight();
         }
 
         public void ReturnToMenu()
