@@ -175,8 +175,8 @@ namespace CalveNor.TalviDex.MathGame
                 return;
             if (selectCorrectAnswer)
             {
-                int ID = mathGameLogic.correctAnswer == Int32.Parse(blueButtons[0].
-                    GetComponentInChildren<TMPro.TextMeshProUGUI>().text) ? 0:1;
+                int ID = blueButtons.FindIndex(b => mathGameLogic.correctAnswer == Int32.Parse(b.
+                    GetComponentInChildren<TMPro.TextMeshProUGUI>().text));
                 MathEvents.current.OnSelectAnswer(mathGameLogic.correctAnswer, blueButtons[ID]);
             }
             else // Seleziona risposta sbagliata
