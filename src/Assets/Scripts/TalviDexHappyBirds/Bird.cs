@@ -121,7 +121,7 @@ namespace CalveNor.TalviDex.HappyBirds
                 yOffset = 0f;
             }
 
-            angle = Mathf.Atan2(yOffset, 3.66f);
+            angle = Mathf.Atan2(yOffset, 3.66f) * Mathf.Rad2Deg;
         }
 
         public void Flip()
@@ -207,7 +207,7 @@ namespace CalveNor.TalviDex.HappyBirds
                 }
             }
 
-            Vector3 euler = Vector3.SmoothDamp(new Vector3(0, 0, myTransform.eulerAngles.z), new Vector3(0, 0, angle), ref happpyBirdsController.eulerDumping, 0.05f);
+            Vector3 euler = Vector3.SmoothDamp(new Vector3(0, 0, Mathf.DeltaAngle(0f, myTransform.eulerAngles.z)), new Vector3(0, 0, angle), ref happpyBirdsController.eulerDumping, 0.05f);
 
             euler.x = 0;
             euler.y = 0;
