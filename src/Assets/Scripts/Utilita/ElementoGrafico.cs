@@ -47,7 +47,7 @@ public partial class ElementoGrafico
 
             if (canvasGroup || graphic || spriteRenderer) if (textMesh) { UnityEngine.Object.Destroy(textMesh); textMesh = null; return; }
 
-            else if (renderer) { UnityEngine.Object.Destroy(renderer); renderer = null; return; }
+            else if (renderer && renderer != spriteRenderer) { UnityEngine.Object.Destroy(renderer); renderer = null; return; }
         }
     }
 
@@ -118,6 +118,8 @@ public partial class ElementoGrafico
 
             ColorableObject cmpCO = gameObject.GetComponent<ColorableObject>();
             if(cmpCO) { cmpCO.alfa = value; return; }
+
+            if (!IsRenderer()) return;
 
             Material m = gameObject.GetComponent<Renderer>().material;
             if (!m.HasProperty("_Color")) return;
