@@ -90,7 +90,7 @@ namespace CalveNor.TalviDex.Basket
 
         private void Lancia()
         {
-            if ((telecamera.transform.position - myTrans.position).magnitude < 100)
+            if ((telecamera.transform.position - myTrans.position).magnitude < 100 || tocco == null)
                 if (tocco == null) tocco = new Tocco();
             tocco.posizione = telecamera.WorldToScreenPoint(myTrans.position);
 
