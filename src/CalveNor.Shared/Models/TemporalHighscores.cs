@@ -49,11 +49,12 @@ namespace CalveNor.Shared.Models
 
         internal int GetAllTime()
         {
-            return allTimeHighscore;
+            return origine != null ? origine.allTimeHighscore : allTimeHighscore;
         }
 
         // Il periodo del record che score legge, in giorni (0: di sempre); Periodo ne dà una vista
         private int giorni;
+        private TemporalHighscores origine;
 
         internal int score => giorni == 0 ? GetAllTime() : GetLastDays(giorni);
 
@@ -61,6 +62,7 @@ namespace CalveNor.Shared.Models
         {
             var vista = (TemporalHighscores)MemberwiseClone();
             vista.giorni = giorni;
+            vista.origine = origine ?? this;
             return vista;
         }
 
@@ -149,7 +151,7 @@ namespace CalveNor.Shared.Models
                 }
                 else
                 {
-                    for (DateTime dayIt = dateOfLastDailyScore.AddDays(2); dayIt <= DateTime.Now; dayIt = dayIt.AddDays(1))
+                    for (DateTime dayIt = dateOfLastDailyScore.Date.AddDays(2); dayIt <= DateTime.Now; dayIt = dayIt.AddDays(1))
                     {
                         dailyScores.Add(0);
                     }
