@@ -16,6 +16,12 @@ namespace CalveNor.TalviDex.BallHit
 			Destroy(gameObject);
 		}
 
+		// Keeps the way the bullet flies before the physics step resolves any contact
+		private void FixedUpdate()
+		{
+			oldDir = GetComponent<Rigidbody2D>().velocity;
+		}
+
 		private IEnumerator KillBulletAfterTime(float _time)
 		{
 			yield return new WaitForSeconds(_time);
@@ -28,7 +34,6 @@ namespace CalveNor.TalviDex.BallHit
 			if (other.gameObject.CompareTag("Wall"))
 			{
 				var body = GetComponent<Rigidbody2D>();
-				oldDir = body.velocity;
 				body.velocity = Vector2.Reflect(oldDir, other.contacts[0].normal);
 				transform.up = body.velocity;
 				bounceCount++;
