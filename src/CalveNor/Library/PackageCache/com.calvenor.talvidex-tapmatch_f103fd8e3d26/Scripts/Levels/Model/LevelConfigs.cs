@@ -249,6 +249,9 @@ namespace CalveNor.TalviDex.TapMatch.Levels.Model
 
                     levelConfigsByPath.Remove(p);
                     levelConfigsByPath[path] = currentLevelConfig;
+                    currentLevelConfig.path = path;
+                    levelNumbersByPath.Remove(p);
+                    levelNumbersByPath[path] = currentLevelConfig.chapterNumber;
 
                     linearLevelConfigs = null;
 
@@ -262,10 +265,11 @@ namespace CalveNor.TalviDex.TapMatch.Levels.Model
                     chapterNumber = (int) chapter
                   , difficulty = Difficulty.Long
                   , position = position
-                    ,
+                  , path = path
                 };
 
                 levelConfigsByPath[path] = levelConfig;
+                levelNumbersByPath[path] = (int) chapter;
 
                 linearLevelConfigs = null;
 
@@ -296,9 +300,11 @@ namespace CalveNor.TalviDex.TapMatch.Levels.Model
                 chapterNumber = (int) chapter
               , difficulty = Difficulty.Long
               , position = position
+              , path = path
             };
 
             levelConfigsByPath[path] = newLevelConfig;
+            levelNumbersByPath[path] = (int) chapter;
             linearLevelConfigs = null;
             levelConfigs.Add(newLevelConfig);
 
