@@ -100,7 +100,7 @@ namespace CalveNor.TalviDex.KnifeHit
 
             int count = tf.childCount;
 
-            for (int i = 0; i < count; i++)
+            for (int i = count - 1; i >= 0; i--)
             {
                 Transform current = tf.GetChild(i);
                 Destroy(current.gameObject);
