@@ -210,7 +210,7 @@ namespace CalveNor.TalviDex.Minigolf{
 		}
 		
 		public void Lancia(Vector3 posizione){
-			if(!isCambiandoTurno){
+			if(!isCambiandoTurno && !IsInvoking(nameof(CambiaTurno)) && !IsInvoking(nameof(CambiaPista))){
 				pallinaRigid.velocity = Vector3.zero;
 				float prefinale = PrendiPotenzaMassima();
 				float finale = prefinale * modificatorePotenza;
