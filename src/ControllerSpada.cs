@@ -49,7 +49,7 @@ namespace CalveNor.TalviDex.Spade {
         SpriteRenderer spriteMesh;
         [SerializeField]
         public SpriteRenderer spriteMeshOmbra;
-        [Range(0, 90)]
+        [SerializeField, Range(0, 90)]
         float inclinazione = 0;
         // Servirà per il giocatore
         Quaternion rotazioneInizialeMesh;
@@ -196,7 +196,7 @@ namespace CalveNor.TalviDex.Spade {
             canAnimate = true;
             tag = "dritta";
             giocatore.attivo = false;
-            SetInteractable(false);
+            colliderLama.enabled = false;
             velocitaLerp = 4;
             velocitaLerpMovimento = 5;
             if (giocatore.id == 2) {
