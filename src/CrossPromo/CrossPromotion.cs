@@ -75,7 +75,9 @@ public class CrossPromotion : MonoBehaviour {
             interfaccia.SetActive(true);
             scrittaNomeGioco.SetText(gioco0.titoloGioco);
         } else {
-            gioco0 = listaTemp[UnityEngine.Random.Range(0, listaTemp.Count)];
+            int indiceConVideo = listaTemp.FindIndex( g => g.video );
+            if ( indiceConVideo < 0 ) return;
+            gioco0 = listaTemp[indiceConVideo];
             gioco0.video.Inizializza();
             video.Inizializza(gioco0.renderTextureVideo);
             interfaccia.SetActive(true);
