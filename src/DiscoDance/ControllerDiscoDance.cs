@@ -140,7 +140,7 @@ namespace CalveNor.TalviDex.DiscoDance
 			}
 			else
 			{
-				tempoPartenza = coordinataNotaPersa * 0.5f / velocitaNote / 2;
+				tempoPartenza = coordinataNotaPersa * 0.5f / velocitaNote;
 				nota = altoparlanteDestra.pool.Instantiate(altoparlanteDestra.puntoSorgenteNote.position - Vector3.left * tempoPartenza, transform.rotation).GetComponent<NotaDiscoDance>();
 			}
 
