@@ -67,8 +67,8 @@ namespace CalveNor.TalviDex.DiscoDance
 			dita1.Sort(delegate(SpriteRenderer x, SpriteRenderer y) { return x.name.CompareTo(y.name); });
 			dita2.Sort(delegate(SpriteRenderer x, SpriteRenderer y) { return x.name.CompareTo(y.name); });
 
-			Vector2 dito11 = UtilityMath.Radianti1(pedanaSinistra.transform.rotation.z);
-			Vector2 dito21 = UtilityMath.Radianti1(pedanaDestra.transform.rotation.z);
+			Vector2 dito11 = UtilityMath.Radianti1(pedanaSinistra.transform.eulerAngles.z * Mathf.Deg2Rad);
+			Vector2 dito21 = UtilityMath.Radianti1(pedanaDestra.transform.eulerAngles.z * Mathf.Deg2Rad);
 
 			for (int i = 0; i < dita1.Count; i++)
 			{
