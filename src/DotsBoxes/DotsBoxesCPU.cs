@@ -84,9 +84,9 @@ public class DotsBoxesCPU : MonoBehaviour
         bool shouldAvoidTwoLiner = CalveNor.Common.Utilities.RandomPercentageIsHit((int)avoidTwoLinerPercentage);
         
         if (shouldAvoidTwoLiner) {
-            bool foundTwoLiner = FindBoxWithNumberOfLinesCompleted(2);
+            bool foundSafeBox = FindBoxWithNumberOfLinesCompleted(0) || FindBoxWithNumberOfLinesCompleted(1);
             
-            if (foundTwoLiner) {
+            if (foundSafeBox) {
                 return;
             }
             
