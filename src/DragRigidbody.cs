@@ -80,6 +80,7 @@ public class DragRigidbody : MonoBehaviour {
         if (!is2D && !is3D) return null;
         float distanzaDallaTelecamera = is2D ? Vector2.Distance(ray.origin, hits2D[0].point) : Vector3.Distance(ray.origin, hits3D[0].point);
         Component primoOggettoPreso = is2D ? (Component)hits2D[0].rigidbody : hits3D[0].rigidbody;
+        if (primoOggettoPreso == null) return null;
         return new OggettoPreso {
             toccoAssociato = tocco,
             is2D = is2D,
