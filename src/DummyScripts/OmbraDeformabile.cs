@@ -51,7 +51,7 @@ public class OmbraDeformabile : MonoBehaviour
         posizione.y = coordinataY;
         ombra.position = posizione;
 
-        Vector3 target_posizione = target.parent.TransformPoint(target.position);
+        Vector3 target_posizione = target.position;
         Vector3 ombra_posizione = ombra.TransformPoint(offset);
 
         // Scala
