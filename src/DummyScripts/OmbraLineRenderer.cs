@@ -68,7 +68,7 @@ public class OmbraLineRenderer : MonoBehaviour
 		RicalcolaPosizioni();
 
         // Creo il linerenderer dell'ombra:
-        if (linea.positionCount != target.positionCount + 1) linea.positionCount = target.positionCount + 1;
+        if (linea.positionCount != target.positionCount) linea.positionCount = target.positionCount;
 		if (linea.widthCurve != target.widthCurve) linea.widthCurve = target.widthCurve;
         if (linea.widthMultiplier != target.widthMultiplier) linea.widthMultiplier = target.widthMultiplier;
         if (linea.startWidth != target.startWidth) 			 linea.startWidth = target.startWidth;
@@ -84,7 +84,7 @@ public class OmbraLineRenderer : MonoBehaviour
 		List<Vector3> posizioni = new List<Vector3>();
 		for (int i = 0; i < target.positionCount; i++)
 		{
-			Vector3 pos = i > 0 ? target.GetPosition(i - 1) : Vector3.zero;
+			Vector3 pos = target.GetPosition(i);
 
 			if (IsOffset())
 			{
