@@ -822,7 +822,7 @@ public class Controller : Singleton<Controller>
     public void ShowBannerAd()
     {
         // Non chiedere nemmeno se non deve mostrarlo
-        if (!AppSetting.IsEnabled(AppSetting.Local.Ads.MaxEnabled.value && AppSetting.Local.Ads.Banner.value && AppSetting.Local.Ads.BannerShowOnResolveGame.value)) return;
+        if (removeAds || !AppSetting.IsEnabled(AppSetting.Local.Ads.MaxEnabled.value && AppSetting.Local.Ads.Banner.value && AppSetting.Local.Ads.BannerShowOnResolveGame.value)) return;
 
         AdManager.Instance.ShowBanner();
         AdManager.SetBannerSize(AdSize.Banner);
