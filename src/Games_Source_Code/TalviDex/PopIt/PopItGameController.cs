@@ -157,25 +157,31 @@ namespace CalveNor.TalviDex.PopIt
             StopCoroutine(CanStartPoppingCoroutine());
         }
 
+        private Coroutine redFadeCoroutine;
+        private Coroutine blueFadeCoroutine;
+
         public void NewTurn()
         {
             remainingButtons--;
             currentTurn++;
 
+            if (redFadeCoroutine != null) StopCoroutine(redFadeCoroutine);
+            if (blueFadeCoroutine != null) StopCoroutine(blueFadeCoroutine);
+
             if (remainingButtons % 2 == 0)
             {
                 //second player
                 currentPlayer = CurrentPlayer.red;
-                StartCoroutine(FadeInButton(button: redPlayerPassButton));
-                StartCoroutine(FadeOutButton(button: bluePlayerPassButton));
+                redFadeCoroutine = StartCoroutine(FadeInButton(button: redPlayerPassButton));
+                blueFadeCoroutine = StartCoroutine(FadeOutButton(button: bluePlayerPassButton));
                 CurrentPassButton = redPlayerPassButton;
             }
             else
             {
                 //first player
                 currentPlayer = CurrentPlayer.blue;
-                StartCoroutine(FadeInButton(button: bluePlayerPassButton));
-                StartCoroutine(FadeOutButton(button: redPlayerPassButton));
+                blueFadeCoroutine = StartCoroutine(FadeInButton(button: bluePlayerPassButton));
+                redFadeCoroutine = StartCoroutine(FadeOutButton(button: redPlayerPassButton));
                 CurrentPassButton = bluePlayerPassButton;
             }
 
