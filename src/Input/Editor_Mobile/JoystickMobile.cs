@@ -180,13 +180,14 @@ public class JoystickMobile : MonoBehaviour, IPointerDownHandler, IPointerUpHand
 
     public void OnPointerUp(PointerEventData pointer)
     {
-        if (!interactable)
+        if (!interactable && !this.isPremuto)
         {
             return;
         }
 
         this.tempoPressione = 0;
         this.isPremuto = false;
+        this.hasDragged = false;
         this.direzioneRaw = this.direzione = Vector2.zero; //lasciato il joystick la direzione torna a zero
 
         this.eventoOnRelease?.Invoke();
@@ -232,6 +233,7 @@ public class JoystickMobile : MonoBehaviour, IPointerDownHandler, IPointerUpHand
         if (this.tipoJoystick == TipoJoystick.Dinamico && this.isVisibile && this.isPremuto)
         {
             this.direzioneRaw = CalcolaDirezione();
+            this.ApplicaDeadzone();
 
             //controlla se l'utente sta spingendo il joystick fuori dal limite di distanza massima:
             Vector2 posizioneDoveMettereLaManopola = this.direzioneRaw * this.distanzaMassimaWorld;
@@ -276,14 +278,14 @@ public class JoystickMobile : MonoBehaviour, IPointerDownHandler, IPointerUpHand
             Vector2 posizioneDoveMettereLaManopola = this.direzioneRaw * this.distanzaMassimaWorld;
 
             //se è statico allora devo aggiungere la distanzaMassimaWorld alla posizionePointerIniziale e posizioneDoveMettereLaManopola
-            if (this.tipoJoystick == TipoJoystick.Statico)
+            if (this.tipoJoystick == TipoJoystick.Statico && this.limitatoreDistanzaMassima != null)
             {
                 posizioneDoveMettereLaManopola += this.limitatoreDistanzaMassima.anchoredPosition;
             }
 
 
             //controlla se l'utente sta spingendo il joystick fuori dal limite di distanza massima:
-            if (this.limitatoreDistanzaMassima != null && (this.limitatoreDistanzaMassima.anchoredPosition - posizioneDoveMettereLaManopola).magnitude < (this.distanzaMassimaWorld))
+            if (this.limitatoreDistanzaMassima == null || (this.limitatoreDistanzaMassima.anchoredPosition - posizioneDoveMettereLaManopola).magnitude < (this.distanzaMassimaWorld))
             {
                 this.PosizionaManopolaPointer(posizioneDoveMettereLaManopola);
 
@@ -295,7 +297,6 @@ public class JoystickMobile : MonoBehaviour, IPointerDownHandler, IPointerUpHand
                     this.hasDragged = true;
                 }
 
-                this.eventoOnKeep?.Invoke(point);
                 velocitaEffettiva = this.velocitaLerp;
             }
             else
@@ -307,7 +308,7 @@ public class JoystickMobile : MonoBehaviour, IPointerDownHandler, IPointerUpHand
         else //se invece non sta premendo:
         {
             this.pointer = null;
-            this.posizionePointerIniziale = this.limitatoreDistanzaMassima.anchoredPosition;
+            this.posizionePointerIniziale = this.limitatoreDistanzaMassima != null ? this.limitatoreDistanzaMassima.anchoredPosition : Vector2.zero;
         }
 
 
@@ -405,7 +406,7 @@ public class JoystickMobile : MonoBehaviour, IPointerDownHandler, IPointerUpHand
             direzione.y -= rectTransformGraficaJoystick.anchoredPosition.y;
         }
 
-        return direzione.normalized;
+        return this.distanzaMassimaWorld > 0 ? Vector2.ClampMagnitude(direzione / this.distanzaMassimaWorld, 1f) : direzione.normalized;
     }
 
 
@@ -497,8 +498,8 @@ public class JoystickMobile : MonoBehaviour, IPointerDownHandler, IPointerUpHand
             return;
         }
 
-        this.direzione = direzione;
         this.ApplicaCurvaSensibilita();
+        this.direzione = direzione;
     }
 
 
