@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
 using CalveNor.TalviDex.TapMatch.Levels.Model;
 using CalveNor.TalviDex.TapMatch.Levels.View;
@@ -22,6 +23,7 @@ namespace CalveNor.TalviDex.TapMatch.Levels.Controllers
             }
 
             var iconNumber = -1;
+            var completed = new List<Tile>();
             var t = tiles.FirstOrDefault(t => t.tileState == Tile.TileState.IN_STAGE_COMPLETED);
             if (t == null)
             {
@@ -33,6 +35,7 @@ namespace CalveNor.TalviDex.TapMatch.Levels.Controllers
                 if(t != null)
                 {
                     iconNumber = t.iconNumber;
+                    completed.Add(t);
                     t.complete();
                 }
                 else
@@ -44,9 +47,10 @@ namespace CalveNor.TalviDex.TapMatch.Levels.Controllers
             else
             {
                 iconNumber = t.iconNumber;
-                tiles.Where(t => t.tileState == Tile.TileState.IN_STAGE_COMPLETED && t.iconNumber == iconNumber).ToList().ForEach(t => t.complete());
+                completed = tiles.Where(t => t.tileState == Tile.TileState.IN_STAGE_COMPLETED && t.iconNumber == iconNumber).ToList();
+                completed.ForEach(t => t.complete());
             }
-            tiles.Find(t => t.iconNumber == iconNumber).complete();
+            tiles.Find(c => c.iconNumber == iconNumber && !completed.Contains(c))?.complete();
             ControllersHub.BoardController.removeTitlesFromHoles();
             ControllersHub.SoundController.CompletePowerPlay();
             StartCoroutine(ContinueCo());
