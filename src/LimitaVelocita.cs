@@ -34,13 +34,14 @@ public class LimitaVelocita : MonoBehaviour {
     }
 
     private void FixedUpdate() {
-        if (is3D) {
-            velocitaAttuale = GetRigidbodyVelocity().sqrMagnitude;
-            if (!HasAssiEscluse() && velocitaAttuale > velocitaMassima * velocitaMassima) myRigidbody.velocity = myRigidbody.velocity.normalized * velocitaMassima;
-        }
-        if (is2D) {
-            velocitaAttuale = GetRigidbodyVelocity().sqrMagnitude;
-            if (!HasAssiEscluse() && velocitaAttuale > velocitaMassima * velocitaMassima) myRigidbody2D.velocity = myRigidbody2D.velocity.normalized * velocitaMassima;
+        if (is3D || is2D) {
+            var velocita = GetRigidbodyVelocity();
+            var filtrata = new Vector3(escludiX ? 0f : velocita.x, escludiY ? 0f : velocita.y, escludiZ ? 0f : velocita.z);
+            velocitaAttuale = filtrata.sqrMagnitude;
+            if (velocitaAttuale > velocitaMassima * velocitaMassima) {
+                var limitata = filtrata.normalized * velocitaMassima;
+                SetRigidbodyVelocity(new Vector3(escludiX ? velocita.x : limitata.x, escludiY ? velocita.y : limitata.y, escludiZ ? velocita.z : limitata.z));
+            }
         }
     }
 
