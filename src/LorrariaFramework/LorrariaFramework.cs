@@ -263,8 +263,6 @@ public static class LorrariaFramework
             if (i.Equals(array.Length - 1))
             {
                 elementoTemporaneo = array[i];
-
-                continue;
             }
 
             if (i.Equals(0))
@@ -313,8 +311,6 @@ public static class LorrariaFramework
             if (i.Equals(array.Count - 1))
             {
                 elementoTemporaneo = array[i];
-
-                continue;
             }
 
             if (i.Equals(0))
@@ -1088,13 +1084,13 @@ public static class LorrariaFramework
 
                 break;
             case TipoSnap.Floor:
-                arrotondamento = Mathf.Floor(arrotondamento / dimensioneGriglia) * dimensioneGriglia;
+                arrotondamento = Mathf.Floor(coordinata / dimensioneGriglia) * dimensioneGriglia;
                 break;
             case TipoSnap.Round:
-                arrotondamento = Mathf.Round(arrotondamento / dimensioneGriglia) * dimensioneGriglia;
+                arrotondamento = Mathf.Round(coordinata / dimensioneGriglia) * dimensioneGriglia;
                 break;
             case TipoSnap.Ceil:
-                arrotondamento = Mathf.Ceil(arrotondamento / dimensioneGriglia) * dimensioneGriglia;
+                arrotondamento = Mathf.Ceil(coordinata / dimensioneGriglia) * dimensioneGriglia;
                 break;
         }
         return coordinata + (arrotondamento - coordinata);
@@ -1303,8 +1299,8 @@ public static class LorrariaFramework
 
     public static Vector3 RandomInsideSphere(Vector3 origineSfera, float raggioSfera)
     {
-        Vector2 pointOnUnitySphere = UnityEngine.Random.insideUnitSphere;
-        Vector3 point = new Vector3(pointOnUnitySphere.x, 0, pointOnUnitySphere.y);
+        Vector3 pointOnUnitySphere = UnityEngine.Random.insideUnitSphere;
+        Vector3 point = pointOnUnitySphere;
 
         point *= raggioSfera;
 
@@ -1327,8 +1323,8 @@ public static class LorrariaFramework
 
     public static Vector3 RandomOnSphere(Vector3 origineSfera, float raggioSfera)
     {
-        Vector2 pointOnUnitySphere = UnityEngine.Random.onUnitSphere;
-        Vector3 point = new Vector3(pointOnUnitySphere.x, 0, pointOnUnitySphere.y);
+        Vector3 pointOnUnitySphere = UnityEngine.Random.onUnitSphere;
+        Vector3 point = pointOnUnitySphere;
 
         point *= raggioSfera;
 
@@ -1625,7 +1621,7 @@ public static class LorrariaFramework
 
     public static void DestroyChildren(this Transform transform)
     {
-        for (int i = 0; i < transform.childCount; i++)
+        for (int i = transform.childCount - 1; i >= 0; i--)
         {
             Transform child = transform.GetChild(i);
             Destroy(child.gameObject);
@@ -2066,7 +2062,7 @@ public static class LorrariaFramework
     private static T PrendiValore<T>(Type tipo, string nomeCampo, object oggetto)
     {
         
-        return ConvertiGeneric<T>(tipo.InvokeMember(nomeCampo, tipo.GetProperty(nomeCampo) != null?System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.GetProperty: System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.GetField, null, oggetto, null));
+        return ConvertiGeneric<T>(tipo.InvokeMember(nomeCampo, tipo.GetProperty(nomeCampo) != null?System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.GetProperty: System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.GetField, null, oggetto, null));
     }
 
     private static T ConvertiGeneric<T> (object valore, [Optional]string nomeCampo)
@@ -2244,6 +2240,9 @@ public static class LorrariaFramework
     {
         foreach (var item in separatoriMultipli)
         {
+            if (!condizione.Contains(item))
+                continue;
+
             string comparazioneNoToken = condizione.Replace(item, JSON_COMPARERE_CON_TOKEN_SEPARATORE);
             string[] s = comparazioneNoToken.Split(JSON_COMPARERE_CON_TOKEN_SEPARATORE);
 
