@@ -90,7 +90,7 @@ namespace CalveNor.TalviDex.Memory
 
         IEnumerator ShowRoutine(bool chosenByBot = false)
         {
-            if (animating || !isActiveAndEnabled)
+            if (animating || turnedBack || !isActiveAndEnabled)
                 yield break;
             if (Input.touchCount < 2)
                 animating = true;
