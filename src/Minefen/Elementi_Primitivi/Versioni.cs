@@ -36,7 +36,7 @@ public class Versione
             throw new Exception("La stringa versione è una stringa nulla");
         }
 
-        return "#ver#"+stringaVersione.ToString();
+        return "#ver#"+majorVersion+"."+minorVersion+"."+hotfixVersion;
     }
 
     public static bool operator > (Versione uno, Versione due)
@@ -55,6 +55,11 @@ public class Versione
 
     public static bool operator == (Versione uno, Versione due)
     {
+        if(ReferenceEquals(uno, null) || ReferenceEquals(due, null))
+        {
+            return ReferenceEquals(uno, due);
+        }
+
         return uno.majorVersion == due.majorVersion && uno.minorVersion == due.minorVersion && uno.hotfixVersion == due.hotfixVersion;
     }
 
