@@ -93,7 +93,7 @@ public class Pendolo : MonoBehaviour
 				}
 			
 
-				this.percentualeProgresso = Mathf.SmoothStep(this.percentualeProgresso, 1, this.tempoNormalizzato);
+				this.percentualeProgresso = Mathf.MoveTowards(this.percentualeProgresso, 1, this.tempoNormalizzato);
 				this.tempoNormalizzato = this.deltaTime * this.eventiAnimazione[(int)this.currentKeyframe].velocita / this.angolo;
 				if (this.eventiAnimazione.Length == 1 && this.eventiAnimazione[(int)this.currentKeyframe].velocita == 0)
 				{
@@ -120,7 +120,7 @@ public class Pendolo : MonoBehaviour
 				this.trans.localRotation = Quaternion.Euler(this.angoliIniziali + this.valoreParametro * this.angolo * (this.asseRotazione == Asse.X ? Vector3.right : this.asseRotazione == Asse.Z ? Vector3.forward : Vector3.up));
 				
 				// Se nella finestra c'è un offset maggiore di 0 allora attiva l'azione precedentemente settata
-				if (this.inspector_bottone_PlayOneShot == true && this.offsetAnimazione > 0)
+				if (this.offsetAnimazione > 0)
 				{
 					if (this.oldPercentualeProgresso <= this.offsetAnimazione && percentualeProgresso >= this.offsetAnimazione)
 					{
@@ -168,7 +168,7 @@ public class Pendolo : MonoBehaviour
 			this.isPlaying = true;
 			yield return null;
 		}
-		while (percentualeProgresso < 1)
+		while (this.isPlaying == true)
 		{
 			yield return null;
 		}
@@ -198,7 +198,7 @@ public class Pendolo : MonoBehaviour
 			this.eventiAnimazione = nuoviEventi;
 		}
 
-		if(!this.angolo.Equals(1) ) { this.angolo = 1; }
+		if(this.timeIndipendent == true && !this.angolo.Equals(1) ) { this.angolo = 1; }
 		this.tempoNormalizzato = this.deltaTime * this.eventiAnimazione[(int)this.currentKeyframe].velocita / this.angolo;
 	}
 }
