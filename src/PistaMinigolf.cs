@@ -25,7 +25,7 @@ namespace CalveNor.TalviDex.Minigolf{
 		
 		private void AttivaOstacoliEditor(){
 			foreach(Transizione t in listaOstacoli){
-				t.transform.position = Vector3.zero;
+				t.transform.position -= new Vector3(0f, 100f, 0f);
 				t.Appari();
 			}
 		}
