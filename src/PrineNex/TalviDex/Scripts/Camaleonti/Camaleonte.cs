@@ -50,7 +50,7 @@ namespace CalveNor.TalviDex.Camaleonti
             if (isLinguaFuori) //Orienta la lingua verso la sua estremità
             {
                 lingua.transform.rotation = Quaternion.AngleAxis
-                            (Mathf.Atan2(lingua.puntoFinale.transform.position.x - lingua.puntoIniziale.transform.position.x, lingua.puntoFinale.transform.position.z - lingua.puntoIniziale.transform.position.z)
+                            (Mathf.Atan2(lingua.puntoFinale.transform.position.x - lingua.puntoIniziale.transform.position.x, lingua.puntoFinale.transform.position.z - lingua.puntoIniziale.transform.position.z) * Mathf.Rad2Deg
                             , Vector3.up);
 
                 //La punta della lingua arriva sulla libellula: è presa
@@ -158,7 +158,7 @@ namespace CalveNor.TalviDex.Camaleonti
             lingua.OnPoint -= Ingoia;
             isLinguaFuori = false;
             lingua.transform.rotation = Quaternion.AngleAxis
-                            (Mathf.Atan2(lingua.puntoFinale.transform.position.x - lingua.puntoIniziale.transform.position.x, lingua.puntoFinale.transform.position.z - lingua.puntoIniziale.transform.position.z)
+                            (Mathf.Atan2(lingua.puntoFinale.transform.position.x - lingua.puntoIniziale.transform.position.x, lingua.puntoFinale.transform.position.z - lingua.puntoIniziale.transform.position.z) * Mathf.Rad2Deg
                             , Vector3.up);
 
             lingua.duration = controller.timerIngoio;
