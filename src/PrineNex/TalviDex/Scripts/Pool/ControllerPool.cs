@@ -111,18 +111,17 @@ namespace CalveNor.TalviDex.Pool
             {
                 if (isGameOver)
                 {
-                    InputManager.Instance.RemoveAllListeners(); return;
+                    InputManager.Instance.RemoveAllListeners();
                 }
                 InputManager.Instance.RemoveAllListeners();
-                if (isFallo)
+                if (isFallo && !isGameOver)
                 {
                     StartCoroutine(OpenReazioneFalloCoroutine());
                 }
-                if (isPunto)
+                if (isPunto && !isGameOver)
                 {
                     StartCoroutine(OpenReazionePuntoCoroutine());
                 }
-                return;
             }
 
             switch(tipoPalla)
