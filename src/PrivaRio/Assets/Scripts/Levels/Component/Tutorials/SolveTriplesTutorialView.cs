@@ -36,6 +36,7 @@ namespace CalveNor.TalviDex.TapMatch.Tutorials
                 InputRouter.instance.SetReceiver(tileView);
 
                 yield return OperationUtilities.WhenAny(this.WhenInsertToSlot(insertSlot));
+                insertSlot++;
             }
 
             this.tapPrompt.FadeOut();
