@@ -19,7 +19,8 @@ namespace CalveNor.TalviDex.TapMatch.Tutorials
         internal void Awake()
         {
             this.fadingChildren = this.GetComponentsInChildren<Image>()
-                .ToDictionary(img => img.name, img => img.transform);
+                .GroupBy(img => img.name)
+                .ToDictionary(g => g.Key, g => g.First().transform);
 
             this.animator = this.GetComponentInChildren<Animator>();
         }
