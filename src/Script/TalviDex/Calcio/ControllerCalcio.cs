@@ -124,7 +124,8 @@ namespace CalveNor.TalviDex.Calcio{
                 Resume();
                 timerAggiornamento = 0;
             }
-            scrittaSecondi.SetText(timerMatch<=0? "TIME" : timerMatch+"");
+            if(matchInCorso)
+                scrittaSecondi.SetText(timerMatch<=0? "TIME" : timerMatch+"");
 		}
 
         public void Resume(){//Riprende il gioco: la palla riparte dal centro
