@@ -123,6 +123,8 @@ namespace Host
                 calciatore.animazione = calciatore.mesh.gameObject.AddComponent<Animation>();
                 foreach (var clip in new[] { "PlayerIdle", "PlayerDx", "PlayerSx" })
                     calciatore.animazione.AddClip(new AnimationClip { name = clip }, clip);
+                calciatore.animazioneIdle = new AnimationClip { name = "PlayerIdle" };
+                calciatore.animazioneCorsa = new AnimationClip { name = "PlayerDx" };
                 calciatore.maglietta = Oggetto("Maglietta", calciatore.mesh).AddComponent<SpriteRenderer>();
                 calciatore.scarpaDX = Oggetto("ScarpaDX", calciatore.mesh).AddComponent<SpriteRenderer>();
                 calciatore.scarpaSX = Oggetto("ScarpaSX", calciatore.mesh).AddComponent<SpriteRenderer>();

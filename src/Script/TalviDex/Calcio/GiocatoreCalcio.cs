@@ -137,6 +137,7 @@ namespace CalveNor.TalviDex.Calcio{
                 return;
             }
             CambiaMagliette();
+#endif
             if(mesh.localRotation.y > 0.05f){
                 this.nomeAnimazione = this.animazioneIdle.name;
                 this.nomeAnimazioneCorsa = this.animazioneCorsa.name;
@@ -146,6 +147,7 @@ namespace CalveNor.TalviDex.Calcio{
                 this.nomeAnimazioneCorsa = this.animazioneCorsa.name;
                 mesh.localScale = new Vector3(Mathf.Abs(mesh.localScale.x), Mathf.Abs(mesh.localScale.y), Mathf.Abs(mesh.localScale.z));
             }
+#if UNITY_EDITOR
             if(!Application.isPlaying){
                 maglietta.color = new Color(maglietta.color.r, maglietta.color.g, maglietta.color.b, 1);
                 scarpaDX.color = new Color(scarpaDX.color.r, scarpaDX.color.g, scarpaDX.color.b, 1);
