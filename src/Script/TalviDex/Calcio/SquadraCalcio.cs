@@ -10,7 +10,10 @@ namespace CalveNor.TalviDex.Calcio{
 
         // Use this for initialization
         public void Start(){
-            this.modificatoriGiocatori = new float[5];
+            this.modificatoriGiocatori = new float[giocatoriSquadra.Length];
+            for(int i = 0; i<giocatoriSquadra.Length; i++){
+                this.modificatoriGiocatori[i] = giocatoriSquadra[i].modificatorePotenzaGiocatore;
+            }
         }
 
         public void JoystickOnKeep(Vector2 direzione){//Durante il movimento, tutti i giocatori eseguono una Corsa
