@@ -70,7 +70,7 @@ public class AspectRatioScala : MonoBehaviour
     /// </summary>
     private void Aggiorna() {
         GeometryUtility.CalculateFrustumPlanes(telecamera, pianiTelecamera);
-        fov = (Mathf.Atan(Mathf.Tan((telecamera).fieldOfView * Mathf.Deg2Rad * 0.5f) * oldAspectRatio / aspectRatio) * 2.0f) * Mathf.Rad2Deg;
+        fov = (Mathf.Atan(Mathf.Tan((telecamera).fieldOfView * Mathf.Deg2Rad * 0.5f) * (oldAspectRatio != 0 ? oldAspectRatio : aspectRatio) / aspectRatio) * 2.0f) * Mathf.Rad2Deg;
 
         if (oldAspectRatio != aspectRatio || oldFov != fov ||
             oldDistanzaDaNearClipPlane != distanzaDaNearClipPlane) {
