@@ -166,18 +166,19 @@ public class Muovi : MonoBehaviour
         {
             t = 0;
             timerPausaTraAnimazioni = pausaTraAnimazioni;
+            animazioneOneShotConclusa = true;
         }
     }
 
     private void AggiungiEvento()
     {
         EventoAnimazione newAnimazione = new EventoAnimazione();
-        Array.Resize(ref eventiAnimazione, eventiAnimazione.Length + 2);
-        for (int i = eventiAnimazione.Length - 3; i >= 0; i--)
+        Array.Resize(ref eventiAnimazione, eventiAnimazione.Length + 1);
+        for (int i = eventiAnimazione.Length - 2; i >= 0; i--)
         {
             eventiAnimazione[i + 1] = eventiAnimazione[i];
         }
-        eventiAnimazione[eventiAnimazione.Length - 2] = newAnimazione;
+        eventiAnimazione[0] = newAnimazione;
     }
 
     // Update is called once per frame
@@ -241,7 +242,10 @@ public class Muovi : MonoBehaviour
     private IEnumerator PlayOneShotCoroutine()
     {
         yield return new WaitForEndOfFrame();
+        animazioneOneShotConclusa = false;
         isPlaying = true;
+        yield return new WaitUntil(() => animazioneOneShotConclusa);
+        isPlaying = false;
     }
 
     public void SetIsPlaying(bool val)
