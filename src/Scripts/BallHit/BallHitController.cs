@@ -95,8 +95,8 @@ namespace CalveNor.TalviDex.BallHit
         public void PlayBulletEffects(bool isWall)
         {
             // Play hit effect
-            var randIndex = Random.Range(0, bulletHitWall.Length);
-            var hitRandAudio = (isWall) ? bulletHitWall [randIndex] : bulletHitBeachBall [randIndex];
+            var hitClips = (isWall) ? bulletHitWall : bulletHitBeachBall;
+            var hitRandAudio = hitClips [Random.Range(0, hitClips.Length)];
             AudioManager.Instance?.Play (hitRandAudio);
             Instantiate(bulletParticle, beachBall.transform.position, bulletParticle.gameObject.transform.rotation);
         }
