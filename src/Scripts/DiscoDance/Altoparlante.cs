@@ -117,6 +117,11 @@ namespace CalveNor.TalviDex.DiscoDance
 
                 GameObject gameObjectNota = pool.GetItemDisponibile();
                 NotaDiscoDance nota = PrendiNotaCreata(noteArray, gameObjectNota);
+                if (nota == null)
+                {
+                    pool.Ricicla(gameObjectNota);
+                    continue;
+                }
 
                 nota.controllerAnimazioneNotaDiscoDance.InterpolaColore(controller.coloreStandardNota);
                 nota.gameObject.SetActive(true);
