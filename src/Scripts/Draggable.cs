@@ -176,7 +176,7 @@ public class Draggable : MonoBehaviour
     bool IsTriggerColliderMode() => modalita == Modalita.TriggerCollider;
     bool IsCameraPlaneMode() => modalita == Modalita.CameraPlane;
     bool Is2D() => (myRigid != null && myRigid.isKinematic == false && myRigid2D != null) || (myRigid2D != null && myRigid2D.isKinematic == false);
-    bool Is3D() => (myRigid != null && myRigid.isKinematic == false) || myRigid2D == null;
+    bool Is3D() => myRigid != null && (myRigid.isKinematic == false || myRigid2D == null);
     public int numeroVincoli => listaVincoli.Count;
     // Start is called before the first frame update
     void Start()
@@ -256,7 +256,7 @@ public class Draggable : MonoBehaviour
             myRigid.angularDrag = opzioniRigidbody.angularDrag;
 
             if(ignoraKinematic)
-                myRigid.isKinematic = true;
+                myRigid.isKinematic = opzioniRigidbody == opzioniRigidbodyPreso;
         }
         else if(Is2D()){
             myRigid2D.drag = opzioniRigidbody.drag;
