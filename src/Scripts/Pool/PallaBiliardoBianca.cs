@@ -13,6 +13,8 @@ namespace CalveNor.TalviDex.Pool
         //al primo contatto della bianca registro il tipo di palla colpita
         void OnCollisionEnter2D(Collision2D collisione)
         {
+            if (collisione.rigidbody == null || collisione.rigidbody.bodyType == RigidbodyType2D.Static || collisione.gameObject.GetComponent<SpriteRenderer>() == null)
+                return;
             if(controllerLivello.biancaHaColpito == false)
             {
                 DataHandler.RedShotsMade += 1;

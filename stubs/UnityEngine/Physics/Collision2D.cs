@@ -29,6 +29,9 @@ namespace UnityEngine
         /// <summary>The other collider.</summary>
         public Collider2D collider { get; }
 
+        /// <summary>The other body, null for a collider without one.</summary>
+        public Rigidbody2D rigidbody => _rigidbody;
+
         public GameObject gameObject => _rigidbody != null ? _rigidbody.gameObject : collider.gameObject;
         public Transform transform => _rigidbody != null ? _rigidbody.transform : collider.transform;
 
