@@ -120,7 +120,7 @@ public class Scala : MonoBehaviour
 
         if(curva != null && curva.length > 0)
         {
-            tempoPausa = tempoPausa + Time.deltaTime * velocita  * Time.timeScale;
+            tempoPausa = tempoPausa + deltaTime * velocita;
             percentualeProgresso =  Mathf.Clamp(tempoPausa / curva.DurataCurva(), 0f, 1f);
             percentualeProgresso = percentualeProgresso + offsetAnimazione;
             if(percentualeProgresso > 1)
@@ -186,7 +186,7 @@ public class Scala : MonoBehaviour
         bool temp = isPlaying;
         isPlaying = false;
         yield return new WaitForEndOfFrame();
-        isPlaying = temp;
+        isPlaying = true;
         currentKeyframe = 0;
     }
 
