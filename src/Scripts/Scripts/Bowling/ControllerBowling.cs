@@ -449,7 +449,7 @@ namespace CalveNor.TalviDex.Bowling{
         }
 
         public void OnKeep(Tocco tocco){
-            if (pallaPresa == true){
+            if (pallaPresa == true && !pallaLanciata){
                 Ray ray = Camera.main.ScreenPointToRay(tocco.posizione);
                 if (Physics.Raycast(ray, out RaycastHit hit)){
                     if (hit.collider.tag == "Pallina" || hit.collider.tag == "Trigger"){
@@ -473,7 +473,7 @@ namespace CalveNor.TalviDex.Bowling{
         }
 
         public void OnRelease(Tocco tocco){
-            if (pallaPresa == true){
+            if (pallaPresa == true && !pallaLanciata){
                 Time.timeScale = 1.0F;
                 Ray ray = Camera.main.ScreenPointToRay(tocco.posizione);
                 if (Physics.Raycast(ray, out RaycastHit hit)){
@@ -486,7 +486,8 @@ namespace CalveNor.TalviDex.Bowling{
                         pallaRigid.maxAngularVelocity = 170;
                     }
                     else{
-                        RiportaPalla();
+                        if (turno.giocatoreControllato) RiportaPalla(); //il tiro rilasciato fuori dalla pista è perso
+                        else pallaPresa = false;
                         rimostraVaibratore = true;
                     }
                     vibratore.rapidDepth = 0f;
