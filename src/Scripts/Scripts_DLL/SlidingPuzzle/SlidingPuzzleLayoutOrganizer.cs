@@ -77,7 +77,7 @@ namespace CalveNor.TalviDex.SlidingPuzzle
 			{
 				for (int y = 0; y < gameField.y; y++, i++)
 				{
-					if (x == 0 && y == gameField.y - 1)
+					if (i == pieces.Count - 1)
 					{
 						pieces[i].GetComponent<SlidingPuzzleButton>().isInPlace = true;
 					}
