@@ -115,11 +115,11 @@ namespace CalveNor.TalviDex.Shuriken
       Debug.Log("Difficulty: " + scriptCPU.difficolta);
 
       // Applichiamo gli effetti sonori ed i colori modificabili.
-      prefabShuriken.GetComponent<Shuriken>().suonoClang = 
+      shuriken.suonoClang = 
         effettiSonoriManager.impatto;
-      prefabShuriken.GetComponent<Shuriken>().suonoPreso = 
+      shuriken.suonoPreso = 
         effettiSonoriManager.versoInterazione;
-      prefabShuriken.GetComponent<Shuriken>().trail.emitting = false;
+      shuriken.trail.emitting = false;
 
       prefabCannaRossa.GetComponentInChildren<ParteTagliabile>().suonoClang = 
         effettiSonoriManager.impatto;
@@ -129,10 +129,10 @@ namespace CalveNor.TalviDex.Shuriken
       prefabCannaBlu.GetComponentInChildren<ParteTagliente>().scriptShuriken = shuriken;
 
       bool isSpinoPersonalizzato = modalConfig.valoriConfigurazioneDB[modalConfig.indiceConfigurazioneCorrente].isUsaColoreSpinoPersonalizzato;
-      prefabShuriken.GetComponent<Shuriken>().ombraNormale.color = isSpinoPersonalizzato == false ? 
+      shuriken.ombraNormale.color = isSpinoPersonalizzato == false ? 
         SKUtility.HexToColor(ConfigurationManagerShuriken.Instance.settings.colore1Spino) : 
         SKUtility.HexToColor(modalConfig.valoriConfigurazioneDB[modalConfig.indiceConfigurazioneCorrente].coloreSpino);
-      prefabShuriken.GetComponent<Shuriken>().spriteNormale.color = isSpinoPersonalizzato == false ? 
+      shuriken.spriteNormale.color = isSpinoPersonalizzato == false ? 
         SKUtility.HexToColor(ConfigurationManagerShuriken.Instance.settings.colore2Spino) : 
         SKUtility.HexToColor(modalConfig.valoriConfigurazioneDB[modalConfig.indiceConfigurazioneCorrente].coloreBordoSpino);
     }
