@@ -47,12 +47,14 @@ namespace CalveNor.TalviDex.Shuriken
     private bool wasRaccolto; // Salva lo stato precedente dell'oggetto. Utile quando l'oggetto ritorna un GameObject che è stato appena attivato nella scena.
     private Giocatore oldSpawnGiocatore;
     private float oldY;
+    private Vector3 posizioneSpriteIniziale; // Posizione locale iniziale dello sprite.
 
     /// <summary>
     /// Start di Unity.
     /// </summary>
     private void Start()
     {
+      posizioneSpriteIniziale = sprite.localPosition;
       oldSpawnGiocatore = Random.Range(0, 2) == 0 ? 
                           Giocatore.Rosso : 
                           Giocatore.Blu;
@@ -285,8 +287,8 @@ namespace CalveNor.TalviDex.Shuriken
       // Fai vibrare il dispositivo e spostane la posizione verso l'alto.
       sprite.LeanMoveLocal(
         new Vector3(
-          sprite.localPosition.x,
-          sprite.localPosition.y + 100f,
+          posizioneSpriteIniziale.x,
+          posizioneSpriteIniziale.y + 100f,
           0
         ), 
         0.5f
