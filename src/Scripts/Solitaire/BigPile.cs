@@ -58,8 +58,6 @@ namespace CalveNor.TalviDex.Solitaire
       else
       {
         solitaireController.StopBig(this);
-        solitaireController.UnlockBig();
-        return;
       }
 
       List<IEnumerator> routines = new List<IEnumerator>();
