@@ -61,6 +61,7 @@ public class Transizione : MonoBehaviour
     bool isUI = false;
     [HideInInspector] public bool inizializzato = false;
     bool isApplicationQuitting = false;
+    bool attivando = false;
     #endregion PARAMETRI NASCOSTI
     #endregion PARAMETRI
 
@@ -112,7 +113,7 @@ public class Transizione : MonoBehaviour
 
     void OnEnable()
     {
-        if (IsPlaying() && onEnable)
+        if (IsPlaying() && onEnable && !attivando)
             Appari();
     }
 
@@ -151,14 +152,14 @@ public class Transizione : MonoBehaviour
             {
                 elementoGrafico = TipoElementoGrafico.MeshRenderer;
             }
-            scalaIniziale = transform.localScale;
-            posizioneIniziale = transform.position;
-            posizioneLocaleIniziale = transform.localPosition;
-            rotazioneIniziale = transform.eulerAngles;
             opacitaIniziale = GetOpacity(animazioneEntrata.opacita);
             animazioneUscita.opacita.SetHasMaterial(!(GetOpacity(animazioneUscita.opacita) > -0.9f));
             animazioneUscita.movimento.coordinateLocali = !isUI;
         }
+        scalaIniziale = transform.localScale;
+        posizioneIniziale = transform.position;
+        posizioneLocaleIniziale = transform.localPosition;
+        rotazioneIniziale = transform.eulerAngles;
     }
 
     public void BottoneAppari()
@@ -190,7 +191,9 @@ public class Transizione : MonoBehaviour
         }
         isAppearing = true;
 
+        attivando = true;
         EditorFunzioni.SetActiveSmart(myGameObject, true, this);
+        attivando = false;
 
         if (inizializzato == false)
             Inizializza();
@@ -277,7 +280,7 @@ public class Transizione : MonoBehaviour
         if (!IsPlaying())
             return;
 
-        if (isAppearing)
+        if (isAppearing || isDisappearing)
             CancellaAnimazione();
         isDisappearing = true;
 
@@ -489,6 +492,8 @@ public class Transizione : MonoBehaviour
         Transizione transizione = oggetto.GetComponent<Transizione>();
         transizione.velocita = velocita;
         transizione.tempoPartenza = Time.time + tempo;
+        transizione.posizioneIniziale = transizione.transform.position;
+        transizione.posizioneLocaleIniziale = transizione.transform.localPosition;
         transizione.Appari();
         return transizione;
     }
