@@ -96,7 +96,9 @@ namespace CalveNor.TalviDex.PingPong
         {
             colliderToccati = new Collider[3];
 
-            trailRenderer.sortingLayerID = spriteBordo.sortingLayerID = spriteInterno.sortingLayerID = sortingLayerRacchetta.id + 2;
+            SortingLayer[] _layers = SortingLayer.layers;
+            int _indiceLayer = System.Array.FindIndex(_layers, l => l.id == sortingLayerRacchetta.id);
+            trailRenderer.sortingLayerID = spriteBordo.sortingLayerID = spriteInterno.sortingLayerID = _layers[Mathf.Clamp(_indiceLayer + 2, 0, _layers.Length - 1)].id;
 
             oldPosizione = transform.position;
 

@@ -20,6 +20,17 @@ namespace UnityEngine
             return i;
         }
 
+        // The layers in their order, as listed in the project settings.
+        public static SortingLayer[] layers
+        {
+            get
+            {
+                var layers = new SortingLayer[s_Names.Count];
+                for (int i = 0; i < layers.Length; i++) layers[i].m_Id = i;
+                return layers;
+            }
+        }
+
         // An id that names no layer gives null, as in Unity.
         public static string IDToName(int id)
         {
