@@ -75,6 +75,7 @@ public partial class CameraDrawTexture : MonoBehaviour {
         if (renderTextureCamera != null) renderTextureCamera.Release();
         if (renderTextureOutput != null) renderTextureOutput.Release();
 
+        if (autoResize) ResizeQuadTexture();
 		renderTextureCamera = new RenderTexture ( width , height , 32, formatoRenderTexture);
 		telecameraCheDisegna.targetTexture = renderTextureCamera;
 		materialeSuCuiDisegnare.mainTexture = renderTextureCamera;
@@ -88,7 +89,6 @@ public partial class CameraDrawTexture : MonoBehaviour {
         renderTextureCamera.filterMode = modalitaFiltro;
         renderTextureOutput.filterMode = modalitaFiltroOutput;
 		renderTextureOutput.doubleBuffered = doubleBufferedOutput;
-        if (autoResize) ResizeQuadTexture();
 
         if (quadTela != null) quadTela.gameObject.SetActive(true);
         
@@ -177,7 +177,7 @@ public partial class CameraDrawTexture : MonoBehaviour {
         CopiaTextureInTextureControllo (textureControlloColore);
 		Color32[] pixelsArray = textureControlloColore.GetPixels32();
 
-		Color mediaTextureColore = new Color ( AverageColor (pixelsArray), AverageColor (pixelsArray), AverageColor (pixelsArray), AverageColor (pixelsArray) ) ;
+		Color mediaTextureColore = new Color ( AverageColor (pixelsArray, 0), AverageColor (pixelsArray, 1), AverageColor (pixelsArray, 2), AverageColor (pixelsArray, 3) ) ;
 
 
 		DestroyImmediate (textureControlloColore);
@@ -226,8 +226,10 @@ public partial class CameraDrawTexture : MonoBehaviour {
 
 
     //PRIVATE HELPER
-    float AverageColor(Color32[] pixels) {
+    float AverageColor(Color32[] pixels, int canale) {
 		const int sampleResolution = 64 ;
+		int w = textureControlloColore.width;
+		int h = textureControlloColore.height;
         int max = 256;
 		float verticalTotal = 0;
 		float verticalAverage;
@@ -236,7 +238,8 @@ public partial class CameraDrawTexture : MonoBehaviour {
 		for ( xPos = 1.0f ; xPos < sampleResolution ; xPos ++ ) {
 			for ( yPos = 1.0f ; yPos < sampleResolution ; yPos ++ ) {
 				int val ;
-				val = pixels[(int)((yPos / sampleResolution) * 32 * 32) + (int)((xPos / sampleResolution) * 32)].r;
+				Color32 p = pixels[(int)((yPos / sampleResolution) * h) * w + (int)((xPos / sampleResolution) * w)];
+				val = canale == 0 ? p.r : canale == 1 ? p.g : canale == 2 ? p.b : p.a;
 				verticalTotal += val;
             }
 
