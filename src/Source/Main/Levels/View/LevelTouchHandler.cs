@@ -43,8 +43,18 @@ namespace CalveNor.TalviDex.TapMatch.Levels.View
             {
                 if (Input.touchCount > 0)
                 {
-                    foreach (Touch touch in touches.Values)
+                    foreach (var pair in touches)
                     {
+                        Touch touch = pair.Value;
+
+                        for (int j = 0; j < Input.touchCount; j++)
+                        {
+                            if (Input.GetTouch(j).fingerId == pair.Key)
+                            {
+                                touch.localPosition = GetLevelPositionFromScreenPosition(Input.GetTouch(j).position);
+                            }
+                        }
+
                         if (UpdateTouchXY(touch))
                         {
                             OnDragged(touch);
@@ -65,12 +75,12 @@ namespace CalveNor.TalviDex.TapMatch.Levels.View
 
                         if (levelView.wasMakingClick) // someone is trying to break the game with erasing multiple tiles
                         {
-                            return;
+                            break;
                         }
 
                         if (inputBlocked)
                         {
-                            return;
+                            break;
                         }
 
                         Touch t = new Touch 
@@ -157,6 +167,8 @@ namespace CalveNor.TalviDex.TapMatch.Levels.View
                         localPosition = position, 
                         previousX = GetX(position), 
                         previousY = GetY(position), 
+                        x = GetX(position),
+                        y = GetY(position),
                         startPosition = new Vector2(Input.mousePosition.x, Input.mousePosition.y),
                         createdTiles = new HashSet<Tile>()
                     };
@@ -176,6 +188,7 @@ namespace CalveNor.TalviDex.TapMatch.Levels.View
                 {
                     if (touches.TryGetValue(0, out Touch touch))
                     {
+                        touch.localPosition = GetLevelPositionFromScreenPosition(Input.mousePosition);
                         UpdateTouchXY(touch);
 
                         OnDragged(touch);
@@ -188,13 +201,8 @@ namespace CalveNor.TalviDex.TapMatch.Levels.View
                         }
 
                         // mimic input.touch
-                        touch.x *= LevelView.LEVEL_POSITION_RADIUS;
-                        touch.x += LEVEL_CENTER.x;
-                        touch.y *= LevelView.LEVEL_POSITION_RADIUS;
-                        touch.y += LEVEL_CENTER.y;
-
-                        touch.localPosition.x = touch.x;
-                        touch.localPosition.y = touch.y;
+                        touch.localPosition.x = touch.x * LevelView.LEVEL_POSITION_RADIUS + LEVEL_CENTER.x;
+                        touch.localPosition.y = touch.y * LevelView.LEVEL_POSITION_RADIUS + LEVEL_CENTER.y;
                     }
                 }
             }
@@ -202,7 +210,7 @@ namespace CalveNor.TalviDex.TapMatch.Levels.View
 
         private bool UpdateTouchXY(Touch touch)
         {
-            var position = GetLevelPositionFromScreenPosition(touch.localPosition);
+            var position = touch.localPosition;
 
             touch.x = GetX(position);
             touch.y = GetY(position);
