@@ -120,6 +120,7 @@ namespace CalveNor.TalviDex.Pirati
         {
             if (touchable.pointerCorrente != null) return;
             if (toccoCheHaPremuto != null) return;
+            if (CPU && scudo.gameObject.activeSelf) return;
 
             Rilascia();
 
@@ -136,7 +137,7 @@ namespace CalveNor.TalviDex.Pirati
 
         public void OnKeep(Tocco tocco)
         {
-            if (controller.IsMobile)
+            if (controller.IsMobile && tocco != null)
             {
                 Vector3 deltaTocco = new Vector3(tocco.pointOnClipPlane.x, tocco.pointOnClipPlane.y) - scudo.localPosition;
                 RuotaScudo(deltaTocco);
