@@ -182,7 +182,7 @@ namespace CalveNor.TalviDex.TapMatch.Levels.View
      for (var i = 0; i < level.layers.Count; i++)
      {
        // a tile view goes into its layer's, the layers above nearer to the camera
-       var layerTransform = new GameObject($"{i}").transform;
+       var layerTransform = new GameObject($"{level.layers[i].index}").transform;
        layerTransform.SetParent(contentChild, false);
        layerTransform.localPosition = new Vector3(0, 0, -0.1f * i);
      }
