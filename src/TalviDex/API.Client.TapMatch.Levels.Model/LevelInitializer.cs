@@ -32,6 +32,7 @@ namespace CalveNor.TalviDex.TapMatch.Levels.Model {
             level.stack.maxSize = maxStackSize;
             ResetState();
             tilesToSolve = new List<Tile>(level.remainingTiles);
+            tilesToSolve.RemoveAll(tile => tile.iconNumber >= 0);
             InitializeIconNumbersToUse(tileSet);
             InitializeIconNumbersPlaceOrder();
             while (tilesToSolve.Count > 0 && InitializeNextTile(tilesToSolve, false) != null) {
