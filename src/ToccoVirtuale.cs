@@ -108,8 +108,6 @@ public class ToccoVirtuale : MonoBehaviour
         Touchable appoggioTouch = new Touchable();
         appoggioTouch.posizioneTocco = Input.mousePosition;
 
-        listaTouchable.AggiungiTouchable();
-
         if (listaTouchable.lista.Length > 0)
         {
             foreach (Touchable touchable in listaTouchable.lista)
@@ -167,6 +165,14 @@ public class ToccoVirtuale : MonoBehaviour
                 touchable.OnDoubleTap.Invoke();
             }
         }
+
+        StartCoroutine(ResetTapping(0.30f));
+    }
+
+    private IEnumerator ResetTapping(float ritardo)
+    {
+        yield return new WaitForSeconds(ritardo);
+        isTapping = false;
     }
 
     IEnumerator TapCoroutine()
@@ -180,8 +186,6 @@ public class ToccoVirtuale : MonoBehaviour
         if (isTapping) yield break;
 
         app.cliccato = true;
-
-        listaTouchable.AggiungiTouchable();
 
         if (listaTouchable.lista.Length > 0)
         {
