@@ -45,6 +45,7 @@ public class ValutaApp : Singleton<ValutaApp>
         dataPrimoAccesso = (long)PlayerPrefs.GetFloat("dataPrimoAccesso", 0);
         accensioni += 1;
         PlayerPrefs.SetInt("accensioni", accensioni);
+        PlayerPrefs.DeleteKey("promptMostratoInQuestaSessione");
 
         if (dataPrimoAccesso == 0)
         {
