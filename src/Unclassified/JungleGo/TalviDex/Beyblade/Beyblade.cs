@@ -64,7 +64,13 @@ namespace CalveNor.TalviDex.Beyblade
                     {
                         Debug.Log("Not FOUND");
                         while(joystick == null)
+                        {
                             yield return null;
+                            if(giocatore == Giocatore.Rosso)
+                                joystick = FindObjectOfType<Joystick_Nord>();
+                            else
+                                joystick = FindObjectOfType<Joystick_Sud>();
+                        }
                     }
                 }
             }
