@@ -167,8 +167,7 @@ namespace CalveNor.TalviDex.Traffico
             {
                 if(ostacoli[i].transform.position.z > sogliaResetOstacoli)
                 {
-                    int indice = UnityEngine.Random.Range(0, ostacoli.Length);
-                    ostacoli[indice].Carica(turno == Giocatore.Rosso);
+                    ostacoli[i].Carica(turno == Giocatore.Rosso);
                 }
             }
 
