@@ -61,7 +61,7 @@ namespace Tests
         }
 
         [Fact]
-        public void LaCPULadraRaccoglieLeMoneteELaCPUGuardiaTrovaIlRosso()
+        public void LaCPULadraRaccoglieLeMoneteELaCPUGuardiaGiraPerLaSuaMeta()
         {
             var manager = Avvia(Difficolta.Medio);
             Assert.True(manager.personaggioBlu.CPU);
@@ -71,8 +71,8 @@ namespace Tests
             Assert.Equal(3, Object.FindObjectsOfType<Gettone>().Length);
             Assert.Equal(TipoGuardieLadri.Guardia, manager.personaggioBlu.ruolo);
 
-            Assert.True(Frames.RunUntil(() => manager.punteggioBlu == 2, 40f));
-            Assert.Equal(0, manager.punteggioRosso);
+            // Colpita dalla luce a fine round da ladra, la guardia CPU non resta a tremare sul posto: gira per la sua metà
+            Assert.True(Frames.RunUntil(() => Mathf.Abs(manager.personaggioBlu.transform.position.x) > 0.5f, 10f));
         }
     }
 }

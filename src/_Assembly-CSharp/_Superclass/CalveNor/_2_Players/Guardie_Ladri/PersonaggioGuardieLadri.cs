@@ -295,7 +295,7 @@ namespace CalveNor.TalviDex.GuardieLadri
                 {
                     tremolio.Play();
 
-                    tweenTremolio = LeanTween.moveLocalX(gameObject, 0.02f, 0.15f)
+                    tweenTremolio = LeanTween.moveLocalX(gameObject, transform.localPosition.x + 0.02f, 0.15f)
                         .setEase(LeanTweenType.easeShake)
                         .setLoopType(LeanTweenType.pingPong);
                 }
@@ -305,6 +305,11 @@ namespace CalveNor.TalviDex.GuardieLadri
             else
             {
                 tremolio.Pause();
+                if (tweenTremolio != null)
+                {
+                    LeanTween.cancel(tweenTremolio.id);
+                    tweenTremolio = null;
+                }
                 if (controller != null) controller.DirezioneCorsa(personaggio.direzione);
                 if (CPU == false) SetCanTap(true);
             }
