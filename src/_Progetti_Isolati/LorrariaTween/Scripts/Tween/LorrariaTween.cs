@@ -517,7 +517,7 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
 
         Renderer renderer = gameObject.GetComponent<Renderer>();
         
-        if (renderer != null)
+        if (renderer != null && !(renderer is SpriteRenderer))
         {
             float coloreAttuale = renderer.material.color.a;
             Tween tween = new Tween
