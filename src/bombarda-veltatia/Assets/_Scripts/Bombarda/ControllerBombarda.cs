@@ -87,7 +87,6 @@ namespace CalveNor.TalviDex.Bombarda
                 else
                 {
                     timerSpawn = Mathf.Lerp(intervalloTempoSpawn.x, intervalloTempoSpawn.y, difficoltaGiocoNormalizzato);
-                    timer += timerSpawn;
                     SpawnaSoldati();
                 }
             }
