@@ -252,13 +252,11 @@ public class TournamentInterval : MonoBehaviour
         }
 
         bodyScaleProgress = 0;
-        redBodyStartPos = redBody.localPosition;
-        blueBodyStartPos = blueBody.localPosition;
 
         while (bodyScaleProgress < bodyScaleTime)
         {
             bodyScaleProgress += Time.deltaTime;
-            var val = 1 - bodyScaleCurve.Evaluate(bodyScaleProgress / bodyScaleTime);
+            var val = bodyMaxScaleCurve.Evaluate(1 - bodyScaleProgress / bodyScaleTime);
 
             redBody.localPosition = redBodyStartPos + Vector3.right * val;
             blueBody.localPosition = blueBodyStartPos + Vector3.left * val;
