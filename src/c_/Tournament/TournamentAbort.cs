@@ -50,10 +50,11 @@ public class TournamentAbort : MonoBehaviour
     public void Abort()
     {
         var livello = FindObjectOfType<ControllerLivello>();
-        (TournamentResult.instance ?? FindObjectOfType<TournamentResult>(true)).tournamentResult.gameObject.GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
+        var result = TournamentResult.instance ?? FindObjectOfType<TournamentResult>(true);
+        result.tournamentResult.gameObject.GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
 
         Tournament.instance.isPlayingTournament = false;
-        TournamentResult.instance.enabled = false;
+        result.enabled = false;
 
         if (livello.stato == ControllerLivello.StatoLivello.FINE)
         {
