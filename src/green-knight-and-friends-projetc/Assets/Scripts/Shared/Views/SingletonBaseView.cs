@@ -30,7 +30,10 @@ namespace CalveNor.Shared.Views
 
         internal virtual void OnDestroy()
         {
-            instance = null;
+            if (instance == this)
+            {
+                instance = null;
+            }
         }
     }
 }
