@@ -33,8 +33,6 @@ namespace CalveNor.Shared.Views
                 hooked: msg => { });
             this.webViewObject.SetVisibility(true);
 
-            this.webViewObject.Close();
-
             this.webViewObject.SetCenterPositionWithScale(new Vector2(0.5f * (Screen.width + p2.x - p3.x),
                     0.5f * (Screen.height - Math.Abs(p3.y - p2.y))),
                 new Vector2(width, height));
