@@ -121,11 +121,10 @@ namespace CalveNor.TalviDex.Archery
         // Funzione per svuotare la faretra delle frecce
         public void SvuotaFaretra()
         {
-            while (containerFrecceFaretra.transform.childCount > 0)
+            for (int i = containerFrecceFaretra.transform.childCount - 1; i >= 0; i--)
             {
-                GameObject freccia = containerFrecceFaretra.GetChild(0).gameObject;
+                GameObject freccia = containerFrecceFaretra.GetChild(i).gameObject;
                 poolFrecceFaretra.Ricicla(freccia);
-                Destroy(freccia);
             }
             listaFrecceFaretra.Clear();
 
