@@ -69,6 +69,16 @@ namespace Tests
         }
 
         [Fact]
+        public void UnTiroNelSecondoPrimaDelCambioTurnoNonRubaIlTurnoAlBlu()
+        {
+            var minigolf = Avvia();
+
+            Gioca("drag Pallina MiraRossoSinistra wait 2 drag Pallina MiraRossoSinistra wait 5");
+
+            Assert.Equal((Giocatore.Blu, 0), (minigolf.turno, minigolf.pistaCorrente));
+        }
+
+        [Fact]
         public void LaCPUTiraDaSolaConLaPotenzaDellaSuaDifficolta()
         {
             var minigolf = Avvia(Difficolta.Medio);
