@@ -51,6 +51,17 @@ namespace Tests
         }
 
         [Fact]
+        public void LaPallaLanciataNonSiRiprendeMentreRotola()
+        {
+            var bowling = Avvia();
+
+            Passi.Esegui(new[] { "drag", "Palla", "Becchiettivo", "wait", "0.1" });
+            Tira("FugaDestra");
+
+            Assert.Equal(6 + bowling.punteggioStrike, bowling.punteggioRosso);
+        }
+
+        [Fact]
         public void SenzaBirilliCadutiLaPartitaEUnPareggio()
         {
             var bowling = Avvia();
