@@ -1025,16 +1025,16 @@ public static class LorrariaFramework
 
                 break;
             case TipoSnap.Floor:
-                arrotondamentoX = Mathf.Floor(arrotondamentoX / dimensioneGrigliaX) * dimensioneGrigliaX;
-                arrotondamentoY = Mathf.Floor(arrotondamentoY / dimensioneGrigliaY) * dimensioneGrigliaY;
+                arrotondamentoX = Mathf.Floor(punto.x / dimensioneGrigliaX) * dimensioneGrigliaX;
+                arrotondamentoY = Mathf.Floor(punto.y / dimensioneGrigliaY) * dimensioneGrigliaY;
                 break;
             case TipoSnap.Round:
-                arrotondamentoX = Mathf.Round(arrotondamentoX / dimensioneGrigliaX) * dimensioneGrigliaX;
-                arrotondamentoY = Mathf.Round(arrotondamentoY / dimensioneGrigliaY) * dimensioneGrigliaY;
+                arrotondamentoX = Mathf.Round(punto.x / dimensioneGrigliaX) * dimensioneGrigliaX;
+                arrotondamentoY = Mathf.Round(punto.y / dimensioneGrigliaY) * dimensioneGrigliaY;
                 break;
             case TipoSnap.Ceil:
-                arrotondamentoX = Mathf.Ceil(arrotondamentoX / dimensioneGrigliaX) * dimensioneGrigliaX;
-                arrotondamentoY = Mathf.Ceil(arrotondamentoY / dimensioneGrigliaY) * dimensioneGrigliaY;
+                arrotondamentoX = Mathf.Ceil(punto.x / dimensioneGrigliaX) * dimensioneGrigliaX;
+                arrotondamentoY = Mathf.Ceil(punto.y / dimensioneGrigliaY) * dimensioneGrigliaY;
                 break;
         }
         float x = punto.x + (arrotondamentoX - punto.x);
@@ -1054,19 +1054,19 @@ public static class LorrariaFramework
 
                 break;
             case TipoSnap.Floor:
-                arrotondamentoX = Mathf.Floor(arrotondamentoX / dimensioneGrigliaX) * dimensioneGrigliaX;
-                arrotondamentoY = Mathf.Floor(arrotondamentoY / dimensioneGrigliaY) * dimensioneGrigliaY;
-                arrotondamentoZ = Mathf.Floor(arrotondamentoZ / dimensioneGrigliaZ) * dimensioneGrigliaZ;
+                arrotondamentoX = Mathf.Floor(punto.x / dimensioneGrigliaX) * dimensioneGrigliaX;
+                arrotondamentoY = Mathf.Floor(punto.y / dimensioneGrigliaY) * dimensioneGrigliaY;
+                arrotondamentoZ = Mathf.Floor(punto.z / dimensioneGrigliaZ) * dimensioneGrigliaZ;
                 break;
             case TipoSnap.Round:
-                arrotondamentoX = Mathf.Round(arrotondamentoX / dimensioneGrigliaX) * dimensioneGrigliaX;
-                arrotondamentoY = Mathf.Round(arrotondamentoY / dimensioneGrigliaY) * dimensioneGrigliaY;
-                arrotondamentoZ = Mathf.Round(arrotondamentoZ / dimensioneGrigliaZ) * dimensioneGrigliaZ;
+                arrotondamentoX = Mathf.Round(punto.x / dimensioneGrigliaX) * dimensioneGrigliaX;
+                arrotondamentoY = Mathf.Round(punto.y / dimensioneGrigliaY) * dimensioneGrigliaY;
+                arrotondamentoZ = Mathf.Round(punto.z / dimensioneGrigliaZ) * dimensioneGrigliaZ;
                 break;
             case TipoSnap.Ceil:
-                arrotondamentoX = Mathf.Ceil(arrotondamentoX / dimensioneGrigliaX) * dimensioneGrigliaX;
-                arrotondamentoY = Mathf.Ceil(arrotondamentoY / dimensioneGrigliaY) * dimensioneGrigliaY;
-                arrotondamentoZ = Mathf.Ceil(arrotondamentoZ / dimensioneGrigliaZ) * dimensioneGrigliaZ;
+                arrotondamentoX = Mathf.Ceil(punto.x / dimensioneGrigliaX) * dimensioneGrigliaX;
+                arrotondamentoY = Mathf.Ceil(punto.y / dimensioneGrigliaY) * dimensioneGrigliaY;
+                arrotondamentoZ = Mathf.Ceil(punto.z / dimensioneGrigliaZ) * dimensioneGrigliaZ;
                 break;
         }
         float x = punto.x + (arrotondamentoX - punto.x);
