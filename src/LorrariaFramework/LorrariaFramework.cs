@@ -1630,7 +1630,7 @@ public static class LorrariaFramework
 
     public static void DestroyChildren(this GameObject transform)
     {
-        for (int i = 0; i < transform.transform.childCount; i++)
+        for (int i = transform.transform.childCount - 1; i >= 0; i--)
         {
             Transform child = transform.transform.GetChild(i);
             Destroy(child.gameObject);
