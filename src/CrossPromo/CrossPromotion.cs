@@ -66,25 +66,25 @@ public class CrossPromotion : MonoBehaviour {
 
 
 
-        GiocoMoreGames gioco0 = listaTemp[UnityEngine.Random.Range(0, listaTemp.Count)];
+        GiocoMoreGames giocoScelto = listaTemp[UnityEngine.Random.Range(0, listaTemp.Count)];
 
 
-        if ( gioco0.video ) {
-            gioco0.video.Inizializza();
-            video.Inizializza(gioco0.renderTextureVideo);
+        if ( giocoScelto.video ) {
+            giocoScelto.video.Inizializza();
+            video.Inizializza(giocoScelto.renderTextureVideo);
             interfaccia.SetActive(true);
-            scrittaNomeGioco.SetText(gioco0.titoloGioco);
+            scrittaNomeGioco.SetText(giocoScelto.titoloGioco);
         } else {
             int indiceConVideo = listaTemp.FindIndex( g => g.video );
             if ( indiceConVideo < 0 ) return;
-            gioco0 = listaTemp[indiceConVideo];
-            gioco0.video.Inizializza();
-            video.Inizializza(gioco0.renderTextureVideo);
+            giocoScelto = listaTemp[indiceConVideo];
+            giocoScelto.video.Inizializza();
+            video.Inizializza(giocoScelto.renderTextureVideo);
             interfaccia.SetActive(true);
-            scrittaNomeGioco.SetText(gioco0.titoloGioco);
+            scrittaNomeGioco.SetText(giocoScelto.titoloGioco);
         }
 
-        giocoDaPubblicizzare = gioco0;
+        giocoDaPubblicizzare = giocoScelto;
 
         gameObject.SetActive( true );
     }

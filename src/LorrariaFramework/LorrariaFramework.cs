@@ -1438,25 +1438,25 @@ public static class LorrariaFramework
 
     public static bool ControllaSeAppInstallata(string bundleId, bool valoreRitornoDefault = true)
     {
-        bool Questoeilnomediciascunmetodocolpodelsistemaoperativo = default;
+        bool installata = default;
 
         if (IsEditor()) return false;
 
         if (IsAndroid())
         {
-            Questoeilnomediciascunmetodocolpodelsistemaoperativo = valoreRitornoDefault;
+            installata = valoreRitornoDefault;
         }
         else
         {
-            Questoeilnomediciascunmetodocolpodelsistemaoperativo = valoreRitornoDefault;
+            installata = valoreRitornoDefault;
         }
 
-        if (Questoeilnomediciascunmetodocolpodelsistemaoperativo == false)
+        if (installata == false)
         {
-            Questoeilnomediciascunmetodocolpodelsistemaoperativo = valoreRitornoDefault;
+            installata = valoreRitornoDefault;
         }
 
-        return Questoeilnomediciascunmetodocolpodelsistemaoperativo;
+        return installata;
 
     }
     #endregion
