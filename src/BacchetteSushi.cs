@@ -73,10 +73,10 @@ namespace CalveNor.TalviDex.Sushi
             }
             this.isPizzicando = true;
             Invoke("SetIsPizzicando", 2f);
-            int num = UnityEngine.Random.Range(UnityEngine.Random.Range(0, 2), 2);
+            int sceltaBacchetta = UnityEngine.Random.Range(UnityEngine.Random.Range(0, 2), 2);
             if (this.giocatore == Giocatore.Rosso)
             {
-                if (num == 0)
+                if (sceltaBacchetta == 0)
                 {
                     this.bacchettaDestra.LeanMove(this.posizioneDestraDaRaggiungere.localPosition + Vector3.left * 0.25f, 1f).setOnComplete(delegate ()
                     {
@@ -94,7 +94,7 @@ namespace CalveNor.TalviDex.Sushi
             }
             else
             {
-                if (num == 0)
+                if (sceltaBacchetta == 0)
                 {
                     this.bacchettaDestra.LeanMove(this.posizioneDestraDaRaggiungere.localPosition + Vector3.left * 0.25f, 1f).setOnComplete(delegate ()
                     {

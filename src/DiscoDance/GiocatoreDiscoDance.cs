@@ -67,13 +67,13 @@ namespace CalveNor.TalviDex.DiscoDance
 			dita1.Sort(delegate(SpriteRenderer x, SpriteRenderer y) { return x.name.CompareTo(y.name); });
 			dita2.Sort(delegate(SpriteRenderer x, SpriteRenderer y) { return x.name.CompareTo(y.name); });
 
-			Vector2 dito11 = UtilityMath.Radianti1(pedanaSinistra.transform.eulerAngles.z * Mathf.Deg2Rad);
-			Vector2 dito21 = UtilityMath.Radianti1(pedanaDestra.transform.eulerAngles.z * Mathf.Deg2Rad);
+			Vector2 direzioneDita1 = UtilityMath.Radianti1(pedanaSinistra.transform.eulerAngles.z * Mathf.Deg2Rad);
+			Vector2 direzioneDita2 = UtilityMath.Radianti1(pedanaDestra.transform.eulerAngles.z * Mathf.Deg2Rad);
 
 			for (int i = 0; i < dita1.Count; i++)
 			{
-				dita1[i].transform.localPosition = dito11 * (0.55f + i * 0.19f);
-				dita2[i].transform.localPosition = dito21 * (0.55f + i * 0.19f);
+				dita1[i].transform.localPosition = direzioneDita1 * (0.55f + i * 0.19f);
+				dita2[i].transform.localPosition = direzioneDita2 * (0.55f + i * 0.19f);
 			}
 		}
 

@@ -135,7 +135,7 @@ namespace CalveNor.TalviDex.Topolini
 
         public void Update()
         {
-            bool b = true;
+            bool avanzaTimerCPU = true;
 
             if (!isStunnato)
             {
@@ -145,7 +145,7 @@ namespace CalveNor.TalviDex.Topolini
 
                     wasFermo = true;
                     if (isFermo && timerCPU > 0)
-                        b = false;
+                        avanzaTimerCPU = false;
                     else if (isFermo)
                         IsGoingSottoZampa();
 
@@ -190,7 +190,7 @@ namespace CalveNor.TalviDex.Topolini
                 Ferma();
             }
 
-            if (b)
+            if (avanzaTimerCPU)
                 timerCPU -= Time.deltaTime;
 
             if (timerCPU <= 0 && controller.CPU && giocatore == Giocatore.Rosso && controller.IsFormaggioAttivo())

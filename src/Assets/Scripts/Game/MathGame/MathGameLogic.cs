@@ -74,18 +74,18 @@ namespace CalveNor.TalviDex.MathGame
             switch (operators)
             {
                 case MathOperators.subtraction:
-                    int firstSraising = Mathf.Max(firstValue, secondValue);
-                    int secondSraising = Mathf.Min(firstValue, secondValue);
+                    int larger = Mathf.Max(firstValue, secondValue);
+                    int smaller = Mathf.Min(firstValue, secondValue);
                     // 1-(-1) = 2, I prefer not to deal with mixed math problems
                     // Eg: 3+-4=-1, 3-4=-1
-                    if (secondSraising < 0)
+                    if (smaller < 0)
                     {
                         correctAnswer = firstValue + secondValue;
                         mathQuestion = firstValue + " + " + secondValue;
                         break;
                     }
-                    correctAnswer = firstSraising - secondSraising;
-                    mathQuestion = firstSraising + " - " + secondSraising;
+                    correctAnswer = larger - smaller;
+                    mathQuestion = larger + " - " + smaller;
                     break;
                 case MathOperators.addition:
                     correctAnswer = firstValue + secondValue;

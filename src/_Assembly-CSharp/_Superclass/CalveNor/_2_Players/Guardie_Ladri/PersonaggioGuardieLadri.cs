@@ -208,9 +208,9 @@ namespace CalveNor.TalviDex.GuardieLadri
 
                     if (monetaPiuVicina != null)
                     {
-                        float logDisDirezioneVoluta = Vector3.Magnitude(monetaPiuVicina.position - transform.position);
+                        float distanzaMoneta = Vector3.Magnitude(monetaPiuVicina.position - transform.position);
 
-                        if (logDisDirezioneVoluta > 3) direzioneVoluta = (monetaPiuVicina.position + posizioneRandom - transform.position).normalized;
+                        if (distanzaMoneta > 3) direzioneVoluta = (monetaPiuVicina.position + posizioneRandom - transform.position).normalized;
                         else direzioneVoluta = (monetaPiuVicina.position - transform.position).normalized;
 
                         SetCanTap(false);
@@ -367,7 +367,7 @@ namespace CalveNor.TalviDex.GuardieLadri
 
         private void Nascosto()
         {
-            float sogliaArret = 0.35f;
+            float sogliaArresto = 0.35f;
             float sogliaAvvicinamento = 0.77f;
 
             if (IsGuardia() && personaggio.isMoving == false)
@@ -381,7 +381,7 @@ namespace CalveNor.TalviDex.GuardieLadri
                 {
                     if (timerPosizioneRandom >= sogliaTimerRandom)
                     {
-                        if (distanzaAttuale >= sogliaArret)
+                        if (distanzaAttuale >= sogliaArresto)
                         {
                             posizioneRandom = new(UnityEngine.Random.Range(-massimo, massimo), UnityEngine.Random.Range(-massimo, massimo));
                             timerPosizioneRandom = 0f;
