@@ -436,7 +436,7 @@ namespace CalveNor.TalviDex.Bowling{
                     guideFx.Stop();
                     fanfaDito.transform.GetComponent<FanfaDito>().becchiettivo.gameObject.SetActive(false);
                     rimostraVaibratore = true;
-                    StartCoroutine(Timets());
+                    StartCoroutine(SpostaVibratoreCoroutine());
                     touchFx.transform.position = hit.point + new Vector3(0, 0, -0.2f);
                     touchFx.Play();
                     if (tiro == 2){
@@ -508,7 +508,7 @@ namespace CalveNor.TalviDex.Bowling{
         /// <summary>
         /// Presa la palla, dopo un attimo la vibrazione segue quanto la si tira di lato (se la si tiene ancora)
         /// </summary>
-        private IEnumerator Timets(){
+        private IEnumerator SpostaVibratoreCoroutine(){
             yield return new WaitForSeconds(0.2f);
             spostaVaibratore = rimostraVaibratore;
         }
