@@ -195,7 +195,7 @@ namespace GoogleMobileAds.Common.Mediation.AdColony
 }
 #endregion AdColonyAppOptionsClient.cs
 
-#region ApplovineClient.cs
+#region AppLovinClient.cs
 namespace GoogleMobileAds.Common.Mediation.AppLovin
 {
     public interface IAppLovinClient
@@ -220,7 +220,7 @@ namespace GoogleMobileAds.Common.Mediation.AppLovin
         void SetIsAgeRestrictedUser(bool isAgeRestrictedUser);
     }
 }
-#endregion ApplovineClient.cs
+#endregion AppLovinClient.cs
 
 #endregion MopubSDK
 
