@@ -8,15 +8,12 @@ namespace CalveNor.TalviDex.Pizza
 		{
 			GameObject gameObject = this.poolIngredienti.Instantiate(base.transform.position, Quaternion.identity);
 			IngredientePizza component = gameObject.GetComponent<IngredientePizza>();
-			bool flag = controller.tipoPizza == 2;
-			if (flag)
+			if (controller.tipoPizza == 2)
 			{
 				MeshRenderer componentInChildren = component.sprite.GetComponentInChildren<MeshRenderer>();
-				bool flag2 = componentInChildren != null;
-				if (flag2)
+				if (componentInChildren != null)
 				{
-					bool flag3 = !componentInChildren.material.HasTexture("_ColoriPizzaTex");
-					if (flag3)
+					if (!componentInChildren.material.HasTexture("_ColoriPizzaTex"))
 					{
 						Debug.LogWarning("Nel material dell'ingrediente non è presente la texture _ColoriPizzaTex");
 					}
@@ -27,8 +24,7 @@ namespace CalveNor.TalviDex.Pizza
 				}
 			}
 			component.AssegnaTocco(tocco, controller);
-			bool flag4 = base.GetComponent<MeshRenderer>() != null;
-			if (flag4)
+			if (base.GetComponent<MeshRenderer>() != null)
 			{
 				base.GetComponent<MeshRenderer>().enabled = false;
 			}

@@ -36,34 +36,28 @@ namespace CalveNor.TalviDex.Pizza
 
 		private void Update()
 		{
-			bool flag = this.stato != ControllerLivello.StatoLivello.PARTITA;
-			if (!flag)
+			if (this.stato == ControllerLivello.StatoLivello.PARTITA)
 			{
 				for (int i = 0; i < this.listaCoppieToccoIngredienti.Count; i++)
 				{
 					IngredientePizza ingrediente = this.listaCoppieToccoIngredienti[i].ingrediente;
 					Vector3 distanzaIngrediente = ingrediente.transform.localPosition - this.telecamera.transform.localPosition;
 					Vector3 distanzaFoglio = this.foglioOrdinazione.localPosition - this.telecamera.transform.localPosition;
-					bool flag2 = (distanzaIngrediente - distanzaFoglio).sqrMagnitude <= 0.1f;
-					bool flag3 = this.foglioOrdinazione.gameObject.activeSelf && flag2;
-					if (flag3)
+					if (this.foglioOrdinazione.gameObject.activeSelf && (distanzaIngrediente - distanzaFoglio).sqrMagnitude <= 0.1f)
 					{
 						base.StartCoroutine(this.EntraOrdinazioneCoroutine());
 					}
-					bool flag4 = distanzaIngrediente.sqrMagnitude <= this.raggioIncavoPizza * this.raggioIncavoPizza;
-					if (flag4)
+					if (distanzaIngrediente.sqrMagnitude <= this.raggioIncavoPizza * this.raggioIncavoPizza)
 					{
 						this.DistruggiIngrediente(ingrediente, true);
 						break;
 					}
 					Vector3 distanzaPosizione = this.TrovaPosizioneIngrediente(this.ingredientiMemory[this.indicePosizione]).localPosition - this.telecamera.transform.localPosition;
-					bool flag5 = (distanzaIngrediente - distanzaPosizione).sqrMagnitude < this.raggioIngrediente * this.raggioIngrediente;
-					if (flag5)
+					if ((distanzaIngrediente - distanzaPosizione).sqrMagnitude < this.raggioIngrediente * this.raggioIngrediente)
 					{
 						this.DistruggiIngrediente(ingrediente, true);
 						this.indicePosizione++;
-						bool flag6 = this.indicePosizione > this.ingredientiMemory.Length - 1;
-						if (flag6)
+						if (this.indicePosizione > this.ingredientiMemory.Length - 1)
 						{
 							this.indicePosizione = 0;
 							this.FineRound();
@@ -88,8 +82,7 @@ namespace CalveNor.TalviDex.Pizza
 				{
 					Transform transform = children[j];
 					IngredienteOrdinazione component = transform.GetComponent<IngredienteOrdinazione>();
-					bool flag = component.sprite.sprite == ingredienteOrdinazione.listaSprite[(int)ingredienteDaCercare];
-					if (flag)
+					if (component.sprite.sprite == ingredienteOrdinazione.listaSprite[(int)ingredienteDaCercare])
 					{
 						return transform;
 					}
@@ -123,8 +116,7 @@ namespace CalveNor.TalviDex.Pizza
 		/// </summary>
 		private IEnumerator EntraOrdinazioneCoroutine()
 		{
-			bool flag = this.suonoOrdinazione != null;
-			if (flag)
+			if (this.suonoOrdinazione != null)
 			{
 				AudioManager.Instance.Play(this.suonoOrdinazione);
 			}
@@ -140,11 +132,9 @@ namespace CalveNor.TalviDex.Pizza
 		public void OnPress(Tocco tocco)
 		{
 			ControllerPizza.CoppiaToccoIngrediente coppiaToccoIngrediente = this.TrovaCoppiaToccoIngrediente(tocco);
-			bool flag = coppiaToccoIngrediente == null;
-			if (!flag)
+			if (coppiaToccoIngrediente != null)
 			{
-				bool flag2 = !this.CPU_ingredienteInMano;
-				if (flag2)
+				if (!this.CPU_ingredienteInMano)
 				{
 					AudioManager.Instance.Play(this.suonoPiatto);
 				}
@@ -184,8 +174,7 @@ namespace CalveNor.TalviDex.Pizza
 		public void OnRelease(Tocco tocco)
 		{
 			ControllerPizza.CoppiaToccoIngrediente coppiaToccoIngrediente = this.TrovaCoppiaToccoIngrediente(tocco);
-			bool flag = coppiaToccoIngrediente == null;
-			if (!flag)
+			if (coppiaToccoIngrediente != null)
 			{
 				IngredientePizza ingrediente = coppiaToccoIngrediente.ingrediente;
 				ingrediente.sprite.localRotation = Quaternion.identity;
@@ -206,8 +195,7 @@ namespace CalveNor.TalviDex.Pizza
 			for (int i = 0; i < this.listaCoppieToccoIngredienti.Count; i++)
 			{
 				ControllerPizza.CoppiaToccoIngrediente coppiaToccoIngrediente = this.listaCoppieToccoIngredienti[i];
-				bool flag = coppiaToccoIngrediente.tocco == tocco;
-				if (flag)
+				if (coppiaToccoIngrediente.tocco == tocco)
 				{
 					return coppiaToccoIngrediente;
 				}
@@ -247,8 +235,7 @@ namespace CalveNor.TalviDex.Pizza
 			this.foglioOrdinazione.gameObject.SetActive(true);
 			this.pizzaRossa.PunchIngredientiCorretti(this.ingredientiMemory);
 			this.pizzaBlu.PunchIngredientiCorretti(this.ingredientiMemory);
-			bool flag = this.suonoVittoria != null;
-			if (flag)
+			if (this.suonoVittoria != null)
 			{
 				AudioManager.Instance.Play(this.suonoVittoria);
 			}
@@ -258,13 +245,11 @@ namespace CalveNor.TalviDex.Pizza
 
 		private IEnumerator FineRoundCoroutine()
 		{
-			bool flag = this.particelleVittoria != null;
-			if (flag)
+			if (this.particelleVittoria != null)
 			{
 				this.particelleVittoria.Play();
 			}
-			bool flag2 = this.posizionePiattoIngredientiDentro != null;
-			if (flag2)
+			if (this.posizionePiattoIngredientiDentro != null)
 			{
 				LeanTween.moveLocal(this.piattoIngredienti.gameObject, this.posizionePiattoIngredientiDentro.localPosition, 0.2f).setEase(LeanTweenType.easeInOutCubic).setDelay(0.5f);
 			}
@@ -278,8 +263,7 @@ namespace CalveNor.TalviDex.Pizza
 			}
 			else
 			{
-				bool flag4 = this.suonoPareggio != null;
-				if (flag4)
+				if (this.suonoPareggio != null)
 				{
 					AudioManager.Instance.Play(this.suonoPareggio);
 				}
@@ -291,8 +275,7 @@ namespace CalveNor.TalviDex.Pizza
 			this.indicePosizione = 0;
 			this.isCampanelloSuonato = false;
 			this.AssegnaPunto();
-			bool flag7 = this.particelleVittoria != null;
-			if (flag7)
+			if (this.particelleVittoria != null)
 			{
 				this.particelleVittoria.Stop();
 			}

@@ -36,14 +36,12 @@ namespace CalveNor.TalviDex.Pizza
 
 		public void Distruggi(bool usaSuono = true)
 		{
-			bool flag = this.controller.particelleDistruzione != null;
-			if (flag)
+			if (this.controller.particelleDistruzione != null)
 			{
 				this.controller.particelleDistruzione.transform.position = this.transform.position;
 				this.controller.particelleDistruzione.Play();
 			}
-			bool flag2 = this.controller.suonoIngredienteButtato != null && usaSuono;
-			if (flag2)
+			if (this.controller.suonoIngredienteButtato != null && usaSuono)
 			{
 				AudioManager.Instance.Play(this.controller.suonoIngredienteButtato);
 			}
@@ -52,9 +50,7 @@ namespace CalveNor.TalviDex.Pizza
 
 		public void MettiSullaPizza()
 		{
-			IngredientePizza.TipoIngredientePizza tipoIngrediente = this.tipoIngrediente;
-			IngredientePizza.TipoIngredientePizza tipoIngredientePizza = tipoIngrediente;
-			if (tipoIngredientePizza != IngredientePizza.TipoIngredientePizza.Basilico)
+			if (this.tipoIngrediente != IngredientePizza.TipoIngredientePizza.Basilico)
 			{
 				this.Distruggi(true);
 			}
@@ -62,8 +58,7 @@ namespace CalveNor.TalviDex.Pizza
 			{
 				this.sprite.localRotation = Quaternion.Euler(0f, 0f, 90f);
 			}
-			bool flag = this.controller.suonoIngredientePosizionato != null;
-			if (flag)
+			if (this.controller.suonoIngredientePosizionato != null)
 			{
 				AudioManager.Instance.Play(this.controller.suonoIngredientePosizionato);
 			}
