@@ -21,25 +21,20 @@ namespace CalveNor.TalviDex.KingYard
 
 		private void LateUpdate()
 		{
-			bool flag = this.target != null && (this.controller.giocatoreRosso.hasCorona || this.controller.giocatoreBlu.hasCorona);
-			if (flag)
+			if (this.target != null && (this.controller.giocatoreRosso.hasCorona || this.controller.giocatoreBlu.hasCorona))
 			{
-				bool flag2 = this.raggioTelecameraObject != null;
-				if (flag2)
+				if (this.raggioTelecameraObject != null)
 				{
 					this.raggioTelecamera = this.raggioTelecameraObject.localScale.x;
 				}
-				bool flag3 = this.raggioTelecamera == 0f;
-				if (flag3)
+				if (this.raggioTelecamera == 0f)
 				{
 					return;
 				}
 				Vector3 posizioneTarget = new Vector3(this.target.position.x, this.target.position.y, this.coordinataZ);
-				bool flag4 = Vector3.Distance(base.transform.position, this.target.position) > this.raggioTelecamera;
-				if (flag4)
+				if (Vector3.Distance(base.transform.position, this.target.position) > this.raggioTelecamera)
 				{
-					bool flag5 = this.velocitaLerp < 10f;
-					if (flag5)
+					if (this.velocitaLerp < 10f)
 					{
 						base.transform.position = Vector3.Lerp(base.transform.position, posizioneTarget, this.velocitaLerp * Time.deltaTime);
 					}
