@@ -95,8 +95,7 @@ public class Shaker : MonoBehaviour
 				}
 				this.GeneraPosizioneRandom();
 				this.posizioneRandomPrecedente = this.posizioneRandom;
-				Vector3 vector = this.posizioneRandom;
-				vector = Vector3.Lerp(this.posizioneRandomPrecedente, this.posizioneRandom, this.timer);
+				Vector3 vector = Vector3.Lerp(this.posizioneRandomPrecedente, this.posizioneRandom, this.timer);
 				Vector3 vector2 = Vector3.Scale(vector, this.modificatoreIntensita * this.intensita);
 				for (int j = this.listaOneShot.Count - 1; j >= 0; j--)
 				{
