@@ -67,7 +67,7 @@ namespace CalveNor.TalviDex.TapMatch
                 AnalyticsService.Instance.SetProgress(AnalyticsService.Progress.Started, GameModel.LevelNumber.ToString());
             }
             
-            (capsulaLivello as TapMatchCapsulaLivello).CreateLevel();
+            capsulaLivello.CreateLevel();
             GameModel.RevivingLevel = false;
             
             AdManager.Instance.ShowBanner();

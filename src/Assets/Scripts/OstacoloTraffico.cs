@@ -46,15 +46,15 @@ namespace CalveNor.TalviDex.Traffico
             switch (tipoOstacolo)
             {
                 case TipoOstacoloTraffico.Autobus:
-                    ostacolo = Instantiate(oggettoAutobus, transform.position, transform.rotation) as GameObject;
+                    ostacolo = Instantiate(oggettoAutobus, transform.position, transform.rotation);
                     ostacolo.GetComponent<Rigidbody>().velocity = new Vector3(-velocita * velocitaAutobus - delay, 0f, 0f);
                     break;
                 case TipoOstacoloTraffico.Macchina:
-                    ostacolo = Instantiate(oggettoMacchina, transform.position, transform.rotation) as GameObject;
+                    ostacolo = Instantiate(oggettoMacchina, transform.position, transform.rotation);
                     ostacolo.GetComponent<Rigidbody>().velocity = new Vector3(-velocita * velocitaMacchina - delay, 0f, 0f);
                     break;
                 case TipoOstacoloTraffico.Camion:
-                    ostacolo = Instantiate(oggettoCamion, transform.position, transform.rotation) as GameObject;
+                    ostacolo = Instantiate(oggettoCamion, transform.position, transform.rotation);
                     ostacolo.GetComponent<Rigidbody>().velocity = new Vector3(-velocita * velocitaCamion - delay, 0f, 0f);
                     break;
             }

@@ -103,7 +103,7 @@ namespace CalveNor.TalviDex.Shuriken
       scriptTransizioneALivello.Scompari(false, null);
 
       // Carichiamo i prefab principali.
-      ModalConfigManagerShuriken modalConfig = (ModalConfigManagerShuriken)modalConfigManager;
+      ModalConfigManagerShuriken modalConfig = modalConfigManager;
       prefabCannaRossa = modalConfig.valoriConfigurazioneDB[modalConfig.indiceConfigurazioneCorrente].prefabCannaRossa;
       prefabCannaBlu = modalConfig.valoriConfigurazioneDB[modalConfig.indiceConfigurazioneCorrente].prefabCannaBlu;
 

@@ -51,7 +51,7 @@ namespace CalveNor.Shared.Views
 
         private Bounds GetRectTransformBounds(Camera camera, RectTransform transform)
         {
-            var rect = (transform as RectTransform).rect;
+            var rect = transform.rect;
             var a = transform.position;
             var anchorDifference = transform.anchorMax - transform.anchorMin;
 

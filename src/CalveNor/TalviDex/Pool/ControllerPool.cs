@@ -97,7 +97,7 @@ namespace CalveNor.TalviDex.Pool
         {
             base.Inizializza();
             //inizializza le regole
-            GestorePoolMode.ModalitaTecnico = (GestorePoolMode.MODALITA_BILIARDO)UIManagerPool.modalitaPool;
+            GestorePoolMode.ModalitaTecnico = UIManagerPool.modalitaPool;
             GestorePoolMode gestore = FindObjectOfType<GestorePoolMode>();
             inizializzazioneRegole = gestore.Init(this);
 

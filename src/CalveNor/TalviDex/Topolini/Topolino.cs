@@ -121,7 +121,7 @@ namespace CalveNor.TalviDex.Topolini
 
         bool IsGoingSottoZampa()
         {
-            colliderTrovatoGoing = Physics2D.OverlapCircle((Vector2)transform.position + (GetEsterno() * 8) + (Vector2)myRigid.linearVelocity * Time.deltaTime, raggioCollisione / 2, layerPericolo);
+            colliderTrovatoGoing = Physics2D.OverlapCircle((Vector2)transform.position + (GetEsterno() * 8) + myRigid.linearVelocity * Time.deltaTime, raggioCollisione / 2, layerPericolo);
 
             if (colliderTrovatoGoing != null)
             {

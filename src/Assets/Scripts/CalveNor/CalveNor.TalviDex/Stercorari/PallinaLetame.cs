@@ -57,10 +57,10 @@ namespace CalveNor.TalviDex.Stercorari
         {
             percentualeIngrandimento = Mathf.Clamp01((distanzaPercorsa + 0.1f) / distanzaMassimaIngrandimento);
 
-            float raggioInner = (float)LorrariaFramework.Remap(percentualeIngrandimento, 0, 1, intervalloInner.x, intervalloInner.y);
-            float raggioOut = (float)LorrariaFramework.Remap(percentualeIngrandimento, 0, 1, intervalloOutline.x, intervalloOutline.y);
-            float raggioCollider = (float)LorrariaFramework.Remap(percentualeIngrandimento, 0, 1, intervalloCollider.x, intervalloCollider.y);
-            float massa = (float)LorrariaFramework.Remap(percentualeIngrandimento, 0, 1, intervalloMassa.x, intervalloMassa.y);
+            float raggioInner = LorrariaFramework.Remap(percentualeIngrandimento, 0, 1, intervalloInner.x, intervalloInner.y);
+            float raggioOut = LorrariaFramework.Remap(percentualeIngrandimento, 0, 1, intervalloOutline.x, intervalloOutline.y);
+            float raggioCollider = LorrariaFramework.Remap(percentualeIngrandimento, 0, 1, intervalloCollider.x, intervalloCollider.y);
+            float massa = LorrariaFramework.Remap(percentualeIngrandimento, 0, 1, intervalloMassa.x, intervalloMassa.y);
 
 
             bordo.localScale = new Vector2(raggioOut, raggioOut);
