@@ -99,7 +99,7 @@ public class Pendolo : MonoBehaviour
 				{
 					return;
 				}
-				currentKeyframe = (float)Mathf.Min((int)(this.percentualeProgresso * this.eventiAnimazione.Length), this.eventiAnimazione.Length - 1);
+				currentKeyframe = Mathf.Min((int)(this.percentualeProgresso * this.eventiAnimazione.Length), this.eventiAnimazione.Length - 1);
 
 				
 				// Ricalcolo il tempoNormalizzato tenendo conto della velocità dell'evento

@@ -244,7 +244,7 @@ public class SpriteMotionBlur : MonoBehaviour
 		for (int i = 0; i < this.samplesObj.Length; i++)
 		{
 			Color colore = this.coloreOld;
-			colore.a *= 1f - (float)(i + 1) / (float)(this.samplesObj.Length + 1);
+			colore.a *= 1f - (float)(i + 1) / (this.samplesObj.Length + 1);
 			this.samplesSpriteRenderer[i].color = colore;
 			this.samplesSpriteRenderer[i].sprite = this.mySprite;
 		}

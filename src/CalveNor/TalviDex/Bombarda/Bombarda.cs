@@ -270,7 +270,7 @@ namespace CalveNor.TalviDex.Bombarda
             if (sfondoCastello)
             {
                 if (vitaIniziale != 0)
-                    tweenDanno = sfondoCastello.color.LTlerpColor(coloreDannoCastello, 0.7f / (float)vitaIniziale, (c) =>
+                    tweenDanno = sfondoCastello.color.LTlerpColor(coloreDannoCastello, 0.7f / vitaIniziale, (c) =>
                     {
                         sfondoCastello.color = c;
                     }).setLoopPingPong(1);

@@ -91,7 +91,7 @@ namespace CalveNor.TalviDex.SlidingPuzzle
 			var children = instance.GetComponentsInChildren<SpriteRenderer>();
 			
 			foreach (var child in children)
-				child.sprite = child.name == "Image" ? possibleImages[index] : (Sprite) null;
+				child.sprite = child.name == "Image" ? possibleImages[index] : null;
 		}
 
 		public void EndGame()

@@ -103,7 +103,7 @@ public partial class CameraDrawTexture : MonoBehaviour {
         {
             if (SystemInfo.maxTextureSize < width)
             {
-                height = (int) Utility.PercentualeSu((float)width, (float)height, (float)SystemInfo.maxTextureSize);
+                height = (int) Utility.PercentualeSu(width, height, SystemInfo.maxTextureSize);
                 width = SystemInfo.maxTextureSize;
             }
         }
@@ -111,7 +111,7 @@ public partial class CameraDrawTexture : MonoBehaviour {
         {
             if (dimensioneMassima > 0)
             {
-                height = (int)Utility.PercentualeSu((float)width, (float)height, (float)dimensioneMassima);
+                height = (int)Utility.PercentualeSu(width, height, dimensioneMassima);
                 width = dimensioneMassima;
             }
         }

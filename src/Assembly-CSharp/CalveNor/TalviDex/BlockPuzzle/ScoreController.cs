@@ -220,7 +220,7 @@ namespace CalveNor.TalviDex.BlockPuzzle
 			int oldText = ((!(this.titleTextCurrent.text == this.easyText)) ? 0 : 1) + ((!(this.titleTextCurrent.text == this.mediumText)) ? 0 : 2) + ((!(this.titleTextCurrent.text == this.hardText)) ? 0 : 3);
 			if (streak > 1)
 			{
-				this.score += Mathf.CeilToInt((this.comboEquation.x * Mathf.Pow((float)streak, this.comboEquation.y) + this.comboEquation.z) * destroyedBlocks * placedBlocks);
+				this.score += Mathf.CeilToInt((this.comboEquation.x * Mathf.Pow(streak, this.comboEquation.y) + this.comboEquation.z) * destroyedBlocks * placedBlocks);
 			}
 			else if (destroyedBlocks > 0)
 			{
@@ -254,9 +254,9 @@ namespace CalveNor.TalviDex.BlockPuzzle
 			this.scoreHidden.SetParent(base.transform, true);
 			this.backgroundImage.CrossFadeColor(currentSettings.backgroundColor, beginInfoDuration, ignoreTimeScale: true, useAlpha: true);
 			Debug.Log(newScore);
-			for (int i = 0; i < Mathf.Min(10, Mathf.CeilToInt((float)newScore / 10f)); i++)
+			for (int i = 0; i < Mathf.Min(10, Mathf.CeilToInt(newScore / 10f)); i++)
 			{
-				scoreParticle.Emit(Mathf.CeilToInt((float)newScore / 10f) / 10);
+				scoreParticle.Emit(Mathf.CeilToInt(newScore / 10f) / 10);
 				scoreTextCurrent.text = GameCore.CalculateScoreFormat(UnityEngine.Random.Range(oldScore, newScore));
 				yield return null;
 			}
