@@ -183,7 +183,6 @@ public class Scala : MonoBehaviour
     ///<summary>Se isPlaying è false parte un'animazione one shot, altrimenti si interrompe l'animazione corrente per far partire un one shot</summary>
     IEnumerator PlayOneShotCoroutine()
     {
-        bool temp = isPlaying;
         isPlaying = false;
         yield return new WaitForEndOfFrame();
         isPlaying = true;
