@@ -41,7 +41,6 @@ public class StringaTradotta : ScriptableObject
 
 	public int GetResize()
 	{
-		int newArrayLength = listaTraduzioni.Length;
-		return newArrayLength;
+		return listaTraduzioni.Length;
 	}
 }

@@ -10,8 +10,7 @@ namespace CalveNor.TalviDex.Pirati
 
         public Giocatore Colpito()
         {
-            Giocatore giocatoreColpito = giocatore;
-            return giocatoreColpito;
+            return giocatore;
         }
     }
 }

@@ -33,8 +33,7 @@ namespace CalveNor.TalviDex.Macchinina
 
 		public int PrendiNumeroCheckPoint()
 		{
-			int numero = this.numeroCheckPoint;
-			return numero;
+			return this.numeroCheckPoint;
 		}
 
 		public void PrendiWaypoint()
