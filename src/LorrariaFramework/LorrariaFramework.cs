@@ -1230,9 +1230,7 @@ public static class LorrariaFramework
 
     public static Vector3[] RandomInsideBox(int numeroPosizioniDaGenerare, float distanzaMinimaTraPosizioni, Box box, int tentativiMassimi = 100)
     {
-        Vector3[] array = GeneraPosizioniCasuali(numeroPosizioniDaGenerare, distanzaMinimaTraPosizioni, TipoPosizioneRandom.InsideBox, box: box, tentativiMassimi: tentativiMassimi);
-
-        return array;
+        return GeneraPosizioniCasuali(numeroPosizioniDaGenerare, distanzaMinimaTraPosizioni, TipoPosizioneRandom.InsideBox, box: box, tentativiMassimi: tentativiMassimi);
     }
 
     public static Vector3 RandomInsideBox(Vector3 posizioneDaNonIntersecare, float raggioPosizioniDaNonIntersecare, Box box, int tentativiMassimi = 100)
@@ -1299,8 +1297,7 @@ public static class LorrariaFramework
 
     public static Vector3 RandomInsideSphere(Vector3 origineSfera, float raggioSfera)
     {
-        Vector3 pointOnUnitySphere = UnityEngine.Random.insideUnitSphere;
-        Vector3 point = pointOnUnitySphere;
+        Vector3 point = UnityEngine.Random.insideUnitSphere;
 
         point *= raggioSfera;
 
@@ -1311,9 +1308,7 @@ public static class LorrariaFramework
 
     public static Vector3[] RandomInsideSphere(int numeroPosizioniDaGenerare, float distanzaMinimaTraPosizioni, Sfera sfera, int tentativiMassimi = 100)
     {
-        Vector3[] array = GeneraPosizioniCasuali(numeroPosizioniDaGenerare, distanzaMinimaTraPosizioni, TipoPosizioneRandom.InsideSphere, sfera: sfera, tentativiMassimi: tentativiMassimi);
-
-        return array;
+        return GeneraPosizioniCasuali(numeroPosizioniDaGenerare, distanzaMinimaTraPosizioni, TipoPosizioneRandom.InsideSphere, sfera: sfera, tentativiMassimi: tentativiMassimi);
     }
 
     public static Vector3 RandomOnSphere(Sfera sfera)
@@ -1323,8 +1318,7 @@ public static class LorrariaFramework
 
     public static Vector3 RandomOnSphere(Vector3 origineSfera, float raggioSfera)
     {
-        Vector3 pointOnUnitySphere = UnityEngine.Random.onUnitSphere;
-        Vector3 point = pointOnUnitySphere;
+        Vector3 point = UnityEngine.Random.onUnitSphere;
 
         point *= raggioSfera;
 
@@ -1335,9 +1329,7 @@ public static class LorrariaFramework
 
     public static Vector3[] RandomOnSphere(int numeroPosizioniDaGenerare, float distanzaMinimaTraPosizioni, Sfera sfera, int tentativiMassimi = 100)
     {
-        Vector3[] array = GeneraPosizioniCasuali(numeroPosizioniDaGenerare, distanzaMinimaTraPosizioni, TipoPosizioneRandom.OnSphere, sfera: sfera, tentativiMassimi: tentativiMassimi);
-
-        return array;
+        return GeneraPosizioniCasuali(numeroPosizioniDaGenerare, distanzaMinimaTraPosizioni, TipoPosizioneRandom.OnSphere, sfera: sfera, tentativiMassimi: tentativiMassimi);
     }
 
     private static Vector3[] GeneraPosizioniCasuali(int numeroPosizioniDaGenerare, float distanzaMinimaTraPosizioni, TipoPosizioneRandom tipoPosizioneRandom, Sfera sfera = null, Box box = null, int tentativiMassimi = 100)
@@ -2054,9 +2046,7 @@ public static class LorrariaFramework
 
     public static T SendMessage<T>(string nomeEvento, [Optional] object destinatario)
     {
-        T conversioneOggettoInT = ConvertiGeneric<T>(SendMessage(nomeEvento, destinatario));
-
-        return conversioneOggettoInT;
+        return ConvertiGeneric<T>(SendMessage(nomeEvento, destinatario));
     }
 
     private static T PrendiValore<T>(Type tipo, string nomeCampo, object oggetto)
