@@ -89,10 +89,7 @@ public class Muovi : MonoBehaviour
 
     private bool IsMovimentoTransform()
     {
-        bool c;
-        c = tipoMovimento == TipoMovimento.Transform && posizioneIniziale != null && posizioneFinale != null;
-
-        return c;
+        return tipoMovimento == TipoMovimento.Transform && posizioneIniziale != null && posizioneFinale != null;
     }
 
 
