@@ -475,8 +475,7 @@ namespace CalveNor.TalviDex.Archery
         // Funzione per impostare il giocatore
         private void ImpostaGiocatore()
         {
-            bool test = giocatore == (latoDestro ? Giocatore.Blu : Giocatore.Rosso);
-            if (test)
+            if (giocatore == (latoDestro ? Giocatore.Blu : Giocatore.Rosso))
             {
                 controller.primoTouch = true;
                 CPU = false;
