@@ -17,12 +17,6 @@ public class SuonoInBaseAVelocita : MonoBehaviour
     float deltaTime;
     bool fermo;
 
-    private void Awake()
-    {
-        if (target != null)
-            oldPosizione = posizione = target.position;
-    }
-
     private void Start()
     {
         oldPosizione = posizione = target.position;
