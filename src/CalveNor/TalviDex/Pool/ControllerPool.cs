@@ -109,10 +109,6 @@ namespace CalveNor.TalviDex.Pool
             //nel caso di fallo o punto, apri le reazioni
             if (isFallo || isPunto)
             {
-                if (isGameOver)
-                {
-                    InputManager.Instance.RemoveAllListeners();
-                }
                 InputManager.Instance.RemoveAllListeners();
                 if (isFallo && !isGameOver)
                 {
