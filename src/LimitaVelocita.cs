@@ -12,10 +12,6 @@ public class LimitaVelocita : MonoBehaviour {
     private bool is2D;
     private bool is3D;
 
-    private bool HasAssiEscluse() {
-        return escludiX || escludiY || escludiZ;
-    }
-
     private void Start() {
         if (GetComponent<Rigidbody>()) {
             is3D = true;
