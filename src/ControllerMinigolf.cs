@@ -303,7 +303,7 @@ namespace CalveNor.TalviDex.Minigolf{
 		
 		private bool ControllaVittoria(){
 				if(rimbalzi == 0){
-					CambiaTurno();
+					if(numeroTurno == 0) CambiaTurno(); else CambiaPista();
 					return false;
 				}
 			

@@ -45,6 +45,17 @@ namespace Tests
         }
 
         [Fact]
+        public void AFacileITrePezziNasconoAffiancati()
+        {
+            Programma.Avvia();
+            Controller.Instance.impostazioneDifficolta = Difficolta.Facile;
+            Programma.ScegliGioco("BlockPuzzle", null);
+            var gioco = Object.FindObjectOfType<BlockPuzzleController>();
+
+            Assert.Equal(3, gioco.alivePieces.Select(pezzo => pezzo.transform.position.x).Distinct().Count());
+        }
+
+        [Fact]
         public void LaRigaPienaSiLiberaEValeUnPuntoACasella()
         {
             var gioco = Avvia();

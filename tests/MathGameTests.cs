@@ -107,6 +107,25 @@ namespace Tests
         }
 
         [Fact]
+        public void LeRisposteSbagliateStannoAttornoAllaRispostaDellaNuovaDomanda()
+        {
+            var logica = Avvia();
+            Object.FindObjectOfType<AnimationController>().currentLevel = MathLevel.hard;
+
+            for (int i = 0; i < 40; i++)
+            {
+                logica.DefineNextOperation();
+                logica.DefineAndShuffleAnswer();
+                logica.ShowQuestion();
+                // Il 20% della risposta giusta, sopra e sotto (mai sotto zero), e almeno 4 numeri
+                int scarto = (int)(logica.correctAnswer * 0.2f), minimo = Mathf.Max(logica.correctAnswer - scarto, 0);
+                int massimo = Mathf.Max(logica.correctAnswer + scarto, minimo + 4);
+                int sbagliata = int.Parse(Risposta(Giocatore.Rosso, false).GetComponentInChildren<TMPro.TextMeshProUGUI>().text);
+                Assert.InRange(sbagliata, minimo, massimo - 1);
+            }
+        }
+
+        [Fact]
         public void LaCPURispondeDopoIlSuoTempoDiReazione()
         {
             Avvia(Difficolta.Difficile);

@@ -50,6 +50,17 @@ namespace Tests
         }
 
         [Fact]
+        public void DrittaInBucaNelSecondoTurnoPassaAllaPistaDopo()
+        {
+            var minigolf = Avvia();
+
+            Gioca("drag Pallina MiraRossoSinistra wait 4.5 drag Pallina Buca wait 3");
+
+            Assert.Equal((0, 0), (minigolf.punteggioRosso, minigolf.punteggioBlu));
+            Assert.Equal((Giocatore.Blu, 1), (minigolf.turno, minigolf.pistaCorrente));
+        }
+
+        [Fact]
         public void LaPallinaFermaPassaIlTurnoEDopoDueTurniLaPista()
         {
             var minigolf = Avvia();

@@ -1,5 +1,6 @@
 using Host;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Tests
@@ -31,6 +32,18 @@ namespace Tests
             Programma.ScegliGioco("Tris", null);
             Assert.Equal(0.5f, TemarioAudioManager.VolumeMaster);
             Assert.Equal(0.5f, TemarioAudioManager.VolumeSFX);
+        }
+
+        [Fact]
+        public void ICursoriMostranoLeOpzioniInUso()
+        {
+            Programma.Avvia();
+            Passi.Esegui(new[] { "tap", "Opzioni", "tap", "VolumeGlobale" });
+
+            float Cursore(string nome) => Passi.Trova(nome).GetComponent<Slider>().value;
+            Assert.Equal(0.5f, Cursore("VolumeGlobale"));
+            Assert.Equal(AppSetting.Local.Audio.MusicVolume.value, Cursore("VolumeMusica"));
+            Assert.Equal(1f, Cursore("Qualita"));
         }
 
         [Fact]

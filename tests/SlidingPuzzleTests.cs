@@ -73,7 +73,9 @@ namespace Tests
 
             var tasselli = UnityEngine.Object.FindObjectsOfType<SlidingPuzzleButton>(true);
             Assert.Equal(9, tasselli.Length);
-            Assert.All(tasselli, t => Assert.Equal(int.Parse(t.name[10..]) * 100f, t.GetComponent<SpriteRenderer>().sprite.rect.x));
+            // Il pezzo N dell'immagine: colonna N / 3, riga N % 3 dall'alto (la y della texture sale dal basso)
+            Assert.All(tasselli, t => Assert.Equal(new Rect(int.Parse(t.name[10..]) / 3 * 100f, (2 - int.Parse(t.name[10..]) % 3) * 100f, 100f, 100f),
+                t.GetComponent<SpriteRenderer>().sprite.rect));
             Assert.Equal(gioco.ImageReference.sprite, Passi.Trova("Image").GetComponent<SpriteRenderer>().sprite);
         }
 

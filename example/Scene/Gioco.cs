@@ -172,10 +172,10 @@ namespace Host
             opzioni.eventoApplicaImpostazioni = new UnityEvent();
             Imposta(opzioni, "impostazioniRenderPipeline", ScriptableObject.CreateInstance<UniversalRenderPipelineAsset>());
             menu.menuOpzioni = OggettoUI("MenuOpzioni", ui.transform).AddComponent<MenuInterfaccia>();
-            Cursore("VolumeGlobale", menu.menuOpzioni.transform, 0, 1, opzioni.SetVolumeGlobale);
-            Cursore("VolumeMusica", menu.menuOpzioni.transform, 0, 1, opzioni.SetVolumeMusica);
-            Cursore("VolumeEffetti", menu.menuOpzioni.transform, 0, 1, opzioni.SetVolumeSFX);
-            Cursore("Qualita", menu.menuOpzioni.transform, 0.1f, 2, opzioni.SetRenderScale);
+            Cursore("VolumeGlobale", menu.menuOpzioni.transform, 0, 1, opzioni.SetVolumeGlobale, () => opzioni.opzioniAudio.volume);
+            Cursore("VolumeMusica", menu.menuOpzioni.transform, 0, 1, opzioni.SetVolumeMusica, () => opzioni.opzioniAudio.volumeMusica);
+            Cursore("VolumeEffetti", menu.menuOpzioni.transform, 0, 1, opzioni.SetVolumeSFX, () => opzioni.opzioniAudio.volumeSFX);
+            Cursore("Qualita", menu.menuOpzioni.transform, 0.1f, 2, opzioni.SetRenderScale, () => opzioni.opzioniGrafiche.renderScale);
             menu.menuOpzioni.gameObject.SetActive(false);
             Bottone("Opzioni", ui.transform, menu.ApriMenuOpzioni);
 
@@ -251,13 +251,17 @@ namespace Host
             CostruisciTorneo(canvasScrollView.transform);
         }
 
-        private static void Cursore(string nome, Transform padre, float minimo, float massimo, UnityAction<float> azione)
+        /// <summary>
+        /// Un cursore delle opzioni: cambia l'opzione e mostra il valore applicato (caricato all'avvio o appena scelto)
+        /// </summary>
+        private static void Cursore(string nome, Transform padre, float minimo, float massimo, UnityAction<float> azione, System.Func<float> valore)
         {
             var slider = OggettoUI(nome, padre, typeof(Slider)).GetComponent<Slider>();
             ((RectTransform)slider.transform).sizeDelta = new Vector2(600, 80);
             slider.minValue = minimo;
             slider.maxValue = massimo;
             slider.onValueChanged.AddListener(azione);
+            OpzioniManager.Instance.eventoApplicaImpostazioni.AddListener(() => slider.SetValueWithoutNotify(valore()));
         }
 
         private static MenuGiocoSelezionato MenuGiocoSelezionato(string nome, Transform padre, bool dueGiocatori)

@@ -2307,7 +2307,8 @@ public static class LorrariaFramework
 
     public static bool ConvertiInBooleana(object var)
     {
-        return Convert.ToBoolean(var);
+        // Un oggetto di Unity vale vero se esiste, come la sua conversione implicita
+        return var is UnityEngine.Object oggettoUnity ? oggettoUnity : Convert.ToBoolean(var);
     }
     #endregion
     public static bool LayerEsiste(string nomeLayer)

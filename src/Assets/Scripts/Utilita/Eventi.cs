@@ -7,9 +7,9 @@ public class EventoWrapped
 {
     [SerializeField]
     public UnityEvent evento;
-    int runtimeListenerCount;
+    protected int runtimeListenerCount;
 
-    public int GetPersistentEventCount()
+    public virtual int GetPersistentEventCount()
     {
         return evento.GetPersistentEventCount();
     }
@@ -49,8 +49,25 @@ public class EventoWrapped<T> : EventoWrapped
     [SerializeField]
     new public UnityEvent<T> evento;
 
+    public override int GetPersistentEventCount()
+    {
+        return evento.GetPersistentEventCount();
+    }
+
     public void Invoke(T parametro)
     {
         evento.Invoke(parametro);
+    }
+
+    public void AddRuntimeListener(UnityAction<T> funzione)
+    {
+        evento.AddListener(funzione);
+        runtimeListenerCount++;
+    }
+
+    public void RemoveRuntimeListener(UnityAction<T> funzione)
+    {
+        evento.RemoveListener(funzione);
+        runtimeListenerCount--;
     }
 }

@@ -281,8 +281,8 @@ namespace CalveNor.TalviDex.BlockPuzzle
             var scaleFactor = (middle.localPosition.x * 2 - (margin * 2)) / difficultyInfo;
             Vector3[] positions = GestoreNew.GetDifficoltaBlockPuzzle() == 0 ? new Vector3[] {
                 new Vector3(bottomLeft.x - scale, bottomLeft.y - scale, 0),
-                new Vector3(bottomLeft.x - scale, bottomLeft.y - scale, 0),
-                new Vector3(bottomLeft.x - scale, bottomLeft.y - scale, 0)
+                new Vector3(middle.position.x, bottomLeft.y - scale, 0),
+                new Vector3(topRight.x + scale, bottomLeft.y - scale, 0)
             } : GestoreNew.GetDifficoltaBlockPuzzle() == 1 ? new Vector3[] {
                 new Vector3(bottomLeft.x - scale, bottomLeft.y - scale, 0),
                 new Vector3(middle.position.x, bottomLeft.y - scale, 0),

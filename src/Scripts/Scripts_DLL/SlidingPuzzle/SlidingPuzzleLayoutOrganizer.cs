@@ -105,7 +105,7 @@ namespace CalveNor.TalviDex.SlidingPuzzle
 				for (int c = 0; c < columns; c++, k++)
 				{
 					var sprite = Sprite.Create(image.texture, 
-						new Rect(k*100f,0,100f,100f),
+						new Rect(image.rect.x + r*100f, image.rect.y + (columns - 1 - c)*100f, 100f, 100f),
 						new Vector2(0.5f, 0.5f),
 						100f, System.UInt32.MaxValue, SpriteMeshType.FullRect);
 

@@ -138,7 +138,6 @@ namespace CalveNor.TalviDex.MathGame
 
         public void DefineNextOperation()
         {
-            definedAnswerRange = (int)(correctAnswer * answerRangePercentage);
             if (animationController.currentLevel == MathLevel.easy)
             {
                 definedRange = easyTaskRange;
@@ -181,6 +180,7 @@ namespace CalveNor.TalviDex.MathGame
             {
                 MultiplicationOrDivisionQuestion();
             }
+            definedAnswerRange = (int)(correctAnswer * answerRangePercentage);
         }
 
         public IEnumerator WaitForCooldownEnd()

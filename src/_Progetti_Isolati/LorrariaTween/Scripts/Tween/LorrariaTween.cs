@@ -783,11 +783,11 @@ public class LorrariaTween : SingletonIstanziabile<LorrariaTween>
 
     public static Tween Punch(GameObject gameObject, Vector3 scalaDaRaggiungere, float tempo = 0.3f, AnimationCurve curvaAnimazione = null)
     {
-        float? valoreDaRaggiungere = curvaAnimazione?.Evaluate(0.7f) * (scalaDaRaggiungere.x - 1) + 1;
+        float fattoreCurva = curvaAnimazione?.Evaluate(0.7f) ?? 1f;
 
-        if (valoreDaRaggiungere == null || valoreDaRaggiungere == 1) valoreDaRaggiungere = 1.2f; // 1.2f = 20% in più, quindi è ok
+        Vector3 valoreDaRaggiungereTransform = (scalaDaRaggiungere - Vector3.one) * fattoreCurva + Vector3.one;
 
-        Vector3 valoreDaRaggiungereTransform = new(1 * (float)valoreDaRaggiungere, 1 * (float)valoreDaRaggiungere, 1 * (float)valoreDaRaggiungere);
+        if (valoreDaRaggiungereTransform == Vector3.one) valoreDaRaggiungereTransform = Vector3.one * 1.2f; // 1.2f = 20% in più, quindi è ok
 
         Tween tween = new Tween
         {
